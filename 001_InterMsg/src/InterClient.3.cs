@@ -40,7 +40,7 @@ namespace InterMsg
         /// The line is hidden unless value plus add is positive. A positive add is shown separately
         /// in brackets after the base value, not summed into it.
         /// </summary>
-        private string tip_make_equipment_base_adv(string useColor, string domain, int _value, int _add, string unit = "", int plus = 0, int washadd = 0)
+        private string tip_make_equip_base_adv(string useColor, string domain, int _value, int _add, string unit = "", int plus = 0, int washadd = 0)
         {
             string result = "";
             if (_value + _add > 0)
@@ -351,7 +351,7 @@ namespace InterMsg
                                 PromptString.cItemTipLuck,
                                 luck,
                                 0,
-                                item_Icontrast.mLuck,
+                                luckContrast,
                                 "",
                                 get_equip_plus_attr(item, item_define, "mLuck"),
                                 0);
@@ -373,7 +373,7 @@ namespace InterMsg
                                 PromptString.cItemTipLuck,
                                 luck,
                                 0,
-                                item_Icontrast.mLuck,
+                                luckContrast,
                                 "",
                                 get_equip_plus_attr(item, item_define, "mLuck"),
                                 0);
@@ -1388,6 +1388,209 @@ namespace InterMsg
 
 
             return string.Empty;
+        }
+
+        //魔法躲避满值,10点为100%
+        private int mMaxMagicAnti = 10;
+        //灵魂锁链激活条件和最大值,由SetLingHunSuoLianDefList/SetLingHunSuoLianMaxDefList给出
+        private List<LingHunSuoLianDef> lingHunSuoLianDefList = new List<LingHunSuoLianDef>();
+        private List<LingHunSuoLianMaxDef> lingHunSuoLianMaxDefList = new List<LingHunSuoLianMaxDef>();
+
+        /// <summary>
+        /// The tooltip text of an item, or of a bare type id when it is null (a reward shown before
+        /// it is owned). targetId -1 or 0 (or the main character's id) is the main character, any
+        /// other value the id of the player who wears or carries the item. ChangeColor compares an
+        /// item of the main character with the one worn in its slot. The sections are joined by
+        /// "&lt;br&gt;"; the text is empty while the type's definition has not arrived.
+        /// </summary>
+        public string GetItemTip(InterItem it, int typeId, bool ChangeColor, int targetId)
+        {
+            string content = "";
+            lock (mItemDesp2)
+            {
+                InterItem item = it;
+                if (item == null)
+                {
+                    item = new InterItem();
+                    item.mTypeID = typeId;
+                }
+                if (!mItemDesp2.ContainsKey(item.mTypeID))
+                {
+                    return content;
+                }
+                InterItemDef item_define = mItemDesp2[item.mTypeID];
+                bool isMain = (targetId == -1 || targetId == 0 || targetId == mMainCharacter.mID);
+                int tipTarget = isMain ? -1 : targetId;
+
+                if (InterItemDef.IsEquipment(item.mTypeID))
+                {
+                    // Only an item that is not worn is compared, with the one worn in its slot.
+                    InterItem item_Icontrast = null;
+                    InterItemDef item_define_contrast = null;
+                    int pos = InterItemDef.GetEquipPosition(item.mTypeID);
+                    if (ChangeColor && isMain && item.mPosition >= 0 && mMainCharacter.mItems.ContainsKey(pos))
+                    {
+                        item_Icontrast = (InterItem)mMainCharacter.mItems[pos];
+                        if (mItemDesp2.ContainsKey(item_Icontrast.mTypeID))
+                        {
+                            item_define_contrast = mItemDesp2[item_Icontrast.mTypeID];
+                        }
+                    }
+                    content = tip_add_section(content, tip_make_equip_base(item, item_define, item_Icontrast, item_define_contrast, ChangeColor, tipTarget));
+                    if (it != null)
+                    {
+                        content = tip_add_section(content, tip_make_equip_ComatEffectiveness(item, item_define, item_Icontrast, item_define_contrast, ChangeColor));
+                    }
+                    content = tip_add_section(content, tip_make_equip_jiping(item, item_define));
+                    content = tip_add_section(content, tip_make_equip_plus_all(item, item_define));
+                    // The strengthen block takes 0 for the main character and the job of another.
+                    int jobTarget = 0;
+                    if (!isMain)
+                    {
+                        jobTarget = mMap.mMiniGhosts.ContainsKey((uint)targetId) ? mMap.mMiniGhosts[(uint)targetId].mGhostJob : -1;
+                    }
+                    content = tip_add_section(content, tip_make_equip_plus_all_AF(item, item_define, item.mUpgradeCount, jobTarget));
+                    content = tip_add_section(content, tip_make_equip_suit(item_define, tipTarget));
+                }
+                content = tip_add_section(content, tip_make_equip_ShenQi(item_define));
+                if (it != null)
+                {
+                    content = tip_add_section(content, tip_make_ling_hun_suo_lian(item, item_define, tipTarget));
+                }
+                else
+                {
+                    content = tip_add_section(content, tip_make_ling_hun_suo_lian_itemdef(item_define));
+                }
+            }
+            return content;
+        }
+
+        /// <summary>
+        /// Appends one section. Bonus lines each begin with "&lt;br&gt;" already; at the top of the
+        /// tip that first break is dropped.
+        /// </summary>
+        private string tip_add_section(string content, string section)
+        {
+            if (section.StartsWith("<br>"))
+            {
+                if (content.Length == 0)
+                {
+                    section = section.Substring(4);
+                }
+            }
+            else if (content.Length > 0 && section.Length > 0)
+            {
+                content += "<br>";
+            }
+            return content + section;
+        }
+
+        /// <summary>
+        /// A coloured span: a style key of PromptString.mTipsColor gives its colour, anything else is
+        /// taken as the colour itself (RRGGBB).
+        /// </summary>
+        private string makespan(string style, string text)
+        {
+            string color;
+            if (!PromptString.mTipsColor.TryGetValue(style, out color))
+            {
+                color = style;
+            }
+            return "<font color='#" + color + "'>" + text + "</font>";
+        }
+
+        /// <summary>
+        /// The colour of a compared value: green when it beats the worn one, red when it falls
+        /// short, useColor when equal.
+        /// </summary>
+        private string tip_contrast_color(string useColor, int _value, int contrastValue)
+        {
+            if (_value > contrastValue)
+            {
+                return "00ff00";
+            }
+            if (_value < contrastValue)
+            {
+                return "ff0000";
+            }
+            return useColor;
+        }
+
+        /// <summary>
+        /// tip_make_equip_base_adv with the base value coloured against the worn item's value.
+        /// </summary>
+        private string tip_make_equip_base_adv_contrastColor(string useColor, string domain, int _value, int _add, int contrastValue, string unit = "", int plus = 0, int washadd = 0)
+        {
+            string result = "";
+            if (_value + _add > 0)
+            {
+                result = makespan(useColor, domain + ": ");
+                result += makespan(tip_contrast_color(useColor, _value, contrastValue), "+" + _value + unit);
+                if (_add > 0)
+                {
+                    result += makespan("f29e0e", "(+" + _add + unit + ")");
+                }
+                if (plus > 0 || washadd > 0)
+                {
+                    result += makespan("f29e0e", "(+" + (plus + washadd) + unit + ")");
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// tip_make_equip_base_adv_for_luck_weapon with the total coloured against the worn
+        /// weapon's luck (useColor when equal); zero luck is still listed.
+        /// </summary>
+        private string tip_make_equip_base_adv_contrastColor_for_luck_weapon(string useColor, string domain, int _value, int _add, int contrastValue, string unit = "", int plus = 0, int washadd = 0)
+        {
+            string result = "";
+            if (_value + _add >= 0)
+            {
+                result = makespan(useColor, domain + ": ");
+                result += makespan(tip_contrast_color(useColor, _value + _add, contrastValue), "+" + (_value + _add) + unit);
+                if (plus > 0 || washadd > 0)
+                {
+                    result += makespan("i_value_add", "(+" + (plus + washadd) + unit + ")");
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// A range line "domain: min(+minAdd)-max(+maxAdd)(+upd)"; the brackets appear only for
+        /// positive extras, and the line is empty when every part is zero.
+        /// </summary>
+        private string tip_make_equip_base_base(string domain, int min, int minAdd, int max, int maxAdd, int upd, string color)
+        {
+            return tip_make_equip_contrastColor(domain, min, minAdd, max, maxAdd, upd, max, color);
+        }
+
+        /// <summary>
+        /// The range line of tip_make_equip_base_base with the upper bound coloured against the
+        /// worn item's upper bound.
+        /// </summary>
+        private string tip_make_equip_contrastColor(string domain, int min, int minAdd, int max, int maxAdd, int upd, int contrastMax, string color)
+        {
+            string result = "";
+            if (min + minAdd + max + maxAdd + upd > 0)
+            {
+                result = makespan(color, domain + ": ") + makespan(color, min + "");
+                if (minAdd > 0)
+                {
+                    result += makespan("f29e0e", "(+" + minAdd + ")");
+                }
+                result += makespan(color, "-") + makespan(tip_contrast_color(color, max, contrastMax), max + "");
+                if (maxAdd > 0)
+                {
+                    result += makespan("f29e0e", "(+" + maxAdd + ")");
+                }
+                if (upd > 0)
+                {
+                    result += makespan("i_value_upgrade", "(+" + upd + ")");
+                }
+            }
+            return result;
         }
     }
 }

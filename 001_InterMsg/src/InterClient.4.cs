@@ -646,7 +646,7 @@ namespace InterMsg
         /// <summary>
         /// Only worn items (negative position) get the per-level gain block. target == 0 uses the
         /// main character's job and equip window; otherwise target is taken as the job id and
-        /// mTargetEquipWindow is read.
+        /// mTargetEquipWindow[target] is read.
         /// </summary>
         private string tip_make_equip_plus_all_AF(InterItem item, InterItemDef item_define, int Strengthenlevel, int target)
         {
@@ -715,11 +715,11 @@ namespace InterMsg
                 {
                     if (mTargetEquipWindow == null)
                         return "";
-                    if (!mTargetEquipWindow.ContainsKey(index))
+                    if (!mTargetEquipWindow.ContainsKey(target) || !mTargetEquipWindow[target].ContainsKey(index))
                     {
                         return "";
                     }
-                    mPlusEquipW[index] = (Object)mTargetEquipWindow[index];
+                    mPlusEquipW[index] = (Object)mTargetEquipWindow[target][index];
                 }
                 Dictionary<int, int> strengthen_level;
                 // The strengthen tables must contain index for the chosen job. No presence check
@@ -813,29 +813,13 @@ namespace InterMsg
             {
                 return content1;
             }
-            // The labels for the HP and MP cap keys are replaced by the fixed strings below. min
+            // The HP and MP cap keys are single values and keep their own label. Otherwise min
             // == 0 selects the "max" wording.
             switch (domain)
             {
                 case "生命上限":
-                    if (min == 0)
-                    {
-                        domain = "最大物理防御：";
-                    }
-                    else
-                    {
-                        domain = "最小物理防御：";
-                    }
-                    break;
                 case "魔法上限":
-                    if (min == 0)
-                    {
-                        domain = "最大物理防御：";
-                    }
-                    else
-                    {
-                        domain = "最小物理防御：";
-                    }
+                    domain = domain + "：";
                     break;
                 default:
                     if (min == 0)
@@ -856,33 +840,33 @@ namespace InterMsg
                 {
                     if (max == -1)
                     {
-                        need_text = makespan("i_name", "[强化+" + i.ToString() + "] " + domain + ":")
+                        need_text = makespan("i_name", "[强化+" + i.ToString() + "] " + domain)
                                     + param[i] + "&";
 
                     }
                     else if (min == 0)
                     {
-                        need_text = makespan("i_name", "[强化+" + i.ToString() + "] " + domain + ":")
+                        need_text = makespan("i_name", "[强化+" + i.ToString() + "] " + domain)
                                     + min + "+" + param[i];
                     }
                     else
                     {
-                        need_text = makespan("i_name", "[强化+" + i.ToString() + "] " + domain + ":")
+                        need_text = makespan("i_name", "[强化+" + i.ToString() + "] " + domain)
                                     + param[i] + "+" + max;
                     }
                 }
                 else if (max == -1)
                 {
-                    need_text = makespan("i_title_plus_fail", "[强化+" + i.ToString() + "] " + domain + ":")
+                    need_text = makespan("i_title_plus_fail", "[强化+" + i.ToString() + "] " + domain)
                                 + param[i] + "&";
                 }
                 else if (min == 0)
                 {
-                    need_text = makespan("i_title_plus_fail", "[强化+" + i.ToString() + "] " + domain + ":" + min + "+" + param[i]);
+                    need_text = makespan("i_title_plus_fail", "[强化+" + i.ToString() + "] " + domain + min + "+" + param[i]);
                 }
                 else
                 {
-                    need_text = makespan("i_title_plus_fail", "[强化+" + i.ToString() + "] " + domain + ":" + param[i] + "+" + min);
+                    need_text = makespan("i_title_plus_fail", "[强化+" + i.ToString() + "] " + domain + param[i] + "+" + max);
                 }
             }
             return need_text;
@@ -916,6 +900,203 @@ namespace InterMsg
             }
 
             return content;
+        }
+
+        //强化加成表: 职业块(100/200/300)+装备位 -> 强化等级 -> 加成
+        private Dictionary<int, Dictionary<int, int>> SoldiersStrengthen = new Dictionary<int, Dictionary<int, int>>();
+        private Dictionary<int, Dictionary<int, int>> MasterStrengthen = new Dictionary<int, Dictionary<int, int>>();
+        private Dictionary<int, Dictionary<int, int>> PriestsStrengthen = new Dictionary<int, Dictionary<int, int>>();
+
+        /// <summary>
+        /// A bonus entry opened by upgrading (need type 200): the condition label, met once the
+        /// item's level reaches mNeedParam1, then one line per upgraded maximum.
+        /// </summary>
+        private string tip_make_upgrade_activate(InterItem item, InterItemDef item_define, InterItemPlusDef ipd)
+        {
+            string context = "";
+            string need1 = "(升级+" + ipd.mNeedParam1 + ") ";
+            string need_text = is_equip_plus_attr_open(item, item_define, ipd) ? makespan("i_title_plus_succ", need1) : makespan("i_title_plus_fail", need1);
+            string[] domains = { PromptString.cItemTipMaxAC, PromptString.cItemTipMaxMAC, PromptString.cItemTipMaxDC, PromptString.cItemTipMaxMC, PromptString.cItemTipMaxSC, PromptString.cItemTipMaxHp, PromptString.cItemTipMaxMp };
+            int[] values = { ipd.mACMax, ipd.mMACMax, ipd.mDCMax, ipd.mMCMax, ipd.mSCMax, ipd.MaxHP, ipd.MaxMP };
+            for (int i = 0; i < domains.Length; i++)
+            {
+                string tip = tip_make_equip_upgrade_base(domains[i], values[i]);
+                if (tip.Length > 0)
+                    context = context + "<br>" + need_text + tip;
+            }
+            return context;
+        }
+
+        /// <summary>
+        /// An item type's definition: int typeid, int SubType, string name, string desp2, int
+        /// resourceID, then 23 ints of stats. It replaces any earlier definition of the type.
+        /// </summary>
+        private void netResItemDesp(ByteArray mMsg)
+        {
+            InterItemDef def = new InterItemDef();
+            def.mTypeID = mMsg.readInt();
+            def.SubType = mMsg.readInt();
+            def.mName = readString(mMsg);
+            def.mDesp2 = readString(mMsg);
+            def.mResourceID = mMsg.readInt();
+            def.mDC = mMsg.readInt();
+            def.mDCMax = mMsg.readInt();
+            def.mMC = mMsg.readInt();
+            def.mMCMax = mMsg.readInt();
+            def.mSC = mMsg.readInt();
+            def.mSCMax = mMsg.readInt();
+            def.mAC = mMsg.readInt();
+            def.mACMax = mMsg.readInt();
+            def.mMAC = mMsg.readInt();
+            def.mMACMax = mMsg.readInt();
+            def.mLuck = mMsg.readInt();
+            def.mCurse = mMsg.readInt();
+            def.mMaxHp = mMsg.readInt();
+            def.mMaxMp = mMsg.readInt();
+            def.mMaxHpPres = mMsg.readInt();
+            def.mMaxMpPres = mMsg.readInt();
+            def.mAccuracy = mMsg.readInt();
+            def.mDodge = mMsg.readInt();
+            def.mAntiMagic = mMsg.readInt();
+            def.mAntiPoison = mMsg.readInt();
+            def.mHpRecover = mMsg.readInt();
+            def.mMpRecover = mMsg.readInt();
+            def.mPoisonRecover = mMsg.readInt();
+            lock (mItemDesp2)
+            {
+                mItemDesp2[def.mTypeID] = def;
+            }
+        }
+
+        /// <summary>
+        /// A set: int setId, string name, int iAllSetNum, int equipSize, equipSize piece type ids,
+        /// int iSize, then iSize tiers of (int suitNum, int size, string strAttribs, size values).
+        /// Stored in mSuitSetDesp under setId, in the shape tip_make_equip_suit reads.
+        /// </summary>
+        private void netNotifySuitSetDesp(ByteArray mMsg)
+        {
+            Dictionary<string, object> suitSetInfo = new Dictionary<string, object>();
+            int setId = mMsg.readInt();
+            suitSetInfo["name"] = readString(mMsg);
+            suitSetInfo["iAllSetNum"] = mMsg.readInt();
+            int equipSize = mMsg.readInt();
+            suitSetInfo["equipSize"] = equipSize;
+            List<int> equipIDList = new List<int>();
+            for (int i = 0; i < equipSize; i++)
+            {
+                equipIDList.Add(mMsg.readInt());
+            }
+            suitSetInfo["equipIDList"] = equipIDList;
+            int iSize = mMsg.readInt();
+            suitSetInfo["iSize"] = iSize;
+            List<Dictionary<string, object>> paramlist = new List<Dictionary<string, object>>();
+            for (int i = 0; i < iSize; i++)
+            {
+                Dictionary<string, object> suitParam = new Dictionary<string, object>();
+                suitParam["suitNum"] = mMsg.readInt();
+                int size = mMsg.readInt();
+                suitParam["size"] = size;
+                suitParam["strAttribs"] = readString(mMsg);
+                List<int> iValue = new List<int>();
+                for (int j = 0; j < size; j++)
+                {
+                    iValue.Add(mMsg.readInt());
+                }
+                suitParam["iValue"] = iValue;
+                paramlist.Add(suitParam);
+            }
+            suitSetInfo["paramlist"] = paramlist;
+            lock (mSuitSetDesp)
+            {
+                mSuitSetDesp[setId] = suitSetInfo;
+            }
+        }
+
+        //装备栏强化加成: 12个int
+        private InterEquipWindow readEquipWindow(ByteArray mMsg)
+        {
+            InterEquipWindow w = new InterEquipWindow();
+            w.mAddAC = mMsg.readInt();
+            w.mAddACMax = mMsg.readInt();
+            w.mAddMAC = mMsg.readInt();
+            w.mAddMACMax = mMsg.readInt();
+            w.mAddDC = mMsg.readInt();
+            w.mAddDCMax = mMsg.readInt();
+            w.mAddMC = mMsg.readInt();
+            w.mAddMCMax = mMsg.readInt();
+            w.mAddSC = mMsg.readInt();
+            w.mAddSCMax = mMsg.readInt();
+            w.mAddHp = mMsg.readInt();
+            w.mAddMp = mMsg.readInt();
+            return w;
+        }
+
+        /// <summary>
+        /// The main character's strengthen gains of one slot: int index (job block plus slot
+        /// offset), then the 12 ints of InterEquipWindow.
+        /// </summary>
+        private void netNotifyEquipWindow(ByteArray mMsg)
+        {
+            int index = mMsg.readInt();
+            InterEquipWindow w = readEquipWindow(mMsg);
+            lock (mEquipWindow)
+            {
+                mEquipWindow[index] = w;
+            }
+        }
+
+        /// <summary>
+        /// Another player's strengthen gains of one slot: int job, int index, then the 12 ints of
+        /// InterEquipWindow, kept under mTargetEquipWindow[job][index].
+        /// </summary>
+        private void netNotifyTargetEquipWindow(ByteArray mMsg)
+        {
+            int job = mMsg.readInt();
+            int index = mMsg.readInt();
+            InterEquipWindow w = readEquipWindow(mMsg);
+            lock (mTargetEquipWindow)
+            {
+                if (!mTargetEquipWindow.ContainsKey(job))
+                {
+                    mTargetEquipWindow[job] = new Dictionary<int, InterEquipWindow>();
+                }
+                mTargetEquipWindow[job][index] = w;
+            }
+        }
+
+        /// <summary>
+        /// The strengthen bonuses of one slot: int index, int n, then n (int level, int bonus). The
+        /// job block of index (100 warrior, 200 mage, 300 priest) picks the table.
+        /// </summary>
+        private void netNotifyStrengthenDesp(ByteArray mMsg)
+        {
+            int index = mMsg.readInt();
+            int n = mMsg.readInt();
+            Dictionary<int, int> levels = new Dictionary<int, int>();
+            for (int i = 0; i < n; i++)
+            {
+                int level = mMsg.readInt();
+                levels[level] = mMsg.readInt();
+            }
+            Dictionary<int, Dictionary<int, int>> table;
+            switch (index / 100)
+            {
+                case 1:
+                    table = SoldiersStrengthen;
+                    break;
+                case 2:
+                    table = MasterStrengthen;
+                    break;
+                case 3:
+                    table = PriestsStrengthen;
+                    break;
+                default:
+                    return;
+            }
+            lock (table)
+            {
+                table[index] = levels;
+            }
         }
     }
 }

@@ -115,7 +115,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mGuildCondition)
+				lock (mPropertyLock)
 				{
 					result = _mGuildCondition;
 				}
@@ -123,9 +123,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mGuildCondition)
+				lock (mPropertyLock)
 				{
-					_mGuildCondition = mGuildCondition;
+					_mGuildCondition = value;
 				}
 			}
 		}
@@ -134,7 +134,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mRegURL)
+				lock (mPropertyLock)
 				{
 					result = _mRegURL;
 				}
@@ -142,9 +142,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mRegURL)
+				lock (mPropertyLock)
 				{
-					_mRegURL = mRegURL;
+					_mRegURL = value;
 				}
 			}
 		}
@@ -153,7 +153,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mLoginURL)
+				lock (mPropertyLock)
 				{
 					result = _mLoginURL;
 				}
@@ -161,9 +161,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mLoginURL)
+				lock (mPropertyLock)
 				{
-					_mLoginURL = mLoginURL;
+					_mLoginURL = value;
 				}
 			}
 		}
@@ -172,7 +172,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mPayURL)
+				lock (mPropertyLock)
 				{
 					result = _mPayURL;
 				}
@@ -180,9 +180,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mPayURL)
+				lock (mPropertyLock)
 				{
-					_mPayURL = mPayURL;
+					_mPayURL = value;
 				}
 			}
 		}
@@ -191,7 +191,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mWebhomeURL)
+				lock (mPropertyLock)
 				{
 					result = _mWebhomeURL;
 				}
@@ -199,9 +199,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mWebhomeURL)
+				lock (mPropertyLock)
 				{
-					_mWebhomeURL = mWebhomeURL;
+					_mWebhomeURL = value;
 				}
 			}
 		}
@@ -210,7 +210,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mBBSURL)
+				lock (mPropertyLock)
 				{
 					result = _mBBSURL;
 				}
@@ -218,9 +218,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mBBSURL)
+				lock (mPropertyLock)
 				{
-					_mBBSURL = mBBSURL;
+					_mBBSURL = value;
 				}
 			}
 		}
@@ -229,7 +229,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mDownloadURL)
+				lock (mPropertyLock)
 				{
 					result = _mDownloadURL;
 				}
@@ -237,9 +237,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mDownloadURL)
+				lock (mPropertyLock)
 				{
-					_mDownloadURL = mDownloadURL;
+					_mDownloadURL = value;
 				}
 			}
 		}
@@ -248,7 +248,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mKefuURL)
+				lock (mPropertyLock)
 				{
 					result = _mKefuURL;
 				}
@@ -256,9 +256,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mKefuURL)
+				lock (mPropertyLock)
 				{
-					_mKefuURL = mKefuURL;
+					_mKefuURL = value;
 				}
 			}
 		}
@@ -267,7 +267,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mFangchmURL)
+				lock (mPropertyLock)
 				{
 					result = _mFangchmURL;
 				}
@@ -275,9 +275,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mFangchmURL)
+				lock (mPropertyLock)
 				{
-					_mFangchmURL = mFangchmURL;
+					_mFangchmURL = value;
 				}
 			}
 		}
@@ -286,7 +286,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mInfoItemExchangeMsg)
+				lock (mPropertyLock)
 				{
 					result = _mInfoItemExchangeMsg;
 				}
@@ -294,9 +294,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mInfoItemExchangeMsg)
+				lock (mPropertyLock)
 				{
-					_mInfoItemExchangeMsg = mInfoItemExchangeMsg;
+					_mInfoItemExchangeMsg = value;
 				}
 			}
 		}
@@ -305,7 +305,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mBlackBoardTitle)
+				lock (mPropertyLock)
 				{
 					result = _mBlackBoardTitle;
 				}
@@ -313,9 +313,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mBlackBoardTitle)
+				lock (mPropertyLock)
 				{
-					_mBlackBoardTitle = mBlackBoardTitle;
+					_mBlackBoardTitle = value;
 				}
 			}
 		}
@@ -324,7 +324,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mBlackBoardMsg)
+				lock (mPropertyLock)
 				{
 					result = _mBlackBoardMsg;
 				}
@@ -332,7 +332,7 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mBlackBoardMsg)
+				lock (mPropertyLock)
 				{
 					_mBlackBoardMsg = value;
 				}
@@ -343,7 +343,7 @@ namespace InterMsg
 			get
 			{
 				string result;
-				lock (_mResPath)
+				lock (mPropertyLock)
 				{
 					result = _mResPath;
 				}
@@ -351,9 +351,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mResPath)
+				lock (mPropertyLock)
 				{
-					_mResPath = mResPath;
+					_mResPath = value;
 				}
 			}
 		}
@@ -362,7 +362,7 @@ namespace InterMsg
 			get
 			{
 				List<InterChar> result;
-				lock (_mCharList)
+				lock (mPropertyLock)
 				{
 					result = _mCharList;
 				}
@@ -370,9 +370,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mCharList)
+				lock (mPropertyLock)
 				{
-					_mCharList = mCharList;
+					_mCharList = value;
 				}
 			}
 		}
@@ -381,7 +381,7 @@ namespace InterMsg
 			get
 			{
 				InterCharacter result;
-				lock (_mMainCharacter)
+				lock (mPropertyLock)
 				{
 					result = _mMainCharacter;
 				}
@@ -389,9 +389,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mMainCharacter)
+				lock (mPropertyLock)
 				{
-					_mMainCharacter = mMainCharacter;
+					_mMainCharacter = value;
 				}
 			}
 		}
@@ -400,7 +400,7 @@ namespace InterMsg
 			get
 			{
 				List<int> result;
-				lock (_mStrongData)
+				lock (mPropertyLock)
 				{
 					result = _mStrongData;
 				}
@@ -408,9 +408,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mStrongData)
+				lock (mPropertyLock)
 				{
-					_mStrongData = mStrongData;
+					_mStrongData = value;
 				}
 			}
 		}
@@ -419,7 +419,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<object, InterMountDef> result;
-				lock (_mMountDesp)
+				lock (mPropertyLock)
 				{
 					result = _mMountDesp;
 				}
@@ -427,9 +427,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mMountDesp)
+				lock (mPropertyLock)
 				{
-					_mMountDesp = mMountDesp;
+					_mMountDesp = value;
 				}
 			}
 		}
@@ -438,7 +438,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<string, object> result;
-				lock (_mEnable_Window)
+				lock (mPropertyLock)
 				{
 					result = _mEnable_Window;
 				}
@@ -446,9 +446,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mEnable_Window)
+				lock (mPropertyLock)
 				{
-					_mEnable_Window = mEnable_Window;
+					_mEnable_Window = value;
 				}
 			}
 		}
@@ -457,7 +457,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<object, object> result;
-				lock (_mCountDownTime)
+				lock (mPropertyLock)
 				{
 					result = _mCountDownTime;
 				}
@@ -465,9 +465,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mCountDownTime)
+				lock (mPropertyLock)
 				{
-					_mCountDownTime = mCountDownTime;
+					_mCountDownTime = value;
 				}
 			}
 		}
@@ -476,7 +476,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<object, object> result;
-				lock (_mGemList)
+				lock (mPropertyLock)
 				{
 					result = _mGemList;
 				}
@@ -484,9 +484,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mGemList)
+				lock (mPropertyLock)
 				{
-					_mGemList = mGemList;
+					_mGemList = value;
 				}
 			}
 		}
@@ -495,7 +495,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<object, object> result;
-				lock (_mEquipWindow)
+				lock (mPropertyLock)
 				{
 					result = _mEquipWindow;
 				}
@@ -503,9 +503,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mEquipWindow)
+				lock (mPropertyLock)
 				{
-					_mEquipWindow = mEquipWindow;
+					_mEquipWindow = value;
 				}
 			}
 		}
@@ -515,7 +515,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<int, Dictionary<int, InterEquipWindow>> result;
-				lock (_mTargetEquipWindow)
+				lock (mPropertyLock)
 				{
 					result = _mTargetEquipWindow;
 				}
@@ -523,9 +523,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mTargetEquipWindow)
+				lock (mPropertyLock)
 				{
-					_mTargetEquipWindow = mTargetEquipWindow;
+					_mTargetEquipWindow = value;
 				}
 			}
 		}
@@ -534,7 +534,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<object, object> result;
-				lock (_mSkillDesp)
+				lock (mPropertyLock)
 				{
 					result = _mSkillDesp;
 				}
@@ -542,9 +542,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mSkillDesp)
+				lock (mPropertyLock)
 				{
-					_mSkillDesp = mSkillDesp;
+					_mSkillDesp = value;
 				}
 			}
 		}
@@ -554,7 +554,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<int, object> result;
-				lock (_mSuitSetDesp)
+				lock (mPropertyLock)
 				{
 					result = _mSuitSetDesp;
 				}
@@ -562,9 +562,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mSuitSetDesp)
+				lock (mPropertyLock)
 				{
-					_mSuitSetDesp = mSuitSetDesp;
+					_mSuitSetDesp = value;
 				}
 			}
 		}
@@ -573,7 +573,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<object, object> result;
-				lock (_mVcoinShopItemList)
+				lock (mPropertyLock)
 				{
 					result = _mVcoinShopItemList;
 				}
@@ -581,9 +581,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mVcoinShopItemList)
+				lock (mPropertyLock)
 				{
-					_mVcoinShopItemList = mVcoinShopItemList;
+					_mVcoinShopItemList = value;
 				}
 			}
 		}
@@ -592,7 +592,7 @@ namespace InterMsg
 			get
 			{
 				List<object> result;
-				lock (_mTreasureList)
+				lock (mPropertyLock)
 				{
 					result = _mTreasureList;
 				}
@@ -600,9 +600,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mTreasureList)
+				lock (mPropertyLock)
 				{
-					_mTreasureList = mTreasureList;
+					_mTreasureList = value;
 				}
 			}
 		}
@@ -611,7 +611,7 @@ namespace InterMsg
 			get
 			{
 				List<object> result;
-				lock (_mTreasureRecentList)
+				lock (mPropertyLock)
 				{
 					result = _mTreasureRecentList;
 				}
@@ -619,9 +619,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mTreasureRecentList)
+				lock (mPropertyLock)
 				{
-					_mTreasureRecentList = mTreasureRecentList;
+					_mTreasureRecentList = value;
 				}
 			}
 		}
@@ -630,7 +630,7 @@ namespace InterMsg
 			get
 			{
 				List<object> result;
-				lock (_mTreasureFindResult)
+				lock (mPropertyLock)
 				{
 					result = _mTreasureFindResult;
 				}
@@ -638,9 +638,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mTreasureFindResult)
+				lock (mPropertyLock)
 				{
-					_mTreasureFindResult = mTreasureFindResult;
+					_mTreasureFindResult = value;
 				}
 			}
 		}
@@ -649,7 +649,7 @@ namespace InterMsg
 			get
 			{
 				List<object> result;
-				lock (_mTreasureFindNews)
+				lock (mPropertyLock)
 				{
 					result = _mTreasureFindNews;
 				}
@@ -657,9 +657,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mTreasureFindNews)
+				lock (mPropertyLock)
 				{
-					_mTreasureFindNews = mTreasureFindNews;
+					_mTreasureFindNews = value;
 				}
 			}
 		}
@@ -669,7 +669,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<string, InterGuild> result;
-				lock (_mGuildList)
+				lock (mPropertyLock)
 				{
 					result = _mGuildList;
 				}
@@ -677,9 +677,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mGuildList)
+				lock (mPropertyLock)
 				{
-					_mGuildList = mGuildList;
+					_mGuildList = value;
 				}
 			}
 		}
@@ -688,7 +688,7 @@ namespace InterMsg
 			get
 			{
 				InterGhost result;
-				lock (_mVcoinShopNpc)
+				lock (mPropertyLock)
 				{
 					result = _mVcoinShopNpc;
 				}
@@ -696,9 +696,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mVcoinShopNpc)
+				lock (mPropertyLock)
 				{
-					_mVcoinShopNpc = mVcoinShopNpc;
+					_mVcoinShopNpc = value;
 				}
 			}
 		}
@@ -707,7 +707,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<string, List<string>> result;
-				lock (_mMiniMapConn)
+				lock (mPropertyLock)
 				{
 					result = _mMiniMapConn;
 				}
@@ -715,9 +715,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mMiniMapConn)
+				lock (mPropertyLock)
 				{
-					_mMiniMapConn = mMiniMapConn;
+					_mMiniMapConn = value;
 				}
 			}
 		}
@@ -726,7 +726,7 @@ namespace InterMsg
 			get
 			{
 				List<object> result;
-				lock (_mChatHistroy)
+				lock (mPropertyLock)
 				{
 					result = _mChatHistroy;
 				}
@@ -734,9 +734,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mChatHistroy)
+				lock (mPropertyLock)
 				{
-					_mChatHistroy = mChatHistroy;
+					_mChatHistroy = value;
 				}
 			}
 		}
@@ -745,7 +745,7 @@ namespace InterMsg
 			get
 			{
 				List<Dictionary<object, object>> result;
-				lock (_mChartData)
+				lock (mPropertyLock)
 				{
 					result = _mChartData;
 				}
@@ -753,9 +753,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mChartData)
+				lock (mPropertyLock)
 				{
-					_mChartData = mChartData;
+					_mChartData = value;
 				}
 			}
 		}
@@ -765,7 +765,7 @@ namespace InterMsg
 			get
 			{
 				List<object> result;
-				lock (_mConsignBuyData)
+				lock (mPropertyLock)
 				{
 					result = _mConsignBuyData;
 				}
@@ -773,9 +773,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mConsignBuyData)
+				lock (mPropertyLock)
 				{
-					_mConsignBuyData = mConsignBuyData;
+					_mConsignBuyData = value;
 				}
 			}
 		}
@@ -784,7 +784,7 @@ namespace InterMsg
 			get
 			{
 				Dictionary<object, object> result;
-				lock (_mHuntLifeDesp)
+				lock (mPropertyLock)
 				{
 					result = _mHuntLifeDesp;
 				}
@@ -792,9 +792,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mHuntLifeDesp)
+				lock (mPropertyLock)
 				{
-					_mHuntLifeDesp = mHuntLifeDesp;
+					_mHuntLifeDesp = value;
 				}
 			}
 		}
@@ -803,7 +803,7 @@ namespace InterMsg
 			get
 			{
 				List<object> result;
-				lock (_mHuntData)
+				lock (mPropertyLock)
 				{
 					result = _mHuntData;
 				}
@@ -811,9 +811,9 @@ namespace InterMsg
 			}
 			set
 			{
-				lock (_mHuntData)
+				lock (mPropertyLock)
 				{
-					_mHuntData = mHuntData;
+					_mHuntData = value;
 				}
 			}
 		}
@@ -836,6 +836,62 @@ namespace InterMsg
 		private IPAddress[] ipAddressArray;//由域名解析的IP地址数组
 		private int port;
 		private bool isDomainName = false;
+		//属性的锁,属性的值可以是null,所以不锁值本身
+		private readonly object mPropertyLock = new object();
+		private string _mGuildCondition = "";
+		private string _mRegURL = "";
+		private string _mLoginURL = "";
+		private string _mPayURL = "";
+		private string _mWebhomeURL = "";
+		private string _mBBSURL = "";
+		private string _mDownloadURL = "";
+		private string _mKefuURL = "";
+		private string _mFangchmURL = "";
+		private string _mInfoItemExchangeMsg = "";
+		private string _mBlackBoardTitle = "";
+		private string _mBlackBoardMsg = "";
+		private string _mResPath = "";
+		private List<InterChar> _mCharList = new List<InterChar>();
+		private InterCharacter _mMainCharacter = new InterCharacter();
+		private List<int> _mStrongData = new List<int>();
+		private Dictionary<object, InterMountDef> _mMountDesp = new Dictionary<object, InterMountDef>();
+		private Dictionary<string, object> _mEnable_Window = new Dictionary<string, object>();
+		private Dictionary<object, object> _mCountDownTime = new Dictionary<object, object>();
+		private Dictionary<object, object> _mGemList = new Dictionary<object, object>();
+		private Dictionary<object, object> _mEquipWindow = new Dictionary<object, object>();
+		private Dictionary<int, Dictionary<int, InterEquipWindow>> _mTargetEquipWindow = new Dictionary<int, Dictionary<int, InterEquipWindow>>();
+		private Dictionary<object, object> _mSkillDesp = new Dictionary<object, object>();
+		private Dictionary<int, object> _mSuitSetDesp = new Dictionary<int, object>();
+		private Dictionary<object, object> _mVcoinShopItemList = new Dictionary<object, object>();
+		private List<object> _mTreasureList = new List<object>();
+		private List<object> _mTreasureRecentList = new List<object>();
+		private List<object> _mTreasureFindResult = new List<object>();
+		private List<object> _mTreasureFindNews = new List<object>();
+		private Dictionary<string, InterGuild> _mGuildList = new Dictionary<string, InterGuild>();
+		private InterGhost _mVcoinShopNpc = null;
+		private Dictionary<string, List<string>> _mMiniMapConn = new Dictionary<string, List<string>>();
+		private List<object> _mChatHistroy = new List<object>();
+		private List<Dictionary<object, object>> _mChartData = new List<Dictionary<object, object>>();
+		private List<object> _mConsignBuyData = new List<object>();
+		private Dictionary<object, object> _mHuntLifeDesp = new Dictionary<object, object>();
+		private List<object> _mHuntData = new List<object>();
+		//当前地图,DestroyTheEnd后为null
+		public InterMap mMap = new InterMap();
+		//物品类型id -> 物品定义
+		public Dictionary<int, InterItemDef> mItemDesp2 = new Dictionary<int, InterItemDef>();
+		//接收缓冲区,只存放还没处理完的字节
+		private ByteArray mMsg = new ByteArray();
+		//发送时每个字节经过mDict,接收时经过mDict2
+		private int[] mDict = new int[256];
+		private int[] mDict2 = new int[256];
+		//接收线程运行标志,DestroyTheEnd清除
+		private volatile bool threadRecflag = true;
+		//当前尝试的域名解析地址下标
+		private int ipIndex = -1;
+		//命令id -> 处理函数
+		private Dictionary<int, Action<ByteArray>> mHandlers = new Dictionary<int, Action<ByteArray>>();
+		private readonly object mSendLock = new object();
+		private readonly object mDelayLock = new object();
 
 		//将毫秒作为唯一ID时钟
 		private uint getcurtime()
@@ -853,6 +909,8 @@ namespace InterMsg
 		public void TheInit(string server, int port)
 		{
 			this.isDomainName = false;
+			// A client torn down by DestroyTheEnd gets its buffer, map and receive flag back here.
+			resetSession();
 			// The message buffer uses little-endian order, matching the ByteArray built in
 			// Authenticate.
 			mMsg.endian = Endian.LITTLE_ENDIAN;
@@ -870,6 +928,7 @@ namespace InterMsg
 		public void TheInit(string server, int port, IPAddress[] candidateArray)
 		{
 			this.isDomainName = true;
+			resetSession();
 			mMsg.endian = Endian.LITTLE_ENDIAN;
 			//域名解析
 			try
@@ -945,6 +1004,13 @@ namespace InterMsg
 				mBeautyTimer.Elapsed -= SpringBeauty;
 				mBeautyTimer = null;
 
+				if (mRunResDelayTimer != null)
+				{
+					mRunResDelayTimer.Stop();
+					mRunResDelayTimer.Elapsed -= processMoveCheckTimer;
+					mRunResDelayTimer = null;
+				}
+
 				mMainCharacter = null;
 
 				mMap = null;
@@ -974,6 +1040,19 @@ namespace InterMsg
 				// connect being completed is always the one that started it.
 				Socket mSock = (Socket)asyncConnect.AsyncState;
 				mSock.EndConnect(asyncConnect);
+				// The tables are filled before the receive thread starts, since it decodes with mDict2.
+				// The two tables are built as a pair. mDict shifts each byte value up by 50,
+				// wrapping at 256, and mDict2 is its inverse. For example, mDict[210] = (210 + 50)
+				// % 256 = 4, so mDict2[4] = 210. The second loop depends on the first having
+				// filled all 256 entries.
+				for (int i = 0; i < 256; i++)
+				{
+					mDict[i] = (int)((i + 50) % 256);
+				}
+				for (int i = 0; i < 256; i++)
+				{
+					mDict2[mDict[i]] = i;
+				}
 				// The receive thread and the timers are created only after EndConnect succeeds. If
 				// EndConnect throws, none of them exist.
 				thread = new System.Threading.Thread(new ThreadStart(processRecv));
@@ -987,20 +1066,9 @@ namespace InterMsg
 				mBeautyTimer.Elapsed += SpringBeauty;
 				mDelayTimer = new System.Timers.Timer(20);
 				mDelayTimer.Elapsed += processDelayTimerSafe;
+				mPingTime = getcurtime();
 				mDelayTimer.Start();
 
-				// The two tables are built as a pair. mDict shifts each byte value up by 50,
-				// wrapping at 256, and mDict2 is its inverse. For example, mDict[210] = (210 + 50)
-				// % 256 = 4, so mDict2[4] = 210. The second loop depends on the first having
-				// filled all 256 entries.
-				for (int i = 0; i < 256; i++)
-				{
-					mDict[i] = (int)((i + 50) % 256);
-				}
-				for (int i = 0; i < 256; i++)
-				{
-					mDict2[mDict[i]] = i;
-				}
 				// Connect success is reported with 0 only after the receive thread, the timers and
 				// the byte tables are all in place.
 				InterClientEvent.Call_NOTIFY_CONNECT(0);
@@ -1057,6 +1125,619 @@ namespace InterMsg
 		{
 			ByteArray ba = BuildBA(15136);
 			SendMsg(ba);
+		}
+
+		public InterClient()
+		{
+			startdt = DateTime.Now.ToLocalTime();
+			//缺省每30秒发一次Ping(刷新票据)
+			mPingTick = 30000;
+			registerHandlers();
+		}
+
+		/// <summary>
+		/// Brings back what DestroyTheEnd drops (receive buffer, map, main character) and clears the
+		/// framing state and the receive flag for a new connection.
+		/// </summary>
+		private void resetSession()
+		{
+			if (mMsg == null)
+			{
+				mMsg = new ByteArray();
+			}
+			mMsg.Clear();
+			if (mMap == null)
+			{
+				mMap = new InterMap();
+			}
+			if (mMainCharacter == null)
+			{
+				mMainCharacter = new InterCharacter();
+			}
+			mMsgLengthReaded = false;
+			mMsgLength = -1;
+			mLastCommand = 0;
+			threadRecflag = true;
+		}
+
+		/// <summary>
+		/// Every server message the client decodes, by command id (see InterMsgIds).
+		/// </summary>
+		private void registerHandlers()
+		{
+			mHandlers[InterMsgIds.NOTIFY_ACH_SYS_ATTRIB] = netNotifyAchSysAttrib;
+			mHandlers[InterMsgIds.NOTIFY_ACHIEVE_CHANGE] = netNotifyAchieveChange;
+			mHandlers[InterMsgIds.NOTIFY_TITLE_USED] = netNotifyTitleUsed;
+			mHandlers[InterMsgIds.NOTIFY_TITLE_CHANGE] = netNotifyTitleChange;
+			mHandlers[InterMsgIds.NOTIFY_TITLE_SYS_ATTRIBUTE_CHANGE] = netNotifyTitleSysAttributeChange;
+			mHandlers[InterMsgIds.NOTIFY_HP_CHANGE] = netNotifyHPChange;
+			mHandlers[InterMsgIds.NOTIFY_MAP_MEET] = netNotifyMapMeet;
+			mHandlers[InterMsgIds.NOTIFY_VIP_INFO] = netNotifyVipInfo;
+			mHandlers[InterMsgIds.NOTIFY_VIP_DRAW_STATUS] = netNotifyVipDrawStatus;
+			mHandlers[InterMsgIds.NOTIFY_IF_VIP] = netNotifyIfVip;
+			mHandlers[InterMsgIds.NOTIFY_HAVE_NO_VIP_PROPS] = netNotifyHaveNoVipProps;
+			mHandlers[InterMsgIds.NOTIFY_GOTO_END] = netNotifyGotoEnd;
+			mHandlers[InterMsgIds.NOTIFY_FREE_DIRECT_FLY] = netNotifyFreeDirectFly;
+			mHandlers[InterMsgIds.NOTIFY_LIST_TALK_LIST] = netNotifyListTalkList;
+			mHandlers[InterMsgIds.NOTIFY_LIST_TALK_CONTENT] = netNotifyListTalkContent;
+			mHandlers[InterMsgIds.NOTIFY_LIST_TALK_TITLE] = netNotifyListTalkTitle;
+			mHandlers[InterMsgIds.NOTIFY_GUI_SHOW_MERGE_EQUIP] = netNotifyGuiShowMergeEquip;
+			mHandlers[InterMsgIds.NOTIFY_HIGH_FOCUS] = netNotifyHighFocus;
+			mHandlers[InterMsgIds.RES_PROTECT_ITEM] = netResProtectItem;
+			mHandlers[InterMsgIds.NOTIFY_ITEM_PLUS_DESP] = netNotifyItemPlusDesp;
+			mHandlers[InterMsgIds.NOTIFY_TREASURES_LIST] = netNotifyTreasuresList;
+			mHandlers[InterMsgIds.NOTIFY_BLACK_BOARD] = netNotifyBlackBoard;
+			mHandlers[InterMsgIds.NOTIFY_FRIEND_CHANGE] = netNotifyFriendChange;
+			mHandlers[InterMsgIds.NOTIFY_FRIEND_FRESH] = netNotifyFriendFresh;
+			mHandlers[InterMsgIds.NOTIFY_GUI_OPEN_PANEL] = netNotifyGuiOpenPanel;
+			mHandlers[InterMsgIds.RES_MAP_CHAT] = netResMapChat;
+			mHandlers[InterMsgIds.RES_PRIVATE_CHAT] = netResPrivateChat;
+			mHandlers[InterMsgIds.RES_GROUP_CHAT] = netResGroupChat;
+			mHandlers[InterMsgIds.RES_GUILD_CHAT] = netResGuildChat;
+			mHandlers[InterMsgIds.RES_NORMAL_CHAT] = netResNormalChat;
+			mHandlers[InterMsgIds.RES_UPGRADE_NO_GOLD] = netResUpgradeNoGold;
+			mHandlers[InterMsgIds.RES_WORLD_CHAT] = netResWorldChat;
+			mHandlers[InterMsgIds.RES_HORN_CHAT] = netResHornChat;
+			mHandlers[InterMsgIds.NOTIFY_PROSPERITY_CHANGE] = netNotifyProsperityChange;
+			mHandlers[InterMsgIds.RES_INFO_ITEM_EXCHANGE] = netResInfoItemExchange;
+			mHandlers[InterMsgIds.RES_ITEM_EXCHANGE] = netResItemExchange;
+			mHandlers[InterMsgIds.RES_GET_CHART_INFO] = netResGetChartInfo;
+			mHandlers[InterMsgIds.RES_ITEM_DESP] = netResItemDesp;
+			mHandlers[InterMsgIds.NOTIFY_SUIT_SET_DESP] = netNotifySuitSetDesp;
+			mHandlers[InterMsgIds.NOTIFY_EQUIP_WINDOW] = netNotifyEquipWindow;
+			mHandlers[InterMsgIds.NOTIFY_TARGET_EQUIP_WINDOW] = netNotifyTargetEquipWindow;
+			mHandlers[InterMsgIds.NOTIFY_STRENGTHEN_DESP] = netNotifyStrengthenDesp;
+		}
+
+		//新建一条消息,先写命令id
+		private ByteArray BuildBA(int command)
+		{
+			ByteArray ba = new ByteArray();
+			ba.endian = Endian.LITTLE_ENDIAN;
+			ba.writeShort(command);
+			return ba;
+		}
+
+		/// <summary>
+		/// Sends [int length][command and body], length being the byte count after the header, with
+		/// every byte passed through mDict. Callers on any thread are serialised by the lock.
+		/// </summary>
+		private void SendMsg(ByteArray ba)
+		{
+			byte[] body = ba.ToArray();
+			ByteArray frame = new ByteArray();
+			frame.endian = Endian.LITTLE_ENDIAN;
+			frame.writeInt(body.Length);
+			frame.writeBytes(body, 0, body.Length);
+			byte[] data = frame.ToArray();
+			lock (mSendLock)
+			{
+				for (int i = 0; i < data.Length; i++)
+				{
+					data[i] = (byte)mDict[data[i]];
+				}
+				try
+				{
+					mSock.Send(data);
+				}
+				catch (Exception e)
+				{
+					InterClientEvent.debug("SendMsg failed: " + e.Message);
+				}
+			}
+		}
+
+		//字符串: ushort字节数 + UTF-8字节
+		private void writeString(ByteArray ba, string str)
+		{
+			byte[] bytes = System.Text.Encoding.UTF8.GetBytes(str == null ? "" : str);
+			ba.writeShort(bytes.Length);
+			ba.writeBytes(bytes, 0, bytes.Length);
+		}
+
+		private string readString(ByteArray ba)
+		{
+			int len = ba.readUnsignedShort();
+			return ba.readUTFBytes(len);
+		}
+
+		/// <summary>
+		/// Receive loop: waits at most 100 ms at a time so that DestroyTheEnd can stop it, decodes the
+		/// bytes through mDict2 into mMsg and hands every complete message to its handler. When the
+		/// server closes the connection the loop ends through Closed.
+		/// </summary>
+		private void processRecv()
+		{
+			byte[] buf = new byte[8192];
+			while (threadRecflag)
+			{
+				int n;
+				try
+				{
+					if (!mSock.Poll(100000, SelectMode.SelectRead))
+					{
+						continue;
+					}
+					n = mSock.Receive(buf);
+				}
+				catch (Exception e)
+				{
+					InterClientEvent.debug("processRecv: " + e.Message);
+					n = 0;
+				}
+				if (n <= 0)
+				{
+					if (threadRecflag)
+					{
+						this.Closed();
+					}
+					break;
+				}
+				for (int i = 0; i < n; i++)
+				{
+					buf[i] = (byte)mDict2[buf[i]];
+				}
+				mMsg.position = mMsg.length;
+				mMsg.writeBytes(buf, 0, n);
+				mMsg.position = 0;
+				while (true)
+				{
+					if (!mMsgLengthReaded)
+					{
+						if (mMsg.bytesAvailable < 4)
+						{
+							break;
+						}
+						mMsgLength = mMsg.readInt();
+						mMsgLengthReaded = true;
+					}
+					if (mMsg.bytesAvailable < mMsgLength)
+					{
+						break;
+					}
+					byte[] body = mMsg.readBytes(mMsgLength);
+					mMsgLengthReaded = false;
+					mMsgLength = -1;
+					if (body.Length < 2)
+					{
+						continue;
+					}
+					ByteArray msg = new ByteArray(body);
+					msg.endian = Endian.LITTLE_ENDIAN;
+					mLastCommand = msg.readUnsignedShort();
+					Action<ByteArray> handler;
+					if (!mHandlers.TryGetValue(mLastCommand, out handler))
+					{
+						InterClientEvent.debug("processRecv: no handler for command " + mLastCommand);
+						continue;
+					}
+					try
+					{
+						handler(msg);
+					}
+					catch (Exception e)
+					{
+						InterClientEvent.debug("processRecv: command " + mLastCommand + " failed: " + e);
+					}
+				}
+				// Only the bytes of an unfinished message stay in the buffer.
+				byte[] rest = mMsg.readBytes(mMsg.bytesAvailable);
+				mMsg.Clear();
+				mMsg.writeBytes(rest, 0, rest.Length);
+			}
+		}
+
+		/// <summary>
+		/// Closes the socket. A close that DestroyTheEnd did not ask for (the receive flag still set)
+		/// is a lost connection and is reported with NOTIFY_DISCONNECT.
+		/// </summary>
+		private void Closed()
+		{
+			bool lost = threadRecflag;
+			threadRecflag = false;
+			Socket sock = mSock;
+			if (sock != null)
+			{
+				try
+				{
+					sock.Shutdown(SocketShutdown.Both);
+				}
+				catch (Exception e)
+				{
+					InterClientEvent.debug("Closed: " + e.Message);
+				}
+				sock.Close();
+			}
+			if (lost)
+			{
+				InterClientEvent.Call_NOTIFY_DISCONNECT(null);
+			}
+		}
+
+		/// <summary>
+		/// 20 ms tick: sends the ping (a ticket refresh) every mPingTick ms. A tick that finds the
+		/// previous one still running is skipped.
+		/// </summary>
+		private void processDelayTimerSafe(System.Object source, ElapsedEventArgs e)
+		{
+			if (!Monitor.TryEnter(mDelayLock))
+			{
+				return;
+			}
+			try
+			{
+				uint now = getcurtime();
+				if (threadRecflag && mPingTick > 0 && now - mPingTime >= mPingTick)
+				{
+					mPingTime = now;
+					UpdateTicket();
+				}
+			}
+			finally
+			{
+				Monitor.Exit(mDelayLock);
+			}
+		}
+
+		/// <summary>
+		/// 1 s tick: shows the beauty NPC (mBeautySrcId) again while it is on the map, and stops once
+		/// it has left.
+		/// </summary>
+		private void SpringBeauty(System.Object source, ElapsedEventArgs e)
+		{
+			InterMap map = mMap;
+			if (map == null || mBeautySrcId == 0)
+			{
+				return;
+			}
+			InterGhost ig;
+			lock (map.mGhosts)
+			{
+				map.mGhosts.TryGetValue(mBeautySrcId.ToString(), out ig);
+			}
+			if (ig == null)
+			{
+				mBeautySrcId = 0;
+				return;
+			}
+			InterClientEvent.Call_MAP_MEET(ig);
+		}
+
+		//服务器返回结果:成功
+		public const int SUCCESS = 0;
+		//发出移动请求后等待服务器回应的毫秒数
+		private const int MOVE_CHECK_TIME = 2000;
+
+		//扩充仓库格子
+		public void AddDepotSlot(int num)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.ADD_DEPOT_SLOT);
+			ba.writeInt(num);
+			SendMsg(ba);
+		}
+
+		//使用背包物品
+		public void BagUseItem(int pos, int type_id, int number)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.BAG_USE_ITEM);
+			ba.writeInt(pos);
+			ba.writeInt(type_id);
+			ba.writeInt(number);
+			SendMsg(ba);
+		}
+
+		//关闭交易
+		public void CloseTrade()
+		{
+			ByteArray ba = BuildBA(InterMsgIds.CLOSE_TRADE);
+			SendMsg(ba);
+		}
+
+		//摧毁物品
+		public void DestoryItem(int pos, int type_id)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.DESTORY_ITEM);
+			ba.writeInt(pos);
+			ba.writeInt(type_id);
+			SendMsg(ba);
+		}
+
+		//拆分物品
+		public void DivideItem(int pos, int number)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.DIVIDE_ITEM);
+			ba.writeInt(pos);
+			ba.writeInt(number);
+			SendMsg(ba);
+		}
+
+		//丢弃物品
+		public void DropItem(int pos, int type_id)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.DROP_ITEM);
+			ba.writeInt(pos);
+			ba.writeInt(type_id);
+			SendMsg(ba);
+		}
+
+		//快速组队
+		public void FastTeam(string name)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.FAST_TEAM);
+			this.writeString(ba, name);
+			SendMsg(ba);
+		}
+
+		//刷新元宝
+		public void FreshVcoin()
+		{
+			ByteArray ba = BuildBA(InterMsgIds.FRESH_VCOIN);
+			SendMsg(ba);
+		}
+
+		//好友变更:名字,操作
+		public void FriendChange(string name, int title)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.FRIEND_CHANGE);
+			this.writeString(ba, name);
+			ba.writeInt(title);
+			SendMsg(ba);
+		}
+
+		//请求物品定义,回应填入mItemDesp2
+		public void GetItemDesp(int type_id, string param)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.GET_ITEM_DESP);
+			ba.writeInt(type_id);
+			this.writeString(ba, param);
+			SendMsg(ba);
+		}
+
+		//请求VIP信息
+		public void GetVipinfo(int vip)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.GET_VIP_INFO);
+			ba.writeInt(vip);
+			SendMsg(ba);
+		}
+
+		//行会商店购买
+		public void GuildBuy(int shop, int pos, int number)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.GUILD_BUY);
+			ba.writeInt(shop);
+			ba.writeInt(pos);
+			ba.writeInt(number);
+			SendMsg(ba);
+		}
+
+		//图标对话:窗口名,参数,消息
+		public void IconTalk(string window, string param, string msg)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.ICON_TALK);
+			this.writeString(ba, window);
+			this.writeString(ba, param);
+			this.writeString(ba, msg);
+			SendMsg(ba);
+		}
+
+		//交换物品位置
+		public void ItemPositionExchange(int from, int to)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.ITEM_POSITION_EXCHANGE);
+			ba.writeInt(from);
+			ba.writeInt(to);
+			SendMsg(ba);
+		}
+
+		//Npc商店购买
+		public void NpcBuy(uint shop_id, int page, int pos, int good_id, int type_id, int number)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.NPC_BUY);
+			ba.writeUnsignedInt(shop_id);
+			ba.writeInt(page);
+			ba.writeInt(pos);
+			ba.writeInt(good_id);
+			ba.writeInt(type_id);
+			ba.writeInt(number);
+			SendMsg(ba);
+		}
+
+		//Npc修理
+		public void NpcRepair(uint shop_id, int pos, int type_id, int flags)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.NPC_REPAIR);
+			ba.writeUnsignedInt(shop_id);
+			ba.writeInt(pos);
+			ba.writeInt(type_id);
+			ba.writeInt(flags);
+			SendMsg(ba);
+		}
+
+		//Npc对话
+		public void NpcTalk(int npc_id, string msg)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.NPC_TALK);
+			ba.writeInt(npc_id);
+			this.writeString(ba, msg);
+			SendMsg(ba);
+		}
+
+		//打开邮件
+		public void OpenMail()
+		{
+			ByteArray ba = BuildBA(InterMsgIds.OPEN_MAIL);
+			SendMsg(ba);
+		}
+
+		//拾取地上的物品
+		public void PickUp(uint id)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.PICK_UP);
+			ba.writeUnsignedInt(id);
+			SendMsg(ba);
+		}
+
+		//复活:方式,使用的道具
+		public void Relive(int relive_type, int item_type)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.RELIVE);
+			ba.writeInt(relive_type);
+			ba.writeInt(item_type);
+			SendMsg(ba);
+		}
+
+		//领取成就奖励
+		public void ReqAchGift(int ach_id)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.REQ_ACH_GIFT);
+			ba.writeInt(ach_id);
+			SendMsg(ba);
+		}
+
+		//请求行会商店
+		public void ReqGuildShop(int page)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.REQ_GUILD_SHOP);
+			ba.writeInt(page);
+			SendMsg(ba);
+		}
+
+		//称号操作:1穿戴,0卸下
+		public void ReqOperatorTitle(int title_id, int op)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.REQ_OPERATOR_TITLE);
+			ba.writeInt(title_id);
+			ba.writeInt(op);
+			SendMsg(ba);
+		}
+
+		//购买VIP
+		public void ReqToBuyVip(int type)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.REQ_TO_BUY_VIP);
+			ba.writeInt(type);
+			SendMsg(ba);
+		}
+
+		//执行服务器脚本事件
+		public void ServerScript(string script)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.SERVER_SCRIPT);
+			this.writeString(ba, script);
+			SendMsg(ba);
+		}
+
+		//整理物品
+		public void SortItem(int mode)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.SORT_ITEM);
+			ba.writeInt(mode);
+			SendMsg(ba);
+		}
+
+		//卸下装备
+		public void UndressItem(int pos)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.UNDRESS_ITEM);
+			ba.writeInt(pos);
+			SendMsg(ba);
+		}
+
+		//防沉迷:姓名,身份证号,是否未成年(1是,0否)
+		public void UpdateChinaLimit(string name, string id_card, bool is_child)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.UPDATE_CHINA_LIMIT);
+			this.writeString(ba, name);
+			this.writeString(ba, id_card);
+			ba.writeInt(is_child ? 1 : 0);
+			SendMsg(ba);
+		}
+
+		//元宝商城列表:类型,页
+		public void VcoinShopList(int list_type, int page)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.VCOIN_SHOP_LIST);
+			ba.writeInt(list_type);
+			ba.writeInt(page);
+			SendMsg(ba);
+		}
+
+		/// <summary>
+		/// Walk one cell from (x, y) in direction dir. The step count goes up with each move and is
+		/// sent with it; the server echoes it in the run result, which GameMsgReceive compares with
+		/// mMoveStep.
+		/// </summary>
+		public void Walk(int dir, int x, int y)
+		{
+			this.mMoveStep++;
+			ByteArray ba = BuildBA(InterMsgIds.WALK);
+			ba.writeInt(dir);
+			ba.writeInt(x);
+			ba.writeInt(y);
+			ba.writeInt(this.mMoveStep);
+			SendMsg(ba);
+			startMoveCheck();
+		}
+
+		//跑步,同Walk
+		public void Run(int dir, int x, int y)
+		{
+			this.mMoveStep++;
+			ByteArray ba = BuildBA(InterMsgIds.RUN);
+			ba.writeInt(dir);
+			ba.writeInt(x);
+			ba.writeInt(y);
+			ba.writeInt(this.mMoveStep);
+			SendMsg(ba);
+			startMoveCheck();
+		}
+
+		//原地转向
+		public void Turn(int dir)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.TURN);
+			ba.writeInt(dir);
+			SendMsg(ba);
+		}
+
+		/// <summary>
+		/// Arms the one-shot move check from the first move that is not yet answered; later moves do
+		/// not push it back. The handler of the run result stops it once mMoveStepRes reaches mMoveStep,
+		/// otherwise processMoveCheckTimer reports the timeout.
+		/// </summary>
+		private void startMoveCheck()
+		{
+			if (mRunResDelayTimer == null)
+			{
+				mRunResDelayTimer = new System.Timers.Timer(MOVE_CHECK_TIME);
+				mRunResDelayTimer.AutoReset = false;
+				mRunResDelayTimer.Elapsed += processMoveCheckTimer;
+			}
+			if (!mRunResDelayTimer.Enabled)
+			{
+				mRunResDelayTimer.Start();
+			}
 		}
 
 	}

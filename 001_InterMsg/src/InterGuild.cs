@@ -1,0 +1,9 @@
+namespace InterMsg
+{
+	/// <summary>
+	/// A guild in the guild list.
+	/// </summary>
+	public class InterGuild
+	{
+	}
+}

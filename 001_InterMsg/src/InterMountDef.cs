@@ -1,0 +1,9 @@
+namespace InterMsg
+{
+	/// <summary>
+	/// The definition of a mount type.
+	/// </summary>
+	public class InterMountDef
+	{
+	}
+}
