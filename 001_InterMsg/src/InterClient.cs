@@ -1446,6 +1446,19 @@ namespace InterMsg
 			SendMsg(ba);
 		}
 
+		//分解装备: 物品所在的区域(0背包,1仓库,2和3宝藏)和它们在区域里的格子
+		public void BreakDownItem(int area, int[] cells)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.BREAK_DOWN_ITEM);
+			ba.writeInt(area);
+			ba.writeInt(cells.Length);
+			foreach (int cell in cells)
+			{
+				ba.writeInt(cell);
+			}
+			SendMsg(ba);
+		}
+
 		//关闭交易
 		public void CloseTrade()
 		{

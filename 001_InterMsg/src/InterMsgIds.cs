@@ -41,6 +41,7 @@ namespace InterMsg
 		public const int WALK = 30749;
 		public const int RUN = 30750;
 		public const int TURN = 30751;
+		public const int BREAK_DOWN_ITEM = 30752;
 
 		//服务器消息
 		public const int NOTIFY_TITLE_USED = 6404;
@@ -80,6 +81,8 @@ namespace InterMsg
 		public const int NOTIFY_PROSPERITY_CHANGE = 28701;
 		public const int RES_INFO_ITEM_EXCHANGE = 28702;
 		public const int RES_ITEM_EXCHANGE = 28703;
+		//窗口事件(IconTalk的回应),也是InterMsgType.GameEventMsg的值
+		public const int NOTIFY_GAME_EVENT = 28704;
 		//物品提示用的定义
 		public const int RES_ITEM_DESP = 28737;
 		public const int NOTIFY_SUIT_SET_DESP = 28738;

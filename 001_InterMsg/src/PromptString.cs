@@ -41,6 +41,9 @@ namespace InterMsg
 		public static string cItemTipVampire = "吸血";
 		public static string cItemTipVampireTrigger = "吸血几率";
 
+		//死亡时本地图自动复活的提示
+		public static string cRecverAutoRelive = "本地图死亡后将自动复活";
+
 		//样式key -> 颜色(RRGGBB)
 		public static Dictionary<string, string> mTipsColor = new Dictionary<string, string>();
 

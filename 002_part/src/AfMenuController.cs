@@ -200,7 +200,7 @@ public class AfMenuController : MonoBehaviour
             scroll.verticalScrollBar = bar;
             bar.value = 0f;
             bar.barSize = 0.08136f;
-            bar.Velvovan_IsChange = true;
+            bar.Karl_IsChange = true;
             foreach (GameObject go in _itemList)
             {
                 // Without this, a drag that starts on a button would not scroll the panel.

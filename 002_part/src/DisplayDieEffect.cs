@@ -19,9 +19,8 @@ public class DisplayDieEffect:MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{       
-		// The loader is shared across all death effects; if it is still null here, this instance
-		// never picks up the one Init starts and stays blank until the target leaves the DIE
-		// state.
+		// The loader is shared across all death effects; if it is still null here, Init starts it
+		// and this instance takes it too.
 		mAnim = DisplayMap.mMonsterDieAnimLoader;
 		Init ();//初始化图片
 		mTarget.mTextName.text = string.Empty;//文字清空
@@ -33,7 +32,7 @@ public class DisplayDieEffect:MonoBehaviour
     {
         if (mAnim == null)//加载图片
         {
-            DisplayMap.mMonsterDieAnimLoader = DisplayMap.mAnimLoader.LoadAnim("e/10001/1", true, false);
+            mAnim = DisplayMap.mMonsterDieAnimLoader = DisplayMap.mAnimLoader.LoadAnim("e/10001/1", true, false);
         }
     }
 	// Update is called once per frame

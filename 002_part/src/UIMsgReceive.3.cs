@@ -608,7 +608,7 @@ public partial class UIMsgReceive : MonoBehaviour {
     }
 
     #region 桌面登录界面
-    void OpenLoginUI(int id, object param)
+    void OpenLoginUI(int id, object param = null)
     {
         // The close message is sent before the early return, so it goes out even when the login
         // panel blocks loading.

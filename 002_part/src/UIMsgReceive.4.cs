@@ -13,7 +13,7 @@ public partial class UIMsgReceive : MonoBehaviour
 {
 
 	//完成载入ASSETBUNDLE
-    public void loadAssetBundle(string objname, LoadCallback cbfunc, object param)
+    public void loadAssetBundle(string objname, LoadCallback cbfunc, object param = null)
     {
         // Opening a new panel first pushes out the current secondary panel; the centre panel with
         // this exact name is exempt, so it can be loaded over an open panel without closing it.
@@ -190,7 +190,7 @@ public partial class UIMsgReceive : MonoBehaviour
         {
             SellPanel = (Instantiate(retVal as Object)) as GameObject;
             Global.UIOpenSound();
-            SellPanel.transform.parent = BGController.transform;
+            SellPanel.transform.parent = _BGController.transform;
             SellPanel.transform.localScale = Vector3.one;
             SellPanel.transform.localPosition = Vector3.zero;
             JiaZai.SetActive(false);
@@ -214,7 +214,7 @@ public partial class UIMsgReceive : MonoBehaviour
         {
             TransactionPanel = (Instantiate(retVal as Object)) as GameObject;
             Global.UIOpenSound();
-            TransactionPanel.transform.parent = BGController.transform;
+            TransactionPanel.transform.parent = _BGController.transform;
             TransactionPanel.transform.localScale = Vector3.one;
             TransactionPanel.transform.localPosition = Vector3.zero;
             JiaZai.SetActive(false);
@@ -754,14 +754,14 @@ public partial class UIMsgReceive : MonoBehaviour
         PlayDengLuSound();
 
          //assign object
-        mCharacterPanel = CharPanel.GetComponent<mCharacter>();
+        mCharacterPanel = CharPanel.GetComponent<mCharacter.CharacterPanel>();
 
         // param must be a boxed int: 0 opens creation, 1 opens selection, and any other value
         // leaves the type uninitialised.
         switch ((int)param)
         {
             case 0:
-                mCharacterPanel.InitType(mCharacter.CharPanelType.Creat);
+                mCharacterPanel.InitType(mCharacter.CharPanelType.Create);
                 break;
             case 1:
                 mCharacterPanel.InitType(mCharacter.CharPanelType.Select);

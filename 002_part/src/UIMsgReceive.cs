@@ -129,7 +129,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case UIMsgEumn.Add_FriendReq:
-			Global.mInterClient.FriendChange((string)msgparam.param, this.ITEMRECOMMENDPANEL);
+			Global.mInterClient.FriendChange((string)msgparam.param, ITEMRECOMMENDPANEL);
 			break;
 		case UIMsgEumn.Open_TeamPanel:
 		{
@@ -182,9 +182,9 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		}
 		case UIMsgEumn.SetExpName_Or_SetChangName:
-			if (this.DisplayMap.mTarget != null)
+			if (DisplayMap.mTarget != null)
 			{
-				this.DisplayMap.SetGhostName(Global.mInterClient.mMainCharacter, this.DisplayMap.mTarget);
+				DisplayMap.SetGhostName(Global.mInterClient.mMainCharacter, DisplayMap.mTarget);
 			}
 			break;
 		case UIMsgEumn.Open_OpgradePanel:
@@ -197,8 +197,8 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Open_Tips_Activity:
 			if (this.activityTipsPanel == null)
 			{
-				this.TipsPanelState = this.ACTIPS;
-				this.TipsNum.Add(this.ACTIPS);
+				this.TipsPanelState = ACTIPS;
+				this.TipsNum.Add(ACTIPS);
 				this.SetTipsPanel(msgparam.param);
 			}
 			break;
@@ -209,25 +209,25 @@ public partial class UIMsgReceive : MonoBehaviour
 				// throws on the cast.
 				flag = (bool)msgparam.param;
 			}
-			this.ClosePanel(this.ACTIPS, flag);
+			this.ClosePanel(ACTIPS, flag);
 			this._ChatMessage.isShowingActTip = false;
 			break;
 		case UIMsgEumn.Open_Tips_Activate:
 			if (this.activateTipsPanel == null)
 			{
-				this.TipsPanelState = this.AVATIPS;
-				this.TipsNum.Add(this.AVATIPS);
+				this.TipsPanelState = AVATIPS;
+				this.TipsNum.Add(AVATIPS);
 				this.SetTipsPanel(msgparam.param);
 			}
 			break;
 		case UIMsgEumn.Close_Tips_Activate:
-			this.ClosePanel(this.AVATIPS, flag);
+			this.ClosePanel(AVATIPS, flag);
 			break;
 		case UIMsgEumn.Open_Tips_Equip:
 			if (this.equipTipsPanel == null)
 			{
-				this.TipsPanelState = this.EQTIPS;
-				this.TipsNum.Add(this.EQTIPS);
+				this.TipsPanelState = EQTIPS;
+				this.TipsNum.Add(EQTIPS);
 				this.SetTipsPanel(msgparam.param);
 			}
 			else
@@ -236,21 +236,21 @@ public partial class UIMsgReceive : MonoBehaviour
 				// instead of creating a second panel.
 				EquipTips component = this.equipTipsPanel.GetComponent<EquipTips>();
 				component.ShowEquipTips(msgparam.param);
-				this.ClosePanel(this.EQTIPS, true);
+				this.ClosePanel(EQTIPS, true);
 			}
 			break;
 		case UIMsgEumn.Close_Tips_Equip:
-			this.ClosePanel(this.EQTIPS, flag);
+			this.ClosePanel(EQTIPS, flag);
 			break;
 		// Unlike the other tips there is no existence check, so each message calls SetTipsPanel
 		// again and adds another TSTIPS entry to TipsNum.
 		case UIMsgEumn.Open_Tips_Tips:
-			this.TipsPanelState = this.TSTIPS;
-			this.TipsNum.Add(this.TSTIPS);
+			this.TipsPanelState = TSTIPS;
+			this.TipsNum.Add(TSTIPS);
 			this.SetTipsPanel(msgparam.param);
 			break;
 		case UIMsgEumn.Close_Tips_Tips:
-			this.ClosePanel(this.TSTIPS, flag);
+			this.ClosePanel(TSTIPS, flag);
 			break;
 		case UIMsgEumn.Open_Tips_ChangItem:
 			// Change-item tips are suppressed while a special new-function tip is up, or while one
@@ -263,45 +263,45 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				return;
 			}
-			this.TipsPanelState = this.CITIPS;
-			this.TipsNum.Add(this.CITIPS);
+			this.TipsPanelState = CITIPS;
+			this.TipsNum.Add(CITIPS);
 			// This tip receives the whole msgparam, while the other tips receive msgparam.param.
 			this.SetTipsPanel(msgparam);
 			break;
 		case UIMsgEumn.Close_Tips_ChangItem:
-			this.ClosePanel(this.CITIPS, flag);
+			this.ClosePanel(CITIPS, flag);
 			break;
 		case UIMsgEumn.Open_Tips_VipAlert:
 			if (this.vipalertPanel == null)
 			{
-				this.TipsPanelState = this.VIPALERT;
-				this.TipsNum.Add(this.VIPALERT);
+				this.TipsPanelState = VIPALERT;
+				this.TipsNum.Add(VIPALERT);
 				this.SetTipsPanel(msgparam.param);
 			}
 			break;
 		case UIMsgEumn.Close_Tips_VipAlert:
-			this.ClosePanel(this.VIPALERT, flag);
+			this.ClosePanel(VIPALERT, flag);
 			break;
 		case UIMsgEumn.Open_Tips_HdTsMsg:
 			// Needs no guide panel and a current target. Any existing tip of this kind is closed
 			// first, so only the newest one shows.
-			if (this.GuidePanel != null || this.DisplayMap.mTarget == null)
+			if (this.GuidePanel != null || DisplayMap.mTarget == null)
 			{
 				return;
 			}
 			if (this.hdtsPanel != null)
 			{
-				this.ClosePanel(this.HDTSMSG, flag);
+				this.ClosePanel(HDTSMSG, flag);
 			}
-			this.TipsPanelState = this.HDTSMSG;
-			this.TipsNum.Add(this.HDTSMSG);
+			this.TipsPanelState = HDTSMSG;
+			this.TipsNum.Add(HDTSMSG);
 			this.SetTipsPanel(msgparam.param);
 			break;
 		case UIMsgEumn.Close_Tips_HdTsMsg:
-			this.ClosePanel(this.HDTSMSG, flag);
+			this.ClosePanel(HDTSMSG, flag);
 			break;
 		case UIMsgEumn.Close_Tips_ZhuangShengSucess:
-			this.ClosePanel(this.ZHUANSHENSUCESS, true);
+			this.ClosePanel(ZHUANSHENSUCESS, true);
 			break;
 		case UIMsgEumn.Fun_ActivityList:
 			// msgDirection selects the window: 0 and 1 each open one, and it is also passed on as
@@ -466,7 +466,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				this.taskPanel.transform.parent = this.Windows.transform;
 				this.taskPanel.transform.localScale = Vector3.one;
 				Global.UIOpenSound();
-				this.UIPanelState = this.TASKPANEL;
+				this.UIPanelState = TASKPANEL;
 				this.taskPanel.transform.localPosition = new Vector3(0f, 0f, 0f);
 				this.JiaZai.SetActive(false);
 			}
@@ -501,7 +501,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				FullShieldWindowMsg msgModel19 = new FullShieldWindowMsg("close", null, null);
 				InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 1, null);
 				this.uiToui(msgparam3);
-				this.UIPanelState = this.DIALOGPANEL;
+				this.UIPanelState = DIALOGPANEL;
 				this._dialogController.gameObject.SetActive(true);
 				// The data fed in is _xmlDataParse.mDialogHtml, not msgparam.param.
 				this._dialogController.StartInsertData(this._xmlDataParse.mDialogHtml);
@@ -510,7 +510,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				// Window dialogs need a current target. Without one the message is dropped before
 				// any panel is touched.
-				if (this.DisplayMap.mTarget == null)
+				if (DisplayMap.mTarget == null)
 				{
 					return;
 				}
@@ -518,7 +518,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				FullShieldWindowMsg msgModel20 = new FullShieldWindowMsg("close", null, null);
 				InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 1, null);
 				this.uiToui(msgparam3);
-				this.UIPanelState = this.DIALOGPANEL;
+				this.UIPanelState = DIALOGPANEL;
 				this._dialogControllerSpecial.gameObject.transform.localPosition = new Vector3(0f, 0f, -55f);
 				this._dialogControllerSpecial.gameObject.SetActive(true);
 				this._dialogControllerSpecial.StartLoad(msgparam.param as string);
@@ -561,7 +561,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				FullShieldWindowMsg msgModel23 = new FullShieldWindowMsg("close", null, null);
 				InterSource.Msgparam msgparam4 = new InterSource.Msgparam(1, 1, null);
 				this.uiToui(msgparam4);
-				this.UIPanelState = this.DIALOGPANEL;
+				this.UIPanelState = DIALOGPANEL;
 				this._dialogController.gameObject.SetActive(true);
 				this._dialogController.StartInsertData(this._xmlDataParse.mDialogHtml);
 			}
@@ -575,12 +575,12 @@ public partial class UIMsgReceive : MonoBehaviour
 				this._dialogController.CleanData();
 				this._dialogController.gameObject.SetActive(false);
 				this.UIPanelState = 0;
-				if (this.DisplayMap.mShowXunzhang && this._ChatMessage.ShowItemPanel != null)
+				if (DisplayMap.mShowXunzhang && this._ChatMessage.ShowItemPanel != null)
 				{
 					UnityEngine.Object.Destroy(this._ChatMessage.ShowItemPanel);
 					this._ChatMessage.ShowItemPanel = null;
 				}
-				this.DisplayMap.mIsDoingTask = false;
+				DisplayMap.mIsDoingTask = false;
 			}
 			else if (this._dialogControllerSpecial.gameObject.activeSelf)
 			{
@@ -617,7 +617,7 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Broad_EnterGame:
 			if (this.bgPanel == null)
 			{
-				this.OpenLoginUI(this.BGPANEL, null);
+				this.OpenLoginUI(BGPANEL, null);
 			}
 			// The event name is "ui" followed by the string form of the message type.
 			MsgDispatch.SendMsg("ui" + UIMsgEumn.Broad_EnterGame, null, false);
@@ -630,7 +630,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				{
 					flag = (bool)msgparam.param;
 				}
-				this.ClosePanel(this.BGPANEL, flag);
+				this.ClosePanel(BGPANEL, flag);
 			}
 			break;
 		case UIMsgEumn.Open_ServerList:
@@ -639,8 +639,8 @@ public partial class UIMsgReceive : MonoBehaviour
 				// Order matters here. ClosePanel must see the old mLoginUIState before it is
 				// overwritten, or the previous login screen stays open beside the new one.
 				this.ClosePanel(this.mLoginUIState, true);
-				this.mLoginUIState = this.LOGINPANEL;
-				this.OpenLoginUI(this.LOGINPANEL, msgparam.param);
+				this.mLoginUIState = LOGINPANEL;
+				this.OpenLoginUI(LOGINPANEL, msgparam.param);
 			}
 			else
 			{
@@ -661,7 +661,7 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Close_ServerList:
 			if (this.loginPanel != null)
 			{
-				this.ClosePanel(this.LOGINPANEL, true);
+				this.ClosePanel(LOGINPANEL, true);
 				if (this.bgPanel != null)
 				{
 					this.bgPanel.SetActive(false);
@@ -670,7 +670,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case UIMsgEumn.Close_BrivaniaLogin:
-			this.ClosePanel(this.AIFENGLOGIN, true);
+			this.ClosePanel(AIFENGLOGIN, true);
 			break;
 		case UIMsgEumn.Open_CreateRoleName:
 			// Skipped while the character panel is of type Select. The matching close acts only on
@@ -678,15 +678,15 @@ public partial class UIMsgReceive : MonoBehaviour
 			if (this.mCharacterPanel == null || (this.mCharacterPanel != null && this.mCharacterPanel.mType != CharPanelType.Select))
 			{
 				this.ClosePanel(this.mLoginUIState, true);
-				this.mLoginUIState = this.CHAR;
-				this.OpenLoginUI(this.CHAR, 1);
+				this.mLoginUIState = CHAR;
+				this.OpenLoginUI(CHAR, 1);
 			}
 			break;
 		case UIMsgEumn.Close_CreateRoleName:
 			if (this.mCharacterPanel != null && this.mCharacterPanel.mType == CharPanelType.Select)
 			{
 				this.JiaZai.SetActive(false);
-				this.ClosePanel(this.CHAR, true);
+				this.ClosePanel(CHAR, true);
 				if (this.bgPanel != null)
 				{
 					this.bgPanel.SetActive(false);
@@ -697,14 +697,14 @@ public partial class UIMsgReceive : MonoBehaviour
 			if (this.mCharacterPanel == null || (this.mCharacterPanel != null && this.mCharacterPanel.mType != CharPanelType.Create))
 			{
 				this.ClosePanel(this.mLoginUIState, true);
-				this.mLoginUIState = this.CHAR;
-				this.OpenLoginUI(this.CHAR, 0);
+				this.mLoginUIState = CHAR;
+				this.OpenLoginUI(CHAR, 0);
 			}
 			break;
 		case UIMsgEumn.Close_SelectChar:
 			if (this.mCharacterPanel != null && this.mCharacterPanel.mType == CharPanelType.Create)
 			{
-				this.ClosePanel(this.CHAR, true);
+				this.ClosePanel(CHAR, true);
 				if (this.bgPanel != null)
 				{
 					this.bgPanel.SetActive(false);
@@ -714,14 +714,14 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Open_SelectServerPanel:
 			if (this.selectServerPanel == null)
 			{
-				this.mLoginUIState = this.SELECTSERV;
-				this.OpenLoginUI(this.SELECTSERV, msgparam.param);
+				this.mLoginUIState = SELECTSERV;
+				this.OpenLoginUI(SELECTSERV, msgparam.param);
 			}
 			break;
 		case UIMsgEumn.Close_SelectServerPanel:
 			if (this.selectServerPanel != null)
 			{
-				this.ClosePanel(this.SELECTSERV, true);
+				this.ClosePanel(SELECTSERV, true);
 			}
 			break;
 		case UIMsgEumn.Show_LoadingBG:
@@ -729,7 +729,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			// opening another one.
 			if (this.loadingPanel == null)
 			{
-				this.OpenLoginUI(this.LOADING, null);
+				this.OpenLoginUI(LOADING, null);
 			}
 			else
 			{
@@ -744,7 +744,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				{
 					flag = (bool)msgparam.param;
 				}
-				this.ClosePanel(this.LOADING, flag);
+				this.ClosePanel(LOADING, flag);
 			}
 			// The loading background is released independently of loadingPanel, even when that
 			// panel was already gone.
@@ -941,22 +941,22 @@ public partial class UIMsgReceive : MonoBehaviour
 				// Same login-state order as the server list: close the current screen, record the
 				// new state, then open it.
 				this.ClosePanel(this.mLoginUIState, true);
-				this.mLoginUIState = this.NONETWORKTIPS;
-				this.OpenLoginUI(this.NONETWORKTIPS, msgparam.param);
+				this.mLoginUIState = NONETWORKTIPS;
+				this.OpenLoginUI(NONETWORKTIPS, msgparam.param);
 			}
 			break;
 		case UIMsgEumn.Close_NoNetworkTips:
 			if (this.noNetworkTipsPanel != null)
 			{
-				this.ClosePanel(this.NONETWORKTIPS, true);
+				this.ClosePanel(NONETWORKTIPS, true);
 			}
 			break;
 		case UIMsgEumn.Open_ConnectAgainTips:
 			if (this.connectAgainTipsPanel == null)
 			{
 				this.ClosePanel(this.mLoginUIState, true);
-				this.mLoginUIState = this.CONNECTAGAINTIPS;
-				this.OpenLoginUI(this.CONNECTAGAINTIPS, msgparam.param);
+				this.mLoginUIState = CONNECTAGAINTIPS;
+				this.OpenLoginUI(CONNECTAGAINTIPS, msgparam.param);
 			}
 			break;
 		case UIMsgEumn.ShowConnectAgainTips:
@@ -965,13 +965,13 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Close_ConnectAgainTips:
 			if (this.connectAgainTipsPanel != null)
 			{
-				this.ClosePanel(this.CONNECTAGAINTIPS, true);
+				this.ClosePanel(CONNECTAGAINTIPS, true);
 			}
 			break;
 		case UIMsgEumn.ShowChinaLimitTips:
 			this.mChinaLimitTipsLab.text = (string)msgparam.param;
 			// Depth is set before activation, relative to NEWPLAYERTIPS.
-			this.SetDepth(this.FCM, this.NEWPLAYERTIPS, 0);
+			this.SetDepth(this.FCM, NEWPLAYERTIPS, 0);
 			this.FCM.SetActive(true);
 			break;
 		case UIMsgEumn.HideChinaLimitTips:

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Sounds of the attacks.
+/// </summary>
+public class AttackSound : GameSound
+{
+}

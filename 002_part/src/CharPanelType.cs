@@ -1,0 +1,13 @@
+namespace mCharacter
+{
+	/// <summary>
+	/// What the character panel shows: nothing chosen yet, character creation or character
+	/// selection.
+	/// </summary>
+	public enum CharPanelType
+	{
+		None,
+		Create,
+		Select,
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Monster death sounds, by the monster's effect id.
+/// </summary>
+public class MonsterSound : GameSound
+{
+}

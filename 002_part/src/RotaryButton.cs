@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// One slot of the shortcut wheel: what it holds (a skill or an item: its type id, the kind of
+/// button, the item's bag position and its icon). An empty slot has ButtonID 0.
+/// </summary>
+public class RotaryButton : MonoBehaviour
+{
+	public int ButtonID;
+	public int ButtonType;
+	public int ItemPos;
+	public int IconID;
+	public UITexture mIcon;
+
+	public void SetButton(int id, int buttonType, int itemPos, int iconId)
+	{
+		ButtonID = id;
+		ButtonType = buttonType;
+		ItemPos = itemPos;
+		IconID = iconId;
+		mIcon.mainTexture = null;
+		if (id != 0)
+		{
+			Global.netload.LoadData("data/i/" + ToolsID2String.tran(iconId) + ".png", LoadDone, id, true);
+		}
+	}
+
+	void LoadDone(object retValue, object param)
+	{
+		byte[] data = retValue as byte[];
+		if (data != null && (int)param == ButtonID)
+		{
+			mIcon.mainTexture = Global.byte2texture(data);
+		}
+	}
+}

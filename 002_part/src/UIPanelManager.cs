@@ -1,0 +1,40 @@
+/// <summary>
+/// Holds the ids of the interface's sub-panels and tips. UIMsgReceive records the open panel
+/// (UIPanelState) and tip (TipsPanelState) under its own constants, which equal these values, and
+/// PanelOut, SetTipsPanel and ClosePanel switch on them. 0 means no panel.
+/// </summary>
+public static class UIPanelManager
+{
+	public enum PanelName
+	{
+		// sub-panels (UIPanelState)
+		SellPanel = 1,
+		ToastPanel = 2,
+		TASKPANEL = 3,
+		DIALOGPANEL = 4,
+		OneKeyAddPanel = 5,
+		DiscountShopping = 6,
+		Dungeons = 7,
+		SmallAssitant = 8,
+		EquipPushPanel = 9,
+		UtimateSkillTipsPanel = 11,
+		NewUnLock = 12,
+		// Also the size of the round guide over the little map's leave button, as for the other
+		// round guides (90 x 90).
+		ItemRecommendPanel = 90,
+		// Also the depth of the new-player tips and of the anti-addiction box, above the in-game tips.
+		NEWPLAYPANEL = 300,
+
+		// tips (TipsPanelState)
+		ActivityTipsPanel = 21,
+		ActivateTipsPanel = 22,
+		ChangItemTipsPanel = 23,
+		EquipTipsPanel = 24,
+		VipAlertPanel = 25,
+		HDTSPanel = 26,
+		ZhuanShengSuccessTip = 27,
+		// Also the depth of the loading panel: above the login and character panels (40), below
+		// the reconnect tip (55).
+		TaskTipsPanel = 50,
+	}
+}

@@ -1,0 +1,36 @@
+// Stands in for NGUI's UITexture: a widget showing one texture, or a material. The screen
+// shows the texture's name.
+using UnityEngine;
+
+public class UITexture : UIWidget
+{
+	[SerializeField]
+	Texture mTexture;
+	[SerializeField]
+	Material mMaterial;
+
+	public Texture mainTexture
+	{
+		get { return mTexture; }
+		set { mTexture = value; }
+	}
+
+	public Material material
+	{
+		get { return mMaterial; }
+		set { mMaterial = value; }
+	}
+
+	/// <summary>Takes the texture's own size as well.</summary>
+	public override void MakePixelPerfect()
+	{
+		base.MakePixelPerfect();
+		if (mTexture != null)
+			SetDimensions(mTexture.width, mTexture.height);
+	}
+
+	internal override string Describe()
+	{
+		return mTexture == null ? null : "texture " + mTexture.name;
+	}
+}

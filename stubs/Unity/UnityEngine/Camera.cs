@@ -1,0 +1,32 @@
+// Stands in for UnityEngine.Camera: what the scene is seen through. Nothing is drawn; only the
+// size of an orthographic view is kept.
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+		static readonly System.Collections.Generic.List<Camera> sCameras = new System.Collections.Generic.List<Camera>();
+
+		public float orthographicSize = 1f;
+
+		public Camera()
+		{
+			sCameras.Add(this);
+		}
+
+		/// <summary>
+		/// The first camera of the scene that is active.
+		/// </summary>
+		public static Camera main
+		{
+			get
+			{
+				foreach (Camera camera in sCameras)
+				{
+					if (!camera.mDestroyed && camera.gameObject != null && camera.gameObject.inScene && camera.gameObject.activeInHierarchy)
+						return camera;
+				}
+				return null;
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stands in for UnityEngine.YieldInstruction: the base of what a coroutine can wait for.
+namespace UnityEngine
+{
+	public class YieldInstruction
+	{
+	}
+}

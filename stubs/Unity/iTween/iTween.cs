@@ -1,0 +1,72 @@
+// Stands in for the iTween library: MoveTo slides an object to a position over a time, once or
+// back and forth (LoopType.pingPong), by a component it adds to the object; Stop removes it.
+// Only the linear ease and local positions ("islocal" true) are used by the game.
+using System.Collections;
+using UnityEngine;
+
+public class iTween : MonoBehaviour
+{
+	public enum EaseType
+	{
+		linear
+	}
+
+	public enum LoopType
+	{
+		none,
+		loop,
+		pingPong
+	}
+
+	Vector3 mFrom;
+	Vector3 mTo;
+	float mTime;
+	float mElapsed;
+	LoopType mLoop;
+
+	public static Hashtable Hash(params object[] args)
+	{
+		Hashtable table = new Hashtable();
+		for (int i = 0; i + 1 < args.Length; i += 2)
+			table[((string)args[i]).ToLower()] = args[i + 1];
+		return table;
+	}
+
+	/// <summary>Keys: "position" (a local Vector3), "time" (seconds), "looptype".</summary>
+	public static void MoveTo(GameObject target, Hashtable args)
+	{
+		Stop(target);
+		iTween tween = target.AddComponent<iTween>();
+		tween.mTo = (Vector3)args["position"];
+		tween.mTime = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f;
+		tween.mLoop = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none;
+		tween.mFrom = target.transform.localPosition;
+	}
+
+	public static void Stop(GameObject target)
+	{
+		foreach (iTween tween in target.GetComponentsInChildren<iTween>(true))
+		{
+			if (tween.gameObject == target)
+				Destroy(tween);
+		}
+	}
+
+	void Update()
+	{
+		mElapsed += Time.deltaTime;
+		float t = mTime <= 0f ? 1f : mElapsed / mTime;
+		if (mLoop == LoopType.none && t >= 1f)
+		{
+			transform.localPosition = mTo;
+			Destroy(this);
+			return;
+		}
+		t = t % 2f;
+		if (mLoop == LoopType.pingPong && t > 1f)
+			t = 2f - t;
+		else if (mLoop == LoopType.loop)
+			t = t % 1f;
+		transform.localPosition = new Vector3(mFrom.x + (mTo.x - mFrom.x) * t, mFrom.y + (mTo.y - mFrom.y) * t, mFrom.z + (mTo.z - mFrom.z) * t);
+	}
+}
