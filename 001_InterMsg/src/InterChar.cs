@@ -5,5 +5,6 @@ namespace InterMsg
 	/// </summary>
 	public class InterChar
 	{
+		public string mName = "";
 	}
 }

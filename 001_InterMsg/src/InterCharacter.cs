@@ -31,5 +31,9 @@ namespace InterMsg
 		public int mLoadtime;
 		//交易对象,没有交易时为空串
 		public string mTradeTarget = string.Empty;
+		//队长的名字,没有队伍时为空串
+		public string mTeamLeader = string.Empty;
+		//队员,按队伍顺序: {name, job, level, online, hp, maxhp}
+		public List<Dictionary<object, object>> mTeamMembers = new List<Dictionary<object, object>>();
 	}
 }

@@ -1207,6 +1207,8 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_EQUIP_WINDOW] = netNotifyEquipWindow;
 			mHandlers[InterMsgIds.NOTIFY_TARGET_EQUIP_WINDOW] = netNotifyTargetEquipWindow;
 			mHandlers[InterMsgIds.NOTIFY_STRENGTHEN_DESP] = netNotifyStrengthenDesp;
+			mHandlers[InterMsgIds.NOTIFY_TEAM_INFO] = netNotifyTeamInfo;
+			mHandlers[InterMsgIds.NOTIFY_TEAM_MEMBER_STATUS] = netNotifyTeamMemberStatus;
 		}
 
 		//新建一条消息,先写命令id
@@ -1669,6 +1671,15 @@ namespace InterMsg
 			SendMsg(ba);
 		}
 
+		//回应别人的交易邀请: 邀请者的名字, 1同意 0拒绝
+		public void TradeReply(string name, int agree)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.TRADE_REPLY);
+			writeString(ba, name);
+			ba.writeInt(agree);
+			SendMsg(ba);
+		}
+
 		//卸下装备
 		public void UndressItem(int pos)
 		{
@@ -1753,5 +1764,61 @@ namespace InterMsg
 			}
 		}
 
+		/// <summary>
+		/// The team: the leader (empty when the player has none) and its members in order, which
+		/// replace the ones held; their status comes with the next status message.
+		/// </summary>
+		private void netNotifyTeamInfo(ByteArray msg)
+		{
+			string _leader = readString(msg);
+			int _count = msg.readInt();
+			List<Dictionary<object, object>> members = mMainCharacter.mTeamMembers;
+			lock (members)
+			{
+				mMainCharacter.mTeamLeader = _leader;
+				members.Clear();
+				for (int i = 0; i < _count; i++)
+				{
+					Dictionary<object, object> member = new Dictionary<object, object>();
+					member.Add("name", readString(msg));
+					member.Add("job", msg.readInt());
+					member.Add("level", msg.readInt());
+					member.Add("online", 0);
+					member.Add("hp", 0);
+					member.Add("maxhp", 0);
+					members.Add(member);
+				}
+			}
+			InterClientEvent.Call_NOTIFY_TEAM_INFO(_leader);
+		} //end netNotifyTeamInfo
+
+		/// <summary>
+		/// The status of the team's members, by name; a name not in the team is passed over.
+		/// </summary>
+		private void netNotifyTeamMemberStatus(ByteArray msg)
+		{
+			int _count = msg.readInt();
+			List<Dictionary<object, object>> members = mMainCharacter.mTeamMembers;
+			lock (members)
+			{
+				for (int i = 0; i < _count; i++)
+				{
+					string _name = readString(msg);
+					int _online = msg.readInt();
+					int _hp = msg.readInt();
+					int _maxhp = msg.readInt();
+					foreach (Dictionary<object, object> member in members)
+					{
+						if ((string)member["name"] == _name)
+						{
+							member["online"] = _online;
+							member["hp"] = _hp;
+							member["maxhp"] = _maxhp;
+						}
+					}
+				}
+			}
+			InterClientEvent.Call_NOTIFY_TEAM_MEMBER_STATUS(_count);
+		} //end netNotifyTeamMemberStatus
 	}
 }

@@ -48,6 +48,8 @@ namespace InterMsg
 		public static event Action<object> RES_ITEM_EXCHANGE;
 		public static event Action<object> CHART_INFO;
 		public static event Action<object> PLAYER_GOTO_END;
+		public static event Action<object> NOTIFY_TEAM_INFO;
+		public static event Action<object> NOTIFY_TEAM_MEMBER_STATUS;
 
 		public static void debug(string msg)
 		{
@@ -235,6 +237,16 @@ namespace InterMsg
 		public static void Call_PLAYER_GOTO_END(object param)
 		{
 			Raise(PLAYER_GOTO_END, param);
+		}
+
+		public static void Call_NOTIFY_TEAM_INFO(object param)
+		{
+			Raise(NOTIFY_TEAM_INFO, param);
+		}
+
+		public static void Call_NOTIFY_TEAM_MEMBER_STATUS(object param)
+		{
+			Raise(NOTIFY_TEAM_MEMBER_STATUS, param);
 		}
 
 		private static void Raise(Action<object> h, object param)

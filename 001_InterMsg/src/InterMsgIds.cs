@@ -42,6 +42,7 @@ namespace InterMsg
 		public const int RUN = 30750;
 		public const int TURN = 30751;
 		public const int BREAK_DOWN_ITEM = 30752;
+		public const int TRADE_REPLY = 30753;
 
 		//服务器消息
 		public const int NOTIFY_TITLE_USED = 6404;
@@ -83,6 +84,9 @@ namespace InterMsg
 		public const int RES_ITEM_EXCHANGE = 28703;
 		//窗口事件(IconTalk的回应),也是InterMsgType.GameEventMsg的值
 		public const int NOTIFY_GAME_EVENT = 28704;
+		//队伍:队长和队员,队员的状态
+		public const int NOTIFY_TEAM_INFO = 28705;
+		public const int NOTIFY_TEAM_MEMBER_STATUS = 28706;
 		//物品提示用的定义
 		public const int RES_ITEM_DESP = 28737;
 		public const int NOTIFY_SUIT_SET_DESP = 28738;

@@ -138,8 +138,8 @@ public static class DisplayMap
 	}
 
 	/// <summary>
-	/// Empties the map: every object leaves the layer and, when destroyObjects is set, is
-	/// destroyed; the portals are forgotten.
+	/// Empties the map: every object but the hero leaves the layer and, when destroyObjects is
+	/// set, is destroyed; the portals are forgotten.
 	/// </summary>
 	public static void CleanData(bool destroyObjects)
 	{
@@ -147,14 +147,17 @@ public static class DisplayMap
 		{
 			foreach (DisplayPixesObject obj in mLayerMid.Objects())
 			{
-				if (destroyObjects && obj != null && obj != mTarget)
+				if (obj == null || obj == mTarget)
+				{
+					continue;
+				}
+				mLayerMid.remove_object(obj);
+				if (destroyObjects)
 				{
 					Object.Destroy(obj.gameObject);
 				}
 			}
-			mLayerMid.Clear();
 		}
-		mLayerMid = null;
 		mMapconnVDD.Clear();
 		mIsCollecting = false;
 		mStartAutoFight = false;
@@ -177,6 +180,7 @@ public static class DisplayMap
 			}
 		}
 		mTarget = null;
+		mLayerMid = null;
 		mPlantLoading = null;
 		initflag = false;
 		mAutoFightState = 0;

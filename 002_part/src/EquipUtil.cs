@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using InterMsg;
 
 /// <summary>
@@ -152,6 +153,23 @@ public static class EquipUtil
 		}
 		tag.spriteName = worn == null || item.mComat_effectiveness > worn.mComat_effectiveness ? "up" : "down";
 		tag.gameObject.SetActive(true);
+	}
+
+	/// <summary>
+	/// Whether gems are set in an item: the server's gem list holds the gems by the position of
+	/// the item they are in.
+	/// </summary>
+	public static bool CheckHasStone(InterItem item)
+	{
+		if (item == null)
+		{
+			return false;
+		}
+		Dictionary<object, object> gems = Global.mInterClient.mGemList;
+		lock (gems)
+		{
+			return gems.ContainsKey(item.mPosition);
+		}
 	}
 
 	static InterItem FindWorn(int subType)

@@ -3,11 +3,20 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A sound of the game: PlaySound(id) plays the clip Resources "Audio/&lt;id&gt;" through the
-/// AudioSource on the same object. A clip is loaded once and kept.
+/// AudioSource on the same object (added when the object has none). A clip is loaded once and
+/// kept.
 /// </summary>
 public class GameSound : MonoBehaviour
 {
 	Dictionary<int, AudioClip> mClips = new Dictionary<int, AudioClip>();
+
+	void Awake()
+	{
+		if (GetComponent<AudioSource>() == null)
+		{
+			gameObject.AddComponent<AudioSource>();
+		}
+	}
 
 	public void PlaySound(int id)
 	{

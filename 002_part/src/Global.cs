@@ -32,6 +32,14 @@ public static partial class Global
 	public static GameObject mUIReceive;
 
 	/// <summary>
+	/// Base URL of the server resources (config.serverRes).
+	/// </summary>
+	public static string serverRes
+	{
+		get { return config.serverRes; }
+	}
+
+	/// <summary>
 	/// Base URL of the asset bundles ("name.assetbundle") and the data files beside them.
 	/// </summary>
 	public static string ASSERT_PATH = GameSettings.Get("Global.ASSERT_PATH");

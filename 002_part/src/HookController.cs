@@ -11,6 +11,7 @@ public class HookController : MonoBehaviour
 	public const float ATTACK_GAP = 1f;
 	public const int SUMMON_SKILL = 102;
 	public const string RANDOM_ITEM = "随机";
+	public const string NO_RANDOM_ITEM = "没有随机传送物品";
 
 	public GameObject AutoTips;
 	float mAttackTime;
@@ -95,7 +96,7 @@ public class HookController : MonoBehaviour
 		}
 		if (tip)
 		{
-			Global.Alert(RANDOM_ITEM);
+			Global.Alert(NO_RANDOM_ITEM);
 		}
 	}
 

@@ -48,6 +48,8 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_TITLE_USED += OnTitleUsed;
 		InterClientEvent.NOTIFY_ACHIEVE_CHANGE += OnAchieveChange;
 		InterClientEvent.NOTIFY_TITLE_CHANGE += OnTitleChange;
+		InterClientEvent.NOTIFY_TEAM_INFO += OnTeamInfo;
+		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS += OnTeamMemberStatus;
 	}
 
 	public static void Detach()
@@ -79,6 +81,8 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_TITLE_USED -= OnTitleUsed;
 		InterClientEvent.NOTIFY_ACHIEVE_CHANGE -= OnAchieveChange;
 		InterClientEvent.NOTIFY_TITLE_CHANGE -= OnTitleChange;
+		InterClientEvent.NOTIFY_TEAM_INFO -= OnTeamInfo;
+		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS -= OnTeamMemberStatus;
 	}
 
 	static void ToUI(int msgType, object param)
@@ -121,4 +125,6 @@ public static class InterEventBridge
 	static void OnTitleUsed(uint charId) { ToUI(MSG_KIND.UPDATE_USED_TITLE, charId); }
 	static void OnAchieveChange(object param) { ToUI(InterMsgIds.NOTIFY_ACHIEVE_CHANGE, param); }
 	static void OnTitleChange(object param) { ToUI(MSG_KIND.GET_TITLE, param); }
+	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }
+	static void OnTeamMemberStatus(object param) { ToUI(ProtoConstants.S2C_TEAM_ALL_MEMBER_STATUS, param); }
 }

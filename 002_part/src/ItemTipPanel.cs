@@ -59,13 +59,18 @@ public class ItemTipPanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The text is empty until the type's definition has arrived; it is asked for and the tip
-	/// tries again half a second later.
+	/// Until the type's definition has arrived the tip is empty; the definition is asked for and
+	/// the tip tries again half a second later.
 	/// </summary>
 	void ShowTip()
 	{
 		string tip = Global.mInterClient.GetItemTip(mItem, mTypeId, mChangeColor, mTargetId);
-		if (string.IsNullOrEmpty(tip))
+		bool known;
+		lock (Global.mInterClient.mItemDesp2)
+		{
+			known = Global.mInterClient.mItemDesp2.ContainsKey(mTypeId);
+		}
+		if (!known)
 		{
 			Global.mInterClient.GetItemDesp(mTypeId, string.Empty);
 			CancelInvoke("ShowTip");

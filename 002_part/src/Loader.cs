@@ -67,6 +67,8 @@ namespace AFEngine
 				yield break;
 			}
 			Object asset = AssetBundle.CreateFromMemoryImmediate(www.bytes).mainAsset;
+			// the prefab is named after its bundle ("login" for login.assetbundle)
+			asset.name = System.IO.Path.GetFileNameWithoutExtension(new System.Uri(info.Url).AbsolutePath);
 			mLoaded[info.Url] = asset;
 			foreach (LoadInfo request in waiting)
 			{

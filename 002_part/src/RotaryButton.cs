@@ -11,6 +11,8 @@ public class RotaryButton : MonoBehaviour
 	public int ItemPos;
 	public int IconID;
 	public UITexture mIcon;
+	/// <summary>The slot's cool-down (SliderShower on the slot).</summary>
+	public SliderShower mCD;
 
 	public void SetButton(int id, int buttonType, int itemPos, int iconId)
 	{
@@ -32,5 +34,11 @@ public class RotaryButton : MonoBehaviour
 		{
 			mIcon.mainTexture = Global.byte2texture(data);
 		}
+	}
+
+	public void BeginCD(float seconds)
+	{
+		mCD.mTime = seconds;
+		mCD.Restart();
 	}
 }

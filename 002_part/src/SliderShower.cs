@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The cool-down of a button (the sort button of the bag): Restart darkens it with a fill that
-/// empties over mTime seconds, and the button takes no clicks until then.
+/// The cool-down of a button (the sort button of the bag, a slot of the shortcut wheel): Restart
+/// darkens it with a fill that empties over mTime seconds, and the button takes no clicks until
+/// then.
 /// </summary>
 public class SliderShower : MonoBehaviour
 {

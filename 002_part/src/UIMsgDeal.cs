@@ -1,20 +1,23 @@
 using System;
 using InterSource;
 
-/// <summary>
-/// A handler of one message type, kept in UIMsgReceive's registries (uiMsgFunMap, inter2UIMap).
-/// </summary>
-public class UIMsgDeal
+namespace AFUI
 {
-	Action<Msgparam> mDeal;
-
-	public UIMsgDeal(Action<Msgparam> deal)
+	/// <summary>
+	/// A handler of one message type, kept in UIMsgReceive's registries (uiMsgFunMap, inter2UIMap).
+	/// </summary>
+	public class UIMsgDeal
 	{
-		mDeal = deal;
-	}
+		Action<Msgparam> mDeal;
 
-	public void Deal(Msgparam msg)
-	{
-		mDeal(msg);
+		public UIMsgDeal(Action<Msgparam> deal)
+		{
+			mDeal = deal;
+		}
+
+		public void Deal(Msgparam msg)
+		{
+			mDeal(msg);
+		}
 	}
 }

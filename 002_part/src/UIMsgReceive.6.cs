@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using AFEngine;
+using AFUI;
 using InterMsg;
 using InterSource;
-using BY.PlatformSDK;
 using Object = UnityEngine.Object;
 
 /// <summary>
@@ -110,14 +110,14 @@ public partial class UIMsgReceive : MonoBehaviour
 	public DialogControllerSpecial _dialogControllerSpecial;
 	public GameMsgReceive _gameMsgReceive;
 	public HDTSController _HDTSController;
-	public GameCameraEffect GameCameraEffect;
+	public CameraEffect GameCameraEffect;
 	public Behaviour _GameCameraEffect;
 	public AfWindow fullShiledMgr;
 	public ConfirmWindow confirmWindow;
 	public ItemTipPanel itemTipPanel;
 	public OtherPlayerStatus OplayerS;
 	public GuideTip GuidePanel;
-	public SDKReceiver m_Recieve;
+	public Recieve m_Recieve;
 	public DengLuSound _DengLuSound;
 	public TenLoopSound _tenLoopSound;
 	public HotKey mHotKey;
@@ -415,11 +415,11 @@ public partial class UIMsgReceive : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Asks for the offline reward now and then while the game runs.
+	/// Asks for the offline reward now and then while the game runs; leaving the game ends it.
 	/// </summary>
 	IEnumerator CheckOffLine()
 	{
-		while (DisplayMap.mConnectState == (int)DisplayMap.ConnectState.PLAY_GAME || DisplayMap.mConnectState == 0)
+		while (true)
 		{
 			yield return new WaitForSeconds(OFFLINE_CHECK_TIME);
 			if (DisplayMap.mConnectState != (int)DisplayMap.ConnectState.PLAY_GAME)
@@ -568,7 +568,7 @@ public partial class UIMsgReceive : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The combat power changed: a label shows the new value for a moment.
+	/// The character's properties changed: a label shows its combat power for a moment.
 	/// </summary>
 	void ShowMainPower(object param)
 	{
@@ -581,7 +581,7 @@ public partial class UIMsgReceive : MonoBehaviour
 		power.transform.localScale = Vector3.one;
 		power.transform.localPosition = Vector3.zero;
 		PowerAnimationObj = power.GetComponent<UILabel>();
-		PowerAnimationObj.text = "战斗力 " + param;
+		PowerAnimationObj.text = "战斗力 " + Global.mInterClient.mMainCharacter.mAllce;
 		Destroy(power, 2f);
 	}
 

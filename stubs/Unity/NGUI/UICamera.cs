@@ -6,6 +6,9 @@ public class UICamera : MonoBehaviour
 {
 	static Camera sMainCamera;
 
+	/// <summary>The layers whose objects receive the interface's events.</summary>
+	public LayerMask eventReceiverMask = -1;
+
 	public static Camera mainCamera
 	{
 		get { return sMainCamera; }

@@ -66,6 +66,9 @@ namespace StandIn
 			Type type = f.FieldType;
 			if (type.IsGenericType && type.GetGenericTypeDefinition() != typeof(List<>) || typeof(Delegate).IsAssignableFrom(type))
 				return false;
+			// The engine does not serialize arrays of more than one dimension.
+			if (type.IsArray && type.GetArrayRank() > 1)
+				return false;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField));
 		}
 

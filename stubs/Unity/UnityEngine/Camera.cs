@@ -7,6 +7,8 @@ namespace UnityEngine
 		static readonly System.Collections.Generic.List<Camera> sCameras = new System.Collections.Generic.List<Camera>();
 
 		public float orthographicSize = 1f;
+		/// <summary>The layers the camera sees (layer n is 1 &lt;&lt; n).</summary>
+		public int cullingMask = -1;
 
 		public Camera()
 		{

@@ -1,6 +1,7 @@
-// Stands in for the iTween library: MoveTo slides an object to a position over a time, once or
-// back and forth (LoopType.pingPong), by a component it adds to the object; Stop removes it.
-// Only the linear ease and local positions ("islocal" true) are used by the game.
+// Stands in for the iTween library: MoveTo slides an object to a position, ScaleTo grows it to a
+// scale, over a time, once or back and forth (LoopType.pingPong), by a component it adds to the
+// object; Stop removes it. The linear and easeOutQuart eases and local positions ("islocal"
+// true) are used by the game.
 using System.Collections;
 using UnityEngine;
 
@@ -8,7 +9,8 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType
 	{
-		linear
+		linear,
+		easeOutQuart
 	}
 
 	public enum LoopType
@@ -23,6 +25,8 @@ public class iTween : MonoBehaviour
 	float mTime;
 	float mElapsed;
 	LoopType mLoop;
+	EaseType mEase;
+	bool mScale;
 
 	public static Hashtable Hash(params object[] args)
 	{
@@ -41,6 +45,27 @@ public class iTween : MonoBehaviour
 		tween.mTime = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f;
 		tween.mLoop = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none;
 		tween.mFrom = target.transform.localPosition;
+		tween.mEase = args.ContainsKey("easetype") ? (EaseType)args["easetype"] : EaseType.linear;
+	}
+
+	/// <summary>Keys: "scale" (a local Vector3), "time" (seconds), "easetype".</summary>
+	public static void ScaleTo(GameObject target, Hashtable args)
+	{
+		Stop(target);
+		iTween tween = target.AddComponent<iTween>();
+		tween.mScale = true;
+		tween.mTo = (Vector3)args["scale"];
+		tween.mTime = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f;
+		tween.mEase = args.ContainsKey("easetype") ? (EaseType)args["easetype"] : EaseType.linear;
+		tween.mFrom = target.transform.localScale;
+	}
+
+	void Apply(Vector3 value)
+	{
+		if (mScale)
+			transform.localScale = value;
+		else
+			transform.localPosition = value;
 	}
 
 	public static void Stop(GameObject target)
@@ -58,7 +83,7 @@ public class iTween : MonoBehaviour
 		float t = mTime <= 0f ? 1f : mElapsed / mTime;
 		if (mLoop == LoopType.none && t >= 1f)
 		{
-			transform.localPosition = mTo;
+			Apply(mTo);
 			Destroy(this);
 			return;
 		}
@@ -67,6 +92,8 @@ public class iTween : MonoBehaviour
 			t = 2f - t;
 		else if (mLoop == LoopType.loop)
 			t = t % 1f;
-		transform.localPosition = new Vector3(mFrom.x + (mTo.x - mFrom.x) * t, mFrom.y + (mTo.y - mFrom.y) * t, mFrom.z + (mTo.z - mFrom.z) * t);
+		if (mEase == EaseType.easeOutQuart)
+			t = 1f - (1f - t) * (1f - t) * (1f - t) * (1f - t);
+		Apply(new Vector3(mFrom.x + (mTo.x - mFrom.x) * t, mFrom.y + (mTo.y - mFrom.y) * t, mFrom.z + (mTo.z - mFrom.z) * t));
 	}
 }

@@ -1,0 +1,147 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using InterMsg;
+
+/// <summary>
+/// Drives the way into the game: connects to the chosen server, signs in with the platform
+/// account, enters the game with a character, and holds the login screen's background and
+/// bulletin. GameCon and LittleMap are the in-game controls, hidden while the login screens show.
+/// </summary>
+public class LoginController : MonoBehaviour
+{
+	// the camera's size changes after entering the game (DisplayMap.ChangeCameraSize)
+	public static bool startChange;
+
+	public GameObject mBg;
+	public GameObject GameCon;
+	public GameObject LittleMap;
+
+	// a connection is being made or checked
+	public bool mCheckNet;
+	// the login screens wait for the server's answer and take no input
+	public bool mLoginLock;
+	public List<string> mBullentinDataList = new List<string>();
+
+	// the server chosen on the login screen
+	public ServerData mServer;
+	public string mAccount = string.Empty;
+	public string mUid = string.Empty;
+	public string mSessionId = string.Empty;
+	public string mPid = "0";
+	// the character to enter the game with (the last one chosen)
+	public string mCharName = string.Empty;
+
+	const string LAST_CHARACTER = "LastCharacter";
+
+	public void SetSDKData(string account, string uid, string sessionId, string pid)
+	{
+		mAccount = account;
+		mUid = uid;
+		mSessionId = sessionId;
+		mPid = pid;
+	}
+
+	/// <summary>
+	/// Opens the connection to the chosen server (none chosen: the best of the server list); its
+	/// result comes back as InterRecEvent.CONNECTED.
+	/// </summary>
+	public void ConnectServer()
+	{
+		if (mServer == null)
+		{
+			string[] best = Global.GetBestIP().Split(':');
+			mServer = new ServerData();
+			mServer.mName = best[0];
+			mServer.mIp = best[0];
+			mServer.mPort = int.Parse(best[1]);
+		}
+		mCheckNet = true;
+		mLoginLock = true;
+		Global.mInterClient.TheInit(mServer.mIp, mServer.mPort);
+	}
+
+	/// <summary>
+	/// Connected: signs in with the platform session.
+	/// </summary>
+	public void Connect()
+	{
+		int pid;
+		int.TryParse(mPid, out pid);
+		Global.mInterClient.Authenticate(0, mSessionId, 0, pid);
+	}
+
+	/// <summary>
+	/// Reconnected after a loss: straight back into the game with the same character.
+	/// </summary>
+	public void StartGame()
+	{
+		EnterGame();
+	}
+
+	/// <summary>
+	/// Enters the game with the chosen character, or the one chosen last time.
+	/// </summary>
+	public void EnterGame()
+	{
+		if (mCharName == string.Empty)
+		{
+			mCharName = PlayerPrefs.GetString(LAST_CHARACTER, string.Empty);
+		}
+		if (mCharName == string.Empty && Global.mInterClient.mCharList.Count > 0)
+		{
+			mCharName = Global.mInterClient.mCharList[0].mName;
+		}
+		PlayerPrefs.SetString(LAST_CHARACTER, mCharName);
+		mLoginLock = true;
+		Global.mInterClient.EnterGame(mCharName);
+	}
+
+	/// <summary>
+	/// The main character is in the world.
+	/// </summary>
+	public void InGame()
+	{
+		mCheckNet = false;
+		mLoginLock = false;
+		if (mBg != null)
+		{
+			mBg.SetActive(false);
+		}
+	}
+
+	public void ShowStaticBG()
+	{
+		mBg.SetActive(true);
+	}
+
+	/// <summary>
+	/// Fetches the bulletin from the resource server; with show set, it is shown once read.
+	/// </summary>
+	public void GetBullentin(bool show)
+	{
+		StartCoroutine(LoadBullentin(show));
+	}
+
+	IEnumerator LoadBullentin(bool show)
+	{
+		WWW www = new WWW(GameSettings.Get("config.serverRes") + "bulletin.txt");
+		yield return www;
+		if (www.error != null)
+		{
+			yield break;
+		}
+		mBullentinDataList.Clear();
+		foreach (string line in www.text.Split('\n'))
+		{
+			if (line.Trim().Length > 0)
+			{
+				mBullentinDataList.Add(line.Trim());
+			}
+		}
+		if (show && mBullentinDataList.Count > 0)
+		{
+			Global.Alert(string.Join("\n", mBullentinDataList.ToArray()));
+		}
+	}
+}
