@@ -51,6 +51,8 @@ public static class Program
 			Player.Frame((float)(now - last));
 			last = now;
 		}
+		// Quitting ends the process as the engine's player does, whatever threads the game still runs.
+		Environment.Exit(0);
 		return 0;
 	}
 

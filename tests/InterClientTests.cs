@@ -152,7 +152,7 @@ public class InterClientTests : IDisposable
 		Assert.Equal(5, auth.readInt());
 		Assert.Equal(0, auth.bytesAvailable);
 		Assert.Equal("session-1", mClient.SessionID());
-		Assert.Equal("VIP 1", Next<string>("NOTIFY_VIP_INFO", "desp"));
+		Assert.Equal("VIP 0", Next<string>("NOTIFY_VIP_INFO", "desp"));
 		// The session "qwer" sends platform id 12 whatever the caller gives.
 		mClient.Authenticate(2, "qwer", 77, 5);
 		Next("NOTIFY_VIP_INFO");

@@ -97,12 +97,6 @@ namespace InterMsg
 			if (mPosition > mLength) mLength = mPosition;
 		}
 
-		public void writeUTFBytes(string value)
-		{
-			byte[] b = Encoding.UTF8.GetBytes(value ?? "");
-			writeBytes(b, 0, b.Length);
-		}
-
 		public short readShort() { return (short)take(2); }
 
 		public ushort readUnsignedShort() { return (ushort)take(2); }

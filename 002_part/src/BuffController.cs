@@ -66,15 +66,6 @@ public class BuffController : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// The description of a buff on the bar, or null.
-	/// </summary>
-	public string GetBuffDesc(int id)
-	{
-		BuffItem item;
-		return mItems.TryGetValue(id, out item) ? item.desc : null;
-	}
-
 	public void RemoveBuffItem(int id)
 	{
 		BuffItem item;

@@ -40,7 +40,7 @@ public class EquipBreakDowner
 		foreach (InterItem it in items)
 		{
 			int cell = it.mPosition - AREA_START[area];
-			if (cell >= 0 && cell <= capacity)
+			if (cell >= 0 && cell < capacity)
 			{
 				cells.Add(cell);
 			}

@@ -63,7 +63,7 @@ namespace AFEngine
 			mWaiting.Remove(info.Url);
 			if (www.error != null)
 			{
-				Debug.LogError("Loader: " + info.Url + ": " + www.error);
+				Debug.LogWarning("Loader: " + info.Url + ": " + www.error);
 				yield break;
 			}
 			Object asset = AssetBundle.CreateFromMemoryImmediate(www.bytes).mainAsset;

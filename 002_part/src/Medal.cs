@@ -16,9 +16,22 @@ public class Medal : MonoBehaviour
 			return;
 		}
 		InterMsg.InterCharacter main = Global.mInterClient.mMainCharacter;
+		InterMsg.InterItem it = null;
 		lock (main.mItems)
 		{
-			mNameLab.text = main.mItems.ContainsKey(position) ? ((InterMsg.InterItem)main.mItems[position]).mTypeID.ToString() : string.Empty;
+			if (main.mItems.ContainsKey(position))
+			{
+				it = (InterMsg.InterItem)main.mItems[position];
+			}
 		}
+		InterMsg.InterItemDef def = null;
+		if (it != null)
+		{
+			lock (Global.mInterClient.mItemDesp2)
+			{
+				Global.mInterClient.mItemDesp2.TryGetValue(it.mTypeID, out def);
+			}
+		}
+		mNameLab.text = def != null ? def.mName : string.Empty;
 	}
 }

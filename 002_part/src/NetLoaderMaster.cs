@@ -28,13 +28,12 @@ namespace AFEngine
 
 		/// <summary>
 		/// Readies a loader for a session: files come from the resource server of the setting
-		/// AFEngine.NetLoaderMaster.address (the address given when there is no setting), under
-		/// path; all versions of the resources are fetched alike.
+		/// AFEngine.NetLoaderMaster.address, in place of the address given, under path; all
+		/// versions of the resources are fetched alike.
 		/// </summary>
 		public void TheInit(string path, string version, string address)
 		{
-			string setting = GameSettings.Get("AFEngine.NetLoaderMaster.address");
-			mBaseUrl = "http://" + (setting ?? address) + "/" + (path.Length > 0 ? path + "/" : path);
+			mBaseUrl = "http://" + GameSettings.Get("AFEngine.NetLoaderMaster.address") + "/" + (path.Length > 0 ? path + "/" : path);
 			mKept.Clear();
 			mMapconnVDD.Clear();
 		}
