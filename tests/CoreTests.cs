@@ -11,6 +11,8 @@ using Xunit;
 public class CoreTests
 {
 	const string LoginStart = "Root/UI/Login/login(Clone)/Start";
+	const string CharPanel = "Root/UI/Login/characterpanel(Clone)";
+	const string CharEnter = CharPanel + "/Select/Enter";
 
 	/// <summary>Serves the game's asset files and the server list naming the game server's port.</summary>
 	static void Serve(int gamePort)
@@ -52,30 +54,68 @@ public class CoreTests
 		Assert.Empty(Player.Errors);
 	}
 
+	/// <summary>The start with the server list naming the game server; the login screen's start button is clicked.</summary>
+	static void StartAndClickLogin(GameServer server)
+	{
+		int port = server.Start(0);
+		Serve(port);
+		TestGame.Start();
+		Assert.True(Player.RunUntil(() => Shown(LoginStart) && Initializer.GetInstance().GetAllIps()[0].Port == port, 10f), "no login screen");
+		Player.Click(LoginStart);
+	}
+
 	[Fact]
-	public void ServerMessagesReachUIMsgReceiveAndGameMsgReceive()
+	public void ALoginFromTheStartReachesTheWorld()
 	{
 		string script = Path.Combine(AppContext.BaseDirectory, "scripts", "login.txt");
 		GameServer server = new GameServer(ServerScript.Load(script), TextWriter.Null);
-		int port = server.Start(0);
 		try
 		{
-			Serve(port);
-			TestGame.Start();
-			Assert.True(Player.RunUntil(() => Shown(LoginStart) && Initializer.GetInstance().GetAllIps()[0].Port == port, 10f), "no login screen");
-
-			Player.Click(LoginStart);
+			StartAndClickLogin(server);
 
 			// the board notice sent on connect: UIMsgReceive's case opens the board panel with its text
 			Assert.True(Player.RunUntil(() => Shown("Root/UI/Windows/zyzpanel(Clone)/Content"), 10f), "no board panel");
 			Assert.Equal("Welcome to the test server", Player.Find("Root/UI/Windows/zyzpanel(Clone)/Content").GetComponent<UILabel>().text);
 
-			// entering the game as the character select does: the map meets sent back reach GameMsgReceive's
-			// case 32769, which puts the creature on the map with its name
-			Assert.NotNull(server.WaitFor(12288, 5000));
-			Global.uiMsgReceive._LoginController.EnterGame();
-			Assert.True(Player.RunUntil(() => Creature(5001) != null, 10f), "no creature 5001");
+			// signed in: the character select shows the server's character, and its enter button enters the game
+			Assert.True(Player.RunUntil(() => Shown(CharEnter), 10f), "no character select");
+			Assert.Equal("Hero", Player.Find(CharPanel + "/Name").GetComponent<UILabel>().text);
+			Player.Click(CharEnter);
+			byte[] enter = server.WaitFor(12352, 5000).mBody;
+			Assert.Equal("Hero", System.Text.Encoding.UTF8.GetString(enter, 2, enter.Length - 2));
+
+			// the enter-game reply closes the login screens; the map enter puts the hero on the map, and
+			// the map meets reach GameMsgReceive's case 32769, which puts the creature there with its name
+			Assert.True(Player.RunUntil(() => DisplayMap.mTarget != null && Creature(5001) != null, 10f), "not in the world");
+			Assert.Same(DisplayMap.mTarget, DisplayMap.mLayerMid.find_object(1001));
+			Assert.Equal("Hero", DisplayMap.mTarget.mName);
+			Assert.Null(Player.Find(CharPanel));
+			// the reply's SUCCESS also asks for the function levels
+			Assert.NotNull(server.WaitFor(InterMsg.InterMsgIds.ICON_TALK, 5000));
 			Assert.Equal("Scarecrow", Creature(5001).mTextName.text);
+			Assert.True(Player.RunUntil(() => Player.Find("Root/UI/Login/Loading") == null, 5f), "the loading cover stays");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void ARefusedSignInShowsTheReasonAndGoesBackToLogin()
+	{
+		GameServer server = new GameServer(ServerScript.Parse("on 12288 send 28708 string \"Account refused\""), TextWriter.Null);
+		try
+		{
+			StartAndClickLogin(server);
+
+			Assert.True(Player.RunUntil(() => Shown("Alert"), 10f), "no alert");
+			Assert.Contains("Account refused", Player.Screen());
+			Player.RunFor(1.5f);
+			Assert.True(Shown(LoginStart), "not back at the login screen");
+			Assert.Null(Player.Find(CharPanel));
 			Assert.Empty(Player.Errors);
 		}
 		finally

@@ -463,4 +463,29 @@ public class InterClientTests : IDisposable
 		Assert.Same(rows, mClient.mChartData);
 		Assert.Equal(7, mClient.mChartMyRank);
 	}
+
+	[Fact]
+	public void TeamInfoAndStatusFillTheTeam()
+	{
+		Connect();
+		Send("28705 string Lead int 2 string Lead int 100 int 30 string Mate int 102 int 25");
+		Assert.Equal("Lead", Next("NOTIFY_TEAM_INFO"));
+		List<Dictionary<object, object>> team = mClient.mMainCharacter.mTeamMembers;
+		lock (team)
+		{
+			Assert.Equal("Lead", mClient.mMainCharacter.mTeamLeader);
+			Assert.Equal(new[] { "Lead", "Mate" }, team.ConvertAll(m => (string)m["name"]));
+			Assert.Equal(25, team[1]["level"]);
+			Assert.Equal(0, team[1]["online"]);
+		}
+		// A name that is not in the team is passed over; the fields after it are still read.
+		Send("28706 int 2 string Other int 1 int 9 int 9 string Mate int 1 int 40 int 80");
+		Assert.Equal(2, Next("NOTIFY_TEAM_MEMBER_STATUS"));
+		lock (team)
+		{
+			Assert.Equal(2, team.Count);
+			Assert.Equal(new object[] { 1, 40, 80 }, new object[] { team[1]["online"], team[1]["hp"], team[1]["maxhp"] });
+			Assert.Equal(0, team[0]["hp"]);
+		}
+	}
 }

@@ -1209,6 +1209,11 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_STRENGTHEN_DESP] = netNotifyStrengthenDesp;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_INFO] = netNotifyTeamInfo;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_MEMBER_STATUS] = netNotifyTeamMemberStatus;
+			mHandlers[InterMsgIds.RES_AUTHENTICATE] = netResAuthenticate;
+			mHandlers[InterMsgIds.NOTIFY_SESSION_CLOSED] = netNotifySessionClosed;
+			mHandlers[InterMsgIds.RES_ENTER_GAME] = netResEnterGame;
+			mHandlers[InterMsgIds.NOTIFY_MAIN_CHARACTER] = netNotifyMainCharacter;
+			mHandlers[InterMsgIds.NOTIFY_MAP_ENTER] = netNotifyMapEnter;
 		}
 
 		//新建一条消息,先写命令id
@@ -1820,5 +1825,89 @@ namespace InterMsg
 			}
 			InterClientEvent.Call_NOTIFY_TEAM_MEMBER_STATUS(_count);
 		} //end netNotifyTeamMemberStatus
+
+		/// <summary>
+		/// Signed in: the account's characters, which replace the list held. The session is then
+		/// online (a refused sign-in comes as a session close instead).
+		/// </summary>
+		private void netResAuthenticate(ByteArray msg)
+		{
+			int _count = msg.readInt();
+			List<InterChar> chars = new List<InterChar>();
+			for (int i = 0; i < _count; i++)
+			{
+				InterChar ic = new InterChar();
+				ic.mName = readString(msg);
+				chars.Add(ic);
+			}
+			mCharList = chars;
+			InterClientEvent.Call_ONLINE(_count);
+		} //end netResAuthenticate
+
+		//服务器关闭了会话:原因
+		private void netNotifySessionClosed(ByteArray msg)
+		{
+			string _reason = readString(msg);
+			InterClientEvent.Call_SESSION_CLOSED(_reason);
+		} //end netNotifySessionClosed
+
+		//进入游戏的结果,SUCCESS为成功
+		private void netResEnterGame(ByteArray msg)
+		{
+			int _result = msg.readInt();
+			InterClientEvent.Call_ENTER_GAME_REPLY(_result);
+		} //end netResEnterGame
+
+		/// <summary>
+		/// The player's own character as it enters the world; its place on the map comes with the
+		/// map enter.
+		/// </summary>
+		private void netNotifyMainCharacter(ByteArray msg)
+		{
+			InterCharacter me = mMainCharacter;
+			me.mID = msg.readUnsignedInt();
+			me.mName = readString(msg);
+			me.mJob = msg.readInt();
+			me.mGender = msg.readInt();
+			me.mLevel = msg.readInt();
+			me.mRebornLevel = msg.readInt();
+			me.mCloth = msg.readInt();
+			me.mWeapon = msg.readInt();
+			me.mHair = msg.readInt();
+			me.mWing = msg.readInt();
+			me.mMount = msg.readInt();
+			me.mHp = msg.readInt();
+			me.mMaxHp = msg.readInt();
+			me.mMaxMp = msg.readInt();
+			me.mTeXiao = msg.readInt();
+			me.mEquipEffect = msg.readInt();
+			me.mVip = msg.readInt();
+		} //end netNotifyMainCharacter
+
+		/// <summary>
+		/// The player enters a map (the first one or another): a new map without objects, the
+		/// player's place on it, then its safe areas (centre x, centre y, range in cells).
+		/// </summary>
+		private void netNotifyMapEnter(ByteArray msg)
+		{
+			InterMap map = new InterMap();
+			map.mMap_ID = readString(msg);
+			map.mName = readString(msg);
+			map.mMapFile = readString(msg);
+			map.mWeather = msg.readInt();
+			map.mNotmount = msg.readInt();
+			map.mOptionAutoAlive = msg.readInt();
+			InterCharacter me = mMainCharacter;
+			me.mX = msg.readInt();
+			me.mY = msg.readInt();
+			me.mDir = msg.readInt();
+			int _count = msg.readInt();
+			for (int i = 0; i < _count; i++)
+			{
+				map.mSafeArea.Add(new int[] { msg.readInt(), msg.readInt(), msg.readInt() });
+			}
+			mMap = map;
+			InterClientEvent.Call_MAP_ENTER(map);
+		} //end netNotifyMapEnter
 	}
 }

@@ -50,6 +50,11 @@ namespace InterMsg
 		public static event Action<object> PLAYER_GOTO_END;
 		public static event Action<object> NOTIFY_TEAM_INFO;
 		public static event Action<object> NOTIFY_TEAM_MEMBER_STATUS;
+		//登录:在线(角色列表已到),会话关闭(原因),进入游戏的结果;进入地图(InterMap)
+		public static event Action<object> ONLINE;
+		public static event Action<object> SESSION_CLOSED;
+		public static event Action<object> ENTER_GAME_REPLY;
+		public static event Action<object> MAP_ENTER;
 
 		public static void debug(string msg)
 		{
@@ -247,6 +252,26 @@ namespace InterMsg
 		public static void Call_NOTIFY_TEAM_MEMBER_STATUS(object param)
 		{
 			Raise(NOTIFY_TEAM_MEMBER_STATUS, param);
+		}
+
+		public static void Call_ONLINE(object param)
+		{
+			Raise(ONLINE, param);
+		}
+
+		public static void Call_SESSION_CLOSED(object param)
+		{
+			Raise(SESSION_CLOSED, param);
+		}
+
+		public static void Call_ENTER_GAME_REPLY(object param)
+		{
+			Raise(ENTER_GAME_REPLY, param);
+		}
+
+		public static void Call_MAP_ENTER(object param)
+		{
+			Raise(MAP_ENTER, param);
 		}
 
 		private static void Raise(Action<object> h, object param)

@@ -48,6 +48,7 @@ namespace InterMsg
 		public const int NOTIFY_TITLE_USED = 6404;
 		public const int NOTIFY_ACHIEVE_CHANGE = 6405;
 		public const int RES_GET_CHART_INFO = 2050;
+		public const int NOTIFY_MAP_ENTER = 32768;
 		public const int NOTIFY_MAP_MEET = 32769;
 		public const int NOTIFY_HP_CHANGE = 33031;
 		public const int NOTIFY_ACH_SYS_ATTRIB = 28672;
@@ -87,6 +88,11 @@ namespace InterMsg
 		//队伍:队长和队员,队员的状态
 		public const int NOTIFY_TEAM_INFO = 28705;
 		public const int NOTIFY_TEAM_MEMBER_STATUS = 28706;
+		//登录:认证的回应(角色列表),会话关闭,进入游戏的回应,主角
+		public const int RES_AUTHENTICATE = 28707;
+		public const int NOTIFY_SESSION_CLOSED = 28708;
+		public const int RES_ENTER_GAME = 28709;
+		public const int NOTIFY_MAIN_CHARACTER = 28710;
 		//物品提示用的定义
 		public const int RES_ITEM_DESP = 28737;
 		public const int NOTIFY_SUIT_SET_DESP = 28738;

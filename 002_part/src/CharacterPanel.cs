@@ -20,6 +20,25 @@ namespace mCharacter
 			mCreateRoot.SetActive(type == CharPanelType.Create);
 			mSelectRoot.SetActive(type == CharPanelType.Select);
 			mTipLabel.text = string.Empty;
+			// selection shows the account's first character, the one entered with
+			if (type == CharPanelType.Select && Global.mInterClient.mCharList.Count > 0)
+			{
+				mNameLabel.text = Global.mInterClient.mCharList[0].mName;
+				Global.uiMsgReceive._LoginController.mCharName = mNameLabel.text;
+			}
+		}
+
+		/// <summary>
+		/// The enter button: enters the game with the character shown.
+		/// </summary>
+		void OnEnterClick()
+		{
+			LoginController login = Global.uiMsgReceive._LoginController;
+			if (login.mLoginLock || mNameLabel.text == string.Empty)
+			{
+				return;
+			}
+			login.EnterGame();
 		}
 
 		public void SuccessDelete()

@@ -22,6 +22,14 @@ public class DisplayGround : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The world has shown: the loading cover goes.
+	/// </summary>
+	void CloseLoading()
+	{
+		Global.uiMsgReceive.uiToui(new InterSource.Msgparam(UIMsgEumn.Close_LoadingBG, 0, true));
+	}
+
+	/// <summary>
 	/// The next object within range cells of the hero, after the current target, becomes the
 	/// target.
 	/// </summary>

@@ -50,6 +50,10 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_TITLE_CHANGE += OnTitleChange;
 		InterClientEvent.NOTIFY_TEAM_INFO += OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS += OnTeamMemberStatus;
+		InterClientEvent.ONLINE += OnOnline;
+		InterClientEvent.SESSION_CLOSED += OnSessionClosed;
+		InterClientEvent.ENTER_GAME_REPLY += OnEnterGameReply;
+		InterClientEvent.MAP_ENTER += OnMapEnter;
 	}
 
 	public static void Detach()
@@ -83,6 +87,10 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_TITLE_CHANGE -= OnTitleChange;
 		InterClientEvent.NOTIFY_TEAM_INFO -= OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS -= OnTeamMemberStatus;
+		InterClientEvent.ONLINE -= OnOnline;
+		InterClientEvent.SESSION_CLOSED -= OnSessionClosed;
+		InterClientEvent.ENTER_GAME_REPLY -= OnEnterGameReply;
+		InterClientEvent.MAP_ENTER -= OnMapEnter;
 	}
 
 	static void ToUI(int msgType, object param)
@@ -127,4 +135,10 @@ public static class InterEventBridge
 	static void OnTitleChange(object param) { ToUI(MSG_KIND.GET_TITLE, param); }
 	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }
 	static void OnTeamMemberStatus(object param) { ToUI(ProtoConstants.S2C_TEAM_ALL_MEMBER_STATUS, param); }
+	// the login: signed in with the character list, the session closed (its reason), entering the game (its result)
+	static void OnOnline(object param) { ToUI(InterRecEvent.ONLINE, param); }
+	static void OnSessionClosed(object param) { ToUI(ProtoConstants.SESSION_CLOSED, param); }
+	static void OnEnterGameReply(object param) { ToUI(ProtoConstants.ENTER_GAME_REPLY, param); }
+	// GameMsgReceive's map enter (its wire id)
+	static void OnMapEnter(object param) { ToGame(InterMsgIds.NOTIFY_MAP_ENTER, param); }
 }

@@ -679,7 +679,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				this.ClosePanel(this.mLoginUIState, true);
 				this.mLoginUIState = CHAR;
-				this.OpenLoginUI(CHAR, 1);
+				this.OpenLoginUI(CHAR, 0);
 			}
 			break;
 		case UIMsgEumn.Close_CreateRoleName:
@@ -698,7 +698,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				this.ClosePanel(this.mLoginUIState, true);
 				this.mLoginUIState = CHAR;
-				this.OpenLoginUI(CHAR, 0);
+				this.OpenLoginUI(CHAR, 1);
 			}
 			break;
 		case UIMsgEumn.Close_SelectChar:
