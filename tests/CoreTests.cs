@@ -14,14 +14,14 @@ public class CoreTests
 	const string CharPanel = "Root/UI/Login/characterpanel(Clone)";
 	const string CharEnter = CharPanel + "/Select/Enter";
 
-	/// <summary>Serves the game's asset files and the server list naming the game server's port.</summary>
-	static void Serve(int gamePort)
+	/// <summary>Serves the game's asset files and the server list naming this resource server.</summary>
+	static void Serve()
 	{
 		TestGame.Server.Clear();
 		string assets = Path.Combine(TestGame.Resources, "asset");
 		foreach (string file in Directory.GetFiles(assets, "*", SearchOption.AllDirectories))
 			TestGame.Server.Set("/asset/" + Path.GetRelativePath(assets, file).Replace('\\', '/'), File.ReadAllText(file));
-		TestGame.Server.Set("/xml/address.xml", "<info><ip port=\"" + gamePort + "\">127.0.0.1</ip></info>");
+		TestGame.Server.Set("/xml/address.xml", "<info><ip port=\"" + TestGame.Server.Port + "\">127.0.0.1</ip></info>");
 	}
 
 	static bool Shown(string path)
@@ -45,7 +45,7 @@ public class CoreTests
 	[Fact]
 	public void TheStartRunsTheCoreToTheLoginScreenWithNoError()
 	{
-		Serve(9002);
+		Serve();
 		TestGame.Start();
 
 		Assert.True(Player.RunUntil(() => Shown(LoginStart), 10f), "no login screen");
@@ -54,13 +54,13 @@ public class CoreTests
 		Assert.Empty(Player.Errors);
 	}
 
-	/// <summary>The start with the server list naming the game server; the login screen's start button is clicked.</summary>
+	/// <summary>The game server on the settings' port, the start with the server list read; the login screen's start button is clicked.</summary>
 	static void StartAndClickLogin(GameServer server)
 	{
-		int port = server.Start(0);
-		Serve(port);
+		server.Start(TestGame.GamePort);
+		Serve();
 		TestGame.Start();
-		Assert.True(Player.RunUntil(() => Shown(LoginStart) && Initializer.GetInstance().GetAllIps()[0].Port == port, 10f), "no login screen");
+		Assert.True(Player.RunUntil(() => Shown(LoginStart) && Initializer.GetInstance().GetAllIps()[0].Port == TestGame.Server.Port, 10f), "no login screen");
 		Player.Click(LoginStart);
 	}
 
@@ -94,6 +94,9 @@ public class CoreTests
 			Assert.NotNull(server.WaitFor(InterMsg.InterMsgIds.ICON_TALK, 5000));
 			Assert.Equal("Scarecrow", Creature(5001).mTextName.text);
 			Assert.True(Player.RunUntil(() => Player.Find("Root/UI/Login/Loading") == null, 5f), "the loading cover stays");
+			// once the map has loaded, GameMsgReceive's case 4 sets up the in-game UI: the left-top and the little map
+			Assert.True(Player.RunUntil(() => Player.Find("Root/UI/Main/LeftTop/Name").GetComponent<UILabel>().text == "Hero", 5f), "no in-game UI");
+			Assert.Equal("Town", Player.Find("Root/UI/Main/LittleMap/MapName").GetComponent<UILabel>().text);
 			Assert.Empty(Player.Errors);
 		}
 		finally

@@ -9,7 +9,8 @@ using StandIn;
 using UnityEngine;
 
 // The game as the tests start it: a copy of the game's Resources whose settings point every
-// address of the resource server (127.0.0.1:9001) at one loopback HTTP server on a free port. The game reads its settings once a
+// address of the resource server (127.0.0.1:9001) at one loopback HTTP server on a free port, and
+// the game server (127.0.0.1:9002) at another free port, GamePort. The game reads its settings once a
 // process, so every test that starts the game shares these (and runs in the "Player"
 // collection, the scene being one for the process).
 public static class TestGame
@@ -17,6 +18,7 @@ public static class TestGame
 	public static readonly ResourceServer Server = new ResourceServer();
 	public static readonly string Resources;
 	public static readonly string Data;
+	public static readonly int GamePort = ResourceServer.FreePort();
 
 	static TestGame()
 	{
@@ -31,7 +33,8 @@ public static class TestGame
 			File.Copy(file, to);
 		}
 		string settings = Path.Combine(Resources, "settings.txt");
-		File.WriteAllText(settings, File.ReadAllText(settings).Replace("127.0.0.1:9001", "127.0.0.1:" + Server.Port));
+		File.WriteAllText(settings, File.ReadAllText(settings).Replace("127.0.0.1:9001", "127.0.0.1:" + Server.Port)
+			.Replace("127.0.0.1:9002", "127.0.0.1:" + GamePort));
 		AppDomain.CurrentDomain.ProcessExit += (s, e) =>
 		{
 			Server.Stop();
@@ -57,13 +60,20 @@ public class ResourceServer
 
 	public ResourceServer()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
+		Port = FreePort();
 		mListener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
 		mListener.Start();
 		new Thread(Serve) { IsBackground = true }.Start();
+	}
+
+	/// <summary>A loopback port free at the time of asking.</summary>
+	public static int FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
 	}
 
 	void Serve()

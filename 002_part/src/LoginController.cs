@@ -43,18 +43,18 @@ public class LoginController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Opens the connection to the chosen server (none chosen: the best of the server list); its
+	/// Opens the connection to the chosen server (none chosen: the game server of the settings); its
 	/// result comes back as InterRecEvent.CONNECTED.
 	/// </summary>
 	public void ConnectServer()
 	{
 		if (mServer == null)
 		{
-			string[] best = Global.GetBestIP().Split(':');
+			string[] server = GameSettings.Get("LoginController.server").Split(':');
 			mServer = new ServerData();
-			mServer.mName = best[0];
-			mServer.mIp = best[0];
-			mServer.mPort = int.Parse(best[1]);
+			mServer.mName = server[0];
+			mServer.mIp = server[0];
+			mServer.mPort = int.Parse(server[1]);
 		}
 		mCheckNet = true;
 		mLoginLock = true;

@@ -40,6 +40,7 @@ namespace GameServerStub
 		public int Start(int port)
 		{
 			mListener = new TcpListener(IPAddress.Loopback, port);
+			mListener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 			mListener.Start();
 			Port = ((IPEndPoint)mListener.LocalEndpoint).Port;
 			mAcceptThread = new Thread(AcceptLoop);
