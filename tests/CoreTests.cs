@@ -127,4 +127,184 @@ public class CoreTests
 			server.Stop();
 		}
 	}
+
+	/// <summary>The default script's login from the start, into the world with the in-game UI set up.</summary>
+	static GameServer EnterTheWorld()
+	{
+		GameServer server = new GameServer(ServerScript.Load(Path.Combine(AppContext.BaseDirectory, "scripts", "login.txt")), TextWriter.Null);
+		StartAndClickLogin(server);
+		Assert.True(Player.RunUntil(() => Shown(CharEnter), 10f), "no character select");
+		Player.Click(CharEnter);
+		Assert.True(Player.RunUntil(() => Player.Find("Root/UI/Main/LeftTop/Name").GetComponent<UILabel>().text == "Hero", 10f), "not in the world");
+		return server;
+	}
+
+	static string Text(string path)
+	{
+		return Player.Find(path).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void VipTimeFromTheServerSetsTheVipButton()
+	{
+		GameServer server = EnterTheWorld();
+		try
+		{
+			// an hour of VIP time, counted from the login: the VIP button's effect goes
+			server.Send(ServerScript.ParseMessage("28677 int 3600"));
+			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 3500 && UIMsgReceive.VIPTIME <= 3600, 5f), "no VIP time");
+			Assert.False(Shown("Root/UI/Main/LeftTop/VipEffect"));
+			// none left: the effect shows
+			server.Send(ServerScript.ParseMessage("28677 int 0"));
+			Assert.True(Player.RunUntil(() => Shown("Root/UI/Main/LeftTop/VipEffect"), 5f), "no VIP effect");
+			Assert.True(UIMsgReceive.VIPTIME <= 0);
+			// a VIP card bought: the reply's time limit
+			server.Send(ServerScript.ParseMessage("28801 int 7200"));
+			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 3600, 5f), "no VIP card time");
+			Assert.InRange(UIMsgReceive.VIPTIME, 7100, 7200);
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void TheAntiAddictionTipShowsTheServersTextAndAnEmptyOneHidesIt()
+	{
+		GameServer server = EnterTheWorld();
+		try
+		{
+			server.Send(ServerScript.ParseMessage("28800 string \"You have played for 3 hours\""));
+			Assert.True(Player.RunUntil(() => Shown("Root/UI/FCM"), 5f), "no anti-addiction tip");
+			Assert.Equal("You have played for 3 hours", Text("Root/UI/FCM/Text"));
+			server.Send(ServerScript.ParseMessage("28800 string \"\""));
+			Assert.True(Player.RunUntil(() => !Shown("Root/UI/FCM"), 5f), "the tip stays");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void TeamInviteMailAndNpcTalkFromTheServerShow()
+	{
+		GameServer server = EnterTheWorld();
+		try
+		{
+			// team invites are shown when the player's setting asks for them
+			PlayerPrefs.SetInt("group", 1);
+			server.Send(ServerScript.ParseMessage("28802 string \"Leader\""));
+			Assert.True(Player.RunUntil(() => Shown("Root/UI/Windows/teaminvitepanel(Clone)"), 5f), "no team invite");
+			Assert.Equal("Leader 邀请你加入队伍", Text("Root/UI/Windows/teaminvitepanel(Clone)/Info"));
+
+			// the mail list: the badge counts the unread letters (state 0); a new letter adds one
+			server.Send(ServerScript.ParseMessage("28806 int 3 int 0 int 1 int 0"));
+			Assert.True(Player.RunUntil(() => Text("Root/UI/Main/LeftTop/EmailNum") == "2", 5f), "no mail count");
+			server.Send(ServerScript.ParseMessage("28807"));
+			Assert.True(Player.RunUntil(() => Text("Root/UI/Main/LeftTop/EmailNum") == "3", 5f), "no new mail");
+
+			// an NPC talks: the dialog shows its name and text
+			server.Send(ServerScript.ParseMessage("28808 uint 2001 string \"Smith\" string \"<p>Need repairs?</p>\""));
+			Assert.True(Player.RunUntil(() => Shown("Root/UI/Windows/Dialog"), 5f), "no NPC dialog");
+			Assert.Equal("Smith", Text("Root/UI/Windows/Dialog/Npc"));
+			Assert.Equal("Need repairs?", Text("Root/UI/Windows/Dialog/Content"));
+			// a dialog the server names by its text replaces it
+			server.Send(ServerScript.ParseMessage("28809 string \"<p>Come back later</p>\""));
+			Assert.True(Player.RunUntil(() => Text("Root/UI/Windows/Dialog/Content") == "Come back later", 5f), "no server dialog");
+
+			// a trade invitation shows the trade icon
+			server.Send(ServerScript.ParseMessage("28804 string \"Trader\""));
+			Assert.True(Player.RunUntil(() => Shown("Root/UI/Main/TransactionIcon"), 5f), "no trade icon");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	/// <summary>Into the world with the Scarecrow (5001) shown next to the hero (1001).</summary>
+	static GameServer EnterTheWorldWithTheScarecrow()
+	{
+		GameServer server = EnterTheWorld();
+		Assert.True(Player.RunUntil(() => Creature(5001) != null, 5f), "no Scarecrow");
+		return server;
+	}
+
+	[Fact]
+	public void WalkByeAndForcedPositionFromTheServerMoveTheMapObjects()
+	{
+		GameServer server = EnterTheWorldWithTheScarecrow();
+		try
+		{
+			// the Scarecrow walks from (14,12) to (13,12): the object goes to the cell, its ghost keeps it
+			server.Send(ServerScript.ParseMessage("33024 uint 5001 int 6 int 13 int 12"));
+			Assert.True(Player.RunUntil(() => Creature(5001).mPixelPositionX == 13 * DisplayPixesObject.CELL_WIDTH, 5f), "the Scarecrow does not walk");
+			Assert.Equal(13, Global.mInterClient.mMap.mGhosts["5001"].mX);
+			// it leaves the view: gone from the map and from the client's ghosts
+			server.Send(ServerScript.ParseMessage("32772 uint 5001"));
+			Assert.True(Player.RunUntil(() => DisplayMap.mLayerMid.find_object(5001) == null && Creature(5001) == null, 5f), "the Scarecrow stays");
+			Assert.False(Global.mInterClient.mMap.mGhosts.ContainsKey("5001"));
+			// the server puts the hero on another cell at once
+			server.Send(ServerScript.ParseMessage("33282 uint 1001 int 20 int 25"));
+			Assert.True(Player.RunUntil(() => DisplayMap.mTarget.mLogicPositionX == 20 && DisplayMap.mTarget.mLogicPositionY == 25, 5f), "the hero is not moved");
+			Assert.Equal(20 * DisplayPixesObject.CELL_WIDTH, DisplayMap.mTarget.mPixelPositionX);
+			Assert.Equal(25, Global.mInterClient.mMainCharacter.mY);
+			Player.RunFor(0.3f);
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void InjuryBuffDeathAndReliveFromTheServerShow()
+	{
+		GameServer server = EnterTheWorldWithTheScarecrow();
+		try
+		{
+			// the hero hits the Scarecrow for 7: the number floats over it
+			server.Send(ServerScript.ParseMessage("33041 uint 5001 int 1001 int 18 int 7 int 0"));
+			Assert.True(Player.RunUntil(() => FloatText(Creature(5001)) == "-7", 5f), "no injury number");
+			Assert.Equal(18, Creature(5001).mHp);
+			// a stone status on the hero for 30 s: its icon on the buff bar; ended, the icon goes
+			server.Send(ServerScript.ParseMessage("33042 uint 1001 int 5 int 30"));
+			Assert.True(Player.RunUntil(() => Shown("Root/UI/Main/Buff/5"), 5f), "no buff icon");
+			Assert.True(DisplayMap.mTarget.mGreenColor);
+			server.Send(ServerScript.ParseMessage("33042 uint 1001 int 5 int 0"));
+			Assert.True(Player.RunUntil(() => Player.Find("Root/UI/Main/Buff/5") == null, 5f), "the buff icon stays");
+			Assert.False(DisplayMap.mTarget.mGreenColor);
+			// the Scarecrow kills the hero: it falls and the revival panel opens; relived, the panel closes
+			server.Send(ServerScript.ParseMessage("33030 uint 1001 int 5001 int 30"));
+			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.RevivalPanel != null && Global.uiMsgReceive.RevivalPanel.activeInHierarchy, 5f), "no revival panel");
+			Assert.Equal(DisplayObjectPlayer.State.DIE, DisplayMap.mTarget.mState);
+			server.Send(ServerScript.ParseMessage("33043 uint 1001 int 100"));
+			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.RevivalPanel == null, 5f), "the revival panel stays");
+			Assert.Equal(PlayerState.idle, DisplayMap.mTarget.mState);
+			Assert.Equal(0, Global.mInterClient.mMainCharacter.mDead);
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	/// <summary>The damage number floating over a map object, or null.</summary>
+	static string FloatText(DisplayObjectPlayer p)
+	{
+		Transform t = p.transform.Find("FloatText");
+		return t == null ? null : t.GetComponent<UILabel>().text;
+	}
 }

@@ -1214,6 +1214,55 @@ namespace InterMsg
 			mHandlers[InterMsgIds.RES_ENTER_GAME] = netResEnterGame;
 			mHandlers[InterMsgIds.NOTIFY_MAIN_CHARACTER] = netNotifyMainCharacter;
 			mHandlers[InterMsgIds.NOTIFY_MAP_ENTER] = netNotifyMapEnter;
+			mHandlers[InterMsgIds.NOTIFY_FIND_ROAD_GOTO] = netNotifyFindRoadGoto;
+			mHandlers[InterMsgIds.NOTIFY_ITEM_TALK] = netNotifyItemTalk;
+			mHandlers[InterMsgIds.NOTIFY_MAIN_PLAYER_POSITION] = netNotifyMainPlayerPosition;
+			mHandlers[InterMsgIds.NOTIFY_OPERATOR_MOUNT] = netNotifyOperatorMount;
+			mHandlers[InterMsgIds.NOTIFY_MAP_CONN] = netNotifyMapConn;
+			mHandlers[InterMsgIds.NOTIFY_MAP_BYE] = netNotifyMapBye;
+			mHandlers[InterMsgIds.NOTIFY_MAP_LEAVE] = netNotifyMapLeave;
+			mHandlers[InterMsgIds.NOTIFY_WALK] = netNotifyWalk;
+			mHandlers[InterMsgIds.NOTIFY_PLAYER_WALK] = netNotifyPlayerWalk;
+			mHandlers[InterMsgIds.NOTIFY_USE_SKILL] = netNotifyUseSkill;
+			mHandlers[InterMsgIds.RES_RUN] = netResRun;
+			mHandlers[InterMsgIds.NOTIFY_RUN] = netNotifyRun;
+			mHandlers[InterMsgIds.NOTIFY_DIE] = netNotifyDie;
+			mHandlers[InterMsgIds.NOTIFY_TURN] = netNotifyTurn;
+			mHandlers[InterMsgIds.NOTIFY_PLAY_EFFECT] = netNotifyPlayEffect;
+			mHandlers[InterMsgIds.NOTIFY_ZHANSHEN_TITLE] = netNotifyZhanShenTitle;
+			mHandlers[InterMsgIds.NOTIFY_INJURY] = netNotifyInjury;
+			mHandlers[InterMsgIds.NOTIFY_STATUS_CHANGE] = netNotifyStatusChange;
+			mHandlers[InterMsgIds.NOTIFY_RELIVE] = netNotifyRelive;
+			mHandlers[InterMsgIds.NOTIFY_PLAYER_CHANGE] = netNotifyPlayerChange;
+			mHandlers[InterMsgIds.NOTIFY_PK_STATE] = netNotifyPKState;
+			mHandlers[InterMsgIds.RES_ATTACK_MODE] = netResAttackMode;
+			mHandlers[InterMsgIds.RES_SKILL_UPGRADE] = netResSkillUpgrade;
+			mHandlers[InterMsgIds.NOTIFY_NAME_CHANGE] = netNotifyNameChange;
+			mHandlers[InterMsgIds.NOTIFY_FORCE_POSITION] = netNotifyForcePosition;
+			mHandlers[InterMsgIds.NOTIFY_NPC_SHOW_FLAGS] = netNotifyNpcShowFlags;
+			mHandlers[InterMsgIds.NOTIFY_CHINA_LIMIT] = netNotifyChinaLimit;
+			mHandlers[InterMsgIds.RES_BUY_VIP_CARD] = netResBuyVipCard;
+			mHandlers[InterMsgIds.NOTIFY_TEAM_INVITE] = netNotifyTeamInvite;
+			mHandlers[InterMsgIds.NOTIFY_TEAM_REQUEST] = netNotifyTeamRequest;
+			mHandlers[InterMsgIds.NOTIFY_TRADE_INVITE] = netNotifyTradeInvite;
+			mHandlers[InterMsgIds.RES_TRADE_QUERY] = netResTradeQuery;
+			mHandlers[InterMsgIds.NOTIFY_MAIL_LIST] = netNotifyMailList;
+			mHandlers[InterMsgIds.NOTIFY_MAIL_NEW] = netNotifyMailNew;
+			mHandlers[InterMsgIds.NOTIFY_NPC_TALK] = netNotifyNpcTalk;
+			mHandlers[InterMsgIds.NOTIFY_NPC_DIALOG] = netNotifyNpcDialog;
+			mHandlers[InterMsgIds.RES_SYSTEM_CHAT] = netResSystemChat;
+			mHandlers[InterMsgIds.NOTIFY_SYSTEM_MAIN] = netNotifySystemMain;
+			mHandlers[InterMsgIds.NOTIFY_GUILD_SHOP] = netNotifyGuildShop;
+			mHandlers[InterMsgIds.NOTIFY_GUILD_SHOP_UPDATE] = netNotifyGuildShopUpdate;
+			mHandlers[InterMsgIds.NOTIFY_GUILD_SHOP_CHANGE] = netNotifyGuildShopChange;
+			mHandlers[InterMsgIds.NOTIFY_GUILD_LIST] = netNotifyGuildList;
+			mHandlers[InterMsgIds.NOTIFY_GUILD_CONTEXT] = netNotifyGuildContext;
+			mHandlers[InterMsgIds.NOTIFY_GUILD_MEMBER] = netNotifyGuildMember;
+			mHandlers[InterMsgIds.NOTIFY_GUILD_ADD_LIST] = netNotifyGuildAddList;
+			mHandlers[InterMsgIds.RES_BROADCAST_GUIDE] = netResBroadcastGuide;
+			mHandlers[InterMsgIds.NOTIFY_EXP_CHANGE] = netNotifyExpChange;
+			mHandlers[InterMsgIds.NOTIFY_MONEY_CHANGE] = netNotifyMoneyChange;
+			mHandlers[InterMsgIds.NOTIFY_EQUIP_SKILL] = netNotifyEquipSkill;
 		}
 
 		//新建一条消息,先写命令id
@@ -1726,6 +1775,9 @@ namespace InterMsg
 			ba.writeInt(y);
 			ba.writeInt(this.mMoveStep);
 			SendMsg(ba);
+			//主角在客户端的位置,跑步结果与它比较
+			mMainCharacter.mX = x;
+			mMainCharacter.mY = y;
 			startMoveCheck();
 		}
 
@@ -1739,6 +1791,8 @@ namespace InterMsg
 			ba.writeInt(y);
 			ba.writeInt(this.mMoveStep);
 			SendMsg(ba);
+			mMainCharacter.mX = x;
+			mMainCharacter.mY = y;
 			startMoveCheck();
 		}
 
@@ -1909,5 +1963,606 @@ namespace InterMsg
 			mMap = map;
 			InterClientEvent.Call_MAP_ENTER(map);
 		} //end netNotifyMapEnter
+
+		//防沉迷提示:文字,空串为隐藏
+		private void netNotifyChinaLimit(ByteArray msg)
+		{
+			string _text = readString(msg);
+			InterClientEvent.Call_CHINA_LIMIT(_text);
+		} //end netNotifyChinaLimit
+
+		//购买VIP卡的回应:VIP的时限(秒)
+		private void netResBuyVipCard(ByteArray msg)
+		{
+			Dictionary<object, object> d_vip = new Dictionary<object, object>();
+			d_vip.Add("level", msg.readInt());
+			InterClientEvent.Call_VIP_BUY_CARD(d_vip);
+		} //end netResBuyVipCard
+
+		//队长邀请入队:队长的名字
+		private void netNotifyTeamInvite(ByteArray msg)
+		{
+			Dictionary<object, object> d_invite = new Dictionary<object, object>();
+			d_invite.Add("leader_name", readString(msg));
+			InterClientEvent.Call_TEAM_INVITE(d_invite);
+		} //end netNotifyTeamInvite
+
+		//入队申请:申请者的名字
+		private void netNotifyTeamRequest(ByteArray msg)
+		{
+			string _name = readString(msg);
+			InterClientEvent.Call_TEAM_REQUEST(_name);
+		} //end netNotifyTeamRequest
+
+		//交易邀请:邀请者的名字
+		private void netNotifyTradeInvite(ByteArray msg)
+		{
+			string _name = readString(msg);
+			InterClientEvent.Call_TRADE_INVITE(_name);
+		} //end netNotifyTradeInvite
+
+		//交易查询的回应:交易对象的名字(空串为没有)
+		private void netResTradeQuery(ByteArray msg)
+		{
+			string _target = readString(msg);
+			mMainCharacter.mTradeTarget = _target;
+			InterClientEvent.Call_TRADE_QUERY(_target);
+		} //end netResTradeQuery
+
+		//邮件列表:数量,每封的状态
+		private void netNotifyMailList(ByteArray msg)
+		{
+			int _count = msg.readInt();
+			List<Dictionary<string, int>> mails = new List<Dictionary<string, int>>();
+			for (int i = 0; i < _count; i++)
+			{
+				Dictionary<string, int> mail = new Dictionary<string, int>();
+				mail.Add("istate", msg.readInt());
+				mails.Add(mail);
+			}
+			InterClientEvent.Call_MAIL_LIST(mails);
+		} //end netNotifyMailList
+
+		//新邮件到达
+		private void netNotifyMailNew(ByteArray msg)
+		{
+			InterClientEvent.Call_MAIL_NEW(null);
+		} //end netNotifyMailNew
+
+		//NPC对话:NPC的id,标题,对话的内容
+		private void netNotifyNpcTalk(ByteArray msg)
+		{
+			Dictionary<object, object> d_talk = new Dictionary<object, object>();
+			d_talk.Add("srcid", msg.readUnsignedInt());
+			d_talk.Add("title", readString(msg));
+			d_talk.Add("msg", readString(msg));
+			InterClientEvent.Call_NPC_TALK(d_talk);
+		} //end netNotifyNpcTalk
+
+		//NPC对话框:对话的内容
+		private void netNotifyNpcDialog(ByteArray msg)
+		{
+			string _dialog = readString(msg);
+			InterClientEvent.Call_NPC_DIALOG(_dialog);
+		} //end netNotifyNpcDialog
+
+		//系统频道的消息
+		private void netResSystemChat(ByteArray msg)
+		{
+			string _msg = readString(msg);
+			InterClientEvent.Call_RES_SYSTEM_CHAT(_msg);
+		} //end netResSystemChat
+
+		//系统主消息(<HDTS>开头的为活动提示)
+		private void netNotifySystemMain(ByteArray msg)
+		{
+			Dictionary<object, object> d_msg = new Dictionary<object, object>();
+			d_msg.Add("msg", readString(msg));
+			InterClientEvent.Call_SYSTEM_MAIN(d_msg);
+		} //end netNotifySystemMain
+
+		//公会商店的商品:数量,每件(位置,商品id,物品id,价格,价格类型,限购,数量),按位置
+		private Dictionary<object, InterGoods> readGuildGoods(ByteArray msg)
+		{
+			int _count = msg.readInt();
+			Dictionary<object, InterGoods> goods = new Dictionary<object, InterGoods>();
+			for (int i = 0; i < _count; i++)
+			{
+				InterGoods g = new InterGoods();
+				g.pos = msg.readInt();
+				g.good_id = msg.readInt();
+				g.type_id = msg.readInt();
+				g.price = msg.readInt();
+				g.price_type = msg.readInt();
+				g.limit_param = msg.readInt();
+				g.number = msg.readInt();
+				goods[g.pos] = g;
+			}
+			return goods;
+		}
+
+		//公会商店(ReqGuildShop的回应)
+		private void netNotifyGuildShop(ByteArray msg)
+		{
+			InterClientEvent.Call_GUILD_SHOP(readGuildGoods(msg));
+		} //end netNotifyGuildShop
+
+		//公会商店的商品更新
+		private void netNotifyGuildShopUpdate(ByteArray msg)
+		{
+			InterClientEvent.Call_GUILD_SHOP_UPDATE(readGuildGoods(msg));
+		} //end netNotifyGuildShopUpdate
+
+		//公会商店变动了(再请求)
+		private void netNotifyGuildShopChange(ByteArray msg)
+		{
+			InterClientEvent.Call_GUILD_SHOP_CHANGE(null);
+		} //end netNotifyGuildShopChange
+
+		//公会列表更新
+		private void netNotifyGuildList(ByteArray msg)
+		{
+			InterClientEvent.Call_GUILD_LIST(null);
+		} //end netNotifyGuildList
+
+		//本公会的信息更新
+		private void netNotifyGuildContext(ByteArray msg)
+		{
+			InterClientEvent.Call_GUILD_CONTEXT(null);
+		} //end netNotifyGuildContext
+
+		//公会成员的信息更新
+		private void netNotifyGuildMember(ByteArray msg)
+		{
+			InterClientEvent.Call_GUILD_MEMBER(null);
+		} //end netNotifyGuildMember
+
+		//公会成员与申请列表更新
+		private void netNotifyGuildAddList(ByteArray msg)
+		{
+			InterClientEvent.Call_GUILD_ADD_LIST(null);
+		} //end netNotifyGuildAddList
+
+		//强制指引公告
+		private void netResBroadcastGuide(ByteArray msg)
+		{
+			string _msg = readString(msg);
+			InterClientEvent.Call_BROADCAST_GUIDE(_msg);
+		} //end netResBroadcastGuide
+
+		//经验变化:提示,经验,升级所需经验
+		private void netNotifyExpChange(ByteArray msg)
+		{
+			string _msg = readString(msg);
+			int _exp = msg.readInt();
+			int _expmax = msg.readInt();
+			lock (mMainCharacter.mStatus)
+			{
+				mMainCharacter.mStatus["exp"] = _exp;
+				mMainCharacter.mStatus["expmax"] = _expmax;
+			}
+			InterClientEvent.Call_EXP_CHANGE(_msg);
+		} //end netNotifyExpChange
+
+		//金钱变化:提示,元宝,金币
+		private void netNotifyMoneyChange(ByteArray msg)
+		{
+			string _msg = readString(msg);
+			mMainCharacter.mVCoin = msg.readInt();
+			mMainCharacter.mGameMoney = msg.readInt();
+			InterClientEvent.Call_MONEY_CHANGE(_msg);
+		} //end netNotifyMoneyChange
+
+		//装备带来的技能:技能id,提示
+		private void netNotifyEquipSkill(ByteArray msg)
+		{
+			Dictionary<string, object> d_skill = new Dictionary<string, object>();
+			d_skill.Add("SkillID", msg.readInt());
+			d_skill.Add("msg", readString(msg));
+			InterClientEvent.Call_EQUIP_SKILL(d_skill);
+		} //end netNotifyEquipSkill
+
+		/// <summary>
+		/// The ghost of an id on the map (the hero's too, from its meet), or null. The main
+		/// character is a separate object that the decoders below update as well.
+		/// </summary>
+		private InterGhost findGhost(uint id)
+		{
+			if (mMap == null)
+			{
+				return null;
+			}
+			lock (mMap.mGhosts)
+			{
+				InterGhost ig;
+				mMap.mGhosts.TryGetValue(id.ToString(), out ig);
+				return ig;
+			}
+		}
+
+		//寻路到某地图的某点:地图,x,y,目标名,走(1)或跑
+		private void netNotifyFindRoadGoto(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d.Add("map", readString(msg));
+			d.Add("x", msg.readInt());
+			d.Add("y", msg.readInt());
+			d.Add("target", readString(msg));
+			d.Add("walk", msg.readInt());
+			InterClientEvent.Call_FIND_ROAD_GOTO(d);
+		} //end netNotifyFindRoadGoto
+
+		//物品的对话:内容,物品id,seed
+		private void netNotifyItemTalk(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d.Add("msg", readString(msg));
+			d.Add("item_id", msg.readInt());
+			d.Add("seed", msg.readInt());
+			InterClientEvent.Call_ITEM_TALK(d);
+		} //end netNotifyItemTalk
+
+		/// <summary>
+		/// The server's check of the hero's place: where the client said it stood (cpos, cdir) and
+		/// where the server has it (spos, sdir).
+		/// </summary>
+		private void netNotifyMainPlayerPosition(ByteArray msg)
+		{
+			Dictionary<string, int> d = new Dictionary<string, int>();
+			d.Add("cpos_x", msg.readInt());
+			d.Add("cpos_y", msg.readInt());
+			d.Add("cdir", msg.readInt());
+			d.Add("spos_x", msg.readInt());
+			d.Add("spos_y", msg.readInt());
+			d.Add("sdir", msg.readInt());
+			InterClientEvent.Call_MAIN_PLAYER_POSITION(d);
+		} //end netNotifyMainPlayerPosition
+
+		//坐骑显示或隐藏:id,flags(0显示)
+		private void netNotifyOperatorMount(ByteArray msg)
+		{
+			Dictionary<string, int> d = new Dictionary<string, int>();
+			d.Add("id", (int)msg.readUnsignedInt());
+			d.Add("flags", msg.readInt());
+			InterClientEvent.Call_OPERATOR_MOUNT(d);
+		} //end netNotifyOperatorMount
+
+		//地图的传送点:目标地图,所在的x,y
+		private void netNotifyMapConn(ByteArray msg)
+		{
+			InterMapConn conn = new InterMapConn();
+			conn.mDesMapName = readString(msg);
+			conn.mFromX = msg.readInt();
+			conn.mFromY = msg.readInt();
+			InterClientEvent.Call_MAP_CONN(conn);
+		} //end netNotifyMapConn
+
+		//对象离开视野:从mGhosts去掉
+		private void netNotifyMapBye(ByteArray msg)
+		{
+			uint _id = msg.readUnsignedInt();
+			if (mMap != null)
+			{
+				lock (mMap.mGhosts)
+				{
+					mMap.mGhosts.Remove(_id.ToString());
+				}
+			}
+			InterClientEvent.Call_MAP_BYE(_id);
+		} //end netNotifyMapBye
+
+		//离开地图(下一张地图的进入随后到来)
+		private void netNotifyMapLeave(ByteArray msg)
+		{
+			InterClientEvent.Call_MAP_LEAVE(null);
+		} //end netNotifyMapLeave
+
+		/// <summary>
+		/// A move of an object: id, direction, the cell it goes to; the ghost's place is kept.
+		/// </summary>
+		private Dictionary<object, object> readMove(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			uint _id = msg.readUnsignedInt();
+			int _dir = msg.readInt();
+			int _x = msg.readInt();
+			int _y = msg.readInt();
+			InterGhost ig = findGhost(_id);
+			if (ig != null)
+			{
+				ig.mDir = _dir;
+				ig.mX = _x;
+				ig.mY = _y;
+			}
+			d.Add("srcid", _id);
+			d.Add("dir", _dir);
+			d.Add("newx", _x);
+			d.Add("newy", _y);
+			return d;
+		}
+
+		private void netNotifyWalk(ByteArray msg)
+		{
+			InterClientEvent.Call_WALK(readMove(msg));
+		}
+
+		private void netNotifyPlayerWalk(ByteArray msg)
+		{
+			InterClientEvent.Call_PLAYER_WALK(readMove(msg));
+		}
+
+		private void netNotifyRun(ByteArray msg)
+		{
+			InterClientEvent.Call_RUN(readMove(msg));
+		}
+
+		//使用技能:施法者,技能类型,技能名,目标格x,y,目标id,资源id
+		private void netNotifyUseSkill(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d.Add("srcid", msg.readUnsignedInt());
+			d.Add("skill_type", msg.readInt());
+			d.Add("skill_name", readString(msg));
+			d.Add("paramX", msg.readInt());
+			d.Add("paramY", msg.readInt());
+			d.Add("paramID", msg.readUnsignedInt());
+			d.Add("resID", msg.readInt());
+			InterClientEvent.Call_USE_SKILL(d);
+		} //end netNotifyUseSkill
+
+		/// <summary>
+		/// The answer to a walk or run of the hero: the step it answers (the count sent with it) is
+		/// acknowledged, and the move check stops once the last step sent is answered.
+		/// </summary>
+		private void netResRun(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d.Add("dir", msg.readInt());
+			d.Add("newx", msg.readInt());
+			d.Add("newy", msg.readInt());
+			int _moveStep = msg.readInt();
+			d.Add("moveStep", _moveStep);
+			this.mMoveStepRes = _moveStep;
+			if (_moveStep == this.mMoveStep && mRunResDelayTimer != null)
+			{
+				mRunResDelayTimer.Stop();
+			}
+			InterClientEvent.Call_RUN_RES(d);
+		} //end netResRun
+
+		//死亡:死者,攻击者(int),最后的伤害
+		private void netNotifyDie(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			uint _id = msg.readUnsignedInt();
+			d.Add("srcid", _id);
+			d.Add("attacker", msg.readInt());
+			d.Add("change", msg.readInt());
+			setDead(_id, 1, 0);
+			InterClientEvent.Call_DIE(d);
+		} //end netNotifyDie
+
+		//死亡或复活:对象(和主角自己)的mDead与mHp
+		private void setDead(uint id, int dead, int hp)
+		{
+			InterGhost ig = findGhost(id);
+			if (ig != null)
+			{
+				ig.mDead = dead;
+				ig.mHp = hp;
+			}
+			if (id == mMainCharacter.mID)
+			{
+				mMainCharacter.mDead = dead;
+				mMainCharacter.mHp = hp;
+			}
+		}
+
+		//原地转向:id,方向
+		private void netNotifyTurn(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			uint _id = msg.readUnsignedInt();
+			int _dir = msg.readInt();
+			InterGhost ig = findGhost(_id);
+			if (ig != null)
+			{
+				ig.mDir = _dir;
+			}
+			d.Add("srcid", _id);
+			d.Add("dir", _dir);
+			InterClientEvent.Call_TURN(d);
+		} //end netNotifyTurn
+
+		//播放技能特效:施法者,技能类型,技能名,目标id,目标格x,y,资源id
+		private void netNotifyPlayEffect(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d.Add("ownerID", msg.readUnsignedInt());
+			d.Add("skill_type", msg.readInt());
+			d.Add("skill_name", readString(msg));
+			d.Add("paramID", msg.readUnsignedInt());
+			d.Add("paramX", msg.readInt());
+			d.Add("paramY", msg.readInt());
+			d.Add("resID", msg.readInt());
+			InterClientEvent.Call_PLAY_EFFECT(d);
+		} //end netNotifyPlayEffect
+
+		//战神称号:拥有者的名字
+		private void netNotifyZhanShenTitle(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d.Add("name", readString(msg));
+			InterClientEvent.Call_ZHANSHEN_TITLE(d);
+		} //end netNotifyZhanShenTitle
+
+		/// <summary>
+		/// A hit: the one hit, its attacker (int), its hp after the hit (below zero as 0), the damage
+		/// and its flags (critical and so on).
+		/// </summary>
+		private void netNotifyInjury(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			uint _id = msg.readUnsignedInt();
+			int _attacker = msg.readInt();
+			int _hp = msg.readInt();
+			if (_hp < 0) _hp = 0;
+			InterGhost ig = findGhost(_id);
+			if (ig != null)
+			{
+				ig.mHp = _hp;
+			}
+			if (_id == mMainCharacter.mID)
+			{
+				mMainCharacter.mHp = _hp;
+			}
+			d.Add("srcid", _id);
+			d.Add("attacker", _attacker);
+			d.Add("newhp", _hp);
+			d.Add("change", msg.readInt());
+			d.Add("flags", msg.readInt());
+			InterClientEvent.Call_INJURY(d);
+		} //end netNotifyInjury
+
+		/// <summary>
+		/// A status (buff) of an object begins, changes or ends (time left 0); it is kept in the
+		/// ghost's mStatus by its id, an ended one too (the game reads its end there).
+		/// </summary>
+		private void netNotifyStatusChange(ByteArray msg)
+		{
+			uint _id = msg.readUnsignedInt();
+			InterStatus st = new InterStatus();
+			st.id = msg.readInt();
+			st.dura = msg.readInt();
+			InterGhost ig = findGhost(_id);
+			if (ig != null)
+			{
+				lock (ig.mStatus)
+				{
+					ig.mStatus[st.id] = st;
+				}
+			}
+			Dictionary<string, object> d = new Dictionary<string, object>();
+			d.Add("ID", _id);
+			d.Add("status", st);
+			InterClientEvent.Call_STATUS_CHANGE(d);
+		} //end netNotifyStatusChange
+
+		//复活:id,复活后的hp
+		private void netNotifyRelive(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			uint _id = msg.readUnsignedInt();
+			setDead(_id, 0, msg.readInt());
+			d.Add("srcid", _id);
+			InterClientEvent.Call_RELIVE(d);
+		} //end netNotifyRelive
+
+		//外观变化:id,衣服,武器,翅膀,坐骑,特效,装备特效;对象和主角自己都更新
+		private void netNotifyPlayerChange(ByteArray msg)
+		{
+			uint _id = msg.readUnsignedInt();
+			int _cloth = msg.readInt();
+			int _weapon = msg.readInt();
+			int _wing = msg.readInt();
+			int _mount = msg.readInt();
+			int _texiao = msg.readInt();
+			int _equipEffect = msg.readInt();
+			InterGhost[] owners = { findGhost(_id), _id == mMainCharacter.mID ? mMainCharacter : null };
+			foreach (InterGhost ig in owners)
+			{
+				if (ig != null)
+				{
+					ig.mCloth = _cloth;
+					ig.mWeapon = _weapon;
+					ig.mWing = _wing;
+					ig.mMount = _mount;
+					ig.mTeXiao = _texiao;
+					ig.mEquipEffect = _equipEffect;
+				}
+			}
+			InterClientEvent.Call_PLAYER_CHANGE(_id);
+		} //end netNotifyPlayerChange
+
+		//PK状态:id,名字的颜色
+		private void netNotifyPKState(ByteArray msg)
+		{
+			uint _id = msg.readUnsignedInt();
+			int _color = msg.readInt();
+			InterGhost ig = findGhost(_id);
+			if (ig != null)
+			{
+				ig.mNameColor = _color;
+			}
+			InterClientEvent.Call_PK_STATE(_id);
+		} //end netNotifyPKState
+
+		//攻击模式(100起)
+		private void netResAttackMode(ByteArray msg)
+		{
+			mMainCharacter.mAttackMode = msg.readInt();
+			InterClientEvent.Call_ATTACK_MODE_RES(mMainCharacter.mAttackMode);
+		} //end netResAttackMode
+
+		//技能升级的结果:技能类型,结果(0成功)
+		private void netResSkillUpgrade(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d.Add("skill_type", msg.readInt());
+			d.Add("skill_param", msg.readInt());
+			InterClientEvent.Call_SKILL_UPGRADE_RES(d);
+		} //end netResSkillUpgrade
+
+		//头顶名变化:id,名字,颜色(对象不在时不通知)
+		private void netNotifyNameChange(ByteArray msg)
+		{
+			uint _id = msg.readUnsignedInt();
+			string _name = readString(msg);
+			int _color = msg.readInt();
+			InterGhost ig = findGhost(_id);
+			if (ig != null)
+			{
+				ig.mName = _name;
+				ig.mNameColor = _color;
+				InterClientEvent.Call_NAME_CHANGE(_id);
+			}
+		} //end netNotifyNameChange
+
+		//强制位置(传送):id,x,y
+		private void netNotifyForcePosition(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			uint _id = msg.readUnsignedInt();
+			int _x = msg.readInt();
+			int _y = msg.readInt();
+			InterGhost ig = findGhost(_id);
+			if (ig != null)
+			{
+				ig.mX = _x;
+				ig.mY = _y;
+			}
+			if (_id == mMainCharacter.mID)
+			{
+				mMainCharacter.mX = _x;
+				mMainCharacter.mY = _y;
+			}
+			d.Add("srcid", _id);
+			d.Add("newx", _x);
+			d.Add("newy", _y);
+			InterClientEvent.Call_FORCE_POSITION(d);
+		} //end netNotifyForcePosition
+
+		//NPC头顶的任务标志:id,标志(1可接,10可交);对象不在时不通知
+		private void netNotifyNpcShowFlags(ByteArray msg)
+		{
+			uint _id = msg.readUnsignedInt();
+			int _flags = msg.readInt();
+			InterGhost ig = findGhost(_id);
+			if (ig != null)
+			{
+				ig.mNpcShowFlags = _flags;
+				InterClientEvent.Call_NPC_SHOW_FLAGS(ig);
+			}
+		} //end netNotifyNpcShowFlags
 	}
 }

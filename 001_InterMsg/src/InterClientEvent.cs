@@ -55,6 +55,59 @@ namespace InterMsg
 		public static event Action<object> SESSION_CLOSED;
 		public static event Action<object> ENTER_GAME_REPLY;
 		public static event Action<object> MAP_ENTER;
+		//界面:防沉迷提示,VIP卡,组队邀请/申请,交易邀请/查询,邮件列表/新邮件,NPC对话/对话框,系统消息
+		public static event Action<object> CHINA_LIMIT;
+		public static event Action<object> VIP_BUY_CARD;
+		public static event Action<object> TEAM_INVITE;
+		public static event Action<object> TEAM_REQUEST;
+		public static event Action<object> TRADE_INVITE;
+		public static event Action<object> TRADE_QUERY;
+		public static event Action<object> MAIL_LIST;
+		public static event Action<object> MAIL_NEW;
+		public static event Action<object> NPC_TALK;
+		public static event Action<object> NPC_DIALOG;
+		public static event Action<object> RES_SYSTEM_CHAT;
+		public static event Action<object> SYSTEM_MAIN;
+		//公会:商店的商品,商店更新,商店变动,公会列表,本公会,成员,申请列表
+		public static event Action<object> GUILD_SHOP;
+		public static event Action<object> GUILD_SHOP_UPDATE;
+		public static event Action<object> GUILD_SHOP_CHANGE;
+		public static event Action<object> GUILD_LIST;
+		public static event Action<object> GUILD_CONTEXT;
+		public static event Action<object> GUILD_MEMBER;
+		public static event Action<object> GUILD_ADD_LIST;
+		//系统:强制指引公告,经验,金钱,装备技能
+		public static event Action<object> BROADCAST_GUIDE;
+		public static event Action<object> EXP_CHANGE;
+		public static event Action<object> MONEY_CHANGE;
+		public static event Action<object> EQUIP_SKILL;
+		//世界和战斗:GameMsgReceive的消息(参数即它读取的形状)
+		public static event Action<object> FIND_ROAD_GOTO;
+		public static event Action<object> ITEM_TALK;
+		public static event Action<object> MAIN_PLAYER_POSITION;
+		public static event Action<object> OPERATOR_MOUNT;
+		public static event Action<object> MAP_CONN;
+		public static event Action<object> MAP_BYE;
+		public static event Action<object> MAP_LEAVE;
+		public static event Action<object> WALK;
+		public static event Action<object> PLAYER_WALK;
+		public static event Action<object> USE_SKILL;
+		public static event Action<object> RUN_RES;
+		public static event Action<object> RUN;
+		public static event Action<object> DIE;
+		public static event Action<object> TURN;
+		public static event Action<object> PLAY_EFFECT;
+		public static event Action<object> ZHANSHEN_TITLE;
+		public static event Action<object> INJURY;
+		public static event Action<object> STATUS_CHANGE;
+		public static event Action<object> RELIVE;
+		public static event Action<object> PLAYER_CHANGE;
+		public static event Action<object> PK_STATE;
+		public static event Action<object> ATTACK_MODE_RES;
+		public static event Action<object> SKILL_UPGRADE_RES;
+		public static event Action<object> NAME_CHANGE;
+		public static event Action<object> FORCE_POSITION;
+		public static event Action<object> NPC_SHOW_FLAGS;
 
 		public static void debug(string msg)
 		{
@@ -272,6 +325,251 @@ namespace InterMsg
 		public static void Call_MAP_ENTER(object param)
 		{
 			Raise(MAP_ENTER, param);
+		}
+
+		public static void Call_CHINA_LIMIT(object param)
+		{
+			Raise(CHINA_LIMIT, param);
+		}
+
+		public static void Call_VIP_BUY_CARD(object param)
+		{
+			Raise(VIP_BUY_CARD, param);
+		}
+
+		public static void Call_TEAM_INVITE(object param)
+		{
+			Raise(TEAM_INVITE, param);
+		}
+
+		public static void Call_TEAM_REQUEST(object param)
+		{
+			Raise(TEAM_REQUEST, param);
+		}
+
+		public static void Call_TRADE_INVITE(object param)
+		{
+			Raise(TRADE_INVITE, param);
+		}
+
+		public static void Call_TRADE_QUERY(object param)
+		{
+			Raise(TRADE_QUERY, param);
+		}
+
+		public static void Call_MAIL_LIST(object param)
+		{
+			Raise(MAIL_LIST, param);
+		}
+
+		public static void Call_MAIL_NEW(object param)
+		{
+			Raise(MAIL_NEW, param);
+		}
+
+		public static void Call_NPC_TALK(object param)
+		{
+			Raise(NPC_TALK, param);
+		}
+
+		public static void Call_NPC_DIALOG(object param)
+		{
+			Raise(NPC_DIALOG, param);
+		}
+
+		public static void Call_RES_SYSTEM_CHAT(object param)
+		{
+			Raise(RES_SYSTEM_CHAT, param);
+		}
+
+		public static void Call_SYSTEM_MAIN(object param)
+		{
+			Raise(SYSTEM_MAIN, param);
+		}
+
+		public static void Call_GUILD_SHOP(object param)
+		{
+			Raise(GUILD_SHOP, param);
+		}
+
+		public static void Call_GUILD_SHOP_UPDATE(object param)
+		{
+			Raise(GUILD_SHOP_UPDATE, param);
+		}
+
+		public static void Call_GUILD_SHOP_CHANGE(object param)
+		{
+			Raise(GUILD_SHOP_CHANGE, param);
+		}
+
+		public static void Call_GUILD_LIST(object param)
+		{
+			Raise(GUILD_LIST, param);
+		}
+
+		public static void Call_GUILD_CONTEXT(object param)
+		{
+			Raise(GUILD_CONTEXT, param);
+		}
+
+		public static void Call_GUILD_MEMBER(object param)
+		{
+			Raise(GUILD_MEMBER, param);
+		}
+
+		public static void Call_GUILD_ADD_LIST(object param)
+		{
+			Raise(GUILD_ADD_LIST, param);
+		}
+
+		public static void Call_BROADCAST_GUIDE(object param)
+		{
+			Raise(BROADCAST_GUIDE, param);
+		}
+
+		public static void Call_EXP_CHANGE(object param)
+		{
+			Raise(EXP_CHANGE, param);
+		}
+
+		public static void Call_MONEY_CHANGE(object param)
+		{
+			Raise(MONEY_CHANGE, param);
+		}
+
+		public static void Call_EQUIP_SKILL(object param)
+		{
+			Raise(EQUIP_SKILL, param);
+		}
+
+		public static void Call_FIND_ROAD_GOTO(object param)
+		{
+			Raise(FIND_ROAD_GOTO, param);
+		}
+
+		public static void Call_ITEM_TALK(object param)
+		{
+			Raise(ITEM_TALK, param);
+		}
+
+		public static void Call_MAIN_PLAYER_POSITION(object param)
+		{
+			Raise(MAIN_PLAYER_POSITION, param);
+		}
+
+		public static void Call_OPERATOR_MOUNT(object param)
+		{
+			Raise(OPERATOR_MOUNT, param);
+		}
+
+		public static void Call_MAP_CONN(object param)
+		{
+			Raise(MAP_CONN, param);
+		}
+
+		public static void Call_MAP_BYE(object param)
+		{
+			Raise(MAP_BYE, param);
+		}
+
+		public static void Call_MAP_LEAVE(object param)
+		{
+			Raise(MAP_LEAVE, param);
+		}
+
+		public static void Call_WALK(object param)
+		{
+			Raise(WALK, param);
+		}
+
+		public static void Call_PLAYER_WALK(object param)
+		{
+			Raise(PLAYER_WALK, param);
+		}
+
+		public static void Call_USE_SKILL(object param)
+		{
+			Raise(USE_SKILL, param);
+		}
+
+		public static void Call_RUN_RES(object param)
+		{
+			Raise(RUN_RES, param);
+		}
+
+		public static void Call_RUN(object param)
+		{
+			Raise(RUN, param);
+		}
+
+		public static void Call_DIE(object param)
+		{
+			Raise(DIE, param);
+		}
+
+		public static void Call_TURN(object param)
+		{
+			Raise(TURN, param);
+		}
+
+		public static void Call_PLAY_EFFECT(object param)
+		{
+			Raise(PLAY_EFFECT, param);
+		}
+
+		public static void Call_ZHANSHEN_TITLE(object param)
+		{
+			Raise(ZHANSHEN_TITLE, param);
+		}
+
+		public static void Call_INJURY(object param)
+		{
+			Raise(INJURY, param);
+		}
+
+		public static void Call_STATUS_CHANGE(object param)
+		{
+			Raise(STATUS_CHANGE, param);
+		}
+
+		public static void Call_RELIVE(object param)
+		{
+			Raise(RELIVE, param);
+		}
+
+		public static void Call_PLAYER_CHANGE(object param)
+		{
+			Raise(PLAYER_CHANGE, param);
+		}
+
+		public static void Call_PK_STATE(object param)
+		{
+			Raise(PK_STATE, param);
+		}
+
+		public static void Call_ATTACK_MODE_RES(object param)
+		{
+			Raise(ATTACK_MODE_RES, param);
+		}
+
+		public static void Call_SKILL_UPGRADE_RES(object param)
+		{
+			Raise(SKILL_UPGRADE_RES, param);
+		}
+
+		public static void Call_NAME_CHANGE(object param)
+		{
+			Raise(NAME_CHANGE, param);
+		}
+
+		public static void Call_FORCE_POSITION(object param)
+		{
+			Raise(FORCE_POSITION, param);
+		}
+
+		public static void Call_NPC_SHOW_FLAGS(object param)
+		{
+			Raise(NPC_SHOW_FLAGS, param);
 		}
 
 		private static void Raise(Action<object> h, object param)

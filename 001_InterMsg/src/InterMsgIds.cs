@@ -99,5 +99,58 @@ namespace InterMsg
 		public const int NOTIFY_EQUIP_WINDOW = 28739;
 		public const int NOTIFY_TARGET_EQUIP_WINDOW = 28740;
 		public const int NOTIFY_STRENGTHEN_DESP = 28741;
+		//界面的网络消息:防沉迷,VIP卡,组队邀请与申请,交易,邮件,NPC对话,系统消息
+		public const int NOTIFY_CHINA_LIMIT = 28800;
+		public const int RES_BUY_VIP_CARD = 28801;
+		public const int NOTIFY_TEAM_INVITE = 28802;
+		public const int NOTIFY_TEAM_REQUEST = 28803;
+		public const int NOTIFY_TRADE_INVITE = 28804;
+		public const int RES_TRADE_QUERY = 28805;
+		public const int NOTIFY_MAIL_LIST = 28806;
+		public const int NOTIFY_MAIL_NEW = 28807;
+		public const int NOTIFY_NPC_TALK = 28808;
+		public const int NOTIFY_NPC_DIALOG = 28809;
+		public const int RES_SYSTEM_CHAT = 28810;
+		public const int NOTIFY_SYSTEM_MAIN = 28811;
+		//公会:商店的商品,商店更新,商店变动,公会列表,本公会,成员,申请列表
+		public const int NOTIFY_GUILD_SHOP = 28812;
+		public const int NOTIFY_GUILD_SHOP_UPDATE = 28813;
+		public const int NOTIFY_GUILD_SHOP_CHANGE = 28814;
+		public const int NOTIFY_GUILD_LIST = 28815;
+		public const int NOTIFY_GUILD_CONTEXT = 28816;
+		public const int NOTIFY_GUILD_MEMBER = 28817;
+		public const int NOTIFY_GUILD_ADD_LIST = 28818;
+		//系统:强制指引公告,经验,金钱,装备技能
+		public const int RES_BROADCAST_GUIDE = 28819;
+		public const int NOTIFY_EXP_CHANGE = 28820;
+		public const int NOTIFY_MONEY_CHANGE = 28821;
+		public const int NOTIFY_EQUIP_SKILL = 28822;
+		//世界:寻路,物品对话,主角位置校验,坐骑显示,地图连接/离开视野/离开地图,行走,技能,跑步结果,死亡,转向,特效,战神称号,受伤,状态,复活,外观,PK状态,攻击模式,技能升级,头顶名,强制位置,NPC任务标志(号码即GameMsgReceive的case)
+		public const int NOTIFY_FIND_ROAD_GOTO = 2048;
+		public const int NOTIFY_ITEM_TALK = 3329;
+		public const int NOTIFY_MAIN_PLAYER_POSITION = 5120;
+		public const int NOTIFY_OPERATOR_MOUNT = 5888;
+		public const int NOTIFY_MAP_CONN = 32771;
+		public const int NOTIFY_MAP_BYE = 32772;
+		public const int NOTIFY_MAP_LEAVE = 32773;
+		public const int NOTIFY_WALK = 33024;
+		public const int NOTIFY_PLAYER_WALK = 33025;
+		public const int NOTIFY_USE_SKILL = 33026;
+		public const int RES_RUN = 33027;
+		public const int NOTIFY_RUN = 33028;
+		public const int NOTIFY_DIE = 33030;
+		public const int NOTIFY_TURN = 33032;
+		public const int NOTIFY_PLAY_EFFECT = 33033;
+		public const int NOTIFY_ZHANSHEN_TITLE = 33040;
+		public const int NOTIFY_INJURY = 33041;
+		public const int NOTIFY_STATUS_CHANGE = 33042;
+		public const int NOTIFY_RELIVE = 33043;
+		public const int NOTIFY_PLAYER_CHANGE = 33044;
+		public const int NOTIFY_PK_STATE = 33045;
+		public const int RES_ATTACK_MODE = 33046;
+		public const int RES_SKILL_UPGRADE = 33048;
+		public const int NOTIFY_NAME_CHANGE = 33050;
+		public const int NOTIFY_FORCE_POSITION = 33282;
+		public const int NOTIFY_NPC_SHOW_FLAGS = 33283;
 	}
 }

@@ -100,8 +100,12 @@ public class DisplayGameObjectMain : DisplayObjectPlayer
 	{
 		mGoto = false;
 		StopMoving();
-		mState = PlayerState.idle;
-		mPlayer.Action = IdleAction();
+		// a dead hero stays down (the death message stops it after it falls)
+		if (mState != State.DIE)
+		{
+			mState = PlayerState.idle;
+			mPlayer.Action = IdleAction();
+		}
 		DisplayMap.mRundir = -1;
 	}
 

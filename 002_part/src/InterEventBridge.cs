@@ -54,6 +54,56 @@ public static class InterEventBridge
 		InterClientEvent.SESSION_CLOSED += OnSessionClosed;
 		InterClientEvent.ENTER_GAME_REPLY += OnEnterGameReply;
 		InterClientEvent.MAP_ENTER += OnMapEnter;
+		InterClientEvent.FIND_ROAD_GOTO += OnFindRoadGoto;
+		InterClientEvent.ITEM_TALK += OnItemTalk;
+		InterClientEvent.MAIN_PLAYER_POSITION += OnMainPlayerPosition;
+		InterClientEvent.OPERATOR_MOUNT += OnOperatorMount;
+		InterClientEvent.MAP_CONN += OnMapConn;
+		InterClientEvent.MAP_BYE += OnMapBye;
+		InterClientEvent.MAP_LEAVE += OnMapLeave;
+		InterClientEvent.WALK += OnWalk;
+		InterClientEvent.PLAYER_WALK += OnPlayerWalk;
+		InterClientEvent.USE_SKILL += OnUseSkill;
+		InterClientEvent.RUN_RES += OnRunRes;
+		InterClientEvent.RUN += OnRun;
+		InterClientEvent.DIE += OnDie;
+		InterClientEvent.TURN += OnTurn;
+		InterClientEvent.PLAY_EFFECT += OnPlayEffect;
+		InterClientEvent.ZHANSHEN_TITLE += OnZhanshenTitle;
+		InterClientEvent.INJURY += OnInjury;
+		InterClientEvent.STATUS_CHANGE += OnStatusChange;
+		InterClientEvent.RELIVE += OnRelive;
+		InterClientEvent.PLAYER_CHANGE += OnPlayerChange;
+		InterClientEvent.PK_STATE += OnPkState;
+		InterClientEvent.ATTACK_MODE_RES += OnAttackModeRes;
+		InterClientEvent.SKILL_UPGRADE_RES += OnSkillUpgradeRes;
+		InterClientEvent.NAME_CHANGE += OnNameChange;
+		InterClientEvent.FORCE_POSITION += OnForcePosition;
+		InterClientEvent.NPC_SHOW_FLAGS += OnNpcShowFlags;
+		InterClientEvent.PLAYER_GOTO_END += OnPlayerGotoEnd;
+		InterClientEvent.CHINA_LIMIT += OnChinaLimit;
+		InterClientEvent.VIP_BUY_CARD += OnVipBuyCard;
+		InterClientEvent.TEAM_INVITE += OnTeamInvite;
+		InterClientEvent.TEAM_REQUEST += OnTeamRequest;
+		InterClientEvent.TRADE_INVITE += OnTradeInvite;
+		InterClientEvent.TRADE_QUERY += OnTradeQuery;
+		InterClientEvent.MAIL_LIST += OnMailList;
+		InterClientEvent.MAIL_NEW += OnMailNew;
+		InterClientEvent.NPC_TALK += OnNpcTalk;
+		InterClientEvent.NPC_DIALOG += OnNpcDialog;
+		InterClientEvent.RES_SYSTEM_CHAT += OnSystemChat;
+		InterClientEvent.SYSTEM_MAIN += OnSystemMain;
+		InterClientEvent.GUILD_SHOP += OnGuildShop;
+		InterClientEvent.GUILD_SHOP_UPDATE += OnGuildShopUpdate;
+		InterClientEvent.GUILD_SHOP_CHANGE += OnGuildShopChange;
+		InterClientEvent.GUILD_LIST += OnGuildList;
+		InterClientEvent.GUILD_CONTEXT += OnGuildContext;
+		InterClientEvent.GUILD_MEMBER += OnGuildMember;
+		InterClientEvent.GUILD_ADD_LIST += OnGuildAddList;
+		InterClientEvent.BROADCAST_GUIDE += OnBroadcastGuide;
+		InterClientEvent.EXP_CHANGE += OnExpChange;
+		InterClientEvent.MONEY_CHANGE += OnMoneyChange;
+		InterClientEvent.EQUIP_SKILL += OnEquipSkill;
 	}
 
 	public static void Detach()
@@ -91,6 +141,56 @@ public static class InterEventBridge
 		InterClientEvent.SESSION_CLOSED -= OnSessionClosed;
 		InterClientEvent.ENTER_GAME_REPLY -= OnEnterGameReply;
 		InterClientEvent.MAP_ENTER -= OnMapEnter;
+		InterClientEvent.FIND_ROAD_GOTO -= OnFindRoadGoto;
+		InterClientEvent.ITEM_TALK -= OnItemTalk;
+		InterClientEvent.MAIN_PLAYER_POSITION -= OnMainPlayerPosition;
+		InterClientEvent.OPERATOR_MOUNT -= OnOperatorMount;
+		InterClientEvent.MAP_CONN -= OnMapConn;
+		InterClientEvent.MAP_BYE -= OnMapBye;
+		InterClientEvent.MAP_LEAVE -= OnMapLeave;
+		InterClientEvent.WALK -= OnWalk;
+		InterClientEvent.PLAYER_WALK -= OnPlayerWalk;
+		InterClientEvent.USE_SKILL -= OnUseSkill;
+		InterClientEvent.RUN_RES -= OnRunRes;
+		InterClientEvent.RUN -= OnRun;
+		InterClientEvent.DIE -= OnDie;
+		InterClientEvent.TURN -= OnTurn;
+		InterClientEvent.PLAY_EFFECT -= OnPlayEffect;
+		InterClientEvent.ZHANSHEN_TITLE -= OnZhanshenTitle;
+		InterClientEvent.INJURY -= OnInjury;
+		InterClientEvent.STATUS_CHANGE -= OnStatusChange;
+		InterClientEvent.RELIVE -= OnRelive;
+		InterClientEvent.PLAYER_CHANGE -= OnPlayerChange;
+		InterClientEvent.PK_STATE -= OnPkState;
+		InterClientEvent.ATTACK_MODE_RES -= OnAttackModeRes;
+		InterClientEvent.SKILL_UPGRADE_RES -= OnSkillUpgradeRes;
+		InterClientEvent.NAME_CHANGE -= OnNameChange;
+		InterClientEvent.FORCE_POSITION -= OnForcePosition;
+		InterClientEvent.NPC_SHOW_FLAGS -= OnNpcShowFlags;
+		InterClientEvent.PLAYER_GOTO_END -= OnPlayerGotoEnd;
+		InterClientEvent.CHINA_LIMIT -= OnChinaLimit;
+		InterClientEvent.VIP_BUY_CARD -= OnVipBuyCard;
+		InterClientEvent.TEAM_INVITE -= OnTeamInvite;
+		InterClientEvent.TEAM_REQUEST -= OnTeamRequest;
+		InterClientEvent.TRADE_INVITE -= OnTradeInvite;
+		InterClientEvent.TRADE_QUERY -= OnTradeQuery;
+		InterClientEvent.MAIL_LIST -= OnMailList;
+		InterClientEvent.MAIL_NEW -= OnMailNew;
+		InterClientEvent.NPC_TALK -= OnNpcTalk;
+		InterClientEvent.NPC_DIALOG -= OnNpcDialog;
+		InterClientEvent.RES_SYSTEM_CHAT -= OnSystemChat;
+		InterClientEvent.SYSTEM_MAIN -= OnSystemMain;
+		InterClientEvent.GUILD_SHOP -= OnGuildShop;
+		InterClientEvent.GUILD_SHOP_UPDATE -= OnGuildShopUpdate;
+		InterClientEvent.GUILD_SHOP_CHANGE -= OnGuildShopChange;
+		InterClientEvent.GUILD_LIST -= OnGuildList;
+		InterClientEvent.GUILD_CONTEXT -= OnGuildContext;
+		InterClientEvent.GUILD_MEMBER -= OnGuildMember;
+		InterClientEvent.GUILD_ADD_LIST -= OnGuildAddList;
+		InterClientEvent.BROADCAST_GUIDE -= OnBroadcastGuide;
+		InterClientEvent.EXP_CHANGE -= OnExpChange;
+		InterClientEvent.MONEY_CHANGE -= OnMoneyChange;
+		InterClientEvent.EQUIP_SKILL -= OnEquipSkill;
 	}
 
 	static void ToUI(int msgType, object param)
@@ -141,4 +241,58 @@ public static class InterEventBridge
 	static void OnEnterGameReply(object param) { ToUI(ProtoConstants.ENTER_GAME_REPLY, param); }
 	// GameMsgReceive's map enter (its wire id)
 	static void OnMapEnter(object param) { ToGame(InterMsgIds.NOTIFY_MAP_ENTER, param); }
+	// the anti-addiction tip, the VIP card bought, team invite and request, trade, mail, NPC talk, system messages
+	static void OnChinaLimit(object param) { ToUI(ProtoConstants.ChinaLimit, param); }
+	static void OnVipBuyCard(object param) { ToUI(ProtoConstants.VIP_BuyCard, param); }
+	static void OnTeamInvite(object param) { ToUI(ProtoConstants.S2C_TEAM_INVITE, param); }
+	static void OnTeamRequest(object param) { ToUI(ProtoConstants.S2C_TEAM_REQUEST, param); }
+	static void OnTradeInvite(object param) { ToUI(ProtoConstants.GetPlayerTrade, param); }
+	static void OnTradeQuery(object param) { ToUI(ProtoConstants.REP_TRADE_QUERY, param); }
+	static void OnMailList(object param) { ToUI(ProtoConstants.CS_REFRESH_EMAIL, param); }
+	static void OnMailNew(object param) { ToUI(ProtoConstants.CS_EMAIL_NEW, param); }
+	static void OnNpcTalk(object param) { ToUI(ProtoConstants.RefNpcTalk, param); }
+	static void OnNpcDialog(object param) { ToUI(ProtoConstants.RECV_NPC_DIALOG_ID, param); }
+	static void OnSystemChat(object param) { ToUI(ProtoConstants.MESSAGE_SYSTEM, param); }
+	static void OnSystemMain(object param) { ToUI(ProtoConstants.MESSAGE_SYSTEM_MAIN, param); }
+	// the guild: its shop (opened, updated, changed), the guild list, the own guild, its members, its join requests
+	static void OnGuildShop(object param) { ToUI(ProtoConstants.Guild_Detail, param); }
+	static void OnGuildShopUpdate(object param) { ToUI(ProtoConstants.Ref1GuildShop, param); }
+	static void OnGuildShopChange(object param) { ToUI(ProtoConstants.Ref1GuildShopExtra, param); }
+	static void OnGuildList(object param) { ToUI(ProtoConstants.Update_GuildGroupInfo, param); }
+	static void OnGuildContext(object param) { ToUI(ProtoConstants.Update_GuildContext, param); }
+	static void OnGuildMember(object param) { ToUI(ProtoConstants.Update_Member_Info, param); }
+	static void OnGuildAddList(object param) { ToUI(ProtoConstants.GuildAddList_Init, param); }
+	// the guide broadcast, experience and money changes, a skill that came with equipment
+	static void OnBroadcastGuide(object param) { ToUI(ProtoConstants.MESSAGE_SYSTEM_BRAODCAST_GUIDE, param); }
+	static void OnExpChange(object param) { ToUI(ProtoConstants.MESSAGE_EXP_SYSTEM, param); }
+	static void OnMoneyChange(object param) { ToUI(ProtoConstants.MESSAGE_MONEY_NOTIFY, param); }
+	static void OnEquipSkill(object param) { ToUI(ProtoConstants.GetEquipSkill, param); }
+	// GameMsgReceive's world and combat messages (their wire ids); the hero's arrival at the end of a goto is its case 33029
+	static void OnFindRoadGoto(object param) { ToGame(InterMsgIds.NOTIFY_FIND_ROAD_GOTO, param); }
+	static void OnItemTalk(object param) { ToGame(InterMsgIds.NOTIFY_ITEM_TALK, param); }
+	static void OnMainPlayerPosition(object param) { ToGame(InterMsgIds.NOTIFY_MAIN_PLAYER_POSITION, param); }
+	static void OnOperatorMount(object param) { ToGame(InterMsgIds.NOTIFY_OPERATOR_MOUNT, param); }
+	static void OnMapConn(object param) { ToGame(InterMsgIds.NOTIFY_MAP_CONN, param); }
+	static void OnMapBye(object param) { ToGame(InterMsgIds.NOTIFY_MAP_BYE, param); }
+	static void OnMapLeave(object param) { ToGame(InterMsgIds.NOTIFY_MAP_LEAVE, param); }
+	static void OnWalk(object param) { ToGame(InterMsgIds.NOTIFY_WALK, param); }
+	static void OnPlayerWalk(object param) { ToGame(InterMsgIds.NOTIFY_PLAYER_WALK, param); }
+	static void OnUseSkill(object param) { ToGame(InterMsgIds.NOTIFY_USE_SKILL, param); }
+	static void OnRunRes(object param) { ToGame(InterMsgIds.RES_RUN, param); }
+	static void OnRun(object param) { ToGame(InterMsgIds.NOTIFY_RUN, param); }
+	static void OnDie(object param) { ToGame(InterMsgIds.NOTIFY_DIE, param); }
+	static void OnTurn(object param) { ToGame(InterMsgIds.NOTIFY_TURN, param); }
+	static void OnPlayEffect(object param) { ToGame(InterMsgIds.NOTIFY_PLAY_EFFECT, param); }
+	static void OnZhanshenTitle(object param) { ToGame(InterMsgIds.NOTIFY_ZHANSHEN_TITLE, param); }
+	static void OnInjury(object param) { ToGame(InterMsgIds.NOTIFY_INJURY, param); }
+	static void OnStatusChange(object param) { ToGame(InterMsgIds.NOTIFY_STATUS_CHANGE, param); }
+	static void OnRelive(object param) { ToGame(InterMsgIds.NOTIFY_RELIVE, param); }
+	static void OnPlayerChange(object param) { ToGame(InterMsgIds.NOTIFY_PLAYER_CHANGE, param); }
+	static void OnPkState(object param) { ToGame(InterMsgIds.NOTIFY_PK_STATE, param); }
+	static void OnAttackModeRes(object param) { ToGame(InterMsgIds.RES_ATTACK_MODE, param); }
+	static void OnSkillUpgradeRes(object param) { ToGame(InterMsgIds.RES_SKILL_UPGRADE, param); }
+	static void OnNameChange(object param) { ToGame(InterMsgIds.NOTIFY_NAME_CHANGE, param); }
+	static void OnForcePosition(object param) { ToGame(InterMsgIds.NOTIFY_FORCE_POSITION, param); }
+	static void OnNpcShowFlags(object param) { ToGame(InterMsgIds.NOTIFY_NPC_SHOW_FLAGS, param); }
+	static void OnPlayerGotoEnd(object param) { ToGame(33029, param); }
 }

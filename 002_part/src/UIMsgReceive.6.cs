@@ -625,6 +625,8 @@ public partial class UIMsgReceive : MonoBehaviour
 		{
 			return;
 		}
+		// the dialog panel shows _xmlDataParse.mDialogHtml
+		_xmlDataParse.mDialogHtml = dialog;
 		MsgUIToUI(UIMsgEumn.Open_DialogPanel, dialog);
 	}
 
