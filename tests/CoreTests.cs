@@ -24,7 +24,7 @@ public class CoreTests
 		TestGame.Server.Set("/xml/address.xml", "<info><ip port=\"" + TestGame.Server.Port + "\">127.0.0.1</ip></info>");
 	}
 
-	static bool Shown(string path)
+	internal static bool Shown(string path)
 	{
 		GameObject go = Player.Find(path);
 		return go != null && go.activeInHierarchy;
@@ -129,7 +129,7 @@ public class CoreTests
 	}
 
 	/// <summary>The default script's login from the start, into the world with the in-game UI set up.</summary>
-	static GameServer EnterTheWorld()
+	internal static GameServer EnterTheWorld()
 	{
 		GameServer server = new GameServer(ServerScript.Load(Path.Combine(AppContext.BaseDirectory, "scripts", "login.txt")), TextWriter.Null);
 		StartAndClickLogin(server);
@@ -139,7 +139,7 @@ public class CoreTests
 		return server;
 	}
 
-	static string Text(string path)
+	internal static string Text(string path)
 	{
 		return Player.Find(path).GetComponent<UILabel>().text;
 	}

@@ -1241,6 +1241,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_FORCE_POSITION] = netNotifyForcePosition;
 			mHandlers[InterMsgIds.NOTIFY_NPC_SHOW_FLAGS] = netNotifyNpcShowFlags;
 			mHandlers[InterMsgIds.NOTIFY_CHINA_LIMIT] = netNotifyChinaLimit;
+			mHandlers[InterMsgIds.NOTIFY_GAME_EVENT] = netNotifyGameEvent;
 			mHandlers[InterMsgIds.RES_BUY_VIP_CARD] = netResBuyVipCard;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_INVITE] = netNotifyTeamInvite;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_REQUEST] = netNotifyTeamRequest;
@@ -1263,6 +1264,8 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_EXP_CHANGE] = netNotifyExpChange;
 			mHandlers[InterMsgIds.NOTIFY_MONEY_CHANGE] = netNotifyMoneyChange;
 			mHandlers[InterMsgIds.NOTIFY_EQUIP_SKILL] = netNotifyEquipSkill;
+			mHandlers[InterMsgIds.NOTIFY_ITEM_CHANGE] = netNotifyItemChange;
+			mHandlers[InterMsgIds.RES_VCOIN_SHOP_LIST] = netResVcoinShopList;
 		}
 
 		//新建一条消息,先写命令id
@@ -1939,7 +1942,7 @@ namespace InterMsg
 		} //end netNotifyMainCharacter
 
 		/// <summary>
-		/// The player enters a map (the first one or another): a new map without objects, the
+		/// The player enters a map (the first one or another): a new map holding only the player, the
 		/// player's place on it, then its safe areas (centre x, centre y, range in cells).
 		/// </summary>
 		private void netNotifyMapEnter(ByteArray msg)
@@ -1960,6 +1963,9 @@ namespace InterMsg
 			{
 				map.mSafeArea.Add(new int[] { msg.readInt(), msg.readInt(), msg.readInt() });
 			}
+			// The player is one of the map's objects: the messages about objects by id (titles worn,
+			// meet) reach the main character too.
+			map.mGhosts[me.mID.ToString()] = me;
 			mMap = map;
 			InterClientEvent.Call_MAP_ENTER(map);
 		} //end netNotifyMapEnter
@@ -1970,6 +1976,16 @@ namespace InterMsg
 			string _text = readString(msg);
 			InterClientEvent.Call_CHINA_LIMIT(_text);
 		} //end netNotifyChinaLimit
+
+		//窗口事件(IconTalk的回应):窗口id,对话id,消息
+		private void netNotifyGameEvent(ByteArray msg)
+		{
+			Dictionary<object, object> _event = new Dictionary<object, object>();
+			_event["windowid"] = msg.readInt();
+			_event["talkid"] = msg.readInt();
+			_event["msg"] = readString(msg);
+			InterClientEvent.Call_GAME_EVENT(_event);
+		} //end netNotifyGameEvent
 
 		//购买VIP卡的回应:VIP的时限(秒)
 		private void netResBuyVipCard(ByteArray msg)
@@ -2564,5 +2580,54 @@ namespace InterMsg
 				InterClientEvent.Call_NPC_SHOW_FLAGS(ig);
 			}
 		} //end netNotifyNpcShowFlags
+
+		//物品放入或变动:数量n,n x (位置,类型(0为取走),叠加数量,标志,强化等级,子类型,耐久,最大耐久,战斗力);每个位置通知一次
+		private void netNotifyItemChange(ByteArray msg)
+		{
+			int n = msg.readInt();
+			for (int i = 0; i < n; i++)
+			{
+				InterItem it = new InterItem();
+				it.mPosition = msg.readInt();
+				it.mTypeID = msg.readInt();
+				it.mZipNum = msg.readInt();
+				it.mItemFlags = msg.readInt();
+				it.mUpgradeCount = msg.readInt();
+				it.mSubType = msg.readInt();
+				it.mDuration = msg.readInt();
+				it.mDuraMax = msg.readInt();
+				it.mComat_effectiveness = msg.readInt();
+				lock (mMainCharacter.mItems)
+				{
+					if (it.mTypeID == 0)
+					{
+						mMainCharacter.mItems.Remove(it.mPosition);
+					}
+					else
+					{
+						mMainCharacter.mItems[it.mPosition] = it;
+					}
+				}
+				Dictionary<string, int> d = new Dictionary<string, int>();
+				d.Add("position", it.mPosition);
+				InterClientEvent.Call_ITEM_CHANGE(d);
+			}
+		} //end netNotifyItemChange
+
+		//商店的商品(VcoinShopList的回应):商店id,页,消息,数量,每件(位置,商品id,物品id,价格,价格类型,限购,数量)
+		private void netResVcoinShopList(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d.Add("srcid", msg.readUnsignedInt());
+			d.Add("page", msg.readInt());
+			d.Add("msg", readString(msg));
+			List<InterGoods> goods = new List<InterGoods>();
+			foreach (InterGoods g in readGuildGoods(msg).Values)
+			{
+				goods.Add(g);
+			}
+			d.Add("data", goods);
+			InterClientEvent.Call_VCOIN_SHOP_LIST(d);
+		} //end netResVcoinShopList
 	}
 }

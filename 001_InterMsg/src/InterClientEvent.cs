@@ -57,6 +57,10 @@ namespace InterMsg
 		public static event Action<object> MAP_ENTER;
 		//界面:防沉迷提示,VIP卡,组队邀请/申请,交易邀请/查询,邮件列表/新邮件,NPC对话/对话框,系统消息
 		public static event Action<object> CHINA_LIMIT;
+		//窗口事件(IconTalk的回应):{windowid, talkid, msg}
+		public static event Action<object> GAME_EVENT;
+		//物品放入或变动:{position}
+		public static event Action<object> ITEM_CHANGE;
 		public static event Action<object> VIP_BUY_CARD;
 		public static event Action<object> TEAM_INVITE;
 		public static event Action<object> TEAM_REQUEST;
@@ -70,6 +74,8 @@ namespace InterMsg
 		public static event Action<object> SYSTEM_MAIN;
 		//公会:商店的商品,商店更新,商店变动,公会列表,本公会,成员,申请列表
 		public static event Action<object> GUILD_SHOP;
+		//商城或NPC商店的商品
+		public static event Action<object> VCOIN_SHOP_LIST;
 		public static event Action<object> GUILD_SHOP_UPDATE;
 		public static event Action<object> GUILD_SHOP_CHANGE;
 		public static event Action<object> GUILD_LIST;
@@ -387,6 +393,11 @@ namespace InterMsg
 			Raise(SYSTEM_MAIN, param);
 		}
 
+		public static void Call_VCOIN_SHOP_LIST(object param)
+		{
+			Raise(VCOIN_SHOP_LIST, param);
+		}
+
 		public static void Call_GUILD_SHOP(object param)
 		{
 			Raise(GUILD_SHOP, param);
@@ -570,6 +581,16 @@ namespace InterMsg
 		public static void Call_NPC_SHOW_FLAGS(object param)
 		{
 			Raise(NPC_SHOW_FLAGS, param);
+		}
+
+		public static void Call_GAME_EVENT(object param)
+		{
+			Raise(GAME_EVENT, param);
+		}
+
+		public static void Call_ITEM_CHANGE(object param)
+		{
+			Raise(ITEM_CHANGE, param);
 		}
 
 		private static void Raise(Action<object> h, object param)

@@ -125,6 +125,10 @@ namespace InterMsg
 		public const int NOTIFY_EXP_CHANGE = 28820;
 		public const int NOTIFY_MONEY_CHANGE = 28821;
 		public const int NOTIFY_EQUIP_SKILL = 28822;
+		//商店的商品(VcoinShopList的回应;商城的srcid是mVcoinShopNpcID,其他是NPC商店)
+		public const int RES_VCOIN_SHOP_LIST = 28900;
+		//背包,仓库,身上的物品:放入或变动(类型0为取走)
+		public const int NOTIFY_ITEM_CHANGE = 28950;
 		//世界:寻路,物品对话,主角位置校验,坐骑显示,地图连接/离开视野/离开地图,行走,技能,跑步结果,死亡,转向,特效,战神称号,受伤,状态,复活,外观,PK状态,攻击模式,技能升级,头顶名,强制位置,NPC任务标志(号码即GameMsgReceive的case)
 		public const int NOTIFY_FIND_ROAD_GOTO = 2048;
 		public const int NOTIFY_ITEM_TALK = 3329;

@@ -27,6 +27,9 @@ public class AfWindow : MonoBehaviour
 		mRollBack = msg.messageRollBack;
 		gameObject.SetActive(true);
 		mMenu.gameObject.SetActive(true);
+		// the menu's Start makes it the one AfMenuController's static calls reach (Mall.Init uses them
+		// before the next frame would start it)
+		mMenu.SendMessage("Start");
 		mMenu.ShowBg(msg.windowName);
 		mMenu.SetTitle(msg.windowName);
 		string menuName = msg.menuGroup ?? msg.windowName;

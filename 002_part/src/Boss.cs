@@ -689,6 +689,7 @@ public class Boss : CustomBehavior
 					this.ShowBossItem[i].Fresh = this.mBossItem[i].Fresh;
 					this.ShowBossItem[i].Map = this.mBossItem[i].Map;
 					this.ShowBossItem[i].GoPos = this.mBossItem[i].GoPos;
+					this.ShowBossItem[i].Event = this.mBossItem[i].Event;
 					this.ShowBossItem[i].Level = this.mBossItem[i].Level;
 					this.ShowBossItem[i].Recommend = this.mBossItem[i].Recommend;
 					this.ShowBossItem[i].Drop = this.mBossItem[i].Drop;
@@ -716,6 +717,7 @@ public class Boss : CustomBehavior
 					component.Fresh = this.mBossItem[i].Fresh;
 					component.Map = this.mBossItem[i].Map;
 					component.GoPos = this.mBossItem[i].GoPos;
+					component.Event = this.mBossItem[i].Event;
 					component.Level = this.mBossItem[i].Level;
 					component.Recommend = this.mBossItem[i].Recommend;
 					component.Drop = this.mBossItem[i].Drop;

@@ -13,9 +13,15 @@ using UnityEngine;
 public static class InterEventBridge
 {
 	/// <summary>
-	/// The ids sent through MsgDispatch: title worn, achievement changed, title got.
+	/// The MsgDispatch id of an item put in or changed ({position}): the bag and the break-down
+	/// window listen for it.
 	/// </summary>
-	public static readonly int[] DispatchIds = new int[] { MSG_KIND.UPDATE_USED_TITLE, InterMsgIds.NOTIFY_ACHIEVE_CHANGE, MSG_KIND.GET_TITLE };
+	public const int ITEM_CHANGE = 1024;
+
+	/// <summary>
+	/// The ids sent through MsgDispatch: title worn, achievement changed, title got, item changed.
+	/// </summary>
+	public static readonly int[] DispatchIds = new int[] { MSG_KIND.UPDATE_USED_TITLE, InterMsgIds.NOTIFY_ACHIEVE_CHANGE, MSG_KIND.GET_TITLE, ITEM_CHANGE };
 
 	static bool mAttached;
 
@@ -48,6 +54,7 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_TITLE_USED += OnTitleUsed;
 		InterClientEvent.NOTIFY_ACHIEVE_CHANGE += OnAchieveChange;
 		InterClientEvent.NOTIFY_TITLE_CHANGE += OnTitleChange;
+		InterClientEvent.GAME_EVENT += OnGameEvent;
 		InterClientEvent.NOTIFY_TEAM_INFO += OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS += OnTeamMemberStatus;
 		InterClientEvent.ONLINE += OnOnline;
@@ -94,6 +101,7 @@ public static class InterEventBridge
 		InterClientEvent.RES_SYSTEM_CHAT += OnSystemChat;
 		InterClientEvent.SYSTEM_MAIN += OnSystemMain;
 		InterClientEvent.GUILD_SHOP += OnGuildShop;
+		InterClientEvent.VCOIN_SHOP_LIST += OnVcoinShopList;
 		InterClientEvent.GUILD_SHOP_UPDATE += OnGuildShopUpdate;
 		InterClientEvent.GUILD_SHOP_CHANGE += OnGuildShopChange;
 		InterClientEvent.GUILD_LIST += OnGuildList;
@@ -104,6 +112,7 @@ public static class InterEventBridge
 		InterClientEvent.EXP_CHANGE += OnExpChange;
 		InterClientEvent.MONEY_CHANGE += OnMoneyChange;
 		InterClientEvent.EQUIP_SKILL += OnEquipSkill;
+		InterClientEvent.ITEM_CHANGE += OnItemChange;
 	}
 
 	public static void Detach()
@@ -135,6 +144,7 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_TITLE_USED -= OnTitleUsed;
 		InterClientEvent.NOTIFY_ACHIEVE_CHANGE -= OnAchieveChange;
 		InterClientEvent.NOTIFY_TITLE_CHANGE -= OnTitleChange;
+		InterClientEvent.GAME_EVENT -= OnGameEvent;
 		InterClientEvent.NOTIFY_TEAM_INFO -= OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS -= OnTeamMemberStatus;
 		InterClientEvent.ONLINE -= OnOnline;
@@ -181,6 +191,7 @@ public static class InterEventBridge
 		InterClientEvent.RES_SYSTEM_CHAT -= OnSystemChat;
 		InterClientEvent.SYSTEM_MAIN -= OnSystemMain;
 		InterClientEvent.GUILD_SHOP -= OnGuildShop;
+		InterClientEvent.VCOIN_SHOP_LIST -= OnVcoinShopList;
 		InterClientEvent.GUILD_SHOP_UPDATE -= OnGuildShopUpdate;
 		InterClientEvent.GUILD_SHOP_CHANGE -= OnGuildShopChange;
 		InterClientEvent.GUILD_LIST -= OnGuildList;
@@ -191,6 +202,7 @@ public static class InterEventBridge
 		InterClientEvent.EXP_CHANGE -= OnExpChange;
 		InterClientEvent.MONEY_CHANGE -= OnMoneyChange;
 		InterClientEvent.EQUIP_SKILL -= OnEquipSkill;
+		InterClientEvent.ITEM_CHANGE -= OnItemChange;
 	}
 
 	static void ToUI(int msgType, object param)
@@ -233,6 +245,8 @@ public static class InterEventBridge
 	static void OnTitleUsed(uint charId) { ToUI(MSG_KIND.UPDATE_USED_TITLE, charId); }
 	static void OnAchieveChange(object param) { ToUI(InterMsgIds.NOTIFY_ACHIEVE_CHANGE, param); }
 	static void OnTitleChange(object param) { ToUI(MSG_KIND.GET_TITLE, param); }
+	// window events: to MsgDispatch, and to the open window they update (UIMsgReceive.RegisterInterMsg)
+	static void OnGameEvent(object param) { ToUI((int)InterMsgType.GameEventMsg, param); }
 	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }
 	static void OnTeamMemberStatus(object param) { ToUI(ProtoConstants.S2C_TEAM_ALL_MEMBER_STATUS, param); }
 	// the login: signed in with the character list, the session closed (its reason), entering the game (its result)
@@ -256,6 +270,8 @@ public static class InterEventBridge
 	static void OnSystemMain(object param) { ToUI(ProtoConstants.MESSAGE_SYSTEM_MAIN, param); }
 	// the guild: its shop (opened, updated, changed), the guild list, the own guild, its members, its join requests
 	static void OnGuildShop(object param) { ToUI(ProtoConstants.Guild_Detail, param); }
+	// the mall's or an NPC shop's goods (VcoinShopList's reply)
+	static void OnVcoinShopList(object param) { ToUI(ProtoConstants.CASH_MALL, param); }
 	static void OnGuildShopUpdate(object param) { ToUI(ProtoConstants.Ref1GuildShop, param); }
 	static void OnGuildShopChange(object param) { ToUI(ProtoConstants.Ref1GuildShopExtra, param); }
 	static void OnGuildList(object param) { ToUI(ProtoConstants.Update_GuildGroupInfo, param); }
@@ -267,6 +283,8 @@ public static class InterEventBridge
 	static void OnExpChange(object param) { ToUI(ProtoConstants.MESSAGE_EXP_SYSTEM, param); }
 	static void OnMoneyChange(object param) { ToUI(ProtoConstants.MESSAGE_MONEY_NOTIFY, param); }
 	static void OnEquipSkill(object param) { ToUI(ProtoConstants.GetEquipSkill, param); }
+	// an item put in or changed: to the MsgDispatch listeners, and to UIMsgReceive's case (the sell window, ...)
+	static void OnItemChange(object param) { ToUI(ITEM_CHANGE, param); ToUI(InterRecEvent.CHANGEPLAYER, param); }
 	// GameMsgReceive's world and combat messages (their wire ids); the hero's arrival at the end of a goto is its case 33029
 	static void OnFindRoadGoto(object param) { ToGame(InterMsgIds.NOTIFY_FIND_ROAD_GOTO, param); }
 	static void OnItemTalk(object param) { ToGame(InterMsgIds.NOTIFY_ITEM_TALK, param); }

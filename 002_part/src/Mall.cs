@@ -505,7 +505,12 @@ public class Mall : CustomBehavior
         else
         {
             Dictionary<object, object> dic = (Dictionary<object, object>)msg;
-            if (!dic.ContainsKey("LocalPage"))
+            // Opened without goods (the mall button): the goods come with the list's reply.
+            if (dic == null)
+            {
+                Global.mInterClient.VcoinShopList(0, 0);
+            }
+            else if (!dic.ContainsKey("LocalPage"))
             {
                 GoodArr = (List<InterGoods>)dic["data"];
                 uint shopid = ((uint)dic["srcid"]);

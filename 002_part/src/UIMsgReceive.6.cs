@@ -358,6 +358,17 @@ public partial class UIMsgReceive : MonoBehaviour
 				MsgDispatch.SendMsg(msgId, msg.param, false);
 			}));
 		}
+		// A window event ({windowid, talkid, msg}) goes to its MsgDispatch listeners; the growth
+		// fund's offers (talk 1) and an offer bought (talk 2) update its window.
+		inter2UIMap.Register((int)InterMsgType.GameEventMsg, new UIMsgDeal(delegate(Msgparam msg)
+		{
+			MsgDispatch.SendMsg((int)InterMsgType.GameEventMsg, msg.param, false);
+			Dictionary<object, object> windowEvent = (Dictionary<object, object>)msg.param;
+			if ((int)windowEvent["windowid"] == (int)WindowID.WID_JiJin)
+			{
+				UpdateAfWindow("成长基金", null, (int)windowEvent["talkid"] == 1 ? "SetDate" : "BuyDown", windowEvent["msg"]);
+			}
+		}));
 	}
 
 	/// <summary>

@@ -420,6 +420,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.Open_MallPanel:
 		{
+			DisplayMap.mMallState = 0;
 			FullShieldWindowMsg msgModel16 = new FullShieldWindowMsg("商城", null, null);
 			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel16);
 			Global.mUIReceive.SendMessage("uiToui", msgparam2);

@@ -1,0 +1,152 @@
+using System;
+using System.Linq;
+using GameServerStub;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+// The mall, the NPC and guild shops and the boss list, driven from a login into the world with the
+// stand-in server.
+[Collection("Player")]
+public class MallBossTests
+{
+	const string Window = "Root/UI/Windows/AfWindow";
+
+	/// <summary>The server's definition of an item type (RES_ITEM_DESP) with its name.</summary>
+	static string ItemDesp(int typeId, string name)
+	{
+		return "28737 int " + typeId + " int 0 string \"" + name + "\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 23));
+	}
+
+	static int[] Ints(ServerMessage msg)
+	{
+		int[] v = new int[msg.mBody.Length / 4];
+		for (int i = 0; i < v.Length; i++)
+			v[i] = BitConverter.ToInt32(msg.mBody, i * 4);
+		return v;
+	}
+
+	/// <summary>The body's ints of the n-th request with this id the server got.</summary>
+	static int[] Request(GameServer server, int id, int n)
+	{
+		Assert.True(Player.RunUntil(() => server.Received().Count(m => m.mId == id) >= n, 5f), "no request " + id);
+		return Ints(server.Received().Where(m => m.mId == id).ElementAt(n - 1));
+	}
+
+	static void CloseWindow()
+	{
+		Player.Click(Window + "/Menu/CloseBtn");
+		Assert.True(Player.RunUntil(() => !CoreTests.Shown(Window), 5f), "the window stays");
+		// the content goes at the end of the frame
+		Player.RunFor(0.1f);
+	}
+
+	[Fact]
+	public void TheMallNpcShopAndGuildShopListTheServersGoodsAndBuyThem()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			server.Send(ServerScript.ParseMessage(ItemDesp(20001, "Potion")));
+			server.Send(ServerScript.ParseMessage("28821 string \"\" int 100 int 500"));
+			const string Good = " int 1 int 0 int 7 int 20001 int 30 int 0 int 5 int 99";
+
+			// the mall button opens the mall, which asks for its list; the reply fills it
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Mall");
+			Assert.Equal(new[] { 0, 0 }, Request(server, InterMsg.InterMsgIds.VCOIN_SHOP_LIST, 1));
+			server.Send(ServerScript.ParseMessage("28900 uint 0 int 0 string \"\"" + Good));
+			string mall = Window + "/Content/商城(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(mall + "/MallUI/List/Item0"), 5f), "no mall goods");
+			Assert.Equal("Potion", CoreTests.Text(mall + "/MallUI/List/Item0/5_Name"));
+			Assert.Equal("shangcheng_bt", Player.Find(mall + "/Title").GetComponent<UISprite>().spriteName);
+			// buy two: the buy panel, plus one, OK sends the purchase (shop, page, pos, good, type, count)
+			Player.Click(mall + "/MallUI/List/Item0/Buy");
+			Assert.True(CoreTests.Shown(mall + "/BuyPanel"), "no buy panel");
+			Assert.Equal("Potion", CoreTests.Text(mall + "/BuyPanel/Name"));
+			Player.Click(mall + "/BuyPanel/Plus");
+			Player.RunFor(0.1f);
+			Assert.Equal("60", CoreTests.Text(mall + "/BuyPanel/Total"));
+			Player.Click(mall + "/BuyPanel/OK");
+			Assert.Equal(new[] { 0, 0, 0, 7, 20001, 2 }, Request(server, InterMsg.InterMsgIds.NPC_BUY, 1));
+			Assert.False(CoreTests.Shown(mall + "/BuyPanel"));
+			// another tab asks for its list
+			Player.Click(mall + "/Tabs/1");
+			Assert.Equal(new[] { 3, 0 }, Request(server, InterMsg.InterMsgIds.VCOIN_SHOP_LIST, 2));
+			CloseWindow();
+
+			// an NPC's shop list opens the NPC shop; its repair finds nothing to repair
+			server.Send(ServerScript.ParseMessage("28900 uint 2001 int 0 string \"\"" + Good));
+			string npc = Window + "/Content/npc商店(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(npc + "/NpcShopUI/List/Item0"), 5f), "no NPC shop");
+			Assert.False(CoreTests.Shown(npc + "/MallUI"));
+			Player.Click(npc + "/NpcShopUI/Repair");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Alert"), 5f), "no repair alert");
+			Assert.Contains("您的装备不需要修理", Player.Screen());
+			CloseWindow();
+
+			// the guild shop: its goods with the guild's limit; a purchase sends the position and count
+			server.Send(ServerScript.ParseMessage("28812" + Good));
+			string guild = Window + "/Content/公会商店(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(guild + "/GuildShopUI/List/Item0"), 5f), "no guild shop");
+			Assert.Equal("gonghuishangdian", Player.Find(guild + "/Title").GetComponent<UISprite>().spriteName);
+			Assert.True(Player.RunUntil(() => CoreTests.Text(guild + "/GuildShopUI/List/Item0/Limit") == "99/5", 2f), "no guild limit");
+			Player.Click(guild + "/GuildShopUI/List/Item0/Buy");
+			Player.RunFor(0.1f);
+			Player.Click(guild + "/BuyPanel/OK");
+			Assert.Equal(new[] { 0, 0, 1 }, Request(server, InterMsg.InterMsgIds.GUILD_BUY, 1));
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void TheBossListShowsTheResourceServersBossesByTabAndGoesToThem()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// boss.xml, newer than the client's, on the resource server
+			string xml = "<xml>"
+				+ "<boss><id>1</id><type>精英</type><name>Wolf King</name><map>Forest</map><fresh>every hour</fresh><gopos>forest_10_12_0_Wolf King</gopos></boss>"
+				+ "<boss><id>2</id><type>精英</type><name>Bone Lord</name><map>Crypt</map><event>go_crypt</event></boss>"
+				+ "<boss><id>3</id><type>世界</type><name>Dragon</name><map>Peak</map></boss>"
+				+ "</xml>";
+			foreach (string folder in new[] { "/asset/qmsf/data/xml/BossXml/", "/asset/bundles/BossXml/" })
+				TestGame.Server.Set(folder + "boss.xml", xml);
+			TestGame.Server.Set("/asset/qmsf/data/xml/BossXml/version.inf", "9");
+
+			// the boss window opened by name on its elite tab: the list, the first boss's details
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("BOSS挑战", null, 0)));
+			string boss = Window + "/Content/BOSS挑战(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(boss + "/BossList/Grid/2"), 5f), "no boss list");
+			Assert.Equal("zuoan_hong", Player.Find(boss + "/Tabs/JY").GetComponent<UISprite>().spriteName);
+			Assert.Equal("Wolf King", CoreTests.Text(boss + "/Name"));
+			Assert.Equal("every hour", CoreTests.Text(boss + "/Time"));
+			Assert.NotNull(server.WaitFor(InterMsg.InterMsgIds.ICON_TALK, 5000));
+			Assert.Null(Player.Find(boss + "/BossList/Grid/3"));
+			// another boss: its details; go runs its event script on the server
+			Player.Click(boss + "/BossList/Grid/2");
+			Assert.Equal("Bone Lord", CoreTests.Text(boss + "/Name"));
+			Assert.Equal("Crypt", CoreTests.Text(boss + "/Map"));
+			Player.Click(boss + "/Go");
+			byte[] script = server.WaitFor(InterMsg.InterMsgIds.SERVER_SCRIPT, 5000).mBody;
+			Assert.Equal("go_crypt", System.Text.Encoding.UTF8.GetString(script, 2, script.Length - 2));
+			// the world tab: only its boss
+			Player.Click(boss + "/Tabs/SJ");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(boss + "/BossList/Grid/3"), 5f), "no world boss");
+			Assert.False(CoreTests.Shown(boss + "/BossList/Grid/1"));
+			Assert.Equal("Dragon", CoreTests.Text(boss + "/Name"));
+			Player.RunFor(0.3f);
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+}
