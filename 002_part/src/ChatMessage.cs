@@ -28,15 +28,18 @@ public class ChatMessage : MonoBehaviour
 	public Dictionary<int, int> ItemList = new Dictionary<int, int>();
 	public List<object> SkillTips = new List<object>();
 
-	List<string>[] mLines;
+	// made with the object, not in Awake: the login screens clear the chat while the game controls
+	// are still hidden
+	List<string>[] mLines = NewLines();
 
-	void Awake()
+	static List<string>[] NewLines()
 	{
-		mLines = new List<string>[CHANNEL_COUNT];
+		List<string>[] lines = new List<string>[CHANNEL_COUNT];
 		for (int i = 0; i < CHANNEL_COUNT; i++)
 		{
-			mLines[i] = new List<string>();
+			lines[i] = new List<string>();
 		}
+		return lines;
 	}
 
 	static string Text(object param)

@@ -421,6 +421,8 @@ public partial class UIMsgReceive : MonoBehaviour
 		_ChatMessage.gameObject.SetActive(true);
 		// the in-game UI (left-top, little map, rotary bar, ...) is set up by GameMsgReceive
 		_gameMsgReceive.interTogame(new Msgparam(4, 0, null));
+		// the activity reminder's minute check starts; the cleanups that leave the game stop it
+		_HDTSController.InitStart();
 		// the loading cover goes a moment after the world shows (back to login cancels it)
 		_DisplayGround.Invoke("CloseLoading", 0.5f);
 		if (newPlayerTipsPanel == null)

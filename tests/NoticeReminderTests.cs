@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using GameServerStub;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+// The activity reminder started by entering the game.
+[Collection("Player")]
+public class NoticeReminderTests
+{
+	const string HDTSButton = "Root/UI/HDTS/Button";
+
+	/// <summary>
+	/// A level-40 hero enters the world at 12:10 on the server clock: the 12:00-12:30 activity is
+	/// live, so the reminder button shows its 20-minute countdown and the tip pops up by itself.
+	/// </summary>
+	[Fact]
+	public void EnteringTheGameDuringAnActivityShowsTheReminderAndItsTip()
+	{
+		string script = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "scripts", "login.txt"));
+		script = script.Replace("string \"Hero\" int 100 int 200 int 1 int 0", "string \"Hero\" int 100 int 200 int 40 int 0");
+		GameServer server = new GameServer(ServerScript.Parse(script), TextWriter.Null);
+		try
+		{
+			server.Start(TestGame.GamePort);
+			TestGame.Server.Clear();
+			string assets = Path.Combine(TestGame.Resources, "asset");
+			foreach (string file in Directory.GetFiles(assets, "*", SearchOption.AllDirectories))
+				TestGame.Server.Set("/asset/" + Path.GetRelativePath(assets, file).Replace('\\', '/'), File.ReadAllText(file));
+			TestGame.Server.Set("/xml/address.xml", "<info><ip port=\"" + TestGame.Server.Port + "\">127.0.0.1</ip></info>");
+			TestGame.Start();
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Login/login(Clone)/Start"), 10f), "no login screen");
+			Player.Click("Root/UI/Login/login(Clone)/Start");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Login/characterpanel(Clone)/Select/Enter"), 10f), "no character select");
+			// no message carries the server clock at login (mLoadtime): 12:10, in seconds from the
+			// local epoch the reminder counts from
+			DateTime epoch = TimeZoneInfo.ConvertTimeFromUtc(new DateTime(1970, 1, 1), TimeZoneInfo.Local);
+			Global.mInterClient.mMainCharacter.mLoadtime = (int)(new DateTime(1970, 1, 1, 12, 10, 0) - epoch).TotalSeconds;
+			Player.Click("Root/UI/Login/characterpanel(Clone)/Select/Enter");
+
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(HDTSButton), 10f), "no reminder button");
+			Assert.True(Player.RunUntil(() => CoreTests.Text(HDTSButton + "/Time").StartsWith("19:5"), 5f), "no countdown");
+			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.hdtsPanel != null, 5f), "no reminder tip");
+			// the tip shows the live activity's picture
+			Assert.Equal("1", Global.uiMsgReceive.hdtsPanel.transform.Find("Picture").GetComponent<UISprite>().spriteName);
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+}
