@@ -12,7 +12,7 @@ public class CoreTests
 {
 	const string LoginStart = "Root/UI/Login/login(Clone)/Start";
 	const string CharPanel = "Root/UI/Login/characterpanel(Clone)";
-	const string CharEnter = CharPanel + "/Select/Enter";
+	internal const string CharEnter = CharPanel + "/Select/Enter";
 
 	/// <summary>Serves the game's asset files and the server list naming this resource server.</summary>
 	static void Serve()
@@ -55,7 +55,7 @@ public class CoreTests
 	}
 
 	/// <summary>The game server on the settings' port, the start with the server list read; the login screen's start button is clicked.</summary>
-	static void StartAndClickLogin(GameServer server)
+	internal static void StartAndClickLogin(GameServer server)
 	{
 		server.Start(TestGame.GamePort);
 		Serve();

@@ -23,21 +23,13 @@ public class NoticeReminderTests
 		GameServer server = new GameServer(ServerScript.Parse(script), TextWriter.Null);
 		try
 		{
-			server.Start(TestGame.GamePort);
-			TestGame.Server.Clear();
-			string assets = Path.Combine(TestGame.Resources, "asset");
-			foreach (string file in Directory.GetFiles(assets, "*", SearchOption.AllDirectories))
-				TestGame.Server.Set("/asset/" + Path.GetRelativePath(assets, file).Replace('\\', '/'), File.ReadAllText(file));
-			TestGame.Server.Set("/xml/address.xml", "<info><ip port=\"" + TestGame.Server.Port + "\">127.0.0.1</ip></info>");
-			TestGame.Start();
-			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Login/login(Clone)/Start"), 10f), "no login screen");
-			Player.Click("Root/UI/Login/login(Clone)/Start");
-			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Login/characterpanel(Clone)/Select/Enter"), 10f), "no character select");
+			CoreTests.StartAndClickLogin(server);
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(CoreTests.CharEnter), 10f), "no character select");
 			// no message carries the server clock at login (mLoadtime): 12:10, in seconds from the
 			// local epoch the reminder counts from
 			DateTime epoch = TimeZoneInfo.ConvertTimeFromUtc(new DateTime(1970, 1, 1), TimeZoneInfo.Local);
 			Global.mInterClient.mMainCharacter.mLoadtime = (int)(new DateTime(1970, 1, 1, 12, 10, 0) - epoch).TotalSeconds;
-			Player.Click("Root/UI/Login/characterpanel(Clone)/Select/Enter");
+			Player.Click(CoreTests.CharEnter);
 
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(HDTSButton), 10f), "no reminder button");
 			Assert.True(Player.RunUntil(() => CoreTests.Text(HDTSButton + "/Time").StartsWith("19:5"), 5f), "no countdown");
