@@ -125,7 +125,7 @@ public class LoginController : MonoBehaviour
 
 	IEnumerator LoadBullentin(bool show)
 	{
-		WWW www = new WWW(GameSettings.Get("config.serverRes") + "bulletin.txt");
+		WWW www = new WWW(config.serverRes + "bulletin.txt");
 		yield return www;
 		if (www.error != null)
 		{
