@@ -35,11 +35,10 @@ public class BagBreakDownTests
 		return msg;
 	}
 
+	/// <summary>The role icon of the world screen opens the role window on its bag tab.</summary>
 	static void OpenBag()
 	{
-		Dictionary<string, string> mode = new Dictionary<string, string>();
-		mode["mode"] = "背包";
-		Global.uiMsgReceive.uiToui(new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("角色", "背包", mode)));
+		Player.Click("Root/UI/Main/LeftTop/RolePanel");
 	}
 
 	/// <summary>The item cells the bag shows.</summary>

@@ -70,6 +70,8 @@ public class RevivalTitleMountTests
 			// once the title table has come from the resource server, a new war-god title: the pop-up
 			// counts down; its click asks to wear it
 			Assert.True(Player.RunUntil(() => Global.uiMsgReceive._DisplayGround.titleDefLoader.GetTitleDef(2001) != null, 5f), "no title table");
+			// a title the table does not hold is skipped: the next one still shows
+			server.Send(ServerScript.ParseMessage("28673 int 9999 int 0 int 0 int 0"));
 			server.Send(ServerScript.ParseMessage("28673 int 2001 int 0 int 0 int 0"));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Tip) && CoreTests.Text(Tip + "/Time") == "[00ff00]5[-]秒", 5f), "no new-title pop-up");
 			Player.Click(Tip);

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The full-screen window and its manager. A window is opened by name (FullShieldWindowMsg): its
 /// content is the view "AfWindow/&lt;tab or window name&gt;", its side menu the menu file
-/// "AfMenu/&lt;menu group or window name&gt;" when there is one. A side-menu entry or a tab
+/// "AfMenu/&lt;menu group or window name&gt;" when there is one (for a window opened on a tab, the
+/// file of the window's name lists its tabs, shown as the tab row). A side-menu entry or a tab
 /// replaces the content; updates call a method, by name, on the content of the open window.
 /// Closing sends the window's roll-back message, so the screen the player came from opens again.
 /// </summary>
@@ -33,7 +34,13 @@ public class AfWindow : MonoBehaviour
 		mMenu.ShowBg(msg.windowName);
 		mMenu.SetTitle(msg.windowName);
 		string menuName = msg.menuGroup ?? msg.windowName;
-		if (Resources.Load("AfMenu/" + menuName, typeof(TextAsset)) != null)
+		mSubMenu.Close();
+		if (msg.menuGroup == null && curSubMenu.Length > 0)
+		{
+			// a window opened on a tab: its menu file lists its tabs
+			ShowTabs(msg.windowName, curSubMenu);
+		}
+		else if (Resources.Load("AfMenu/" + menuName, typeof(TextAsset)) != null)
 		{
 			Menu menu = mMenu.ReadJson(menuName);
 			AfMenuItem selected = FindItem(menu, curSubMenu) ?? FindItem(menu, msg.windowName);
@@ -91,6 +98,14 @@ public class AfWindow : MonoBehaviour
 	{
 		curSubMenu = sub;
 		ShowContent(sub, null);
+		ShowTabs(root, sub);
+	}
+
+	/// <summary>
+	/// The tab row of root (its menu file), sub lit.
+	/// </summary>
+	void ShowTabs(string root, string sub)
+	{
 		Menu tabs = Resources.Load("AfMenu/" + root, typeof(TextAsset)) != null ? mMenu.ReadJson(root) : null;
 		if (tabs != null && tabs.menus != null)
 		{

@@ -228,6 +228,7 @@ public class TitleDefLoader
     public bool CheckNeedShowTip(int targetID, short[] ss)
     {
         TitleDef targetDef = GetTitleDef(targetID);
+        if (targetDef == null) return false;
         if (targetDef.type.Equals("无"))
         {
             return true;
