@@ -33,6 +33,22 @@ public class MallBossTests
 		return Ints(server.Received().Where(m => m.mId == id).ElementAt(n - 1));
 	}
 
+	/// <summary>The icon talks the server got, as "name|msg" (the body: three strings).</summary>
+	static string[] IconTalks(GameServer server)
+	{
+		return server.Received().Where(m => m.mId == InterMsg.InterMsgIds.ICON_TALK).Select(m =>
+		{
+			string[] parts = new string[3];
+			for (int i = 0, at = 0; i < 3; i++)
+			{
+				int length = BitConverter.ToUInt16(m.mBody, at);
+				parts[i] = System.Text.Encoding.UTF8.GetString(m.mBody, at + 2, length);
+				at += 2 + length;
+			}
+			return parts[0] + "|" + parts[2];
+		}).ToArray();
+	}
+
 	static void CloseWindow()
 	{
 		Player.Click(Window + "/Menu/CloseBtn");
@@ -59,6 +75,14 @@ public class MallBossTests
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(mall + "/MallUI/List/Item0"), 5f), "no mall goods");
 			Assert.Equal("Potion", CoreTests.Text(mall + "/MallUI/List/Item0/5_Name"));
 			Assert.Equal("shangcheng_bt", Player.Find(mall + "/Title").GetComponent<UISprite>().spriteName);
+			// the mall asks for its VIP picture by icon talk; the reply names the file on the resource
+			// server, which the picture then shows at its size
+			Assert.True(Player.RunUntil(() => IconTalks(server).Contains("shopbg|100"), 5f), "no VIP picture asked");
+			TestGame.Server.Set("/vipbg.png", new byte[] { 0x89, 0x50, 0x4E, 0x47, 13, 10, 26, 10, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 64, 0, 0, 0, 32 });
+			server.Send(ServerScript.ParseMessage("28770 string \"shopbg\" string \"vipbg.png#event:local_sqsj_panel\""));
+			UITexture picture = Player.Find(mall + "/VipBackground").GetComponent<UITexture>();
+			Assert.True(Player.RunUntil(() => picture.mainTexture != null, 5f), "no VIP picture");
+			Assert.Equal(64, picture.mainTexture.width);
 			// buy two: the buy panel, plus one, OK sends the purchase (shop, page, pos, good, type, count)
 			Player.Click(mall + "/MallUI/List/Item0/Buy");
 			Assert.True(CoreTests.Shown(mall + "/BuyPanel"), "no buy panel");
@@ -132,6 +156,11 @@ public class MallBossTests
 			Player.Click(boss + "/BossList/Grid/2");
 			Assert.Equal("Bone Lord", CoreTests.Text(boss + "/Name"));
 			Assert.Equal("Crypt", CoreTests.Text(boss + "/Map"));
+			// its next refresh comes as the reply to the icon talk naming it: the count-down shows
+			Assert.True(Player.RunUntil(() => IconTalks(server).Last().StartsWith("BossReliveTime|"), 5f), "no refresh time asked");
+			string id = IconTalks(server).Last().Split('|')[1];
+			server.Send(ServerScript.ParseMessage("28770 string \"BossReliveTime\" string \"" + id + "_1_125\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(boss + "/Time").StartsWith("00:02:0"), 5f), "no boss refresh time");
 			Player.Click(boss + "/Go");
 			byte[] script = server.WaitFor(InterMsg.InterMsgIds.SERVER_SCRIPT, 5000).mBody;
 			Assert.Equal("go_crypt", System.Text.Encoding.UTF8.GetString(script, 2, script.Length - 2));

@@ -1242,6 +1242,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_NPC_SHOW_FLAGS] = netNotifyNpcShowFlags;
 			mHandlers[InterMsgIds.NOTIFY_CHINA_LIMIT] = netNotifyChinaLimit;
 			mHandlers[InterMsgIds.NOTIFY_GAME_EVENT] = netNotifyGameEvent;
+			mHandlers[InterMsgIds.RES_ICON_TALK] = netResIconTalk;
 			mHandlers[InterMsgIds.RES_BUY_VIP_CARD] = netResBuyVipCard;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_INVITE] = netNotifyTeamInvite;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_REQUEST] = netNotifyTeamRequest;
@@ -1986,6 +1987,15 @@ namespace InterMsg
 			_event["msg"] = readString(msg);
 			InterClientEvent.Call_GAME_EVENT(_event);
 		} //end netNotifyGameEvent
+
+		//图标对话的回应:IconTalk的名字,消息
+		private void netResIconTalk(ByteArray msg)
+		{
+			Dictionary<object, object> _talk = new Dictionary<object, object>();
+			_talk["name"] = readString(msg);
+			_talk["msg"] = readString(msg);
+			InterClientEvent.Call_ICON_TALK(_talk);
+		} //end netResIconTalk
 
 		//购买VIP卡的回应:VIP的时限(秒)
 		private void netResBuyVipCard(ByteArray msg)

@@ -59,6 +59,8 @@ namespace InterMsg
 		public static event Action<object> CHINA_LIMIT;
 		//窗口事件(IconTalk的回应):{windowid, talkid, msg}
 		public static event Action<object> GAME_EVENT;
+		//图标对话的回应:{name, msg}
+		public static event Action<object> ICON_TALK;
 		//物品放入或变动:{position}
 		public static event Action<object> ITEM_CHANGE;
 		public static event Action<object> VIP_BUY_CARD;
@@ -586,6 +588,11 @@ namespace InterMsg
 		public static void Call_GAME_EVENT(object param)
 		{
 			Raise(GAME_EVENT, param);
+		}
+
+		public static void Call_ICON_TALK(object param)
+		{
+			Raise(ICON_TALK, param);
 		}
 
 		public static void Call_ITEM_CHANGE(object param)

@@ -55,6 +55,7 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_ACHIEVE_CHANGE += OnAchieveChange;
 		InterClientEvent.NOTIFY_TITLE_CHANGE += OnTitleChange;
 		InterClientEvent.GAME_EVENT += OnGameEvent;
+		InterClientEvent.ICON_TALK += OnIconTalk;
 		InterClientEvent.NOTIFY_TEAM_INFO += OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS += OnTeamMemberStatus;
 		InterClientEvent.ONLINE += OnOnline;
@@ -145,6 +146,7 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_ACHIEVE_CHANGE -= OnAchieveChange;
 		InterClientEvent.NOTIFY_TITLE_CHANGE -= OnTitleChange;
 		InterClientEvent.GAME_EVENT -= OnGameEvent;
+		InterClientEvent.ICON_TALK -= OnIconTalk;
 		InterClientEvent.NOTIFY_TEAM_INFO -= OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS -= OnTeamMemberStatus;
 		InterClientEvent.ONLINE -= OnOnline;
@@ -247,6 +249,8 @@ public static class InterEventBridge
 	static void OnTitleChange(object param) { ToUI(MSG_KIND.GET_TITLE, param); }
 	// window events: to MsgDispatch, and to the open window they update (UIMsgReceive.RegisterInterMsg)
 	static void OnGameEvent(object param) { ToUI((int)InterMsgType.GameEventMsg, param); }
+	// an icon talk's reply ({name, msg}): to the window or table of that name (UIMsgReceive.RegisterInterMsg)
+	static void OnIconTalk(object param) { ToUI(InterMsgIds.RES_ICON_TALK, param); }
 	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }
 	static void OnTeamMemberStatus(object param) { ToUI(ProtoConstants.S2C_TEAM_ALL_MEMBER_STATUS, param); }
 	// the login: signed in with the character list, the session closed (its reason), entering the game (its result)

@@ -369,6 +369,34 @@ public partial class UIMsgReceive : MonoBehaviour
 				UpdateAfWindow("成长基金", null, (int)windowEvent["talkid"] == 1 ? "SetDate" : "BuyDown", windowEvent["msg"]);
 			}
 		}));
+		// An icon talk's reply, by the name it was asked with: the mall's VIP picture, the selected
+		// boss's next refresh, the features' unlock levels ("name_level,name_level").
+		inter2UIMap.Register(InterMsgIds.RES_ICON_TALK, new UIMsgDeal(delegate(Msgparam msg)
+		{
+			Dictionary<object, object> reply = (Dictionary<object, object>)msg.param;
+			string text = (string)reply["msg"];
+			switch ((string)reply["name"])
+			{
+			case "shopbg":
+				UpdateAfWindow("商城", null, "SetBGTex", text);
+				break;
+			case "BossReliveTime":
+				UpdateAfWindow("BOSS挑战", null, "SetBossUpdateTime", text);
+				break;
+			case "FunctionLevel":
+				FunctionLevel.Clear();
+				foreach (string entry in text.Split(','))
+				{
+					string[] pair = entry.Split('_');
+					int level;
+					if (pair.Length > 1 && int.TryParse(pair[1], out level))
+					{
+						FunctionLevel[pair[0]] = level;
+					}
+				}
+				break;
+			}
+		}));
 	}
 
 	/// <summary>
