@@ -21,7 +21,7 @@ public class BagBreakDownTests
 	static string ItemDesp(int typeId, string name, int ac, int acMax)
 	{
 		return "28737 int " + typeId + " int 0 string \"" + name + "\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 6))
-			+ " int " + ac + " int " + acMax + string.Concat(Enumerable.Repeat(" int 0", 15));
+			+ " int " + ac + " int " + acMax + string.Concat(Enumerable.Repeat(" int 0", 25)) + " string \"\"";
 	}
 
 	/// <summary>Items put in or changed (NOTIFY_ITEM_CHANGE): each (position, type, count), type 0 takes it away.</summary>

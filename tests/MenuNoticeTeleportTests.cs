@@ -92,7 +92,7 @@ public class MenuNoticeTeleportTests
 			const string Rewards = Window + "/Content/皇城争霸(Clone)";
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Rewards), 5f), "no window");
 			Player.RunFor(0.2f);
-			server.Send(ServerScript.ParseMessage("28737 int 3001 int 0 string \"Gold\" string \"\" int 7" + new StringBuilder().Insert(0, " int 0", 23)));
+			server.Send(ServerScript.ParseMessage("28737 int 3001 int 0 string \"Gold\" string \"\" int 7" + new StringBuilder().Insert(0, " int 0", 33) + " string \"\""));
 			// the upper row: two items, claimable; the lower: one item, claimed already
 			server.Send(ServerScript.ParseMessage("28704 int 53 int 1 string \"win1_E#3001_5#3001_1:win2_O#3001_2\""));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Rewards + "/Up/Claim"), 5f), "no rewards");

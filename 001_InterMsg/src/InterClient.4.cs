@@ -929,7 +929,9 @@ namespace InterMsg
 
         /// <summary>
         /// An item type's definition: int typeid, int SubType, string name, string desp2, int
-        /// resourceID, then 23 ints of stats. It replaces any earlier definition of the type.
+        /// resourceID, 23 ints of stats, then int iconID, innerID, quality, colour, doAction,
+        /// durationMax, price, needType, needParam, needParam2 and string desp. It replaces any
+        /// earlier definition of the type.
         /// </summary>
         private void netResItemDesp(ByteArray mMsg)
         {
@@ -962,6 +964,17 @@ namespace InterMsg
             def.mHpRecover = mMsg.readInt();
             def.mMpRecover = mMsg.readInt();
             def.mPoisonRecover = mMsg.readInt();
+            def.mIconID = mMsg.readInt();
+            def.mInnerID = mMsg.readInt();
+            def.mQuality = mMsg.readInt();
+            def.mColor = mMsg.readInt();
+            def.mDoAction = mMsg.readInt();
+            def.mDurationMax = mMsg.readInt();
+            def.mPrice = mMsg.readInt();
+            def.mNeedType = mMsg.readInt();
+            def.mNeedParam = mMsg.readInt();
+            def.mNeedParam2 = mMsg.readInt();
+            def.mDesp = readString(mMsg);
             lock (mItemDesp2)
             {
                 mItemDesp2[def.mTypeID] = def;
