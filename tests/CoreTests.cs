@@ -54,13 +54,19 @@ public class CoreTests
 		Assert.Empty(Player.Errors);
 	}
 
-	/// <summary>The game server on the settings' port, the start with the server list read; the login screen's start button is clicked.</summary>
-	internal static void StartAndClickLogin(GameServer server)
+	/// <summary>The game server on the settings' port, the start with the server list read, at the login screen.</summary>
+	internal static void StartToLogin(GameServer server)
 	{
 		server.Start(TestGame.GamePort);
 		Serve();
 		TestGame.Start();
 		Assert.True(Player.RunUntil(() => Shown(LoginStart) && Initializer.GetInstance().GetAllIps()[0].Port == TestGame.Server.Port, 10f), "no login screen");
+	}
+
+	/// <summary>As StartToLogin, then the login screen's start button is clicked.</summary>
+	internal static void StartAndClickLogin(GameServer server)
+	{
+		StartToLogin(server);
 		Player.Click(LoginStart);
 	}
 

@@ -10,7 +10,7 @@ using UnityEngine;
 
 // The game as the tests start it: a copy of the game's Resources whose settings point every
 // address of the resource server (127.0.0.1:9001) at one loopback HTTP server on a free port, and
-// the game server (127.0.0.1:9002) at another free port, GamePort. The game reads its settings once a
+// the game servers (127.0.0.1:9002, localhost:9002) at another free port, GamePort. The game reads its settings once a
 // process, so every test that starts the game shares these (and runs in the "Player"
 // collection, the scene being one for the process).
 public static class TestGame
@@ -34,7 +34,7 @@ public static class TestGame
 		}
 		string settings = Path.Combine(Resources, "settings.txt");
 		File.WriteAllText(settings, File.ReadAllText(settings).Replace("127.0.0.1:9001", "127.0.0.1:" + Server.Port)
-			.Replace("127.0.0.1:9002", "127.0.0.1:" + GamePort));
+			.Replace("127.0.0.1:9002", "127.0.0.1:" + GamePort).Replace("localhost:9002", "localhost:" + GamePort));
 		AppDomain.CurrentDomain.ProcessExit += (s, e) =>
 		{
 			Server.Stop();

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Net;
 using UnityEngine;
 using InterMsg;
 
@@ -43,22 +44,55 @@ public class LoginController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Opens the connection to the chosen server (none chosen: the game server of the settings); its
-	/// result comes back as InterRecEvent.CONNECTED.
+	/// The game servers of the settings ("name host:port", separated by commas), in their order.
 	/// </summary>
-	public void ConnectServer()
+	public List<ServerData> GetServerList()
+	{
+		List<ServerData> list = new List<ServerData>();
+		foreach (string entry in GameSettings.Get("LoginController.servers").Split(','))
+		{
+			string server = entry.Trim();
+			int space = server.LastIndexOf(' ');
+			string[] address = server.Substring(space + 1).Split(':');
+			ServerData data = new ServerData();
+			data.mName = server.Substring(0, space).Trim();
+			data.mIp = address[0];
+			data.mPort = int.Parse(address[1]);
+			list.Add(data);
+		}
+		return list;
+	}
+
+	/// <summary>
+	/// The chosen server; none chosen: the first of the list.
+	/// </summary>
+	public ServerData GetServer()
 	{
 		if (mServer == null)
 		{
-			string[] server = GameSettings.Get("LoginController.server").Split(':');
-			mServer = new ServerData();
-			mServer.mName = server[0];
-			mServer.mIp = server[0];
-			mServer.mPort = int.Parse(server[1]);
+			mServer = GetServerList()[0];
 		}
+		return mServer;
+	}
+
+	/// <summary>
+	/// Opens the connection to the chosen server, by its address or, given by a host name, to each
+	/// address the name resolves to in turn; its result comes back as InterRecEvent.CONNECTED.
+	/// </summary>
+	public void ConnectServer()
+	{
+		ServerData server = GetServer();
 		mCheckNet = true;
 		mLoginLock = true;
-		Global.mInterClient.TheInit(mServer.mIp, mServer.mPort);
+		IPAddress address;
+		if (IPAddress.TryParse(server.mIp, out address))
+		{
+			Global.mInterClient.TheInit(server.mIp, server.mPort);
+		}
+		else
+		{
+			Global.mInterClient.TheInit(server.mIp, server.mPort, null);
+		}
 	}
 
 	/// <summary>

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The login screen: the chosen server and the start button, which connects to it (or, with
-/// none chosen, to the best server of the list).
+/// The login screen: the chosen server, its button that opens the select-server panel, and the
+/// start button, which connects to it.
 /// </summary>
 public class NewLogin : MonoBehaviour
 {
@@ -20,6 +20,22 @@ public class NewLogin : MonoBehaviour
 		}
 		mServer = data;
 		mServerName.text = data.mName;
+	}
+
+	void Start()
+	{
+		if (mServer == null)
+		{
+			Init(Global.uiMsgReceive._LoginController.GetServer());
+		}
+	}
+
+	/// <summary>
+	/// The server button: the list of servers to choose from.
+	/// </summary>
+	void OnServerClick()
+	{
+		Global.uiMsgReceive.uiToui(new InterSource.Msgparam(UIMsgEumn.Open_SelectServerPanel, null));
 	}
 
 	/// <summary>
