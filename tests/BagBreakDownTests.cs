@@ -100,7 +100,7 @@ public class BagBreakDownTests
 			Player.Click(Bag + "/Buttons/Depot");
 			Assert.True(CoreTests.Shown(Bag + "/DepotTip"), "no VIP offer");
 			Player.Click(Bag + "/DepotTip/Close");
-			server.Send(ServerScript.ParseMessage("28677 int 3600"));
+			server.Send(ServerScript.ParseMessage("28677 int 1800003600"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 0, 5f), "no VIP time");
 			Player.Click(Bag + "/Buttons/Depot");
 			Assert.Equal("整理仓库", CoreTests.Text(Bag + "/Buttons/Arrange/Label"));

@@ -150,8 +150,8 @@ public class CoreTests
 		GameServer server = EnterTheWorld();
 		try
 		{
-			// an hour of VIP time, counted from the login: the VIP button's effect goes
-			server.Send(ServerScript.ParseMessage("28677 int 3600"));
+			// VIP until an hour after the server time at login: the VIP button's effect goes
+			server.Send(ServerScript.ParseMessage("28677 int 1800003600"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 3500 && UIMsgReceive.VIPTIME <= 3600, 5f), "no VIP time");
 			Assert.False(Shown("Root/UI/Main/LeftTop/VipEffect"));
 			// none left: the effect shows
@@ -159,7 +159,7 @@ public class CoreTests
 			Assert.True(Player.RunUntil(() => Shown("Root/UI/Main/LeftTop/VipEffect"), 5f), "no VIP effect");
 			Assert.True(UIMsgReceive.VIPTIME <= 0);
 			// a VIP card bought: the reply's time limit
-			server.Send(ServerScript.ParseMessage("28801 int 7200"));
+			server.Send(ServerScript.ParseMessage("28801 int 1800007200"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 3600, 5f), "no VIP card time");
 			Assert.InRange(UIMsgReceive.VIPTIME, 7100, 7200);
 			Assert.Empty(Player.Errors);

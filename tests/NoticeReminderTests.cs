@@ -13,22 +13,23 @@ public class NoticeReminderTests
 
 	/// <summary>
 	/// A level-40 hero enters the world at 12:10 on the server clock: the 12:00-12:30 activity is
-	/// live, so the reminder button shows its 20-minute countdown and the tip pops up by itself.
+	/// live, so the reminder button shows its 20-minute countdown and the tip pops up by itself;
+	/// once closed, the button shows it again.
 	/// </summary>
 	[Fact]
 	public void EnteringTheGameDuringAnActivityShowsTheReminderAndItsTip()
 	{
+		// the server's clock at login is 12:10, in seconds from the local epoch the reminder counts from
+		DateTime epoch = TimeZoneInfo.ConvertTimeFromUtc(new DateTime(1970, 1, 1), TimeZoneInfo.Local);
+		int time = (int)(new DateTime(1970, 1, 1, 12, 10, 0) - epoch).TotalSeconds;
 		string script = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "scripts", "login.txt"));
-		script = script.Replace("string \"Hero\" int 100 int 200 int 1 int 0", "string \"Hero\" int 100 int 200 int 40 int 0");
+		script = script.Replace("string \"Hero\" int 100 int 200 int 1 int 0", "string \"Hero\" int 100 int 200 int 40 int 0")
+			.Replace("28771 int 1800000000", "28771 int " + time);
 		GameServer server = new GameServer(ServerScript.Parse(script), TextWriter.Null);
 		try
 		{
 			CoreTests.StartAndClickLogin(server);
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(CoreTests.CharEnter), 10f), "no character select");
-			// no message carries the server clock at login (mLoadtime): 12:10, in seconds from the
-			// local epoch the reminder counts from
-			DateTime epoch = TimeZoneInfo.ConvertTimeFromUtc(new DateTime(1970, 1, 1), TimeZoneInfo.Local);
-			Global.mInterClient.mMainCharacter.mLoadtime = (int)(new DateTime(1970, 1, 1, 12, 10, 0) - epoch).TotalSeconds;
 			Player.Click(CoreTests.CharEnter);
 
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(HDTSButton), 10f), "no reminder button");
@@ -36,6 +37,11 @@ public class NoticeReminderTests
 			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.hdtsPanel != null, 5f), "no reminder tip");
 			// the tip shows the live activity's picture
 			Assert.Equal("1", Global.uiMsgReceive.hdtsPanel.transform.Find("Picture").GetComponent<UISprite>().spriteName);
+			// closed, the reminder button opens it again
+			Player.Click("Root/UI/" + Global.uiMsgReceive.hdtsPanel.name + "/Close");
+			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.hdtsPanel == null, 5f), "the tip stays");
+			Player.Click(HDTSButton);
+			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.hdtsPanel != null, 5f), "the button opens no tip");
 			Assert.Empty(Player.Errors);
 		}
 		finally

@@ -27,7 +27,7 @@ namespace InterMsg
 		public int mGameMoneyBind;
 		public int mVCoin;
 		public int mVCoinBind;
-		//已在线秒数
+		//登录时服务器的时间(秒)
 		public int mLoadtime;
 		//交易对象,没有交易时为空串
 		public string mTradeTarget = string.Empty;

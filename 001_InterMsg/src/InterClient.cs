@@ -1213,6 +1213,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_SESSION_CLOSED] = netNotifySessionClosed;
 			mHandlers[InterMsgIds.RES_ENTER_GAME] = netResEnterGame;
 			mHandlers[InterMsgIds.NOTIFY_MAIN_CHARACTER] = netNotifyMainCharacter;
+			mHandlers[InterMsgIds.NOTIFY_LOGIN_TIME] = netNotifyLoginTime;
 			mHandlers[InterMsgIds.NOTIFY_MAP_ENTER] = netNotifyMapEnter;
 			mHandlers[InterMsgIds.NOTIFY_FIND_ROAD_GOTO] = netNotifyFindRoadGoto;
 			mHandlers[InterMsgIds.NOTIFY_ITEM_TALK] = netNotifyItemTalk;
@@ -1941,6 +1942,12 @@ namespace InterMsg
 			me.mEquipEffect = msg.readInt();
 			me.mVip = msg.readInt();
 		} //end netNotifyMainCharacter
+
+		//登录时服务器的时间(秒):活动提示的时钟和VIP的剩余时间由它算起
+		private void netNotifyLoginTime(ByteArray msg)
+		{
+			mMainCharacter.mLoadtime = msg.readInt();
+		} //end netNotifyLoginTime
 
 		/// <summary>
 		/// The player enters a map (the first one or another): a new map holding only the player, the

@@ -95,6 +95,8 @@ namespace InterMsg
 		public const int NOTIFY_MAIN_CHARACTER = 28710;
 		//图标对话(IconTalk)的回应:名字,消息
 		public const int RES_ICON_TALK = 28770;
+		//登录时服务器的时间(秒)
+		public const int NOTIFY_LOGIN_TIME = 28771;
 		//物品提示用的定义
 		public const int RES_ITEM_DESP = 28737;
 		public const int NOTIFY_SUIT_SET_DESP = 28738;
