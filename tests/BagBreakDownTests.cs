@@ -112,8 +112,6 @@ public class BagBreakDownTests
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME <= 0, 5f), "VIP time stays");
 
 			// a reward slot (EquipItem) of the royal-city window: a click shows its item's tip and lights the slot
-			Global.uiMsgReceive.uiToui(new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("皇城争霸", null, null, "menu_others")));
-			Player.RunFor(0.2f);
 			server.Send(ServerScript.ParseMessage("28704 int 53 int 1 string \"win1_E#30012_1:win2_O#1001_2\""));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Window + "/Content/皇城争霸(Clone)/Up/Claim"), 5f), "no rewards");
 			Assert.False(CoreTests.Shown(Tip));

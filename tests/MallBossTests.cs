@@ -119,8 +119,8 @@ public class MallBossTests
 				TestGame.Server.Set(folder + "boss.xml", xml);
 			TestGame.Server.Set("/asset/qmsf/data/xml/BossXml/version.inf", "9");
 
-			// the boss window opened by name on its elite tab: the list, the first boss's details
-			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("BOSS挑战", null, 0)));
+			// the boss icon of the minimap's bar opens the boss window on its elite tab: the list, the first boss's details
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Boss");
 			string boss = Window + "/Content/BOSS挑战(Clone)";
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(boss + "/BossList/Grid/2"), 5f), "no boss list");
 			Assert.Equal("zuoan_hong", Player.Find(boss + "/Tabs/JY").GetComponent<UISprite>().spriteName);

@@ -52,7 +52,7 @@ public class MenuNoticeTeleportTests
 		GameServer server = CoreTests.EnterTheWorld();
 		try
 		{
-			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(UIMsgEumn.Fun_GrowFund, null));
+			Player.Click("Root/UI/Main/Activity/GrowFund");
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Window + "/Content/成长基金(Clone)"), 5f), "no window");
 			Player.RunFor(0.2f);
 			// the menu of its group: every entry with its name, the window's own one selected
@@ -60,10 +60,10 @@ public class MenuNoticeTeleportTests
 			Assert.Equal(8, Player.Find(Window + "/Menu/Items").transform.childCount);
 			Assert.Equal("七日充值", MenuButton("七日充值").transform.Find("Label").GetComponent<UILabel>().text);
 			Assert.Equal("anniu_xuanzhong", MenuButton("成长基金").GetComponent<UISprite>().spriteName);
-			// another entry (the buttons share one name, so the click goes to the object found by its entry):
-			// its content replaces the fund, it is selected and titles the window
+			// another entry, the eighth of the buttons that share one name: its content replaces the fund,
+			// it is selected and titles the window
 			GameObject entry = MenuButton("皇城争霸");
-			entry.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+			Player.Click(Window + "/Menu/Items/MenuItem(Clone)#8");
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Window + "/Content/皇城争霸(Clone)"), 5f), "no content");
 			Assert.True(Player.RunUntil(() => Player.Find(Window + "/Content/成长基金(Clone)") == null, 1f), "the fund stays");
 			Assert.Equal("皇城争霸", CoreTests.Text(Window + "/Menu/Title"));
@@ -87,13 +87,10 @@ public class MenuNoticeTeleportTests
 		GameServer server = CoreTests.EnterTheWorld();
 		try
 		{
-			// the royal-city window, opened by name as for the server's window 53, and an item its rewards name
-			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("皇城争霸", null, null, "menu_others")));
-			const string Rewards = Window + "/Content/皇城争霸(Clone)";
-			Assert.True(Player.RunUntil(() => CoreTests.Shown(Rewards), 5f), "no window");
-			Player.RunFor(0.2f);
-			server.Send(ServerScript.ParseMessage("28737 int 3001 int 0 string \"Gold\" string \"\" int 7" + new StringBuilder().Insert(0, " int 0", 23)));
+			// an item the rewards name; the server's event of window 53 opens the royal-city window with its rows:
 			// the upper row: two items, claimable; the lower: one item, claimed already
+			const string Rewards = Window + "/Content/皇城争霸(Clone)";
+			server.Send(ServerScript.ParseMessage("28737 int 3001 int 0 string \"Gold\" string \"\" int 7" + new StringBuilder().Insert(0, " int 0", 23)));
 			server.Send(ServerScript.ParseMessage("28704 int 53 int 1 string \"win1_E#3001_5#3001_1:win2_O#3001_2\""));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Rewards + "/Up/Claim"), 5f), "no rewards");
 			Assert.True(CoreTests.Shown(Rewards + "/Up/Item2"));
@@ -122,7 +119,7 @@ public class MenuNoticeTeleportTests
 		GameServer server = CoreTests.EnterTheWorld();
 		try
 		{
-			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(UIMsgEumn.Fun_GrowFund, null));
+			Player.Click("Root/UI/Main/Activity/GrowFund");
 			const string Fund = Window + "/Content/成长基金(Clone)";
 			Assert.True(Player.RunUntil(() => IconTalks(server).Contains("foundation||100"), 5f), "no offers asked");
 			Assert.True(CoreTests.Shown(Fund));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using InterMsg;
 using InterSource;
 using UnityEngine;
@@ -245,8 +246,13 @@ public static class InterEventBridge
 	static void OnTitleUsed(uint charId) { ToUI(MSG_KIND.UPDATE_USED_TITLE, charId); }
 	static void OnAchieveChange(object param) { ToUI(InterMsgIds.NOTIFY_ACHIEVE_CHANGE, param); }
 	static void OnTitleChange(object param) { ToUI(MSG_KIND.GET_TITLE, param); }
-	// window events: to MsgDispatch, and to the open window they update (UIMsgReceive.RegisterInterMsg)
-	static void OnGameEvent(object param) { ToUI((int)InterMsgType.GameEventMsg, param); }
+	// window events: their window id shows its window (the royal-city rewards, ...) first, then the event goes to
+	// MsgDispatch and to the open window it updates (UIMsgReceive.RegisterInterMsg)
+	static void OnGameEvent(object param)
+	{
+		ToUI(ProtoConstants.GUILDMEEKCOLLECTION_SHOW, ((Dictionary<object, object>)param)["windowid"]);
+		ToUI((int)InterMsgType.GameEventMsg, param);
+	}
 	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }
 	static void OnTeamMemberStatus(object param) { ToUI(ProtoConstants.S2C_TEAM_ALL_MEMBER_STATUS, param); }
 	// the login: signed in with the character list, the session closed (its reason), entering the game (its result)

@@ -190,21 +190,33 @@ namespace StandIn
 				Describe(child.gameObject, depth + 1, sb);
 		}
 
-		/// <summary>The object at a path of names from a root ("Root/Panel/Button"), or null.</summary>
+		/// <summary>The object at a path of names from a root ("Root/Panel/Button"), or null. Of several
+		/// active children of one name, "Name#n" is the n-th as the screen lists them (from 1); plain "Name" the first.</summary>
 		public static GameObject Find(string path)
 		{
-			int slash = path.IndexOf('/');
-			string rootName = slash < 0 ? path : path.Substring(0, slash);
+			string[] parts = path.Split('/');
 			foreach (GameObject root in sRoots)
 			{
-				if (root.name != rootName)
+				if (root.name != parts[0])
 					continue;
-				if (slash < 0)
-					return root;
-				Transform t = root.transform.Find(path.Substring(slash + 1));
+				Transform t = root.transform;
+				for (int i = 1; i < parts.Length && t != null; i++)
+					t = Child(t, parts[i]);
 				if (t != null)
 					return t.gameObject;
 			}
+			return null;
+		}
+
+		static Transform Child(Transform parent, string part)
+		{
+			int hash = part.LastIndexOf('#');
+			int n;
+			if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out n))
+				return parent.Find(part);
+			foreach (Transform child in parent)
+				if (child.gameObject.activeSelf && child.name == part.Substring(0, hash) && --n == 0)
+					return child;
 			return null;
 		}
 
