@@ -56,6 +56,7 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_ACHIEVE_CHANGE += OnAchieveChange;
 		InterClientEvent.NOTIFY_TITLE_CHANGE += OnTitleChange;
 		InterClientEvent.GAME_EVENT += OnGameEvent;
+		InterClientEvent.ICON_TALK += OnIconTalk;
 		InterClientEvent.NOTIFY_TEAM_INFO += OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS += OnTeamMemberStatus;
 		InterClientEvent.ONLINE += OnOnline;
@@ -146,6 +147,7 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_ACHIEVE_CHANGE -= OnAchieveChange;
 		InterClientEvent.NOTIFY_TITLE_CHANGE -= OnTitleChange;
 		InterClientEvent.GAME_EVENT -= OnGameEvent;
+		InterClientEvent.ICON_TALK -= OnIconTalk;
 		InterClientEvent.NOTIFY_TEAM_INFO -= OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS -= OnTeamMemberStatus;
 		InterClientEvent.ONLINE -= OnOnline;
@@ -253,6 +255,8 @@ public static class InterEventBridge
 		ToUI(ProtoConstants.GUILDMEEKCOLLECTION_SHOW, ((Dictionary<object, object>)param)["windowid"]);
 		ToUI((int)InterMsgType.GameEventMsg, param);
 	}
+	// an icon talk's reply ({name, msg}): to the window or table of that name (UIMsgReceive.RegisterInterMsg)
+	static void OnIconTalk(object param) { ToUI(InterMsgIds.RES_ICON_TALK, param); }
 	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }
 	static void OnTeamMemberStatus(object param) { ToUI(ProtoConstants.S2C_TEAM_ALL_MEMBER_STATUS, param); }
 	// the login: signed in with the character list, the session closed (its reason), entering the game (its result)
