@@ -35,11 +35,10 @@ public class BagBreakDownTests
 		return msg;
 	}
 
+	/// <summary>The role icon of the world screen opens the role window on its bag tab.</summary>
 	static void OpenBag()
 	{
-		Dictionary<string, string> mode = new Dictionary<string, string>();
-		mode["mode"] = "背包";
-		Global.uiMsgReceive.uiToui(new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("角色", "背包", mode)));
+		Player.Click("Root/UI/Main/LeftTop/RolePanel");
 	}
 
 	/// <summary>The item cells the bag shows.</summary>
@@ -100,7 +99,7 @@ public class BagBreakDownTests
 			Player.Click(Bag + "/Buttons/Depot");
 			Assert.True(CoreTests.Shown(Bag + "/DepotTip"), "no VIP offer");
 			Player.Click(Bag + "/DepotTip/Close");
-			server.Send(ServerScript.ParseMessage("28677 int 3600"));
+			server.Send(ServerScript.ParseMessage("28677 int 1800003600"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 0, 5f), "no VIP time");
 			Player.Click(Bag + "/Buttons/Depot");
 			Assert.Equal("整理仓库", CoreTests.Text(Bag + "/Buttons/Arrange/Label"));
@@ -112,8 +111,6 @@ public class BagBreakDownTests
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME <= 0, 5f), "VIP time stays");
 
 			// a reward slot (EquipItem) of the royal-city window: a click shows its item's tip and lights the slot
-			Global.uiMsgReceive.uiToui(new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("皇城争霸", null, null, "menu_others")));
-			Player.RunFor(0.2f);
 			server.Send(ServerScript.ParseMessage("28704 int 53 int 1 string \"win1_E#30012_1:win2_O#1001_2\""));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Window + "/Content/皇城争霸(Clone)/Up/Claim"), 5f), "no rewards");
 			Assert.False(CoreTests.Shown(Tip));

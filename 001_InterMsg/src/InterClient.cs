@@ -1213,6 +1213,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_SESSION_CLOSED] = netNotifySessionClosed;
 			mHandlers[InterMsgIds.RES_ENTER_GAME] = netResEnterGame;
 			mHandlers[InterMsgIds.NOTIFY_MAIN_CHARACTER] = netNotifyMainCharacter;
+			mHandlers[InterMsgIds.NOTIFY_LOGIN_TIME] = netNotifyLoginTime;
 			mHandlers[InterMsgIds.NOTIFY_MAP_ENTER] = netNotifyMapEnter;
 			mHandlers[InterMsgIds.NOTIFY_FIND_ROAD_GOTO] = netNotifyFindRoadGoto;
 			mHandlers[InterMsgIds.NOTIFY_ITEM_TALK] = netNotifyItemTalk;
@@ -1242,6 +1243,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_NPC_SHOW_FLAGS] = netNotifyNpcShowFlags;
 			mHandlers[InterMsgIds.NOTIFY_CHINA_LIMIT] = netNotifyChinaLimit;
 			mHandlers[InterMsgIds.NOTIFY_GAME_EVENT] = netNotifyGameEvent;
+			mHandlers[InterMsgIds.RES_ICON_TALK] = netResIconTalk;
 			mHandlers[InterMsgIds.RES_BUY_VIP_CARD] = netResBuyVipCard;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_INVITE] = netNotifyTeamInvite;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_REQUEST] = netNotifyTeamRequest;
@@ -1941,6 +1943,12 @@ namespace InterMsg
 			me.mVip = msg.readInt();
 		} //end netNotifyMainCharacter
 
+		//登录时服务器的时间(秒):活动提示的时钟和VIP的剩余时间由它算起
+		private void netNotifyLoginTime(ByteArray msg)
+		{
+			mMainCharacter.mLoadtime = msg.readInt();
+		} //end netNotifyLoginTime
+
 		/// <summary>
 		/// The player enters a map (the first one or another): a new map holding only the player, the
 		/// player's place on it, then its safe areas (centre x, centre y, range in cells).
@@ -1986,6 +1994,15 @@ namespace InterMsg
 			_event["msg"] = readString(msg);
 			InterClientEvent.Call_GAME_EVENT(_event);
 		} //end netNotifyGameEvent
+
+		//图标对话的回应:IconTalk的名字,消息
+		private void netResIconTalk(ByteArray msg)
+		{
+			Dictionary<object, object> _talk = new Dictionary<object, object>();
+			_talk["name"] = readString(msg);
+			_talk["msg"] = readString(msg);
+			InterClientEvent.Call_ICON_TALK(_talk);
+		} //end netResIconTalk
 
 		//购买VIP卡的回应:VIP的时限(秒)
 		private void netResBuyVipCard(ByteArray msg)
