@@ -1,9 +1,12 @@
+using System;
+using System.Linq;
 using GameServerStub;
+using InterMsg;
 using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The mount toggle of the in-game controls. (The title window is not tested: nothing opens it.)</summary>
+/// <summary>The mount toggle of the in-game controls; the title window, a tab of the role window.</summary>
 [Collection("Player")]
 public class RideTitleWindowTests
 {
@@ -45,5 +48,81 @@ public class RideTitleWindowTests
 			Global.mInterClient.DestroyTheEnd();
 			server.Stop();
 		}
+	}
+
+	const string Window = "Root/UI/Windows/AfWindow";
+	const string Titles = Window + "/Content/称号(Clone)";
+	const string Cell = Titles + "/Grid/TitleItem(Clone)";
+
+	static bool Loaded(string path)
+	{
+		return CoreTests.Shown(path) && Player.Find(path).GetComponent<UITexture>().mainTexture != null;
+	}
+
+	static int[] TitleRequests(GameServer server)
+	{
+		return server.Received().Where(m => m.mId == InterMsgIds.REQ_OPERATOR_TITLE).Select(m => BitConverter.ToInt32(m.mBody, 4) * 10000 + BitConverter.ToInt32(m.mBody, 0)).ToArray();
+	}
+
+	[Fact]
+	public void TheTitleTabShowsTheTitlesTheDetailAndThePreviewAndACellWearsAndRemovesItsTitle()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// the hero wears a cloth, a weapon and a wing whose looks the resource server holds, and owns title 1001
+			server.Send(ServerScript.ParseMessage(BagBreakDownTests.ItemDesp(30001, "Cloth", 1, 2, 0, 101)));
+			server.Send(ServerScript.ParseMessage(BagBreakDownTests.ItemDesp(20001, "Sword", 0, 0, 0, 201)));
+			server.Send(ServerScript.ParseMessage(BagBreakDownTests.ItemDesp(90001, "Wing", 0, 0, 310001)));
+			server.Send(ServerScript.ParseMessage(BagBreakDownTests.Items(-6, 30001, 1, -4, 20001, 1, -62, 90001, 1)));
+			server.Send(ServerScript.ParseMessage("28673 int 1001 int 0 int 0 int 1"));
+			Player.RunFor(0.3f);
+			BagBreakDownTests.OpenBag();
+			string[] tabs = Player.Find(Window + "/SubMenu/Items").GetComponentsInChildren<UILabel>(false).Select(l => l.text).ToArray();
+			Assert.Equal(new[] { "背包", "称号" }, tabs);
+			ClickTab("称号");
+
+			// the grid: the owned title first, then the next war-god level; the first is selected and detailed
+			Assert.True(Player.RunUntil(() => Loaded(Cell + "/Title") && Loaded(Titles + "/Character/Cloth") && Loaded(Titles + "/Character/Weapon"), 5f), "no titles or preview: " + string.Join("\n", Player.Errors));
+			Assert.Equal(2, Player.Find(Titles + "/Grid").transform.childCount);
+			Assert.Equal("生命上限+100", CoreTests.Text(Titles + "/Detail/Attribute"));
+			Assert.Equal("永久", CoreTests.Text(Titles + "/Detail/Time"));
+			Assert.True(CoreTests.Shown(Cell + "/SelectLight"));
+			// the wing's frames turn in the frame loop; once they come the preview is whole
+			Assert.True(Player.RunUntil(() => !CoreTests.Shown(Titles + "/Character/Loading"), 5f), "the preview still loads");
+			Assert.Contains("Wing  [tk2d ", Player.Screen());
+			Assert.Contains(server.Received(), m => m.mId == InterMsgIds.ICON_TALK && System.Text.Encoding.UTF8.GetString(m.mBody).Contains("TitleWindow"));
+
+			// its check wears it; worn, the check shows, and a second click removes it
+			Player.Click(Cell + "/Check");
+			Assert.True(Player.RunUntil(() => TitleRequests(server).Length == 1, 3f), "no wear request");
+			server.Send(ServerScript.ParseMessage("28673 int 1001 int 1 int 0 int 1"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Cell + "/Check/Gou"), 5f), "not worn");
+			Player.Click(Cell + "/Check");
+			Assert.True(Player.RunUntil(() => TitleRequests(server).Length == 2, 3f), "no remove request");
+			Assert.Equal(new[] { 11001, 1001 }, TitleRequests(server));
+
+			// the all-attributes popup; the server's reply to the window's talk builds the grid again
+			Player.Click(Titles + "/ShowAllAttribute");
+			Assert.True(CoreTests.Shown(Titles + "/AllAttribute/Text"));
+			Player.Click(Titles + "/AllAttribute/Close");
+			Assert.False(CoreTests.Shown(Titles + "/AllAttribute"));
+			GameObject first = Player.Find(Cell);
+			server.Send(ServerScript.ParseMessage("28770 string \"TitleWindow\" string \"\""));
+			Assert.True(Player.RunUntil(() => !first, 5f), "the grid is not built again");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	static void ClickTab(string name)
+	{
+		foreach (Transform t in Player.Find(Window + "/SubMenu/Items").transform)
+			if (t.gameObject.GetComponentInChildren<UILabel>().text == name)
+				t.gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 	}
 }

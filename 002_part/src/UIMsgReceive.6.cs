@@ -370,7 +370,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 		}));
 		// An icon talk's reply, by the name it was asked with: the mall's VIP picture, the selected
-		// boss's next refresh, the features' unlock levels ("name_level,name_level").
+		// boss's next refresh, the title window's grid built again with the titles the server sent,
+		// the features' unlock levels ("name_level,name_level").
 		inter2UIMap.Register(InterMsgIds.RES_ICON_TALK, new UIMsgDeal(delegate(Msgparam msg)
 		{
 			Dictionary<object, object> reply = (Dictionary<object, object>)msg.param;
@@ -382,6 +383,9 @@ public partial class UIMsgReceive : MonoBehaviour
 				break;
 			case "BossReliveTime":
 				UpdateAfWindow("BOSS挑战", null, "SetBossUpdateTime", text);
+				break;
+			case "TitleWindow":
+				UpdateAfWindow("角色", "称号", "RefreshTitleItem", text);
 				break;
 			case "FunctionLevel":
 				FunctionLevel.Clear();

@@ -1,6 +1,6 @@
 // Stands in for the engine's player loop (no Unity type of its own): the scene (root objects
 // and their trees), the life cycle of scripts (Awake, OnEnable, Start before the first
-// Update, Update each frame, OnDisable, OnDestroy) called by name, coroutines, Invoke,
+// Update, FixedUpdate and Update each frame, OnDisable, OnDestroy) called by name, coroutines, Invoke,
 // delayed Destroy, the log, and the two ends a person would use: the screen as a text
 // listing of the active objects and a click on an object by its path.
 using System;
@@ -82,7 +82,7 @@ namespace StandIn
 			return root;
 		}
 
-		/// <summary>One frame: Start for new scripts, Update, coroutines, Invoke, then pending Destroy.</summary>
+		/// <summary>One frame: Start for new scripts, FixedUpdate and Update, coroutines, Invoke, then pending Destroy.</summary>
 		public static void Frame(float deltaTime)
 		{
 			Time.deltaTime = deltaTime;
@@ -108,7 +108,10 @@ namespace StandIn
 			foreach (MonoBehaviour b in live)
 			{
 				if (b.isActiveAndEnabled && b.mStarted)
+				{
+					CallMethod(b, "FixedUpdate", null);
 					CallMethod(b, "Update", null);
+				}
 			}
 			foreach (Coroutine c in sCoroutines.ToArray())
 			{
