@@ -17,16 +17,15 @@ public class BagBreakDownTests
 	const string BreakDown = Window + "/Content/装备分解(Clone)";
 	const string Tip = "Root/UI/Windows/ItemTipPanel";
 
-	/// <summary>The server's definition of an item type (RES_ITEM_DESP): its name, defence, icon and look (inner id).</summary>
-	internal static string ItemDesp(int typeId, string name, int ac, int acMax, int icon = 0, int inner = 0)
+	/// <summary>The server's definition of an item type (RES_ITEM_DESP): its name and defence.</summary>
+	static string ItemDesp(int typeId, string name, int ac, int acMax)
 	{
 		return "28737 int " + typeId + " int 0 string \"" + name + "\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 6))
-			+ " int " + ac + " int " + acMax + string.Concat(Enumerable.Repeat(" int 0", 15)) + " int " + icon + " int " + inner
-			+ string.Concat(Enumerable.Repeat(" int 0", 8)) + " string \"\"";
+			+ " int " + ac + " int " + acMax + string.Concat(Enumerable.Repeat(" int 0", 25)) + " string \"\"";
 	}
 
 	/// <summary>Items put in or changed (NOTIFY_ITEM_CHANGE): each (position, type, count), type 0 takes it away.</summary>
-	internal static string Items(params int[] entries)
+	static string Items(params int[] entries)
 	{
 		string msg = "28950 int " + entries.Length / 3;
 		for (int i = 0; i < entries.Length; i += 3)

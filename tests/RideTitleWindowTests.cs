@@ -59,6 +59,11 @@ public class RideTitleWindowTests
 		return CoreTests.Shown(path) && Player.Find(path).GetComponent<UITexture>().mainTexture != null;
 	}
 
+	static string[] TabSprites()
+	{
+		return Player.Find(Window + "/SubMenu/Items").GetComponentsInChildren<UISprite>(false).Select(t => t.spriteName).ToArray();
+	}
+
 	static int[] TitleRequests(GameServer server)
 	{
 		return server.Received().Where(m => m.mId == InterMsgIds.REQ_OPERATOR_TITLE).Select(m => BitConverter.ToInt32(m.mBody, 4) * 10000 + BitConverter.ToInt32(m.mBody, 0)).ToArray();
@@ -70,17 +75,16 @@ public class RideTitleWindowTests
 		GameServer server = CoreTests.EnterTheWorld();
 		try
 		{
-			// the hero wears a cloth, a weapon and a wing whose looks the resource server holds, and owns title 1001
-			server.Send(ServerScript.ParseMessage(BagBreakDownTests.ItemDesp(30001, "Cloth", 1, 2, 0, 101)));
-			server.Send(ServerScript.ParseMessage(BagBreakDownTests.ItemDesp(20001, "Sword", 0, 0, 0, 201)));
-			server.Send(ServerScript.ParseMessage(BagBreakDownTests.ItemDesp(90001, "Wing", 0, 0, 310001)));
-			server.Send(ServerScript.ParseMessage(BagBreakDownTests.Items(-6, 30001, 1, -4, 20001, 1, -62, 90001, 1)));
-			server.Send(ServerScript.ParseMessage("28673 int 1001 int 0 int 0 int 1"));
-			Player.RunFor(0.3f);
+			// the login script dresses the hero in a cloth, a weapon and a wing whose looks the resource
+			// server holds, and gives title 1001
 			BagBreakDownTests.OpenBag();
 			string[] tabs = Player.Find(Window + "/SubMenu/Items").GetComponentsInChildren<UILabel>(false).Select(l => l.text).ToArray();
 			Assert.Equal(new[] { "背包", "称号" }, tabs);
-			ClickTab("称号");
+			Assert.Equal(new[] { "annius_a", "annius_b" }, TabSprites());
+			Player.Click(Window + "/SubMenu/Items/SubMenuItem(Clone)#2");
+			Player.RunFor(0.1f);
+			Assert.Equal(new[] { "annius_b", "annius_a" }, TabSprites());
+			Assert.False(CoreTests.Shown(Window + "/Content/背包(Clone)"));
 
 			// the grid: the owned title first, then the next war-god level; the first is selected and detailed
 			Assert.True(Player.RunUntil(() => Loaded(Cell + "/Title") && Loaded(Titles + "/Character/Cloth") && Loaded(Titles + "/Character/Weapon"), 5f), "no titles or preview: " + string.Join("\n", Player.Errors));
@@ -110,6 +114,10 @@ public class RideTitleWindowTests
 			GameObject first = Player.Find(Cell);
 			server.Send(ServerScript.ParseMessage("28770 string \"TitleWindow\" string \"\""));
 			Assert.True(Player.RunUntil(() => !first, 5f), "the grid is not built again");
+
+			// the bag tab brings the bag back
+			Player.Click(Window + "/SubMenu/Items/SubMenuItem(Clone)#1");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Window + "/Content/背包(Clone)") && !CoreTests.Shown(Titles), 2f), "no bag");
 			Assert.Empty(Player.Errors);
 		}
 		finally
@@ -117,12 +125,5 @@ public class RideTitleWindowTests
 			Global.mInterClient.DestroyTheEnd();
 			server.Stop();
 		}
-	}
-
-	static void ClickTab(string name)
-	{
-		foreach (Transform t in Player.Find(Window + "/SubMenu/Items").transform)
-			if (t.gameObject.GetComponentInChildren<UILabel>().text == name)
-				t.gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 	}
 }
