@@ -19,6 +19,21 @@ public class LoginScreenTests
 		return new GameServer(ServerScript.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "scripts", "login.txt")) + "\n" + script), TextWriter.Null);
 	}
 
+	/// <summary>The start with the script as the server's side, signed in, at the character panel's part.</summary>
+	static GameServer SignIn(string script, string part)
+	{
+		GameServer server = new GameServer(ServerScript.Parse(script), TextWriter.Null);
+		CoreTests.StartAndClickLogin(server);
+		Assert.True(Player.RunUntil(() => CoreTests.Shown(CharPanel + "/" + part), 10f), "no " + part);
+		return server;
+	}
+
+	static void Stop(GameServer server)
+	{
+		Global.mInterClient.DestroyTheEnd();
+		server.Stop();
+	}
+
 	static string Body(GameServer server, int id)
 	{
 		byte[] body = server.WaitFor(id, 5000).mBody;
@@ -52,6 +67,90 @@ public class LoginScreenTests
 		{
 			Global.mInterClient.DestroyTheEnd();
 			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void ACharacterCreatedIsReadyToEnterTheGameWith()
+	{
+		GameServer server = SignIn(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "scripts", "newaccount.txt")), "Create");
+		try
+		{
+			Player.Type(CharPanel + "/Create/Name", "Newbie");
+			Player.Click(CharPanel + "/Create/Create");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(CoreTests.CharEnter), 5f), "no character to enter");
+			Assert.Equal("Newbie", Body(server, InterMsg.InterMsgIds.CREATE_CHARACTER));
+			Assert.Equal("Newbie", CoreTests.Text(CharPanel + "/Name"));
+			Assert.Equal("Newbie", CoreTests.Text(CharPanel + "/Select/Char0"));
+			Assert.False(CoreTests.Shown(CharPanel + "/Create"));
+
+			Player.Click(CoreTests.CharEnter);
+			Assert.True(Player.RunUntil(() => DisplayMap.mTarget != null && DisplayMap.mTarget.mName == "Newbie", 10f), "not in the world");
+			Assert.Equal("Newbie", Body(server, 12352));
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Stop(server);
+		}
+	}
+
+	[Fact]
+	public void ACreateTheServerRefusesShowsTheRefusalOnTheCreatePart()
+	{
+		GameServer server = SignIn("on 12288 send 28707 int 0\non 30760 send 28711 int 3 string \"\"", "Create");
+		try
+		{
+			Player.Type(CharPanel + "/Create/Name", "Taken");
+			Player.Click(CharPanel + "/Create/Create");
+			Assert.True(Player.RunUntil(() => CoreTests.Text(CharPanel + "/Tip") == "创建角色失败 (3)", 5f), "no refusal");
+			Assert.True(CoreTests.Shown(CharPanel + "/Create/Create"));
+			Assert.False(CoreTests.Shown(CoreTests.CharEnter));
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Stop(server);
+		}
+	}
+
+	[Fact]
+	public void TheSecondCharacterChosenIsTheOneEntered()
+	{
+		GameServer server = SignIn("on 12288 send 28707 int 2 string \"Hero\" string \"Second\"", "Select/Char1");
+		try
+		{
+			Assert.Equal("Hero", CoreTests.Text(CharPanel + "/Name"));
+			Player.Click(CharPanel + "/Select/Char1");
+			Assert.Equal("Second", CoreTests.Text(CharPanel + "/Name"));
+			Player.Click(CoreTests.CharEnter);
+			Assert.Equal("Second", Body(server, 12352));
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Stop(server);
+		}
+	}
+
+	[Fact]
+	public void ACharacterDeletedLeavesTheList()
+	{
+		GameServer server = SignIn("on 12288 send 28707 int 2 string \"Hero\" string \"Second\"\non 30761 send 28712 int 0 string \"Second\"", "Select/Char1");
+		try
+		{
+			Player.Click(CharPanel + "/Select/Char1");
+			Player.Click(CharPanel + "/Select/Delete");
+			Assert.True(Player.RunUntil(() => CoreTests.Text(CharPanel + "/Tip") == "角色已删除", 5f), "no deletion");
+			Assert.Equal("Second", Body(server, InterMsg.InterMsgIds.DELETE_CHARACTER));
+			Assert.False(CoreTests.Shown(CharPanel + "/Select/Char1"));
+			Assert.Equal("Hero", CoreTests.Text(CharPanel + "/Select/Char0"));
+			Assert.Equal(string.Empty, CoreTests.Text(CharPanel + "/Name"));
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Stop(server);
 		}
 	}
 }

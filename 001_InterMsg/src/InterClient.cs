@@ -1121,6 +1121,22 @@ namespace InterMsg
 			SendMsg(ba);
 		}
 
+		//创建角色
+		public void CreateCharacter(string character_name)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.CREATE_CHARACTER);
+			this.writeString(ba, character_name);
+			SendMsg(ba);
+		}
+
+		//删除角色
+		public void DeleteCharacter(string character_name)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.DELETE_CHARACTER);
+			this.writeString(ba, character_name);
+			SendMsg(ba);
+		}
+
 		public void UpdateTicket()
 		{
 			ByteArray ba = BuildBA(15136);
@@ -1212,6 +1228,8 @@ namespace InterMsg
 			mHandlers[InterMsgIds.RES_AUTHENTICATE] = netResAuthenticate;
 			mHandlers[InterMsgIds.NOTIFY_SESSION_CLOSED] = netNotifySessionClosed;
 			mHandlers[InterMsgIds.RES_ENTER_GAME] = netResEnterGame;
+			mHandlers[InterMsgIds.RES_CREATE_CHARACTER] = netResCreateCharacter;
+			mHandlers[InterMsgIds.RES_DELETE_CHARACTER] = netResDeleteCharacter;
 			mHandlers[InterMsgIds.NOTIFY_MAIN_CHARACTER] = netNotifyMainCharacter;
 			mHandlers[InterMsgIds.NOTIFY_LOGIN_TIME] = netNotifyLoginTime;
 			mHandlers[InterMsgIds.NOTIFY_MAP_ENTER] = netNotifyMapEnter;
@@ -1916,6 +1934,41 @@ namespace InterMsg
 			int _result = msg.readInt();
 			InterClientEvent.Call_ENTER_GAME_REPLY(_result);
 		} //end netResEnterGame
+
+		/// <summary>
+		/// A character created (SUCCESS) joins the account's list; any other result is a refusal.
+		/// </summary>
+		private void netResCreateCharacter(ByteArray msg)
+		{
+			int _result = msg.readInt();
+			string _name = readString(msg);
+			if (_result == SUCCESS)
+			{
+				InterChar ic = new InterChar();
+				ic.mName = _name;
+				List<InterChar> chars = new List<InterChar>(mCharList);
+				chars.Add(ic);
+				mCharList = chars;
+			}
+			Dictionary<string, object> reply = new Dictionary<string, object>();
+			reply["result"] = _result;
+			reply["resname"] = _name;
+			InterClientEvent.Call_CREATE_CHARACTER_REPLY(reply);
+		} //end netResCreateCharacter
+
+		/// <summary>
+		/// A character deleted (SUCCESS) leaves the account's list.
+		/// </summary>
+		private void netResDeleteCharacter(ByteArray msg)
+		{
+			int _result = msg.readInt();
+			string _name = readString(msg);
+			if (_result == SUCCESS)
+			{
+				mCharList = mCharList.FindAll(c => c.mName != _name);
+			}
+			InterClientEvent.Call_DELETE_CHARACTER_REPLY(_result);
+		} //end netResDeleteCharacter
 
 		/// <summary>
 		/// The player's own character as it enters the world; its place on the map comes with the

@@ -54,6 +54,9 @@ namespace InterMsg
 		public static event Action<object> ONLINE;
 		public static event Action<object> SESSION_CLOSED;
 		public static event Action<object> ENTER_GAME_REPLY;
+		//角色创建的结果({result, resname}),删除的结果(结果)
+		public static event Action<object> CREATE_CHARACTER_REPLY;
+		public static event Action<object> DELETE_CHARACTER_REPLY;
 		public static event Action<object> MAP_ENTER;
 		//界面:防沉迷提示,VIP卡,组队邀请/申请,交易邀请/查询,邮件列表/新邮件,NPC对话/对话框,系统消息
 		public static event Action<object> CHINA_LIMIT;
@@ -328,6 +331,16 @@ namespace InterMsg
 		public static void Call_ENTER_GAME_REPLY(object param)
 		{
 			Raise(ENTER_GAME_REPLY, param);
+		}
+
+		public static void Call_CREATE_CHARACTER_REPLY(object param)
+		{
+			Raise(CREATE_CHARACTER_REPLY, param);
+		}
+
+		public static void Call_DELETE_CHARACTER_REPLY(object param)
+		{
+			Raise(DELETE_CHARACTER_REPLY, param);
 		}
 
 		public static void Call_MAP_ENTER(object param)

@@ -43,6 +43,9 @@ namespace InterMsg
 		public const int TURN = 30751;
 		public const int BREAK_DOWN_ITEM = 30752;
 		public const int TRADE_REPLY = 30753;
+		//角色:创建(名字),删除(名字)
+		public const int CREATE_CHARACTER = 30760;
+		public const int DELETE_CHARACTER = 30761;
 
 		//服务器消息
 		public const int NOTIFY_TITLE_USED = 6404;
@@ -93,6 +96,9 @@ namespace InterMsg
 		public const int NOTIFY_SESSION_CLOSED = 28708;
 		public const int RES_ENTER_GAME = 28709;
 		public const int NOTIFY_MAIN_CHARACTER = 28710;
+		//角色:创建的结果(结果,名字),删除的结果(结果,名字)
+		public const int RES_CREATE_CHARACTER = 28711;
+		public const int RES_DELETE_CHARACTER = 28712;
 		//图标对话(IconTalk)的回应:名字,消息
 		public const int RES_ICON_TALK = 28770;
 		//登录时服务器的时间(秒)

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using InterMsg;
 using UnityEngine;
 
 namespace mCharacter
@@ -13,6 +15,10 @@ namespace mCharacter
 		public GameObject mSelectRoot;
 		public UILabel mTipLabel;
 		public UILabel mNameLabel;
+		// the name of the character to create
+		public UIInput mNameInput;
+		// the account's characters to choose from, one a slot, in the list's order
+		public UILabel[] mCharLabels;
 
 		public void InitType(CharPanelType type)
 		{
@@ -23,9 +29,36 @@ namespace mCharacter
 			// selection shows the account's first character, the one entered with
 			if (type == CharPanelType.Select && Global.mInterClient.mCharList.Count > 0)
 			{
-				mNameLabel.text = Global.mInterClient.mCharList[0].mName;
-				Global.uiMsgReceive._LoginController.mCharName = mNameLabel.text;
+				ShowCharacters();
+				Choose(Global.mInterClient.mCharList[0].mName);
 			}
+		}
+
+		void ShowCharacters()
+		{
+			List<InterChar> chars = Global.mInterClient.mCharList;
+			for (int i = 0; i < mCharLabels.Length; i++)
+			{
+				mCharLabels[i].gameObject.SetActive(i < chars.Count);
+				if (i < chars.Count)
+				{
+					mCharLabels[i].text = chars[i].mName;
+				}
+			}
+		}
+
+		void Choose(string name)
+		{
+			mNameLabel.text = name;
+			Global.uiMsgReceive._LoginController.mCharName = name;
+		}
+
+		/// <summary>
+		/// A character of the list: it is the one entered with or deleted.
+		/// </summary>
+		void OnCharClick(GameObject slot)
+		{
+			Choose(slot.GetComponent<UILabel>().text);
 		}
 
 		/// <summary>
@@ -41,8 +74,33 @@ namespace mCharacter
 			login.EnterGame();
 		}
 
+		/// <summary>
+		/// The create button: asks the server for a character of the name typed.
+		/// </summary>
+		void OnCreateClick()
+		{
+			if (mNameInput.value.Trim() == string.Empty)
+			{
+				return;
+			}
+			Global.mInterClient.CreateCharacter(mNameInput.value.Trim());
+		}
+
+		/// <summary>
+		/// The delete button: asks the server to delete the character shown.
+		/// </summary>
+		void OnDeleteClick()
+		{
+			if (mNameLabel.text == string.Empty)
+			{
+				return;
+			}
+			Global.mInterClient.DeleteCharacter(mNameLabel.text);
+		}
+
 		public void SuccessDelete()
 		{
+			ShowCharacters();
 			mTipLabel.text = "角色已删除";
 			mNameLabel.text = string.Empty;
 		}
@@ -53,13 +111,12 @@ namespace mCharacter
 		}
 
 		/// <summary>
-		/// The new character (its name) is chosen.
+		/// The new character is listed and chosen, ready to enter the game with.
 		/// </summary>
 		public void SuccessCreate(string name)
 		{
-			mNameLabel.text = name;
-			mTipLabel.text = string.Empty;
-			Global.uiMsgReceive._LoginController.mCharName = name;
+			InitType(CharPanelType.Select);
+			Choose(name);
 		}
 
 		public void FailCreate(int result)

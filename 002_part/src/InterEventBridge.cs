@@ -62,6 +62,8 @@ public static class InterEventBridge
 		InterClientEvent.ONLINE += OnOnline;
 		InterClientEvent.SESSION_CLOSED += OnSessionClosed;
 		InterClientEvent.ENTER_GAME_REPLY += OnEnterGameReply;
+		InterClientEvent.CREATE_CHARACTER_REPLY += OnCreateCharacterReply;
+		InterClientEvent.DELETE_CHARACTER_REPLY += OnDeleteCharacterReply;
 		InterClientEvent.MAP_ENTER += OnMapEnter;
 		InterClientEvent.FIND_ROAD_GOTO += OnFindRoadGoto;
 		InterClientEvent.ITEM_TALK += OnItemTalk;
@@ -153,6 +155,8 @@ public static class InterEventBridge
 		InterClientEvent.ONLINE -= OnOnline;
 		InterClientEvent.SESSION_CLOSED -= OnSessionClosed;
 		InterClientEvent.ENTER_GAME_REPLY -= OnEnterGameReply;
+		InterClientEvent.CREATE_CHARACTER_REPLY -= OnCreateCharacterReply;
+		InterClientEvent.DELETE_CHARACTER_REPLY -= OnDeleteCharacterReply;
 		InterClientEvent.MAP_ENTER -= OnMapEnter;
 		InterClientEvent.FIND_ROAD_GOTO -= OnFindRoadGoto;
 		InterClientEvent.ITEM_TALK -= OnItemTalk;
@@ -263,6 +267,8 @@ public static class InterEventBridge
 	static void OnOnline(object param) { ToUI(InterRecEvent.ONLINE, param); }
 	static void OnSessionClosed(object param) { ToUI(ProtoConstants.SESSION_CLOSED, param); }
 	static void OnEnterGameReply(object param) { ToUI(ProtoConstants.ENTER_GAME_REPLY, param); }
+	static void OnCreateCharacterReply(object param) { ToUI(ProtoConstants.Account_Reg, param); }
+	static void OnDeleteCharacterReply(object param) { ToUI(ProtoConstants.Account_Del_Role, param); }
 	// GameMsgReceive's map enter (its wire id)
 	static void OnMapEnter(object param) { ToGame(InterMsgIds.NOTIFY_MAP_ENTER, param); }
 	// the anti-addiction tip, the VIP card bought, team invite and request, trade, mail, NPC talk, system messages

@@ -168,7 +168,7 @@ public partial class UIMsgReceive : MonoBehaviour {
                     }
                     break;
                 case ProtoConstants.Account_Reg:
-                    if (mCharacterPanel != null && mCharacterPanel.mType == mCharacter.CharPanelType.None) {
+                    if (mCharacterPanel != null && mCharacterPanel.mType == mCharacter.CharPanelType.Create) {
                         Dictionary<string, object> pDict = (Dictionary<string, object>)(Msg.param);
                         // Unboxing throws if "result" is missing or is not a boxed int.
                         int result = (int)pDict["result"];
