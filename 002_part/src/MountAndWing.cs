@@ -16,6 +16,14 @@ namespace TABLE
 		List<MountAndWingItem> mItems = new List<MountAndWingItem>();
 
 		/// <summary>
+		/// The window shows: the player's mounts are asked for; the reply calls ShowMounts.
+		/// </summary>
+		void Start()
+		{
+			Global.uiMsgReceive.GetMountData();
+		}
+
+		/// <summary>
 		/// Builds one item per mount and selects the first.
 		/// </summary>
 		public void ShowMounts(List<MountData> mounts)

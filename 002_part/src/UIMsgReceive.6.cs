@@ -380,6 +380,16 @@ public partial class UIMsgReceive : MonoBehaviour
 			case "shopbg":
 				UpdateAfWindow("商城", null, "SetBGTex", text);
 				break;
+			case "Mount":
+				// the player's mounts, "mountid_typeid" joined by ','
+				List<MountData> mounts = new List<MountData>();
+				foreach (string entry in text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string[] ids = entry.Split('_');
+					mounts.Add(new MountData { mMountID = int.Parse(ids[0]), mMountTypeId = int.Parse(ids[1]) });
+				}
+				UpdateAfWindow("坐骑", null, "ShowMounts", mounts);
+				break;
 			case "BossReliveTime":
 				UpdateAfWindow("BOSS挑战", null, "SetBossUpdateTime", text);
 				break;
