@@ -20,7 +20,7 @@ public class CoreTests
 		TestGame.Server.Clear();
 		string assets = Path.Combine(TestGame.Resources, "asset");
 		foreach (string file in Directory.GetFiles(assets, "*", SearchOption.AllDirectories))
-			TestGame.Server.Set("/asset/" + Path.GetRelativePath(assets, file).Replace('\\', '/'), File.ReadAllText(file));
+			TestGame.Server.Set("/asset/" + Path.GetRelativePath(assets, file).Replace('\\', '/'), File.ReadAllBytes(file));
 		TestGame.Server.Set("/xml/address.xml", "<info><ip port=\"" + TestGame.Server.Port + "\">127.0.0.1</ip></info>");
 	}
 

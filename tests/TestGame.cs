@@ -54,7 +54,7 @@ public static class TestGame
 public class ResourceServer
 {
 	readonly HttpListener mListener = new HttpListener();
-	readonly Dictionary<string, string> mFiles = new Dictionary<string, string>();
+	readonly Dictionary<string, byte[]> mFiles = new Dictionary<string, byte[]>();
 	readonly Dictionary<string, int> mRequests = new Dictionary<string, int>();
 	public readonly int Port;
 
@@ -84,14 +84,14 @@ public class ResourceServer
 			try { context = mListener.GetContext(); }
 			catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException) { return; }
 			string path = context.Request.Url.AbsolutePath;
-			string body;
+			byte[] body;
 			lock (mFiles)
 			{
 				mRequests[path] = mRequests.GetValueOrDefault(path) + 1;
 				mFiles.TryGetValue(path, out body);
 			}
 			context.Response.StatusCode = body == null ? 404 : 200;
-			byte[] bytes = Encoding.UTF8.GetBytes(body ?? "not found");
+			byte[] bytes = body ?? Encoding.UTF8.GetBytes("not found");
 			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
 			context.Response.Close();
 		}
@@ -99,6 +99,11 @@ public class ResourceServer
 
 	/// <summary>Serves the body at the path from now on; null takes it away.</summary>
 	public void Set(string path, string body)
+	{
+		Set(path, body == null ? null : Encoding.UTF8.GetBytes(body));
+	}
+
+	public void Set(string path, byte[] body)
 	{
 		lock (mFiles)
 		{

@@ -1807,6 +1807,25 @@ namespace InterMsg
 			SendMsg(ba);
 		}
 
+		//使用技能:技能类型,目标格子x,y,目标id(普通攻击也是技能)
+		public void UseSkill(int skill_type, int x, int y, uint target_id)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.USE_SKILL);
+			ba.writeInt(skill_type);
+			ba.writeInt(x);
+			ba.writeInt(y);
+			ba.writeUnsignedInt(target_id);
+			SendMsg(ba);
+		}
+
+		//改变攻击模式(100-105)
+		public void ChangeAttackMode(int mode)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.CHANGE_ATTACK_MODE);
+			ba.writeInt(mode);
+			SendMsg(ba);
+		}
+
 		/// <summary>
 		/// Arms the one-shot move check from the first move that is not yet answered; later moves do
 		/// not push it back. The handler of the run result stops it once mMoveStepRes reaches mMoveStep,

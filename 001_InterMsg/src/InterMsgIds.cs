@@ -43,6 +43,8 @@ namespace InterMsg
 		public const int TURN = 30751;
 		public const int BREAK_DOWN_ITEM = 30752;
 		public const int TRADE_REPLY = 30753;
+		public const int USE_SKILL = 30790;
+		public const int CHANGE_ATTACK_MODE = 30791;
 
 		//服务器消息
 		public const int NOTIFY_TITLE_USED = 6404;

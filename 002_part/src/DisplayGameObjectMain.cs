@@ -151,6 +151,7 @@ public class DisplayGameObjectMain : DisplayObjectPlayer
 		if (Global.mInterClient != null)
 		{
 			Global.mInterClient.Turn(mPlayer.Direction);
+			Global.mInterClient.UseSkill(skill, tx, ty, AttackTarget.mParam);
 		}
 	}
 

@@ -478,6 +478,32 @@ public class DisplayObjectPlayer : DisplayPixesObject
 		mSetectMount = true;
 	}
 
+	/// <summary>
+	/// A click on another creature: a player or monster becomes the hero's target, its status
+	/// showing; the hero goes next to an NPC, and the arrival (GameMsgReceive's goto end) talks
+	/// to it.
+	/// </summary>
+	void OnClick()
+	{
+		DisplayGameObjectMain hero = DisplayMap.mTarget;
+		if (hero == null || mIsMain || mState == State.DIE)
+		{
+			return;
+		}
+		if (mObjectType == 501 || mObjectType == 502)
+		{
+			hero.AttackTarget = this;
+			Global.uiMsgReceive.OplayerS.OpenOtherPlayer(true, true);
+		}
+		else if (mObjectType == 500)
+		{
+			InterGhost ghost = FindGhost();
+			int x = mLogicPositionX - System.Math.Sign(mLogicPositionX - hero.mLogicPositionX);
+			int y = mLogicPositionY - System.Math.Sign(mLogicPositionY - hero.mLogicPositionY);
+			DisplayMap.CrossAutoFindRoad(Global.mInterClient.mMap.mMap_ID, x, y, ghost != null ? ghost.mName : mName, 0, false);
+		}
+	}
+
 	public void add_effect(DisplayEffect effect)
 	{
 		if (!mEffects.Contains(effect))

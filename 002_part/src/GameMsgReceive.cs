@@ -921,6 +921,7 @@ public class GameMsgReceive : MonoBehaviour
 							}
 
 							mUIMsgRec.littleMap.CancelTips();
+							mUIMsgRec.littleMap.Init();
 
 							Msgparam switchParam = new Msgparam();
 							switchParam.msgType = 5634;

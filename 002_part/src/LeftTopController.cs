@@ -36,6 +36,16 @@ public class LeftTopController : MonoBehaviour
 		UpdateYuanbaoJinbi();
 	}
 
+	/// <summary>
+	/// A click on the attack-mode sprite asks for the next mode (100 to 105, then 100 again); the
+	/// server's reply shows it.
+	/// </summary>
+	void ChangeAttackMode(GameObject button)
+	{
+		int mode = Global.mInterClient.mMainCharacter.mAttackMode;
+		Global.mInterClient.ChangeAttackMode(mode >= 100 && mode < 105 ? mode + 1 : 100);
+	}
+
 	public void HpMpUpdate()
 	{
 		InterCharacter main = Global.mInterClient.mMainCharacter;

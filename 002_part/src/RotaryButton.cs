@@ -36,6 +36,18 @@ public class RotaryButton : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A click on a skill slot casts its skill on the hero's target, through GameMsgReceive's case
+	/// 256.
+	/// </summary>
+	void OnClick()
+	{
+		if (ButtonType == RotaryContrillers.SKILL_BUTTON && ButtonID != 0)
+		{
+			Global.mGameReceive.SendMessage("uiTogame", new InterSource.Msgparam(256, 0, ButtonID));
+		}
+	}
+
 	public void BeginCD(float seconds)
 	{
 		mCD.mTime = seconds;

@@ -105,6 +105,15 @@ public class RotaryContrillers : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The attack control: the hero attacks its target with the plain attack (DisplayMap.mOneSkill)
+	/// through GameMsgReceive's case 256.
+	/// </summary>
+	void Attack(GameObject button)
+	{
+		Global.mGameReceive.SendMessage("uiTogame", new InterSource.Msgparam(256, 0, DisplayMap.mOneSkill));
+	}
+
 	public void SaveSet()
 	{
 		StringBuilder detail = new StringBuilder();
