@@ -18,13 +18,15 @@ public class RevivalTitleMountTests
 		try
 		{
 			Assert.True(Player.RunUntil(() => DisplayMap.mLayerMid != null && DisplayMap.mLayerMid.find_object(5001) != null, 5f), "no Scarecrow");
-			// a gift for the death is waiting (nothing in the game's code fills it from the server)
-			Global.uiMsgReceive.DeadGiveEquip = "Sorry for your loss:2001x1,2001x2";
-			// the Scarecrow kills the hero: the revival panel shows the time, no drops and the count-down
+			// the Scarecrow kills the hero: the death's message names the killer, a monster, with the
+			// hero's drops, and the gift for the death; the revival panel shows them, the time and the
+			// count-down
+			server.Send(ServerScript.ParseMessage("28772 string \"Scarecrow2?Potionx2,Swordx1_-1\" string \"Sorry for your loss:2001x1,2001x2\""));
 			server.Send(ServerScript.ParseMessage("33030 uint 1001 int 5001 int 30"));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Revival + "/Bottom/Countdown") && CoreTests.Text(Revival + "/Bottom/Countdown") == "9", 5f), "no revival panel counting down");
+			Assert.Equal("Scarecrow (怪物)", CoreTests.Text(Revival + "/Top/Name"));
 			Assert.StartsWith("战败时间 : ", CoreTests.Text(Revival + "/Top/Time"));
-			Assert.Equal("[ebb703]无掉落[-]", CoreTests.Text(Revival + "/Top/Items"));
+			Assert.Equal("[ffffff]Potion[-] [ebb703]x2[-]  [ffffff]Sword[-] [ebb703]x1[-]  \n", CoreTests.Text(Revival + "/Top/Items"));
 			Assert.False(CoreTests.Shown(Revival + "/Bottom/InPosition/Tips"));
 			// relive in place: the request goes out and the panel closes; the dead gift opens with the summed items
 			Player.Click(Revival + "/Bottom/InPosition");

@@ -1228,6 +1228,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.RES_RUN] = netResRun;
 			mHandlers[InterMsgIds.NOTIFY_RUN] = netNotifyRun;
 			mHandlers[InterMsgIds.NOTIFY_DIE] = netNotifyDie;
+			mHandlers[InterMsgIds.NOTIFY_DEATH_INFO] = netNotifyDeathInfo;
 			mHandlers[InterMsgIds.NOTIFY_TURN] = netNotifyTurn;
 			mHandlers[InterMsgIds.NOTIFY_PLAY_EFFECT] = netNotifyPlayEffect;
 			mHandlers[InterMsgIds.NOTIFY_ZHANSHEN_TITLE] = netNotifyZhanShenTitle;
@@ -2374,6 +2375,15 @@ namespace InterMsg
 			setDead(_id, 1, 0);
 			InterClientEvent.Call_DIE(d);
 		} //end netNotifyDie
+
+		//主角死亡的信息:击杀者与掉落,死亡补偿
+		private void netNotifyDeathInfo(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d["killer"] = readString(msg);
+			d["gift"] = readString(msg);
+			InterClientEvent.Call_DEATH_INFO(d);
+		} //end netNotifyDeathInfo
 
 		//死亡或复活:对象(和主角自己)的mDead与mHp
 		private void setDead(uint id, int dead, int hp)

@@ -61,6 +61,8 @@ namespace InterMsg
 		public static event Action<object> GAME_EVENT;
 		//图标对话的回应:{name, msg}
 		public static event Action<object> ICON_TALK;
+		//主角死亡的信息:{killer, gift}
+		public static event Action<object> DEATH_INFO;
 		//物品放入或变动:{position}
 		public static event Action<object> ITEM_CHANGE;
 		public static event Action<object> VIP_BUY_CARD;
@@ -593,6 +595,11 @@ namespace InterMsg
 		public static void Call_ICON_TALK(object param)
 		{
 			Raise(ICON_TALK, param);
+		}
+
+		public static void Call_DEATH_INFO(object param)
+		{
+			Raise(DEATH_INFO, param);
 		}
 
 		public static void Call_ITEM_CHANGE(object param)

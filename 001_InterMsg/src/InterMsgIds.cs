@@ -97,6 +97,8 @@ namespace InterMsg
 		public const int RES_ICON_TALK = 28770;
 		//登录时服务器的时间(秒)
 		public const int NOTIFY_LOGIN_TIME = 28771;
+		//主角死亡的信息:击杀者与掉落("击杀者?掉落_gid"),死亡补偿("文字:物品x数量,..."),空串为无
+		public const int NOTIFY_DEATH_INFO = 28772;
 		//物品提示用的定义
 		public const int RES_ITEM_DESP = 28737;
 		public const int NOTIFY_SUIT_SET_DESP = 28738;

@@ -76,6 +76,7 @@ public static class InterEventBridge
 		InterClientEvent.RUN_RES += OnRunRes;
 		InterClientEvent.RUN += OnRun;
 		InterClientEvent.DIE += OnDie;
+		InterClientEvent.DEATH_INFO += OnDeathInfo;
 		InterClientEvent.TURN += OnTurn;
 		InterClientEvent.PLAY_EFFECT += OnPlayEffect;
 		InterClientEvent.ZHANSHEN_TITLE += OnZhanshenTitle;
@@ -167,6 +168,7 @@ public static class InterEventBridge
 		InterClientEvent.RUN_RES -= OnRunRes;
 		InterClientEvent.RUN -= OnRun;
 		InterClientEvent.DIE -= OnDie;
+		InterClientEvent.DEATH_INFO -= OnDeathInfo;
 		InterClientEvent.TURN -= OnTurn;
 		InterClientEvent.PLAY_EFFECT -= OnPlayEffect;
 		InterClientEvent.ZHANSHEN_TITLE -= OnZhanshenTitle;
@@ -257,6 +259,8 @@ public static class InterEventBridge
 	}
 	// an icon talk's reply ({name, msg}): to the window or table of that name (UIMsgReceive.RegisterInterMsg)
 	static void OnIconTalk(object param) { ToUI(InterMsgIds.RES_ICON_TALK, param); }
+	// who killed the hero with the drops, and the dead gift: for the revival panel and the relive
+	static void OnDeathInfo(object param) { ToUI(InterMsgIds.NOTIFY_DEATH_INFO, param); }
 	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }
 	static void OnTeamMemberStatus(object param) { ToUI(ProtoConstants.S2C_TEAM_ALL_MEMBER_STATUS, param); }
 	// the login: signed in with the character list, the session closed (its reason), entering the game (its result)

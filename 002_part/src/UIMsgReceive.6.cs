@@ -369,6 +369,13 @@ public partial class UIMsgReceive : MonoBehaviour
 				UpdateAfWindow("成长基金", null, (int)windowEvent["talkid"] == 1 ? "SetDate" : "BuyDown", windowEvent["msg"]);
 			}
 		}));
+		// The hero's death: the killer and drops the revival panel shows, the gift opened on relive.
+		inter2UIMap.Register(InterMsgIds.NOTIFY_DEATH_INFO, new UIMsgDeal(delegate(Msgparam msg)
+		{
+			Dictionary<object, object> death = (Dictionary<object, object>)msg.param;
+			WhoKillMe = (string)death["killer"];
+			DeadGiveEquip = (string)death["gift"];
+		}));
 		// An icon talk's reply, by the name it was asked with: the mall's VIP picture, the selected
 		// boss's next refresh, the features' unlock levels ("name_level,name_level").
 		inter2UIMap.Register(InterMsgIds.RES_ICON_TALK, new UIMsgDeal(delegate(Msgparam msg)
