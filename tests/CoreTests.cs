@@ -15,7 +15,7 @@ public class CoreTests
 	internal const string CharEnter = CharPanel + "/Select/Enter";
 
 	/// <summary>Serves the game's asset files and the server list naming this resource server.</summary>
-	static void Serve()
+	internal static void Serve()
 	{
 		TestGame.Server.Clear();
 		string assets = Path.Combine(TestGame.Resources, "asset");

@@ -17,7 +17,7 @@ public class ButtonEffect : MonoBehaviour {
 	public Vector3 offset = new Vector3(0, 8, 0);
 	
 	/// <summary>
-	/// Recreated on each OnEnable, so re-enabling adds another ButtonEffect child under the target.
+	/// Created on the first OnEnable with a target; later ones show it again.
 	/// </summary>
 	private GameObject obj;			//button但光效动画
 	
@@ -48,7 +48,8 @@ public class ButtonEffect : MonoBehaviour {
 	{
 		if(spriteTarget)
 		{
-			obj = AddButtonEffect(spriteTarget);
+			if(!obj)
+				obj = AddButtonEffect(spriteTarget);
 			obj.SetActive(selfActive);
 		}
 	}

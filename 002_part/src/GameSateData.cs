@@ -17,6 +17,18 @@ public class GameSateData : MonoBehaviour {
     {
         myData = new ManagerData();
     }
+
+	/// <summary>
+	/// Reads the version file kept in the data folder; the first start writes it.
+	/// </summary>
+	void Start()
+	{
+		LoadData();
+		if(_data == String.Empty)
+		{
+			SaveData();
+		}
+	}
 	
 	/// <summary>
 	/// Overwrites whatever was loaded with fixed version "1.0.0" before writing.
@@ -37,7 +49,7 @@ public class GameSateData : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// LoadXML throws if the file does not exist; an empty file keeps the current myData.
+	/// A missing or empty file keeps the current myData.
 	/// </summary>
 	public void LoadData()
 	{

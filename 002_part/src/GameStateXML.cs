@@ -85,6 +85,10 @@ public class GameStateXML : MonoBehaviour
 	public static string LoadXML(string _FileName)
 	{
         string m_APP_Path = Global.APP_Path + "/";
+		if(!File.Exists(m_APP_Path + _FileName))
+		{
+			return string.Empty;
+		}
 		
 		StreamReader r = File.OpenText(m_APP_Path + _FileName);
 		string _info = r.ReadToEnd();

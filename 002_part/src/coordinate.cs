@@ -42,6 +42,7 @@ public class coordinate : MonoBehaviour {
 		I_Color["i_domain_plus_fail"] = "aaaaaa";     //装备强化(附魔)失败或未强化或未附魔属性名字颜色
 		I_Color["i_invalidate"] = "ffffff";           //装备属性属性已废值xxx/xxx颜色
 		I_Color["i_power"] = "ff9900";                //战斗力数值颜色
+		LoadEquipInside();
 	}
 	//加载装备内套坐标
 	public void LoadEquipInside( )

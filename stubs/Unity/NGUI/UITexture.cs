@@ -1,5 +1,5 @@
-// Stands in for NGUI's UITexture: a widget showing one texture, or a material. The screen
-// shows the texture's name.
+// Stands in for NGUI's UITexture: a widget showing one texture, or else its material's main
+// texture. The screen shows the texture's name.
 using UnityEngine;
 
 public class UITexture : UIWidget
@@ -11,7 +11,7 @@ public class UITexture : UIWidget
 
 	public Texture mainTexture
 	{
-		get { return mTexture; }
+		get { return mTexture != null || mMaterial == null ? mTexture : mMaterial.mainTexture; }
 		set { mTexture = value; }
 	}
 
@@ -31,6 +31,6 @@ public class UITexture : UIWidget
 
 	internal override string Describe()
 	{
-		return mTexture == null ? null : "texture " + mTexture.name;
+		return mainTexture == null ? null : "texture " + mainTexture.name;
 	}
 }

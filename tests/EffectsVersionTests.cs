@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using GameServerStub;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+// The UI effects on their views, the resource version file and the equipment offsets, from the start.
+[Collection("Player")]
+public class EffectsVersionTests
+{
+	const string Vip = "Root/UI/Main/LeftTop/VipEffect";
+	const string Trade = "Root/UI/Main/TransactionIcon";
+	const string Invite = "Root/UI/Windows/teaminvitepanel(Clone)";
+	const string Mall = "Root/UI/Windows/AfWindow/Content/商城(Clone)";
+
+	static string Sprite(string path)
+	{
+		return Player.Find(path).GetComponent<UISprite>().spriteName;
+	}
+
+	static Vector3 Position(string path)
+	{
+		return Player.Find(path).transform.localPosition;
+	}
+
+	[Fact]
+	public void TheVipGlowTheTradeIconTheInviteFrameAndTheMallsAtlasAndPictureRun()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// no VIP time: the VIP button's glow plays its green frames out of the button effect atlas
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Vip + "/ButtonEffect") && Sprite(Vip + "/ButtonEffect") == "lvan1", 5f), "no VIP glow");
+			Assert.NotNull(Player.Find(Vip + "/ButtonEffect").GetComponent<UISprite>().atlas.GetSprite("lvan1"));
+			server.Send(ServerScript.ParseMessage("28677 int 3600"));
+			Assert.True(Player.RunUntil(() => !CoreTests.Shown(Vip), 5f), "the glow stays with VIP time");
+			server.Send(ServerScript.ParseMessage("28677 int 0"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Vip + "/ButtonEffect"), 5f), "no glow again");
+			Assert.Single(Player.Find(Vip).transform.Cast<Transform>());
+
+			// a trade invitation: the trade icon flips through its frames
+			server.Send(ServerScript.ParseMessage("28804 string \"Trader\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Trade) && Sprite(Trade) == "jiaoyi0", 5f), "no trade icon");
+			Assert.True(Player.RunUntil(() => Sprite(Trade) == "jiaoyi1", 1f), "the icon does not flip");
+
+			// a team invitation: its frame is laid out at 400 x 240, the title at the top's middle
+			PlayerPrefs.SetInt("group", 1);
+			server.Send(ServerScript.ParseMessage("28802 string \"Leader\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Invite), 5f), "no team invite");
+			Player.RunFor(0.1f);
+			Assert.Equal(new Vector3(400, -240, 0), Position(Invite + "/RB"));
+			Assert.Equal(new Vector3(375, 0, 0), Position(Invite + "/T"));
+			Assert.Equal(350f, Player.Find(Invite + "/T").transform.localScale.x);
+			Assert.Equal(180f, Player.Find(Invite + "/R").transform.localScale.y);
+			Assert.Equal(new Vector3(200, -10, 0), Position(Invite + "/Title"));
+
+			// the mall: its goods' price icons come from the item atlas, its background is the masked picture
+			server.Send(ServerScript.ParseMessage("28737 int 20001 int 0 string \"Potion\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 23))));
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Mall");
+			server.Send(ServerScript.ParseMessage("28900 uint 0 int 0 string \"\" int 1 int 0 int 7 int 20001 int 30 int 0 int 5 int 99"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Mall + "/MallUI/List/Item0"), 5f), "no mall goods");
+			Assert.Same(Global.ItemAtlas, Player.Find(Mall + "/MallUI/List/Item0/PriceType").GetComponent<UISprite>().atlas);
+			Material picture = Player.Find(Mall + "/OutBg/8").GetComponent<UITexture>().material;
+			Assert.Equal("Unlit - Transparent Masked", picture.shader.name);
+			Assert.Equal("mallbg_Alpha", picture.GetTexture("_Mask").name);
+			Assert.Contains("8  [texture mallbg]", Player.Screen());
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void TheVersionFileIsWrittenThenReadAndTheEquipmentOffsetsAreFetchedThenCached()
+	{
+		string version = Path.Combine(TestGame.Data, "ResVersion.xml");
+		string cache = Path.Combine(TestGame.Data, "cache1", "xml", "EquipInside");
+		const string Offsets = "/asset/qmsf/data/xml/EquipInside/EquipInside.txt";
+		if (File.Exists(version))
+			File.Delete(version);
+		if (Directory.Exists(cache))
+			Directory.Delete(cache, true);
+		coordinate.CoordinateDate.Clear();
+		CoreTests.Serve();
+
+		// the first start writes the version file and fetches the offsets, keeping them in the cache
+		TestGame.Start();
+		Assert.True(Player.RunUntil(() => coordinate.CoordinateDate.Count == 2, 5f), "no offsets");
+		Assert.Equal(new Vector2(12, -8), coordinate.CoordinateDate[30001]);
+		Assert.Equal("ff9900", coordinate.I_Color["i_power"]);
+		Assert.Contains("<version>1.0.0</version>", File.ReadAllText(version));
+		Assert.True(File.Exists(Path.Combine(cache, "EquipInside.txt")));
+
+		// the next start (a new process) reads the file as it is now, and the offsets from the cache
+		File.WriteAllText(version, File.ReadAllText(version).Replace("1.0.0", "1.0.1"));
+		coordinate.CoordinateDate.Clear();
+		TestGame.Start();
+		Assert.True(Player.RunUntil(() => coordinate.CoordinateDate.Count == 2, 5f), "no offsets from the cache");
+		Assert.Equal("1.0.1", Player.Find("Root/GameSateData").GetComponent<GameSateData>().myData.info.version);
+		Assert.Contains("1.0.1", File.ReadAllText(version));
+		Assert.Equal(1, TestGame.Server.Requests(Offsets));
+
+		// a newer version on the server is fetched again
+		TestGame.Server.Set("/asset/qmsf/data/xml/EquipInside/EquipInsideVer.txt", "2");
+		TestGame.Server.Set(Offsets, "30001#1#2");
+		coordinate.CoordinateDate.Clear();
+		TestGame.Start();
+		Assert.True(Player.RunUntil(() => coordinate.CoordinateDate.Count == 1, 5f), "the newer offsets are not fetched");
+		Assert.Equal(new Vector2(1, 2), coordinate.CoordinateDate[30001]);
+		Assert.Equal("2", File.ReadAllText(Path.Combine(cache, "EquipInsideVer.txt")));
+		Assert.Empty(Player.Errors);
+	}
+}
