@@ -31,10 +31,22 @@ public class EffectsVersionTests
 		GameServer server = CoreTests.EnterTheWorld();
 		try
 		{
+			// the mall: its goods' price icons come from the item atlas, its background is the masked picture
+			server.Send(ServerScript.ParseMessage("28737 int 20001 int 0 string \"Potion\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 33)) + " string \"\""));
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Mall");
+			Assert.NotNull(server.WaitFor(InterMsg.InterMsgIds.VCOIN_SHOP_LIST, 5000));
+			server.Send(ServerScript.ParseMessage("28900 uint 0 int 0 string \"\" int 1 int 0 int 7 int 20001 int 30 int 0 int 5 int 99"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Mall + "/MallUI/List/Item0"), 5f), "no mall goods");
+			Assert.Same(Global.ItemAtlas, Player.Find(Mall + "/MallUI/List/Item0/PriceType").GetComponent<UISprite>().atlas);
+			Material picture = Player.Find(Mall + "/OutBg/8").GetComponent<UITexture>().material;
+			Assert.Equal("Unlit - Transparent Masked", picture.shader.name);
+			Assert.Equal("mallbg_Alpha", picture.GetTexture("_Mask").name);
+			Assert.Contains("8  [texture mallbg]", Player.Screen());
+
 			// no VIP time: the VIP button's glow plays its green frames out of the button effect atlas
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Vip + "/ButtonEffect") && Sprite(Vip + "/ButtonEffect") == "lvan1", 5f), "no VIP glow");
 			Assert.NotNull(Player.Find(Vip + "/ButtonEffect").GetComponent<UISprite>().atlas.GetSprite("lvan1"));
-			server.Send(ServerScript.ParseMessage("28677 int 3600"));
+			server.Send(ServerScript.ParseMessage("28677 int 1800003600"));
 			Assert.True(Player.RunUntil(() => !CoreTests.Shown(Vip), 5f), "the glow stays with VIP time");
 			server.Send(ServerScript.ParseMessage("28677 int 0"));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Vip + "/ButtonEffect"), 5f), "no glow again");
@@ -55,17 +67,6 @@ public class EffectsVersionTests
 			Assert.Equal(350f, Player.Find(Invite + "/T").transform.localScale.x);
 			Assert.Equal(180f, Player.Find(Invite + "/R").transform.localScale.y);
 			Assert.Equal(new Vector3(200, -10, 0), Position(Invite + "/Title"));
-
-			// the mall: its goods' price icons come from the item atlas, its background is the masked picture
-			server.Send(ServerScript.ParseMessage("28737 int 20001 int 0 string \"Potion\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 23))));
-			Player.Click("Root/UI/Main/LittleMap/RightTop/Mall");
-			server.Send(ServerScript.ParseMessage("28900 uint 0 int 0 string \"\" int 1 int 0 int 7 int 20001 int 30 int 0 int 5 int 99"));
-			Assert.True(Player.RunUntil(() => CoreTests.Shown(Mall + "/MallUI/List/Item0"), 5f), "no mall goods");
-			Assert.Same(Global.ItemAtlas, Player.Find(Mall + "/MallUI/List/Item0/PriceType").GetComponent<UISprite>().atlas);
-			Material picture = Player.Find(Mall + "/OutBg/8").GetComponent<UITexture>().material;
-			Assert.Equal("Unlit - Transparent Masked", picture.shader.name);
-			Assert.Equal("mallbg_Alpha", picture.GetTexture("_Mask").name);
-			Assert.Contains("8  [texture mallbg]", Player.Screen());
 			Assert.Empty(Player.Errors);
 		}
 		finally
