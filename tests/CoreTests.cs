@@ -15,7 +15,7 @@ public class CoreTests
 	internal const string CharEnter = CharPanel + "/Select/Enter";
 
 	/// <summary>Serves the game's asset files and the server list naming this resource server.</summary>
-	static void Serve()
+	internal static void Serve()
 	{
 		TestGame.Server.Clear();
 		string assets = Path.Combine(TestGame.Resources, "asset");
@@ -54,13 +54,19 @@ public class CoreTests
 		Assert.Empty(Player.Errors);
 	}
 
-	/// <summary>The game server on the settings' port, the start with the server list read; the login screen's start button is clicked.</summary>
-	internal static void StartAndClickLogin(GameServer server)
+	/// <summary>The game server on the settings' port, the start with the server list read, at the login screen.</summary>
+	internal static void StartToLogin(GameServer server)
 	{
 		server.Start(TestGame.GamePort);
 		Serve();
 		TestGame.Start();
 		Assert.True(Player.RunUntil(() => Shown(LoginStart) && Initializer.GetInstance().GetAllIps()[0].Port == TestGame.Server.Port, 10f), "no login screen");
+	}
+
+	/// <summary>As StartToLogin, then the login screen's start button is clicked.</summary>
+	internal static void StartAndClickLogin(GameServer server)
+	{
+		StartToLogin(server);
 		Player.Click(LoginStart);
 	}
 
