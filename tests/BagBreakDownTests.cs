@@ -21,7 +21,7 @@ public class BagBreakDownTests
 	static string ItemDesp(int typeId, string name, int ac, int acMax)
 	{
 		return "28737 int " + typeId + " int 0 string \"" + name + "\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 6))
-			+ " int " + ac + " int " + acMax + string.Concat(Enumerable.Repeat(" int 0", 15));
+			+ " int " + ac + " int " + acMax + string.Concat(Enumerable.Repeat(" int 0", 25)) + " string \"\"";
 	}
 
 	/// <summary>Items put in or changed (NOTIFY_ITEM_CHANGE): each (position, type, count), type 0 takes it away.</summary>
@@ -99,7 +99,7 @@ public class BagBreakDownTests
 			Player.Click(Bag + "/Buttons/Depot");
 			Assert.True(CoreTests.Shown(Bag + "/DepotTip"), "no VIP offer");
 			Player.Click(Bag + "/DepotTip/Close");
-			server.Send(ServerScript.ParseMessage("28677 int 3600"));
+			server.Send(ServerScript.ParseMessage("28677 int 1800003600"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 0, 5f), "no VIP time");
 			Player.Click(Bag + "/Buttons/Depot");
 			Assert.Equal("整理仓库", CoreTests.Text(Bag + "/Buttons/Arrange/Label"));

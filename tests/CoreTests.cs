@@ -15,12 +15,12 @@ public class CoreTests
 	internal const string CharEnter = CharPanel + "/Select/Enter";
 
 	/// <summary>Serves the game's asset files and the server list naming this resource server.</summary>
-	static void Serve()
+	internal static void Serve()
 	{
 		TestGame.Server.Clear();
 		string assets = Path.Combine(TestGame.Resources, "asset");
 		foreach (string file in Directory.GetFiles(assets, "*", SearchOption.AllDirectories))
-			TestGame.Server.Set("/asset/" + Path.GetRelativePath(assets, file).Replace('\\', '/'), File.ReadAllText(file));
+			TestGame.Server.Set("/asset/" + Path.GetRelativePath(assets, file).Replace('\\', '/'), File.ReadAllBytes(file));
 		TestGame.Server.Set("/xml/address.xml", "<info><ip port=\"" + TestGame.Server.Port + "\">127.0.0.1</ip></info>");
 	}
 
@@ -54,13 +54,19 @@ public class CoreTests
 		Assert.Empty(Player.Errors);
 	}
 
-	/// <summary>The game server on the settings' port, the start with the server list read; the login screen's start button is clicked.</summary>
-	internal static void StartAndClickLogin(GameServer server)
+	/// <summary>The game server on the settings' port, the start with the server list read, at the login screen.</summary>
+	internal static void StartToLogin(GameServer server)
 	{
 		server.Start(TestGame.GamePort);
 		Serve();
 		TestGame.Start();
 		Assert.True(Player.RunUntil(() => Shown(LoginStart) && Initializer.GetInstance().GetAllIps()[0].Port == TestGame.Server.Port, 10f), "no login screen");
+	}
+
+	/// <summary>As StartToLogin, then the login screen's start button is clicked.</summary>
+	internal static void StartAndClickLogin(GameServer server)
+	{
+		StartToLogin(server);
 		Player.Click(LoginStart);
 	}
 
@@ -150,8 +156,8 @@ public class CoreTests
 		GameServer server = EnterTheWorld();
 		try
 		{
-			// an hour of VIP time, counted from the login: the VIP button's effect goes
-			server.Send(ServerScript.ParseMessage("28677 int 3600"));
+			// VIP until an hour after the server time at login: the VIP button's effect goes
+			server.Send(ServerScript.ParseMessage("28677 int 1800003600"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 3500 && UIMsgReceive.VIPTIME <= 3600, 5f), "no VIP time");
 			Assert.False(Shown("Root/UI/Main/LeftTop/VipEffect"));
 			// none left: the effect shows
@@ -159,7 +165,7 @@ public class CoreTests
 			Assert.True(Player.RunUntil(() => Shown("Root/UI/Main/LeftTop/VipEffect"), 5f), "no VIP effect");
 			Assert.True(UIMsgReceive.VIPTIME <= 0);
 			// a VIP card bought: the reply's time limit
-			server.Send(ServerScript.ParseMessage("28801 int 7200"));
+			server.Send(ServerScript.ParseMessage("28801 int 1800007200"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 3600, 5f), "no VIP card time");
 			Assert.InRange(UIMsgReceive.VIPTIME, 7100, 7200);
 			Assert.Empty(Player.Errors);

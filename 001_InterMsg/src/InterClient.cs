@@ -1213,6 +1213,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_SESSION_CLOSED] = netNotifySessionClosed;
 			mHandlers[InterMsgIds.RES_ENTER_GAME] = netResEnterGame;
 			mHandlers[InterMsgIds.NOTIFY_MAIN_CHARACTER] = netNotifyMainCharacter;
+			mHandlers[InterMsgIds.NOTIFY_LOGIN_TIME] = netNotifyLoginTime;
 			mHandlers[InterMsgIds.NOTIFY_MAP_ENTER] = netNotifyMapEnter;
 			mHandlers[InterMsgIds.NOTIFY_FIND_ROAD_GOTO] = netNotifyFindRoadGoto;
 			mHandlers[InterMsgIds.NOTIFY_ITEM_TALK] = netNotifyItemTalk;
@@ -1227,6 +1228,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.RES_RUN] = netResRun;
 			mHandlers[InterMsgIds.NOTIFY_RUN] = netNotifyRun;
 			mHandlers[InterMsgIds.NOTIFY_DIE] = netNotifyDie;
+			mHandlers[InterMsgIds.NOTIFY_DEATH_INFO] = netNotifyDeathInfo;
 			mHandlers[InterMsgIds.NOTIFY_TURN] = netNotifyTurn;
 			mHandlers[InterMsgIds.NOTIFY_PLAY_EFFECT] = netNotifyPlayEffect;
 			mHandlers[InterMsgIds.NOTIFY_ZHANSHEN_TITLE] = netNotifyZhanShenTitle;
@@ -1808,6 +1810,25 @@ namespace InterMsg
 			SendMsg(ba);
 		}
 
+		//使用技能:技能类型,目标格子x,y,目标id(普通攻击也是技能)
+		public void UseSkill(int skill_type, int x, int y, uint target_id)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.USE_SKILL);
+			ba.writeInt(skill_type);
+			ba.writeInt(x);
+			ba.writeInt(y);
+			ba.writeUnsignedInt(target_id);
+			SendMsg(ba);
+		}
+
+		//改变攻击模式(100-105)
+		public void ChangeAttackMode(int mode)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.CHANGE_ATTACK_MODE);
+			ba.writeInt(mode);
+			SendMsg(ba);
+		}
+
 		/// <summary>
 		/// Arms the one-shot move check from the first move that is not yet answered; later moves do
 		/// not push it back. The handler of the run result stops it once mMoveStepRes reaches mMoveStep,
@@ -1941,6 +1962,12 @@ namespace InterMsg
 			me.mEquipEffect = msg.readInt();
 			me.mVip = msg.readInt();
 		} //end netNotifyMainCharacter
+
+		//登录时服务器的时间(秒):活动提示的时钟和VIP的剩余时间由它算起
+		private void netNotifyLoginTime(ByteArray msg)
+		{
+			mMainCharacter.mLoadtime = msg.readInt();
+		} //end netNotifyLoginTime
 
 		/// <summary>
 		/// The player enters a map (the first one or another): a new map holding only the player, the
@@ -2367,6 +2394,15 @@ namespace InterMsg
 			setDead(_id, 1, 0);
 			InterClientEvent.Call_DIE(d);
 		} //end netNotifyDie
+
+		//主角死亡的信息:击杀者与掉落,死亡补偿
+		private void netNotifyDeathInfo(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d["killer"] = readString(msg);
+			d["gift"] = readString(msg);
+			InterClientEvent.Call_DEATH_INFO(d);
+		} //end netNotifyDeathInfo
 
 		//死亡或复活:对象(和主角自己)的mDead与mHp
 		private void setDead(uint id, int dead, int hp)
