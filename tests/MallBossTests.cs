@@ -13,7 +13,7 @@ public class MallBossTests
 	const string Window = "Root/UI/Windows/AfWindow";
 
 	/// <summary>The server's definition of an item type (RES_ITEM_DESP) with its name.</summary>
-	static string ItemDesp(int typeId, string name)
+	internal static string ItemDesp(int typeId, string name)
 	{
 		return "28737 int " + typeId + " int 0 string \"" + name + "\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 33)) + " string \"\"";
 	}

@@ -11,19 +11,14 @@ public class WorldControlsTests
 {
 	const string Window = "Root/UI/Windows/AfWindow";
 
-	static string ItemDesp(int typeId, string name)
-	{
-		return "28737 int " + typeId + " int 0 string \"" + name + "\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 23));
-	}
-
 	[Fact]
 	public void TheMountIconListsTheServersMountsAndAClickSelectsOne()
 	{
 		GameServer server = CoreTests.EnterTheWorld();
 		try
 		{
-			server.Send(ServerScript.ParseMessage(ItemDesp(40001, "Horse")));
-			server.Send(ServerScript.ParseMessage(ItemDesp(40002, "Tiger")));
+			server.Send(ServerScript.ParseMessage(MallBossTests.ItemDesp(40001, "Horse")));
+			server.Send(ServerScript.ParseMessage(MallBossTests.ItemDesp(40002, "Tiger")));
 			// the window asks for the mounts; the reply lists them, the first selected
 			int asked = server.Received().Count(m => m.mId == InterMsg.InterMsgIds.ICON_TALK);
 			Player.Click("Root/UI/Main/LittleMap/RightTop/Mount");
