@@ -1246,6 +1246,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.RES_RUN] = netResRun;
 			mHandlers[InterMsgIds.NOTIFY_RUN] = netNotifyRun;
 			mHandlers[InterMsgIds.NOTIFY_DIE] = netNotifyDie;
+			mHandlers[InterMsgIds.NOTIFY_DEATH_INFO] = netNotifyDeathInfo;
 			mHandlers[InterMsgIds.NOTIFY_TURN] = netNotifyTurn;
 			mHandlers[InterMsgIds.NOTIFY_PLAY_EFFECT] = netNotifyPlayEffect;
 			mHandlers[InterMsgIds.NOTIFY_ZHANSHEN_TITLE] = netNotifyZhanShenTitle;
@@ -1824,6 +1825,25 @@ namespace InterMsg
 		{
 			ByteArray ba = BuildBA(InterMsgIds.TURN);
 			ba.writeInt(dir);
+			SendMsg(ba);
+		}
+
+		//使用技能:技能类型,目标格子x,y,目标id(普通攻击也是技能)
+		public void UseSkill(int skill_type, int x, int y, uint target_id)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.USE_SKILL);
+			ba.writeInt(skill_type);
+			ba.writeInt(x);
+			ba.writeInt(y);
+			ba.writeUnsignedInt(target_id);
+			SendMsg(ba);
+		}
+
+		//改变攻击模式(100-105)
+		public void ChangeAttackMode(int mode)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.CHANGE_ATTACK_MODE);
+			ba.writeInt(mode);
 			SendMsg(ba);
 		}
 
@@ -2427,6 +2447,15 @@ namespace InterMsg
 			setDead(_id, 1, 0);
 			InterClientEvent.Call_DIE(d);
 		} //end netNotifyDie
+
+		//主角死亡的信息:击杀者与掉落,死亡补偿
+		private void netNotifyDeathInfo(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d["killer"] = readString(msg);
+			d["gift"] = readString(msg);
+			InterClientEvent.Call_DEATH_INFO(d);
+		} //end netNotifyDeathInfo
 
 		//死亡或复活:对象(和主角自己)的mDead与mHp
 		private void setDead(uint id, int dead, int hp)
