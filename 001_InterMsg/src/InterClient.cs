@@ -1121,6 +1121,22 @@ namespace InterMsg
 			SendMsg(ba);
 		}
 
+		//创建角色
+		public void CreateCharacter(string character_name)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.CREATE_CHARACTER);
+			this.writeString(ba, character_name);
+			SendMsg(ba);
+		}
+
+		//删除角色
+		public void DeleteCharacter(string character_name)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.DELETE_CHARACTER);
+			this.writeString(ba, character_name);
+			SendMsg(ba);
+		}
+
 		public void UpdateTicket()
 		{
 			ByteArray ba = BuildBA(15136);
@@ -1212,6 +1228,8 @@ namespace InterMsg
 			mHandlers[InterMsgIds.RES_AUTHENTICATE] = netResAuthenticate;
 			mHandlers[InterMsgIds.NOTIFY_SESSION_CLOSED] = netNotifySessionClosed;
 			mHandlers[InterMsgIds.RES_ENTER_GAME] = netResEnterGame;
+			mHandlers[InterMsgIds.RES_CREATE_CHARACTER] = netResCreateCharacter;
+			mHandlers[InterMsgIds.RES_DELETE_CHARACTER] = netResDeleteCharacter;
 			mHandlers[InterMsgIds.NOTIFY_MAIN_CHARACTER] = netNotifyMainCharacter;
 			mHandlers[InterMsgIds.NOTIFY_LOGIN_TIME] = netNotifyLoginTime;
 			mHandlers[InterMsgIds.NOTIFY_MAP_ENTER] = netNotifyMapEnter;
@@ -1228,6 +1246,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.RES_RUN] = netResRun;
 			mHandlers[InterMsgIds.NOTIFY_RUN] = netNotifyRun;
 			mHandlers[InterMsgIds.NOTIFY_DIE] = netNotifyDie;
+			mHandlers[InterMsgIds.NOTIFY_DEATH_INFO] = netNotifyDeathInfo;
 			mHandlers[InterMsgIds.NOTIFY_TURN] = netNotifyTurn;
 			mHandlers[InterMsgIds.NOTIFY_PLAY_EFFECT] = netNotifyPlayEffect;
 			mHandlers[InterMsgIds.NOTIFY_ZHANSHEN_TITLE] = netNotifyZhanShenTitle;
@@ -1809,6 +1828,25 @@ namespace InterMsg
 			SendMsg(ba);
 		}
 
+		//使用技能:技能类型,目标格子x,y,目标id(普通攻击也是技能)
+		public void UseSkill(int skill_type, int x, int y, uint target_id)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.USE_SKILL);
+			ba.writeInt(skill_type);
+			ba.writeInt(x);
+			ba.writeInt(y);
+			ba.writeUnsignedInt(target_id);
+			SendMsg(ba);
+		}
+
+		//改变攻击模式(100-105)
+		public void ChangeAttackMode(int mode)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.CHANGE_ATTACK_MODE);
+			ba.writeInt(mode);
+			SendMsg(ba);
+		}
+
 		/// <summary>
 		/// Arms the one-shot move check from the first move that is not yet answered; later moves do
 		/// not push it back. The handler of the run result stops it once mMoveStepRes reaches mMoveStep,
@@ -1916,6 +1954,41 @@ namespace InterMsg
 			int _result = msg.readInt();
 			InterClientEvent.Call_ENTER_GAME_REPLY(_result);
 		} //end netResEnterGame
+
+		/// <summary>
+		/// A character created (SUCCESS) joins the account's list; any other result is a refusal.
+		/// </summary>
+		private void netResCreateCharacter(ByteArray msg)
+		{
+			int _result = msg.readInt();
+			string _name = readString(msg);
+			if (_result == SUCCESS)
+			{
+				InterChar ic = new InterChar();
+				ic.mName = _name;
+				List<InterChar> chars = new List<InterChar>(mCharList);
+				chars.Add(ic);
+				mCharList = chars;
+			}
+			Dictionary<string, object> reply = new Dictionary<string, object>();
+			reply["result"] = _result;
+			reply["resname"] = _name;
+			InterClientEvent.Call_CREATE_CHARACTER_REPLY(reply);
+		} //end netResCreateCharacter
+
+		/// <summary>
+		/// A character deleted (SUCCESS) leaves the account's list.
+		/// </summary>
+		private void netResDeleteCharacter(ByteArray msg)
+		{
+			int _result = msg.readInt();
+			string _name = readString(msg);
+			if (_result == SUCCESS)
+			{
+				mCharList = mCharList.FindAll(c => c.mName != _name);
+			}
+			InterClientEvent.Call_DELETE_CHARACTER_REPLY(_result);
+		} //end netResDeleteCharacter
 
 		/// <summary>
 		/// The player's own character as it enters the world; its place on the map comes with the
@@ -2374,6 +2447,15 @@ namespace InterMsg
 			setDead(_id, 1, 0);
 			InterClientEvent.Call_DIE(d);
 		} //end netNotifyDie
+
+		//主角死亡的信息:击杀者与掉落,死亡补偿
+		private void netNotifyDeathInfo(ByteArray msg)
+		{
+			Dictionary<object, object> d = new Dictionary<object, object>();
+			d["killer"] = readString(msg);
+			d["gift"] = readString(msg);
+			InterClientEvent.Call_DEATH_INFO(d);
+		} //end netNotifyDeathInfo
 
 		//死亡或复活:对象(和主角自己)的mDead与mHp
 		private void setDead(uint id, int dead, int hp)

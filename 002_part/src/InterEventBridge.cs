@@ -62,6 +62,8 @@ public static class InterEventBridge
 		InterClientEvent.ONLINE += OnOnline;
 		InterClientEvent.SESSION_CLOSED += OnSessionClosed;
 		InterClientEvent.ENTER_GAME_REPLY += OnEnterGameReply;
+		InterClientEvent.CREATE_CHARACTER_REPLY += OnCreateCharacterReply;
+		InterClientEvent.DELETE_CHARACTER_REPLY += OnDeleteCharacterReply;
 		InterClientEvent.MAP_ENTER += OnMapEnter;
 		InterClientEvent.FIND_ROAD_GOTO += OnFindRoadGoto;
 		InterClientEvent.ITEM_TALK += OnItemTalk;
@@ -76,6 +78,7 @@ public static class InterEventBridge
 		InterClientEvent.RUN_RES += OnRunRes;
 		InterClientEvent.RUN += OnRun;
 		InterClientEvent.DIE += OnDie;
+		InterClientEvent.DEATH_INFO += OnDeathInfo;
 		InterClientEvent.TURN += OnTurn;
 		InterClientEvent.PLAY_EFFECT += OnPlayEffect;
 		InterClientEvent.ZHANSHEN_TITLE += OnZhanshenTitle;
@@ -153,6 +156,8 @@ public static class InterEventBridge
 		InterClientEvent.ONLINE -= OnOnline;
 		InterClientEvent.SESSION_CLOSED -= OnSessionClosed;
 		InterClientEvent.ENTER_GAME_REPLY -= OnEnterGameReply;
+		InterClientEvent.CREATE_CHARACTER_REPLY -= OnCreateCharacterReply;
+		InterClientEvent.DELETE_CHARACTER_REPLY -= OnDeleteCharacterReply;
 		InterClientEvent.MAP_ENTER -= OnMapEnter;
 		InterClientEvent.FIND_ROAD_GOTO -= OnFindRoadGoto;
 		InterClientEvent.ITEM_TALK -= OnItemTalk;
@@ -167,6 +172,7 @@ public static class InterEventBridge
 		InterClientEvent.RUN_RES -= OnRunRes;
 		InterClientEvent.RUN -= OnRun;
 		InterClientEvent.DIE -= OnDie;
+		InterClientEvent.DEATH_INFO -= OnDeathInfo;
 		InterClientEvent.TURN -= OnTurn;
 		InterClientEvent.PLAY_EFFECT -= OnPlayEffect;
 		InterClientEvent.ZHANSHEN_TITLE -= OnZhanshenTitle;
@@ -257,12 +263,16 @@ public static class InterEventBridge
 	}
 	// an icon talk's reply ({name, msg}): to the window or table of that name (UIMsgReceive.RegisterInterMsg)
 	static void OnIconTalk(object param) { ToUI(InterMsgIds.RES_ICON_TALK, param); }
+	// who killed the hero with the drops, and the dead gift: for the revival panel and the relive
+	static void OnDeathInfo(object param) { ToUI(InterMsgIds.NOTIFY_DEATH_INFO, param); }
 	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }
 	static void OnTeamMemberStatus(object param) { ToUI(ProtoConstants.S2C_TEAM_ALL_MEMBER_STATUS, param); }
 	// the login: signed in with the character list, the session closed (its reason), entering the game (its result)
 	static void OnOnline(object param) { ToUI(InterRecEvent.ONLINE, param); }
 	static void OnSessionClosed(object param) { ToUI(ProtoConstants.SESSION_CLOSED, param); }
 	static void OnEnterGameReply(object param) { ToUI(ProtoConstants.ENTER_GAME_REPLY, param); }
+	static void OnCreateCharacterReply(object param) { ToUI(ProtoConstants.Account_Reg, param); }
+	static void OnDeleteCharacterReply(object param) { ToUI(ProtoConstants.Account_Del_Role, param); }
 	// GameMsgReceive's map enter (its wire id)
 	static void OnMapEnter(object param) { ToGame(InterMsgIds.NOTIFY_MAP_ENTER, param); }
 	// the anti-addiction tip, the VIP card bought, team invite and request, trade, mail, NPC talk, system messages

@@ -369,6 +369,13 @@ public partial class UIMsgReceive : MonoBehaviour
 				UpdateAfWindow("成长基金", null, (int)windowEvent["talkid"] == 1 ? "SetDate" : "BuyDown", windowEvent["msg"]);
 			}
 		}));
+		// The hero's death: the killer and drops the revival panel shows, the gift opened on relive.
+		inter2UIMap.Register(InterMsgIds.NOTIFY_DEATH_INFO, new UIMsgDeal(delegate(Msgparam msg)
+		{
+			Dictionary<object, object> death = (Dictionary<object, object>)msg.param;
+			WhoKillMe = (string)death["killer"];
+			DeadGiveEquip = (string)death["gift"];
+		}));
 		// An icon talk's reply, by the name it was asked with: the mall's VIP picture, the selected
 		// boss's next refresh, the title window's grid built again with the titles the server sent,
 		// the features' unlock levels ("name_level,name_level").
@@ -380,6 +387,16 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 			case "shopbg":
 				UpdateAfWindow("商城", null, "SetBGTex", text);
+				break;
+			case "Mount":
+				// the player's mounts, "mountid_typeid" joined by ','
+				List<MountData> mounts = new List<MountData>();
+				foreach (string entry in text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string[] ids = entry.Split('_');
+					mounts.Add(new MountData { mMountID = int.Parse(ids[0]), mMountTypeId = int.Parse(ids[1]) });
+				}
+				UpdateAfWindow("坐骑", null, "ShowMounts", mounts);
 				break;
 			case "BossReliveTime":
 				UpdateAfWindow("BOSS挑战", null, "SetBossUpdateTime", text);
