@@ -110,6 +110,11 @@ public class BagBreakDownTests
 			server.Send(ServerScript.ParseMessage("28677 int 0"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME <= 0, 5f), "VIP time stays");
 
+			// the window closed, the server's GUI panel 90 opens the role window's bag in depot mode
+			Player.Click(Window + "/Menu/CloseBtn");
+			server.Send(ServerScript.ParseMessage("28692 int 90"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Bag + "/Buttons/Arrange/Label") && CoreTests.Text(Bag + "/Buttons/Arrange/Label") == "整理仓库", 5f), "no depot");
+
 			// a reward slot (EquipItem) of the royal-city window: a click shows its item's tip and lights the slot
 			server.Send(ServerScript.ParseMessage("28704 int 53 int 1 string \"win1_E#30012_1:win2_O#1001_2\""));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Window + "/Content/皇城争霸(Clone)/Up/Claim"), 5f), "no rewards");

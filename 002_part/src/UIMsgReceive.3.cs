@@ -352,13 +352,15 @@ public partial class UIMsgReceive : MonoBehaviour {
     void processOpenGUIPanel(object param)
     {
         int panelID = (int)param;
-        // Only the item recommend panel is handled; it opens the bag view of the character window.
+        // Only the item recommend panel is handled; it opens the bag view of the character window,
+        // in depot mode.
         switch ((UIPanelManager.PanelName)panelID)
         {
         case UIPanelManager.PanelName.ItemRecommendPanel:
             {
-                FullShieldUpdateMsg val = new FullShieldUpdateMsg("角色", "背包", "Initial", Equip.EquipMode.Depot);
-                InterSource.Msgparam par = new InterSource.Msgparam((int)InterSource.MSG_Types.MSG_UPDATE_WINDOW, (object)val);
+                Dictionary<string, string> mode = new Dictionary<string, string>();
+                mode["mode"] = "仓库";
+                InterSource.Msgparam par = new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("角色", "背包", mode));
                 this.SendMessage("uiToui", par);
             }
             break;
