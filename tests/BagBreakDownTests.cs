@@ -134,6 +134,40 @@ public class BagBreakDownTests
 	}
 
 	[Fact]
+	public void TheSellAnswerOpensTheNpcsShopAsTheSellWindowWhoseTipSellsAnItem()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			server.Send(ServerScript.ParseMessage(ItemDesp(1001, "Potion", 0, 0)));
+			server.Send(ServerScript.ParseMessage(Items(1, 1001, 5)));
+			// the smith talks; the server's prompt offers to sell, its OK answers "sell" to him
+			server.Send(ServerScript.ParseMessage("28808 uint 7001 string \"Smith\" string \"Goods?\""));
+			server.Send(ServerScript.ParseMessage("28685 int 10000 string \"Sell#Sell your goods?#OK#No#event:sell#\" int 0 int 0 string \"\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Windows/ConfirmWindow/OK"), 5f), "no prompt");
+			Player.Click("Root/UI/Windows/ConfirmWindow/OK");
+			Assert.Equal("sell", System.Text.Encoding.UTF8.GetString(server.WaitFor(InterMsgIds.NPC_TALK, 3000).mBody, 6, 4));
+
+			// his shop comes back: it opens as the sell window, whose tip sells the whole stack to him
+			server.Send(ServerScript.ParseMessage("28900 uint 7001 int 0 string \"sell\" int 0"));
+			const string Sell = "Root/UI/Windows_BG/EquipPanel(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Sell + "/ItemPanel/Item0"), 5f), "no sell window: " + string.Join("\n", Player.Errors));
+			Assert.False(CoreTests.Shown(Window), "the shop opened");
+			Player.Click(Sell + "/ItemPanel/Item0");
+			string[] shown = Player.Find(Tip + "/Buttons").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
+			Assert.Equal(new[] { "SellButton" }, shown);
+			Player.Click(Tip + "/Buttons/SellButton");
+			Assert.Equal(new[] { 7001, 1, 1001, 5 }, Ints(server.WaitFor(InterMsgIds.NPC_SELL, 3000).mBody));
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
 	public void OneKeyBreakDownSendsTheChosenEquipmentAndReturnsToTheBag()
 	{
 		GameServer server = CoreTests.EnterTheWorld();

@@ -1667,6 +1667,17 @@ namespace InterMsg
 			SendMsg(ba);
 		}
 
+		//卖给Npc
+		public void NpcSell(uint shop_id, int pos, int type_id, int number)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.NPC_SELL);
+			ba.writeUnsignedInt(shop_id);
+			ba.writeInt(pos);
+			ba.writeInt(type_id);
+			ba.writeInt(number);
+			SendMsg(ba);
+		}
+
 		//Npc对话
 		public void NpcTalk(int npc_id, string msg)
 		{

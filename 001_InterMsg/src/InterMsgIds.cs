@@ -46,6 +46,8 @@ namespace InterMsg
 		//角色:创建(名字),删除(名字)
 		public const int CREATE_CHARACTER = 30760;
 		public const int DELETE_CHARACTER = 30761;
+		//卖给NPC:NPC的id,位置,类型,数量
+		public const int NPC_SELL = 30770;
 		public const int USE_SKILL = 30790;
 		public const int CHANGE_ATTACK_MODE = 30791;
 

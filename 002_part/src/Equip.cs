@@ -609,6 +609,11 @@ public class Equip : CustomBehavior
                 }
             }
         }
+        else if (mMode == EquipMode.Sell)
+        {
+            mButtonList.Clear();
+            mButtonList.Add("SellButton", Sell_Click);
+        }
         else
         {
             //仓库内操作按钮的按钮组
@@ -2072,9 +2077,12 @@ public class Equip : CustomBehavior
         this.UpLvDepotPanel.SetActive(false);
         ClickSound();
     }
+    /// <summary>
+    /// Sells the item of the tip, the whole stack, to the NPC whose shop opened the window.
+    /// </summary>
     public void Sell_Click()
     {
-
+        Global.mInterClient.NpcSell(NpcID, TargetObj.it.mPosition, TargetObj.it.mTypeID, TargetObj.it.mZipNum);
     }
 
     public void ClickSound()

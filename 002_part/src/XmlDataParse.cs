@@ -195,7 +195,8 @@ public class XmlDataParse : MonoBehaviour
 	/// <summary>
 	/// Answers a dialog through one of its links: "event:&lt;answer&gt;" tells the answer (with
 	/// extra after it) to the NPC talked with, or to the item for an "itemtalk" answer or one with a
-	/// seed; closeDialog closes the dialog panel. Other links carry no answer.
+	/// seed; closeDialog closes the dialog panel. Other links carry no answer. The answer "sell"
+	/// sets the sell mode (mIsSell), any other clears it.
 	/// </summary>
 	public void ParseLinkText(string link, string extra, bool closeDialog = false, int seed = 0)
 	{
@@ -210,6 +211,8 @@ public class XmlDataParse : MonoBehaviour
 			return;
 		}
 		string answer = link.Substring("event:".Length) + extra;
+		// the sell answer: the NPC's shop that comes back opens as the sell window
+		mIsSell = answer == "sell";
 		if (answer.StartsWith("itemtalk") || seed != 0)
 		{
 			Global.mInterClient.NpcTalk(mItemTalkID, answer);
