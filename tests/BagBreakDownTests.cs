@@ -200,6 +200,16 @@ public class BagBreakDownTests
 			Assert.Equal(0, request[0]);
 			Assert.Equal(new[] { 0, 7 }, request.Skip(2).OrderBy(c => c).ToArray());
 
+			// the server's result: the cost and what the pieces gave show in the result panel
+			const string Result = "Root/UI/Windows/OneKeyResult";
+			server.Send(ServerScript.ParseMessage("28742 string \"-120#Stone_3;Gold_50;\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Result + "/Grid/ResultObj(Clone)#2"), 5f), "no result");
+			Assert.Equal("120", CoreTests.Text(Result + "/Cost"));
+			Assert.Equal("Stone", CoreTests.Text(Result + "/Grid/ResultObj(Clone)#1/Name"));
+			Assert.Equal("x 50", CoreTests.Text(Result + "/Grid/ResultObj(Clone)#2/Num"));
+			Player.Click(Result + "/Close");
+			Assert.False(CoreTests.Shown(Result));
+
 			// the server takes the armor away: the grid is rebuilt without it
 			server.Send(ServerScript.ParseMessage(Items(0, 0, 0)));
 			Assert.True(Player.RunUntil(() => held() == 1, 5f), "the grid keeps the broken-down item");

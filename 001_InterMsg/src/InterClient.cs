@@ -1263,6 +1263,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_CHINA_LIMIT] = netNotifyChinaLimit;
 			mHandlers[InterMsgIds.NOTIFY_GAME_EVENT] = netNotifyGameEvent;
 			mHandlers[InterMsgIds.RES_ICON_TALK] = netResIconTalk;
+			mHandlers[InterMsgIds.RES_BREAK_DOWN_ITEM] = netResBreakDownItem;
 			mHandlers[InterMsgIds.RES_BUY_VIP_CARD] = netResBuyVipCard;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_INVITE] = netNotifyTeamInvite;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_REQUEST] = netNotifyTeamRequest;
@@ -2087,6 +2088,12 @@ namespace InterMsg
 			_talk["msg"] = readString(msg);
 			InterClientEvent.Call_ICON_TALK(_talk);
 		} //end netResIconTalk
+
+		//分解的结果:"花费#名字_数量;名字_数量;..."
+		private void netResBreakDownItem(ByteArray msg)
+		{
+			InterClientEvent.Call_BREAK_DOWN_RESULT(readString(msg));
+		} //end netResBreakDownItem
 
 		//购买VIP卡的回应:VIP的时限(秒)
 		private void netResBuyVipCard(ByteArray msg)

@@ -64,6 +64,8 @@ namespace InterMsg
 		public static event Action<object> GAME_EVENT;
 		//图标对话的回应:{name, msg}
 		public static event Action<object> ICON_TALK;
+		//分解的结果:"花费#名字_数量;..."
+		public static event Action<object> BREAK_DOWN_RESULT;
 		//主角死亡的信息:{killer, gift}
 		public static event Action<object> DEATH_INFO;
 		//物品放入或变动:{position}
@@ -608,6 +610,11 @@ namespace InterMsg
 		public static void Call_ICON_TALK(object param)
 		{
 			Raise(ICON_TALK, param);
+		}
+
+		public static void Call_BREAK_DOWN_RESULT(object param)
+		{
+			Raise(BREAK_DOWN_RESULT, param);
 		}
 
 		public static void Call_DEATH_INFO(object param)

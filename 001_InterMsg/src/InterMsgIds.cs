@@ -105,6 +105,8 @@ namespace InterMsg
 		public const int RES_DELETE_CHARACTER = 28712;
 		//图标对话(IconTalk)的回应:名字,消息
 		public const int RES_ICON_TALK = 28770;
+		//分解(BreakDownItem)的结果:"花费#名字_数量;名字_数量;..."
+		public const int RES_BREAK_DOWN_ITEM = 28742;
 		//登录时服务器的时间(秒)
 		public const int NOTIFY_LOGIN_TIME = 28771;
 		//主角死亡的信息:击杀者与掉落("击杀者?掉落_gid"),死亡补偿("文字:物品x数量,..."),空串为无

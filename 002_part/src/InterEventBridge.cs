@@ -57,6 +57,7 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_TITLE_CHANGE += OnTitleChange;
 		InterClientEvent.GAME_EVENT += OnGameEvent;
 		InterClientEvent.ICON_TALK += OnIconTalk;
+		InterClientEvent.BREAK_DOWN_RESULT += OnBreakDownResult;
 		InterClientEvent.NOTIFY_TEAM_INFO += OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS += OnTeamMemberStatus;
 		InterClientEvent.ONLINE += OnOnline;
@@ -151,6 +152,7 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_TITLE_CHANGE -= OnTitleChange;
 		InterClientEvent.GAME_EVENT -= OnGameEvent;
 		InterClientEvent.ICON_TALK -= OnIconTalk;
+		InterClientEvent.BREAK_DOWN_RESULT -= OnBreakDownResult;
 		InterClientEvent.NOTIFY_TEAM_INFO -= OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS -= OnTeamMemberStatus;
 		InterClientEvent.ONLINE -= OnOnline;
@@ -263,6 +265,8 @@ public static class InterEventBridge
 	}
 	// an icon talk's reply ({name, msg}): to the window or table of that name (UIMsgReceive.RegisterInterMsg)
 	static void OnIconTalk(object param) { ToUI(InterMsgIds.RES_ICON_TALK, param); }
+	// the break-down's result ("cost#name_n;..."): for the result panel
+	static void OnBreakDownResult(object param) { ToUI(InterMsgIds.RES_BREAK_DOWN_ITEM, param); }
 	// who killed the hero with the drops, and the dead gift: for the revival panel and the relive
 	static void OnDeathInfo(object param) { ToUI(InterMsgIds.NOTIFY_DEATH_INFO, param); }
 	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }

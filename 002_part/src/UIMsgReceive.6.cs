@@ -115,6 +115,7 @@ public partial class UIMsgReceive : MonoBehaviour
 	public AfWindow fullShiledMgr;
 	public ConfirmWindow confirmWindow;
 	public ItemTipPanel itemTipPanel;
+	public OneKeyResult mOneKeyResult;
 	public OtherPlayerStatus OplayerS;
 	public GuideTip GuidePanel;
 	public Recieve m_Recieve;
@@ -375,6 +376,11 @@ public partial class UIMsgReceive : MonoBehaviour
 			Dictionary<object, object> death = (Dictionary<object, object>)msg.param;
 			WhoKillMe = (string)death["killer"];
 			DeadGiveEquip = (string)death["gift"];
+		}));
+		// The break-down's result shows in its panel.
+		inter2UIMap.Register(InterMsgIds.RES_BREAK_DOWN_ITEM, new UIMsgDeal(delegate(Msgparam msg)
+		{
+			mOneKeyResult.ShowResuilt((string)msg.param);
 		}));
 		// An icon talk's reply, by the name it was asked with: the mall's VIP picture, the selected
 		// boss's next refresh, the title window's grid built again with the titles the server sent,
