@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using GameServerStub;
 using InterMsg;
 using StandIn;
@@ -160,6 +161,55 @@ public class WorldActionTests
 		{
 			server.Send(ServerScript.ParseMessage("32768 string \"1\" string \"Cave\" string \"map1\" int 0 int 0 int 0 int 5 int 5 int 4 int 0"));
 			Assert.True(Player.RunUntil(() => CoreTests.Text(Main + "LittleMap/MapName") == "Cave", 5f), "the minimap keeps the old name");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void TheRideToggleHidesAndShowsTheHerosMountAndAMapWithoutMountsRefusesIt()
+	{
+		// the default script's login with a hero of its own name (its own saved toggle) on mount 7
+		string script = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "scripts", "login.txt"))
+			.Replace("\"Hero\"", "\"Rider\"").Replace("int 20001 int 1 int 0 int 0 int 100", "int 20001 int 1 int 0 int 7 int 100");
+		GameServer server = new GameServer(ServerScript.Parse(script), TextWriter.Null);
+		const string Mount = "Root/Game/Players/MainPlayer/Mount";
+		const string Ride = Main + "Ride";
+		try
+		{
+			CoreTests.StartAndClickLogin(server);
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(CoreTests.CharEnter), 10f), "no character select");
+			Player.Click(CoreTests.CharEnter);
+			Assert.True(Player.RunUntil(() => CoreTests.Text(Main + "LeftTop/Name") == "Rider" && CoreTests.Shown(Ride), 10f), "not in the world");
+			Player.RunFor(0.2f);
+			Assert.True(CoreTests.Shown(Mount));
+			// the button's first sprite is listed, the second (alpha 0) is not
+			Assert.Contains("\n        BG  [sprite", Player.Screen());
+			Assert.DoesNotContain("\n        BG2  [sprite", Player.Screen());
+
+			// the first click brings the saved flag and the open mount in step; the second puts the mount away
+			Player.Click(Ride);
+			Player.RunFor(0.1f);
+			Assert.True(CoreTests.Shown(Mount));
+			Player.Click(Ride);
+			Player.RunFor(0.1f);
+			Assert.False(CoreTests.Shown(Mount));
+			// the third brings it out, the button fading over to its second sprite
+			Player.Click(Ride);
+			Assert.True(Player.RunUntil(() => !Player.Screen().Contains("\n        BG  [sprite"), 2f), "no fade");
+			Assert.Contains("\n        BG2  [sprite", Player.Screen());
+			Assert.True(CoreTests.Shown(Mount));
+
+			// on a map that allows no mount the toggle is refused
+			server.Send(ServerScript.ParseMessage("32768 string \"2\" string \"Arena\" string \"map2\" int 0 int 1 int 0 int 5 int 5 int 4 int 0"));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(Main + "LittleMap/MapName") == "Arena", 5f), "no map change");
+			Player.Click(Ride);
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Alert"), 2f), "no alert");
+			Assert.Contains("该地图无法骑乘坐骑！", Player.Screen());
 			Assert.Empty(Player.Errors);
 		}
 		finally

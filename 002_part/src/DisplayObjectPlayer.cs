@@ -146,7 +146,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
 		bool shown = resId != 0 && !HideObj && !mHide && !(DisplayMap.PlayerHide && !mIsMain && mObjectType == 501);
 		if (slot == 3)
 		{
-			shown &= mSetectMount;
+			shown &= mSetectMount && !mMountClose;
 		}
 		sprite.gameObject.SetActive(shown);
 	}
@@ -391,7 +391,15 @@ public class DisplayObjectPlayer : DisplayPixesObject
 
 	protected int IdleAction()
 	{
-		return mSetectMount && mDress[3] != 0 ? Motion.ACTION_MOUNT_IDLE : Motion.ACTION_IDLE;
+		return Mounted() ? Motion.ACTION_MOUNT_IDLE : Motion.ACTION_IDLE;
+	}
+
+	/// <summary>
+	/// Whether it rides: it has a mount, shown, and the mount toggle has not put it away.
+	/// </summary>
+	bool Mounted()
+	{
+		return mSetectMount && !mMountClose && mDress[3] != 0;
 	}
 
 	/// <summary>
@@ -414,7 +422,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
 		mMoveTime = 0;
 		mMoving = mMoveDuration > 0;
 		mState = state;
-		if (mSetectMount && mDress[3] != 0)
+		if (Mounted())
 		{
 			mPlayer.Action = Motion.ACTION_MOUNT_MOVE;
 		}
@@ -564,7 +572,7 @@ public class DisplayObjectPlayer : DisplayPixesObject
 		}
 		if (Mount_sprite != null && Clothing_sprite != null && Clothing_sprite.gameObject.activeSelf)
 		{
-			Mount_sprite.gameObject.SetActive(mSetectMount && mDress[3] != 0);
+			Mount_sprite.gameObject.SetActive(Mounted());
 		}
 		// The lasting golden bell and rage loops go when their status ends.
 		if (JinZhongZhao != null && !mJinZhongZhao)

@@ -164,7 +164,7 @@ namespace StandIn
 			return true;
 		}
 
-		/// <summary>The screen: each active object by depth, with what its widgets show.</summary>
+		/// <summary>The screen: each active object by depth, with what its widgets show; widgets at alpha 0 are left out.</summary>
 		public static string Screen()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -176,6 +176,10 @@ namespace StandIn
 		static void Describe(GameObject go, int depth, StringBuilder sb)
 		{
 			if (!go.activeInHierarchy)
+				return;
+			// a widget faded out to alpha 0 is not seen, nor the widgets it holds
+			UIWidget widget = go.GetComponent<UIWidget>();
+			if (widget != null && widget.enabled && widget.alpha <= 0f)
 				return;
 			sb.Append(' ', depth * 2).Append(go.name);
 			foreach (Component c in go.mComponents)
