@@ -22,6 +22,14 @@ public class WorldActionTests
 		return values;
 	}
 
+	const string Dialog = "Root/UI/Windows/Dialog";
+
+	/// <summary>The answer of a talk request (after the NPC's id).</summary>
+	static string TalkText(ServerMessage talk)
+	{
+		return System.Text.Encoding.UTF8.GetString(talk.mBody, 6, talk.mBody.Length - 6);
+	}
+
 	static bool HeroStandsAt(int x, int y)
 	{
 		DisplayGameObjectMain hero = DisplayMap.mTarget;
@@ -129,7 +137,7 @@ public class WorldActionTests
 	}
 
 	[Fact]
-	public void AClickedNpcIsWalkedToAndTalkedTo()
+	public void AClickedNpcIsWalkedToAndTalkedToAndADialogLinkAnswersIt()
 	{
 		GameServer server = EnterWithTheScarecrow();
 		try
@@ -143,7 +151,18 @@ public class WorldActionTests
 			ServerMessage talk = server.WaitFor(InterMsgIds.NPC_TALK, 0);
 			Assert.True(HeroStandsAt(13, 13));
 			Assert.Equal(2001, Ints(talk, 1)[0]);
-			Assert.Equal("100", System.Text.Encoding.UTF8.GetString(talk.mBody, 6, talk.mBody.Length - 6));
+			Assert.Equal("100", TalkText(talk));
+
+			// its answer: the dialog with its links as lines; a link answers the NPC and closes the dialog
+			server.Send(ServerScript.ParseMessage("28808 uint 2001 string \"Smith\" string \"<p>Need repairs?</p><a href='event:talk_repair'><u>Repair</u></a><a href='event:talk_bye'>Bye</a>\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Dialog + "/Links/Link1"), 5f), "no dialog links");
+			Assert.Equal("Need repairs?", CoreTests.Text(Dialog + "/Content"));
+			Assert.Equal("Repair", CoreTests.Text(Dialog + "/Links/Link0"));
+			Assert.Equal("Bye", CoreTests.Text(Dialog + "/Links/Link1"));
+			Player.Click(Dialog + "/Links/Link0");
+			Assert.False(CoreTests.Shown(Dialog));
+			Assert.True(Player.RunUntil(() => server.Received().FindAll(m => m.mId == InterMsgIds.NPC_TALK).Count == 2, 5f), "no answer");
+			Assert.Equal("talk_repair", TalkText(server.Received().FindLast(m => m.mId == InterMsgIds.NPC_TALK)));
 			Assert.Empty(Player.Errors);
 		}
 		finally
