@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using GameServerStub;
 using InterMsg;
 using StandIn;
@@ -23,6 +24,7 @@ public class WorldActionTests
 	}
 
 	const string Dialog = "Root/UI/Windows/Dialog";
+	const string Confirm = "Root/UI/Windows/ConfirmWindow";
 
 	/// <summary>The answer of a talk request (after the NPC's id).</summary>
 	static string TalkText(ServerMessage talk)
@@ -229,6 +231,35 @@ public class WorldActionTests
 			Player.Click(Ride);
 			Assert.True(Player.RunUntil(() => CoreTests.Shown("Alert"), 2f), "no alert");
 			Assert.Contains("该地图无法骑乘坐骑！", Player.Screen());
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void ADamagedWornItemIsRepairedAtTheNpcShopForItsCost()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// 1000 gold; the worn blade (-4) at 40 of 100, its type priced 300: the cost is a third of the price
+			// for what is left (40), scaled by the missing over the left durability (60)
+			server.Send(ServerScript.ParseMessage("28737 int 20001 int 0 string \"Blade\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 29)) + " int 300 int 0 int 0 int 0 string \"\""));
+			server.Send(ServerScript.ParseMessage("28821 string \"\" int 0 int 1000"));
+			server.Send(ServerScript.ParseMessage("28950 int 1 int -4 int 20001 int 1 int 0 int 0 int 0 int 40 int 100 int 0"));
+			server.Send(ServerScript.ParseMessage("28900 uint 2001 int 0 string \"\" int 1 int 0 int 7 int 20001 int 30 int 0 int 5 int 99"));
+			string shop = "Root/UI/Windows/AfWindow/Content/npc商店(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(shop + "/NpcShopUI/Repair"), 5f), "no NPC shop");
+			Player.Click(shop + "/NpcShopUI/Repair");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Confirm), 5f), "no repair confirmation");
+			Assert.Equal("修理全身装备需要    60    绑定金币", CoreTests.Text(Confirm + "/Info"));
+			Player.Click(Confirm + "/OK");
+			ServerMessage repair = server.WaitFor(InterMsgIds.NPC_REPAIR, 5000);
+			Assert.Equal(new[] { 2001, 0, 0, 4 }, Ints(repair, 4));
 			Assert.Empty(Player.Errors);
 		}
 		finally
