@@ -41,4 +41,83 @@ public class WorldControlsTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void TheVipIconShowsTheVipTimeLeftAndTheDrawStatus()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// VIP until an hour after the server's time at login, its reward drawn: the VIP window shows both
+			server.Send(ServerScript.ParseMessage("28677 int 1800003600"));
+			server.Send(ServerScript.ParseMessage("28676 int 1"));
+			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.VIPDRAWSTATUS == 1, 5f), "no draw status");
+			Player.Click("Root/UI/Main/Activity/VIP");
+			string vip = Window + "/Content/VIP福利(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(vip) && CoreTests.Text(vip + "/Time") != "", 5f), "no VIP window");
+			Assert.Matches("^(1:00:00|0:59:5[0-9])$", CoreTests.Text(vip + "/Time"));
+			Assert.Equal("已领取", CoreTests.Text(vip + "/Draw"));
+			// the time runs out and the reward can be drawn again
+			server.Send(ServerScript.ParseMessage("28677 int 0"));
+			server.Send(ServerScript.ParseMessage("28676 int 0"));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(vip + "/Time") == "0:00:00", 5f), "the time stays");
+			Assert.True(Player.RunUntil(() => CoreTests.Text(vip + "/Draw") == "未领取", 5f), "the draw status stays");
+			Assert.True(Player.Errors.Count == 0, string.Join("\n", Player.Errors));
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void TeamInvitesShowWithTheSettingAndTheTeamButtonListsTheTeam()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// the settings window's team choice, switched on, is saved
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Option");
+			string option = Window + "/Content/设置(Clone)/Group";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(option), 5f), "no settings window");
+			Player.RunFor(0.1f);
+			Player.Click(option);
+			Assert.Equal(1, PlayerPrefs.GetInt("group"));
+			Player.Click(Window + "/Menu/CloseBtn");
+			// an invitation shows; accepting it asks to join the leader's team
+			server.Send(ServerScript.ParseMessage("28802 string \"Leader\""));
+			string invite = "Root/UI/Windows/teaminvitepanel(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(invite), 5f), "no invitation");
+			Assert.Equal("Leader 邀请你加入队伍", CoreTests.Text(invite + "/Info"));
+			Player.Click(invite + "/Agree");
+			byte[] join = server.WaitFor(InterMsg.InterMsgIds.FAST_TEAM, 5000).mBody;
+			Assert.Equal("Leader", System.Text.Encoding.UTF8.GetString(join, 2, join.Length - 2));
+			// the team: once the board is gone, the team button opens the team window, which follows the members' status
+			server.Send(ServerScript.ParseMessage("28705 string \"Leader\" int 2 string \"Leader\" int 1 int 30 string \"Hero\" int 1 int 20"));
+			server.Send(ServerScript.ParseMessage("28689 int 0 string \"\" string \"\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Main/LeftTask/TeamButton"), 5f), "no team button");
+			Player.Click("Root/UI/Main/LeftTask/TeamButton");
+			string team = Window + "/Content/组队(Clone)/Members";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(team) && CoreTests.Text(team) != "", 5f), "no team window");
+			Assert.Equal("[队长]Leader Lv.30 离线\nHero Lv.20 离线", CoreTests.Text(team));
+			server.Send(ServerScript.ParseMessage("28706 int 1 string \"Leader\" int 1 int 80 int 100"));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(team).StartsWith("[队长]Leader Lv.30 80/100"), 5f), "no member status");
+			// switched off, an invitation is declined
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Option");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(option), 5f), "no settings window");
+			Player.RunFor(0.1f);
+			Player.Click(option);
+			Assert.Equal(0, PlayerPrefs.GetInt("group"));
+			server.Send(ServerScript.ParseMessage("28802 string \"Other\""));
+			Assert.True(Player.RunUntil(() => Player.Screen().Contains("已拒绝加入Other 的队伍"), 5f), "not declined");
+			Assert.False(CoreTests.Shown(invite));
+			Assert.True(Player.Errors.Count == 0, string.Join("\n", Player.Errors));
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
 }

@@ -299,10 +299,17 @@ public class XmlDataParse : MonoBehaviour
 	/// </summary>
 	public void GetTeamData()
 	{
-		if (TeamListLab == null)
+		if (TeamListLab != null)
 		{
-			return;
+			TeamListLab.text = TeamText();
 		}
+	}
+
+	/// <summary>
+	/// The members of the player's team, one a line, or "没有队伍".
+	/// </summary>
+	public static string TeamText()
+	{
 		InterCharacter hero = Global.mInterClient.mMainCharacter;
 		System.Text.StringBuilder text = new System.Text.StringBuilder();
 		lock (hero.mTeamMembers)
@@ -323,7 +330,7 @@ public class XmlDataParse : MonoBehaviour
 				text.Append("\n");
 			}
 		}
-		TeamListLab.text = text.Length > 0 ? text.ToString().TrimEnd('\n') : "没有队伍";
+		return text.Length > 0 ? text.ToString().TrimEnd('\n') : "没有队伍";
 	}
 
 	/// <summary>
