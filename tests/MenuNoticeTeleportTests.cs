@@ -18,7 +18,7 @@ public class MenuNoticeTeleportTests
 	}
 
 	/// <summary>The window talks (IconTalk) the server has received, as "window|param|msg".</summary>
-	static List<string> IconTalks(GameServer server)
+	internal static List<string> IconTalks(GameServer server)
 	{
 		List<string> talks = new List<string>();
 		foreach (ServerMessage m in server.Received())

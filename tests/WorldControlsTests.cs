@@ -120,4 +120,95 @@ public class WorldControlsTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void ATradeInvitationShowsTheTradeIconWhoseAnswerOpensTheTradeWindow()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// an invitation shows the trade icon; its click asks the hero, whose yes goes to the server
+			server.Send(ServerScript.ParseMessage("28804 string \"Trader\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Main/TransactionIcon"), 5f), "no trade icon");
+			Player.Click("Root/UI/Main/TransactionIcon");
+			Assert.True(CoreTests.Shown("Root/UI/Windows/ConfirmWindow"), "no confirmation");
+			Assert.Equal("Trader 邀请你交易，是否同意？", CoreTests.Text("Root/UI/Windows/ConfirmWindow/Info"));
+			Player.Click("Root/UI/Windows/ConfirmWindow/OK");
+			byte[] reply = server.WaitFor(InterMsg.InterMsgIds.TRADE_REPLY, 5000).mBody;
+			Assert.Equal("Trader", System.Text.Encoding.UTF8.GetString(reply, 2, reply.Length - 6));
+			Assert.Equal(1, System.BitConverter.ToInt32(reply, reply.Length - 4));
+			// the server's trade with them opens the trade window and its panel
+			server.Send(ServerScript.ParseMessage("28805 string \"Trader\""));
+			string panel = "Root/UI/Windows_BG/transactionpanel(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(panel), 5f), "no trade panel");
+			Assert.True(CoreTests.Shown(Window + "/Content/交易(Clone)"));
+			Assert.Equal("Trader", CoreTests.Text(panel + "/Target"));
+			// closing the window ends the trade
+			Player.Click(Window + "/Menu/CloseBtn");
+			Assert.True(Player.RunUntil(() => server.Received().Any(m => m.mId == InterMsg.InterMsgIds.CLOSE_TRADE), 5f), "the trade stays");
+			Assert.True(Player.RunUntil(() => Player.Find(panel) == null, 5f), "the trade panel stays");
+			Assert.True(Player.Errors.Count == 0, string.Join("\n", Player.Errors));
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void TheServerOpenEventsIconShowsTheServersTabsAndEachTabsContent()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// the window asks for its tabs; the first of the reply's is selected and asks for its content
+			Player.Click("Root/UI/Main/LittleMap/RightTop/KaiFu");
+			Assert.True(Player.RunUntil(() => MenuNoticeTeleportTests.IconTalks(server).Contains("KaiFu||GetButtons"), 5f), "no tabs asked");
+			server.Send(ServerScript.ParseMessage("28770 string \"KaiFu\" string \"等级冲刺_KaiFuLevel_GetLevel_2#充值返利_KaiFuCharge_GetCharge_0\""));
+			string events = Window + "/Content/开服活动(Clone)";
+			Assert.True(Player.RunUntil(() => MenuNoticeTeleportTests.IconTalks(server).Contains("KaiFuLevel||GetLevel"), 5f), "no content asked");
+			Assert.Equal("等级冲刺", CoreTests.Text(events + "/Tabs/Button(Clone)#1/Label"));
+			Assert.Equal("2", CoreTests.Text(events + "/Tabs/Button(Clone)#1/Num/Label"));
+			Assert.Equal("zianniu", Player.Find(events + "/Tabs/Button(Clone)#1/BG").GetComponent<UISprite>().spriteName);
+			Assert.False(CoreTests.Shown(events + "/Tabs/Button(Clone)#2/Num"));
+			server.Send(ServerScript.ParseMessage("28770 string \"KaiFuLevel\" string \"Lv 50: 100 gold\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(events + "/Content") == "Lv 50: 100 gold", 5f), "no content");
+			// the other tab: selected, its content asked for and shown
+			Player.Click(events + "/Tabs/Button(Clone)#2");
+			Assert.Equal("zuoan_hei", Player.Find(events + "/Tabs/Button(Clone)#1/BG").GetComponent<UISprite>().spriteName);
+			Assert.True(Player.RunUntil(() => MenuNoticeTeleportTests.IconTalks(server).Contains("KaiFuCharge||GetCharge"), 5f), "no content asked");
+			server.Send(ServerScript.ParseMessage("28770 string \"KaiFuCharge\" string \"Charge 100: a mount\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(events + "/Content") == "Charge 100: a mount", 5f), "no content");
+			Assert.True(Player.Errors.Count == 0, string.Join("\n", Player.Errors));
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void TheShopOfAnNpcOnTheMapIsTitledWithItsNameAndListsItsGoods()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			server.Send(ServerScript.ParseMessage(MallBossTests.ItemDesp(20001, "Potion")));
+			server.Send(ServerScript.ParseMessage("32769 uint 2001 int 500 string \"Smith\" int 0 int 0 int 0 int 0 int 14 int 14 int 0 int 10 int 10 int 0 int 0 int 0 int 60"));
+			Assert.True(Player.RunUntil(() => Global.mInterClient.mMap.mGhosts.ContainsKey("2001"), 5f), "no NPC");
+			server.Send(ServerScript.ParseMessage("28900 uint 2001 int 0 string \"\" int 1 int 0 int 7 int 20001 int 30 int 0 int 5 int 99"));
+			string shop = Window + "/Content/npc商店(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(shop + "/NpcShopUI/List/Item0"), 5f), "no NPC shop");
+			Assert.Equal("Smith", CoreTests.Text(Window + "/Menu/Title"));
+			Assert.Equal("Potion", CoreTests.Text(shop + "/NpcShopUI/List/Item0/5_Name"));
+			Assert.True(Player.Errors.Count == 0, string.Join("\n", Player.Errors));
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -50,7 +51,14 @@ public class AfWindow : MonoBehaviour
 			}
 		}
 		mMenu.Reshape();
-		ShowContent(string.IsNullOrEmpty(curSubMenu) ? msg.windowName : curSubMenu, msg.param);
+		string content = string.IsNullOrEmpty(curSubMenu) ? msg.windowName : curSubMenu;
+		// the shop of an NPC on the map is titled with its name and shows the NPC shop
+		Dictionary<object, object> shop = msg.param as Dictionary<object, object>;
+		if (shop != null && shop.ContainsKey("srcid") && Resources.Load("AfWindow/" + content, typeof(GameObject)) == null)
+		{
+			content = "npc商店";
+		}
+		ShowContent(content, msg.param);
 	}
 
 	static AfMenuItem FindItem(Menu menu, string name)

@@ -16,6 +16,27 @@ public class KaiFuHuoDong : MonoBehaviour
 	/// </summary>
 	public int SelectButton = 0;
 	public Dictionary<int, KaiFuButton> AllButtons = new Dictionary<int, KaiFuButton>();
+	public UILabel mContentLab;
+
+	/// <summary>
+	/// The window shows: its tabs are asked for; the reply calls SetButtons.
+	/// </summary>
+	void Start()
+	{
+		Global.mInterClient.IconTalk("KaiFu", string.Empty, "GetButtons");
+	}
+
+	/// <summary>
+	/// A reply ({name, msg}) to a tab's talk: the selected tab's shows as the content.
+	/// </summary>
+	public void SetContent(Dictionary<object, object> reply)
+	{
+		KaiFuButton selected;
+		if (AllButtons.TryGetValue(SelectButton, out selected) && selected.ButtonName == (string)reply["name"])
+		{
+			mContentLab.text = (string)reply["msg"];
+		}
+	}
 
 	/// <summary>
 	/// Builds the tabs from "label_window_msg_count" entries joined by '#'; the first tab is
@@ -29,6 +50,7 @@ public class KaiFuHuoDong : MonoBehaviour
 		}
 		AllButtons.Clear();
 		SelectButton = 0;
+		mContentLab.text = string.Empty;
 		string[] tabs = msg.Split(new char[] { '#' }, System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 1; i <= tabs.Length; i++)
 		{

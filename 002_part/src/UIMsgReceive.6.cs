@@ -388,6 +388,9 @@ public partial class UIMsgReceive : MonoBehaviour
 			case "shopbg":
 				UpdateAfWindow("商城", null, "SetBGTex", text);
 				break;
+			case "KaiFu":
+				UpdateAfWindow("开服活动", null, "SetButtons", text);
+				break;
 			case "Mount":
 				// the player's mounts, "mountid_typeid" joined by ','
 				List<MountData> mounts = new List<MountData>();
@@ -415,6 +418,10 @@ public partial class UIMsgReceive : MonoBehaviour
 						FunctionLevel[pair[0]] = level;
 					}
 				}
+				break;
+			default:
+				// a server-open event tab's content
+				UpdateAfWindow("开服活动", null, "SetContent", reply);
 				break;
 			}
 		}));
@@ -626,6 +633,14 @@ public partial class UIMsgReceive : MonoBehaviour
 		loadingPanel.SetActive(true);
 		SetDepth(loadingPanel, depth, 1);
 		loadController.StartLoadProcess(stage, loadController.Hide);
+	}
+
+	/// <summary>
+	/// The trade window (交易) shows: its trade panel is loaded.
+	/// </summary>
+	public void LoadTransactionPanel()
+	{
+		loadAssetBundle("transactionpanel", new LoadCallback(loadTransaction), null);
 	}
 
 	void ShowLeftTaskPanel(bool show)
