@@ -153,4 +153,23 @@ public class LoginScreenTests
 			Stop(server);
 		}
 	}
+
+	[Fact]
+	public void AnEnterTheServerRefusesGoesBackToTheLoginScreen()
+	{
+		GameServer server = SignIn("on 12288 send 28707 int 1 string \"Hero\"\non 12352 send 28709 int 2", "Select/Enter");
+		try
+		{
+			Player.Click(CoreTests.CharEnter);
+			Assert.True(Player.RunUntil(() => Player.Find(CharPanel) == null && CoreTests.Shown(Login + "/Start") && CoreTests.Text(Login + "/ServerName") == "一区", 5f), "not back at the login screen");
+			// signed in again, the start button connects anew
+			Player.Click(Login + "/Start");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(CoreTests.CharEnter), 5f), "no character select");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Stop(server);
+		}
+	}
 }

@@ -22,8 +22,13 @@ public class NewLogin : MonoBehaviour
 		mServerName.text = data.mName;
 	}
 
+	/// <summary>
+	/// Shows the chosen server; a login screen opened again (back from the character select or
+	/// the game) takes input, no answer being awaited.
+	/// </summary>
 	void Start()
 	{
+		Global.uiMsgReceive._LoginController.mLoginLock = false;
 		if (mServer == null)
 		{
 			Init(Global.uiMsgReceive._LoginController.GetServer());

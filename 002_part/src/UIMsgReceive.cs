@@ -794,6 +794,13 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				this.loadAssetBundle("bgpanel", new LoadCallback(this.loadBgPanel), null);
 			}
+			else if (this.loginPanel == null)
+			{
+				// the background is there already (signed in again from the character select or
+				// the game): the login screen opens at once, as the loaded background would open it
+				this.mBgState = -1;
+				this.MsgUIToUI(UIMsgEumn.Open_ServerList, null);
+			}
 			break;
 		}
 		case UIMsgEumn.Close_FBCOUNTTIME:
