@@ -130,8 +130,8 @@ namespace GameServerStub
 			mLog.WriteLine("connect " + s.RemoteEndPoint);
 			try
 			{
-				foreach (ServerMessage m in mScript.For(ServerScript.CONNECT)) Send(s, m);
-				while (true)
+				bool open = Answer(s, ServerScript.CONNECT);
+				while (open)
 				{
 					ByteArray head = ReadExact(s, 4);
 					if (head == null) break;
@@ -145,7 +145,7 @@ namespace GameServerStub
 						mReceived.Add(msg);
 						Monitor.PulseAll(mReceived);
 					}
-					foreach (ServerMessage m in mScript.For(id)) Send(s, m);
+					open = Answer(s, id);
 				}
 			}
 			catch (Exception e)
@@ -155,6 +155,17 @@ namespace GameServerStub
 			mLog.WriteLine("closed");
 			lock (mClients) mClients.Remove(s);
 			s.Close();
+		}
+
+		/// <summary>Sends the script's messages for the trigger in order; false at a "close" rule.</summary>
+		private bool Answer(Socket s, int trigger)
+		{
+			foreach (ServerMessage m in mScript.For(trigger))
+			{
+				if (m == ServerScript.CLOSE) return false;
+				Send(s, m);
+			}
+			return true;
 		}
 
 		/// <summary>Reads count bytes and undoes the wire table; null when the client has gone.</summary>

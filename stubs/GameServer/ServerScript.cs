@@ -8,6 +8,7 @@ using InterMsg;
 // One rule a line, '#' starts a comment:
 //   connect send <id> <fields>       sent to each client when it connects
 //   on <N> send <id> <fields>        sent back when a message with command id N arrives
+//   on <N> close                     the connection is closed when a message with command id N arrives
 // Fields are typed values: int 5, short 3, uint 1001, string "two words". Several lines of one
 // trigger are sent in their order.
 namespace GameServerStub
@@ -15,6 +16,9 @@ namespace GameServerStub
 	public class ServerScript
 	{
 		public const int CONNECT = -1;
+
+		/// <summary>The rule "close": the server closes the connection there.</summary>
+		public static readonly ServerMessage CLOSE = new ServerMessage(-1, new byte[0]);
 
 		private Dictionary<int, List<ServerMessage>> mRules = new Dictionary<int, List<ServerMessage>>();
 
@@ -36,9 +40,10 @@ namespace GameServerStub
 				if (t[0] == "connect") { trigger = CONNECT; at = 1; }
 				else if (t[0] == "on" && t.Count > 1) { trigger = int.Parse(t[1]); at = 2; }
 				else throw new FormatException("line " + lineNo + ": expected 'connect' or 'on <id>'");
-				if (t.Count <= at || t[at] != "send") throw new FormatException("line " + lineNo + ": expected 'send'");
+				bool close = t.Count == at + 1 && t[at] == "close";
+				if (!close && (t.Count <= at || t[at] != "send")) throw new FormatException("line " + lineNo + ": expected 'send' or 'close'");
 				if (!script.mRules.ContainsKey(trigger)) script.mRules[trigger] = new List<ServerMessage>();
-				script.mRules[trigger].Add(Message(t, at + 1));
+				script.mRules[trigger].Add(close ? CLOSE : Message(t, at + 1));
 			}
 			return script;
 		}
