@@ -36,7 +36,7 @@ public class BagBreakDownTests
 	}
 
 	/// <summary>The role icon of the world screen opens the role window on its bag tab.</summary>
-	static void OpenBag()
+	internal static void OpenBag()
 	{
 		Player.Click("Root/UI/Main/LeftTop/RolePanel");
 	}
