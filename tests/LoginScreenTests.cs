@@ -13,6 +13,7 @@ public class LoginScreenTests
 {
 	const string Login = "Root/UI/Login/login(Clone)";
 	const string CharPanel = "Root/UI/Login/characterpanel(Clone)";
+	const string Tips = "Root/UI/Login/nonetworktips(Clone)";
 
 	static GameServer Server(string script)
 	{
@@ -32,6 +33,11 @@ public class LoginScreenTests
 	{
 		Global.mInterClient.DestroyTheEnd();
 		server.Stop();
+	}
+
+	static int Count(GameServer server, int id)
+	{
+		return server.Received().FindAll(m => m.mId == id).Count;
 	}
 
 	static string Body(GameServer server, int id)
@@ -165,6 +171,57 @@ public class LoginScreenTests
 			// signed in again, the start button connects anew
 			Player.Click(Login + "/Start");
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(CoreTests.CharEnter), 5f), "no character select");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Stop(server);
+		}
+	}
+
+	[Fact]
+	public void AConnectionDroppedInTheGameReconnectsAndEntersAgain()
+	{
+		GameServer server = Server("on 30748 close");
+		try
+		{
+			CoreTests.StartAndClickLogin(server);
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(CoreTests.CharEnter), 10f), "no character select");
+			Player.Click(CoreTests.CharEnter);
+			Assert.True(Player.RunUntil(() => CoreTests.Text("Root/UI/Main/LeftTop/Name") == "Hero", 10f), "not in the world");
+
+			// the mall's request: the server closes the connection, the client signs in and enters again
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Mall");
+			Assert.True(Player.RunUntil(() => Count(server, 12352) == 2, 10f), "no reconnect");
+			Assert.Equal(2, Count(server, 12288));
+			Assert.True(Player.RunUntil(() => DisplayMap.mTarget != null && DisplayMap.mTarget.mName == "Hero", 10f), "not in the world again");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Stop(server);
+		}
+	}
+
+	[Fact]
+	public void AConnectionDroppedOutsideTheGameShowsTheNoNetworkTipWhichConnectsAgainOrGoesBack()
+	{
+		GameServer server = SignIn("on 12288 send 28707 int 1 string \"Hero\"\non 12352 close", "Select/Enter");
+		try
+		{
+			Player.Click(CoreTests.CharEnter);
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Tips + "/Retry"), 10f), "no no-network tip");
+			Assert.Equal("网络连接已断开", CoreTests.Text(Tips + "/Info"));
+
+			// again: the reconnect tip signs in and enters by itself; the server closes once more
+			Player.Click(Tips + "/Retry");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Login/ConnectAgain"), 5f), "no reconnect tip");
+			Assert.Equal("正在重新连接...", CoreTests.Text("Root/UI/Login/ConnectAgain/Tip"));
+			Assert.True(Player.RunUntil(() => Count(server, 12352) == 2 && CoreTests.Shown(Tips + "/Back"), 10f), "no reconnect");
+			Assert.Equal(2, Count(server, 12288));
+
+			Player.Click(Tips + "/Back");
+			Assert.True(Player.RunUntil(() => Player.Find(Tips) == null && CoreTests.Shown(Login + "/Start"), 5f), "not back at the login screen");
 			Assert.Empty(Player.Errors);
 		}
 		finally

@@ -421,12 +421,12 @@ public partial class UIMsgReceive : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The connection is gone. In the game the first loss reconnects by itself; a loss while
-	/// reconnecting, or outside the game, shows the no-network tip.
+	/// The connection is gone. In the game (the hero on the map) the first loss reconnects by
+	/// itself; a loss while reconnecting, or outside the game, shows the no-network tip.
 	/// </summary>
 	void DisconnectNet()
 	{
-		if (DisplayMap.mConnectState == (int)DisplayMap.ConnectState.PLAY_GAME && mConnectAgainTime == 0f)
+		if (DisplayMap.mTarget != null && mConnectAgainTime == 0f)
 		{
 			mConnectAgainTime = Time.time;
 			GoConnectAgain();
