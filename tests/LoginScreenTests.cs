@@ -33,6 +33,8 @@ public class LoginScreenTests
 	{
 		Global.mInterClient.DestroyTheEnd();
 		server.Stop();
+		// a reconnect's auto login is kept by the process, which the next test's start shares
+		DisplayMap.mIsAutoLogin = false;
 	}
 
 	static int Count(GameServer server, int id)
