@@ -377,7 +377,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			DeadGiveEquip = (string)death["gift"];
 		}));
 		// An icon talk's reply, by the name it was asked with: the mall's VIP picture, the selected
-		// boss's next refresh, the features' unlock levels ("name_level,name_level").
+		// boss's next refresh, the title window's grid built again with the titles the server sent,
+		// the features' unlock levels ("name_level,name_level").
 		inter2UIMap.Register(InterMsgIds.RES_ICON_TALK, new UIMsgDeal(delegate(Msgparam msg)
 		{
 			Dictionary<object, object> reply = (Dictionary<object, object>)msg.param;
@@ -387,8 +388,24 @@ public partial class UIMsgReceive : MonoBehaviour
 			case "shopbg":
 				UpdateAfWindow("商城", null, "SetBGTex", text);
 				break;
+			case "KaiFu":
+				UpdateAfWindow("开服活动", null, "SetButtons", text);
+				break;
+			case "Mount":
+				// the player's mounts, "mountid_typeid" joined by ','
+				List<MountData> mounts = new List<MountData>();
+				foreach (string entry in text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string[] ids = entry.Split('_');
+					mounts.Add(new MountData { mMountID = int.Parse(ids[0]), mMountTypeId = int.Parse(ids[1]) });
+				}
+				UpdateAfWindow("坐骑", null, "ShowMounts", mounts);
+				break;
 			case "BossReliveTime":
 				UpdateAfWindow("BOSS挑战", null, "SetBossUpdateTime", text);
+				break;
+			case "TitleWindow":
+				UpdateAfWindow("角色", "称号", "RefreshTitleItem", text);
 				break;
 			case "FunctionLevel":
 				FunctionLevel.Clear();
@@ -402,17 +419,21 @@ public partial class UIMsgReceive : MonoBehaviour
 					}
 				}
 				break;
+			default:
+				// a server-open event tab's content
+				UpdateAfWindow("开服活动", null, "SetContent", reply);
+				break;
 			}
 		}));
 	}
 
 	/// <summary>
-	/// The connection is gone. In the game the first loss reconnects by itself; a loss while
-	/// reconnecting, or outside the game, shows the no-network tip.
+	/// The connection is gone. In the game (the hero on the map) the first loss reconnects by
+	/// itself; a loss while reconnecting, or outside the game, shows the no-network tip.
 	/// </summary>
 	void DisconnectNet()
 	{
-		if (DisplayMap.mConnectState == (int)DisplayMap.ConnectState.PLAY_GAME && mConnectAgainTime == 0f)
+		if (DisplayMap.mTarget != null && mConnectAgainTime == 0f)
 		{
 			mConnectAgainTime = Time.time;
 			GoConnectAgain();
@@ -612,6 +633,14 @@ public partial class UIMsgReceive : MonoBehaviour
 		loadingPanel.SetActive(true);
 		SetDepth(loadingPanel, depth, 1);
 		loadController.StartLoadProcess(stage, loadController.Hide);
+	}
+
+	/// <summary>
+	/// The trade window (交易) shows: its trade panel is loaded.
+	/// </summary>
+	public void LoadTransactionPanel()
+	{
+		loadAssetBundle("transactionpanel", new LoadCallback(loadTransaction), null);
 	}
 
 	void ShowLeftTaskPanel(bool show)
