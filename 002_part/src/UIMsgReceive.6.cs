@@ -394,6 +394,9 @@ public partial class UIMsgReceive : MonoBehaviour
 			case "shopbg":
 				UpdateAfWindow("商城", null, "SetBGTex", text);
 				break;
+			case "KaiFu":
+				UpdateAfWindow("开服活动", null, "SetButtons", text);
+				break;
 			case "Mount":
 				// the player's mounts, "mountid_typeid" joined by ','
 				List<MountData> mounts = new List<MountData>();
@@ -422,17 +425,21 @@ public partial class UIMsgReceive : MonoBehaviour
 					}
 				}
 				break;
+			default:
+				// a server-open event tab's content
+				UpdateAfWindow("开服活动", null, "SetContent", reply);
+				break;
 			}
 		}));
 	}
 
 	/// <summary>
-	/// The connection is gone. In the game the first loss reconnects by itself; a loss while
-	/// reconnecting, or outside the game, shows the no-network tip.
+	/// The connection is gone. In the game (the hero on the map) the first loss reconnects by
+	/// itself; a loss while reconnecting, or outside the game, shows the no-network tip.
 	/// </summary>
 	void DisconnectNet()
 	{
-		if (DisplayMap.mConnectState == (int)DisplayMap.ConnectState.PLAY_GAME && mConnectAgainTime == 0f)
+		if (DisplayMap.mTarget != null && mConnectAgainTime == 0f)
 		{
 			mConnectAgainTime = Time.time;
 			GoConnectAgain();
@@ -632,6 +639,14 @@ public partial class UIMsgReceive : MonoBehaviour
 		loadingPanel.SetActive(true);
 		SetDepth(loadingPanel, depth, 1);
 		loadController.StartLoadProcess(stage, loadController.Hide);
+	}
+
+	/// <summary>
+	/// The trade window (交易) shows: its trade panel is loaded.
+	/// </summary>
+	public void LoadTransactionPanel()
+	{
+		loadAssetBundle("transactionpanel", new LoadCallback(loadTransaction), null);
 	}
 
 	void ShowLeftTaskPanel(bool show)
