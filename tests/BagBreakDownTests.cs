@@ -134,18 +134,17 @@ public class BagBreakDownTests
 	}
 
 	[Fact]
-	public void TheSellAnswerOpensTheNpcsShopAsTheSellWindowWhoseTipSellsAnItem()
+	public void TheNpcsSellLinkOpensHisShopAsTheSellWindowWhoseTipSellsAnItem()
 	{
 		GameServer server = CoreTests.EnterTheWorld();
 		try
 		{
 			server.Send(ServerScript.ParseMessage(ItemDesp(1001, "Potion", 0, 0)));
 			server.Send(ServerScript.ParseMessage(Items(1, 1001, 5)));
-			// the smith talks; the server's prompt offers to sell, its OK answers "sell" to him
-			server.Send(ServerScript.ParseMessage("28808 uint 7001 string \"Smith\" string \"Goods?\""));
-			server.Send(ServerScript.ParseMessage("28685 int 10000 string \"Sell#Sell your goods?#OK#No#event:sell#\" int 0 int 0 string \"\""));
-			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Windows/ConfirmWindow/OK"), 5f), "no prompt");
-			Player.Click("Root/UI/Windows/ConfirmWindow/OK");
+			// the smith's dialog: its sell link answers "sell" to him
+			server.Send(ServerScript.ParseMessage("28808 uint 7001 string \"Smith\" string \"<a href='event:sell'>Sell</a>\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Windows/Dialog/Links/Link0"), 5f), "no dialog");
+			Player.Click("Root/UI/Windows/Dialog/Links/Link0");
 			Assert.Equal("sell", System.Text.Encoding.UTF8.GetString(server.WaitFor(InterMsgIds.NPC_TALK, 3000).mBody, 6, 4));
 
 			// his shop comes back: it opens as the sell window, whose tip sells the whole stack to him
