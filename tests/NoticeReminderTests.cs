@@ -1,3 +1,4 @@
+using InterMsg;
 using System;
 using System.IO;
 using GameServerStub;
@@ -42,6 +43,46 @@ public class NoticeReminderTests
 			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.hdtsPanel == null, 5f), "the tip stays");
 			Player.Click(HDTSButton);
 			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.hdtsPanel != null, 5f), "the button opens no tip");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	const string Notices = "Root/UI/NewFunctionNotice";
+
+	[Fact]
+	public void AnAchievementReachedAndAFeatureUnlockedShowTheirNoticesWhoseButtonsClaimOrClose()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// the server describes an achievement, then reports it reached: its notice slides in
+			server.Send(ServerScript.ParseMessage("28773 int 7 string \"First Blood\" string \"Kill a monster?/\" string \"2001x5\""));
+			server.Send(ServerScript.ParseMessage("6405 int 7 int 1 int 0 int 0"));
+			string ach = Notices + "/AchieveTip_7/Achieve";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(ach), 5f), "no achievement notice");
+			Assert.Equal("First Blood", CoreTests.Text(ach + "/Name"));
+			Assert.Equal("Kill a monster", CoreTests.Text(ach + "/Text"));
+			Assert.Equal("5", CoreTests.Text(ach + "/Items/DeadGiftItem(Clone)/Num"));
+			// once in place, its button claims the gift and closes it
+			Player.RunFor(0.5f);
+			Player.Click(ach + "/Claim");
+			Assert.Equal(new byte[] { 7, 0, 0, 0 }, server.WaitFor(InterMsgIds.REQ_ACH_GIFT, 3000).mBody);
+			Assert.True(Player.RunUntil(() => Player.Find(Notices + "/AchieveTip_7") == null, 5f), "the achievement notice stays");
+
+			// the mount unlocked: its notice with the server's text and the feature's icon; close closes it
+			server.Send(ServerScript.ParseMessage("28774 int 1 string \"坐骑系统\" string \"<NewFunction><Function><lable text='Ride from now on'/><name>坐骑</name></Function></NewFunction>\""));
+			string notice = Notices + "/NewFunNotice_坐骑/Notice";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(notice), 5f), "no feature notice");
+			Assert.Equal("Ride from now on", CoreTests.Text(notice + "/Label"));
+			Assert.Equal("Mount", Player.Find(notice + "/Icon").GetComponent<UISprite>().spriteName);
+			Player.RunFor(0.5f);
+			Player.Click(notice + "/Close");
+			Assert.True(Player.RunUntil(() => !CoreTests.Shown(Notices), 5f), "the notices stay");
 			Assert.Empty(Player.Errors);
 		}
 		finally

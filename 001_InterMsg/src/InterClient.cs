@@ -879,6 +879,8 @@ namespace InterMsg
 		public InterMap mMap = new InterMap();
 		//物品类型id -> 物品定义
 		public Dictionary<int, InterItemDef> mItemDesp2 = new Dictionary<int, InterItemDef>();
+		//成就id -> {name, achieve, item}
+		public Dictionary<int, Dictionary<object, object>> mAchDesp = new Dictionary<int, Dictionary<object, object>>();
 		//接收缓冲区,只存放还没处理完的字节
 		private ByteArray mMsg = new ByteArray();
 		//发送时每个字节经过mDict,接收时经过mDict2
@@ -1214,6 +1216,8 @@ namespace InterMsg
 			mHandlers[InterMsgIds.RES_ENTER_GAME] = netResEnterGame;
 			mHandlers[InterMsgIds.NOTIFY_MAIN_CHARACTER] = netNotifyMainCharacter;
 			mHandlers[InterMsgIds.NOTIFY_LOGIN_TIME] = netNotifyLoginTime;
+			mHandlers[InterMsgIds.NOTIFY_ACHIEVE_DESP] = netNotifyAchieveDesp;
+			mHandlers[InterMsgIds.NOTIFY_NEW_FUNCTION] = netNotifyNewFunction;
 			mHandlers[InterMsgIds.NOTIFY_MAP_ENTER] = netNotifyMapEnter;
 			mHandlers[InterMsgIds.NOTIFY_FIND_ROAD_GOTO] = netNotifyFindRoadGoto;
 			mHandlers[InterMsgIds.NOTIFY_ITEM_TALK] = netNotifyItemTalk;
@@ -1949,6 +1953,30 @@ namespace InterMsg
 		{
 			mMainCharacter.mLoadtime = msg.readInt();
 		} //end netNotifyLoginTime
+
+		//成就的说明:id,名字,达成的文字,奖励
+		private void netNotifyAchieveDesp(ByteArray msg)
+		{
+			int id = msg.readInt();
+			Dictionary<object, object> desp = new Dictionary<object, object>();
+			desp["name"] = readString(msg);
+			desp["achieve"] = readString(msg);
+			desp["item"] = readString(msg);
+			lock (mAchDesp)
+			{
+				mAchDesp[id] = desp;
+			}
+		} //end netNotifyAchieveDesp
+
+		//新功能开启:标志,功能名,提示
+		private void netNotifyNewFunction(ByteArray msg)
+		{
+			Dictionary<string, object> d = new Dictionary<string, object>();
+			d["flag"] = msg.readInt();
+			d["Icon"] = readString(msg);
+			d["notice"] = readString(msg);
+			InterClientEvent.Call_NEW_FUNCTION(d);
+		} //end netNotifyNewFunction
 
 		/// <summary>
 		/// The player enters a map (the first one or another): a new map holding only the player, the

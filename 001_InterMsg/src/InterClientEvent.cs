@@ -63,6 +63,8 @@ namespace InterMsg
 		public static event Action<object> ICON_TALK;
 		//主角死亡的信息:{killer, gift}
 		public static event Action<object> DEATH_INFO;
+		//新功能开启:{flag, Icon, notice}
+		public static event Action<object> NEW_FUNCTION;
 		//物品放入或变动:{position}
 		public static event Action<object> ITEM_CHANGE;
 		public static event Action<object> VIP_BUY_CARD;
@@ -600,6 +602,11 @@ namespace InterMsg
 		public static void Call_DEATH_INFO(object param)
 		{
 			Raise(DEATH_INFO, param);
+		}
+
+		public static void Call_NEW_FUNCTION(object param)
+		{
+			Raise(NEW_FUNCTION, param);
 		}
 
 		public static void Call_ITEM_CHANGE(object param)

@@ -99,6 +99,10 @@ namespace InterMsg
 		public const int NOTIFY_LOGIN_TIME = 28771;
 		//主角死亡的信息:击杀者与掉落("击杀者?掉落_gid"),死亡补偿("文字:物品x数量,..."),空串为无
 		public const int NOTIFY_DEATH_INFO = 28772;
+		//成就的说明(成就提示用):id,名字,达成的文字,奖励("物品idx数量,...")
+		public const int NOTIFY_ACHIEVE_DESP = 28773;
+		//新功能开启:标志(1为新开启),功能名,提示("<NewFunction>...",空串为不提示)
+		public const int NOTIFY_NEW_FUNCTION = 28774;
 		//物品提示用的定义
 		public const int RES_ITEM_DESP = 28737;
 		public const int NOTIFY_SUIT_SET_DESP = 28738;

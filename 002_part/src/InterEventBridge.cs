@@ -77,6 +77,7 @@ public static class InterEventBridge
 		InterClientEvent.RUN += OnRun;
 		InterClientEvent.DIE += OnDie;
 		InterClientEvent.DEATH_INFO += OnDeathInfo;
+		InterClientEvent.NEW_FUNCTION += OnNewFunction;
 		InterClientEvent.TURN += OnTurn;
 		InterClientEvent.PLAY_EFFECT += OnPlayEffect;
 		InterClientEvent.ZHANSHEN_TITLE += OnZhanshenTitle;
@@ -169,6 +170,7 @@ public static class InterEventBridge
 		InterClientEvent.RUN -= OnRun;
 		InterClientEvent.DIE -= OnDie;
 		InterClientEvent.DEATH_INFO -= OnDeathInfo;
+		InterClientEvent.NEW_FUNCTION -= OnNewFunction;
 		InterClientEvent.TURN -= OnTurn;
 		InterClientEvent.PLAY_EFFECT -= OnPlayEffect;
 		InterClientEvent.ZHANSHEN_TITLE -= OnZhanshenTitle;
@@ -261,6 +263,8 @@ public static class InterEventBridge
 	static void OnIconTalk(object param) { ToUI(InterMsgIds.RES_ICON_TALK, param); }
 	// who killed the hero with the drops, and the dead gift: for the revival panel and the relive
 	static void OnDeathInfo(object param) { ToUI(InterMsgIds.NOTIFY_DEATH_INFO, param); }
+	// a feature unlocked ({flag, Icon, notice}): UIMsgReceive's case NewFunction
+	static void OnNewFunction(object param) { ToUI(ProtoConstants.NewFunction, param); }
 	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }
 	static void OnTeamMemberStatus(object param) { ToUI(ProtoConstants.S2C_TEAM_ALL_MEMBER_STATUS, param); }
 	// the login: signed in with the character list, the session closed (its reason), entering the game (its result)

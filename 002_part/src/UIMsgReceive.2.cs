@@ -745,6 +745,11 @@ public partial class UIMsgReceive : MonoBehaviour {
                     break;
                 case ProtoConstants.NewFunction:
                     processNewFunction(Msg.param);
+                    string notice = (string)((Dictionary<string, object>)Msg.param)["notice"];
+                    if (!string.IsNullOrEmpty(notice))
+                    {
+                        ShowNotice(notice);
+                    }
                     break;
                 case ProtoConstants.GUILDMEEKCOLLECTION_SHOW:
                     processSevenDayWindown(Msg.param);

@@ -336,6 +336,21 @@ public partial class UIMsgReceive : MonoBehaviour
 		});
 	}
 
+	/// <summary>
+	/// A feature notice (its XML) or an achievement notice (AchieveParam), under the notices'
+	/// controller.
+	/// </summary>
+	void ShowNotice(object param)
+	{
+		NewFunctionNoticeController controller = NewFunctionNoticeController.Instance;
+		controller.Show();
+		GameObject notice = Instantiate(Resources.Load("NewFunction/NewFunctionNotice", typeof(GameObject))) as GameObject;
+		notice.transform.parent = controller.transform;
+		notice.transform.localScale = Vector3.one;
+		notice.transform.localPosition = Vector3.zero;
+		controller.ParseXmlAndTween(param, notice.GetComponent<NewFunctionNotice>());
+	}
+
 	UIMsgDeal OpenWindowDeal(string windowName)
 	{
 		return new UIMsgDeal(delegate(Msgparam msg)
@@ -358,6 +373,26 @@ public partial class UIMsgReceive : MonoBehaviour
 				MsgDispatch.SendMsg(msgId, msg.param, false);
 			}));
 		}
+		// An achievement reached (showflag 1) whose description the server gave shows its notice.
+		inter2UIMap.Register(InterMsgIds.NOTIFY_ACHIEVE_CHANGE, new UIMsgDeal(delegate(Msgparam msg)
+		{
+			MsgDispatch.SendMsg(InterMsgIds.NOTIFY_ACHIEVE_CHANGE, msg.param, false);
+			Dictionary<object, object> ach = (Dictionary<object, object>)msg.param;
+			Dictionary<object, object> desp;
+			lock (Global.mInterClient.mAchDesp)
+			{
+				Global.mInterClient.mAchDesp.TryGetValue((int)ach["id"], out desp);
+			}
+			if ((int)ach["showflag"] == 1 && desp != null)
+			{
+				AchieveParam reached = new AchieveParam();
+				reached.mID = (int)ach["id"];
+				reached.mName = (string)desp["name"];
+				reached.mAchieve = (string)desp["achieve"];
+				reached.mItem.AddRange(((string)desp["item"]).Split(','));
+				ShowNotice(reached);
+			}
+		}));
 		// A window event ({windowid, talkid, msg}) goes to its MsgDispatch listeners; the growth
 		// fund's offers (talk 1) and an offer bought (talk 2) update its window.
 		inter2UIMap.Register((int)InterMsgType.GameEventMsg, new UIMsgDeal(delegate(Msgparam msg)

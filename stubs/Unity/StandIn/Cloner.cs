@@ -1,7 +1,7 @@
 // Stands in for the engine's Instantiate: a deep copy of an object tree. Each component gets
 // the serialized fields of its original (public ones and [SerializeField] ones); a reference
 // to an object or component inside the copied tree points at its copy, other references are
-// kept, lists and arrays are copied.
+// kept, lists, arrays and serializable classes are copied.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -106,6 +106,16 @@ namespace StandIn
 				foreach (object item in (IList)value)
 					list.Add(CopyValue(item, map));
 				return list;
+			}
+			if (value != null && value.GetType().IsClass && value.GetType().Assembly != typeof(object).Assembly && value.GetType().IsDefined(typeof(SerializableAttribute), false))
+			{
+				object copy = Activator.CreateInstance(value.GetType());
+				foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (IsSerialized(f))
+						f.SetValue(copy, CopyValue(f.GetValue(value), map));
+				}
+				return copy;
 			}
 			return value;
 		}

@@ -1,7 +1,7 @@
 // Stands in for the iTween library: MoveTo slides an object to a position, ScaleTo grows it to a
 // scale, over a time, once or back and forth (LoopType.pingPong), by a component it adds to the
-// object; Stop removes it. The linear and easeOutQuart eases and local positions ("islocal"
-// true) are used by the game.
+// object, after a delay if given; Stop removes it. The linear and easeOutQuart eases and local
+// positions ("islocal" true) are used by the game.
 using System.Collections;
 using UnityEngine;
 
@@ -36,16 +36,20 @@ public class iTween : MonoBehaviour
 		return table;
 	}
 
-	/// <summary>Keys: "position" (a local Vector3), "time" (seconds), "looptype".</summary>
+	/// <summary>
+	/// Keys: "position" (a local Vector3) or "y" (the local y alone), "time" (seconds), "delay"
+	/// (seconds before it starts), "looptype", "easetype" (an ease named by a string is linear).
+	/// </summary>
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
 		Stop(target);
 		iTween tween = target.AddComponent<iTween>();
-		tween.mTo = (Vector3)args["position"];
-		tween.mTime = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f;
-		tween.mLoop = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none;
 		tween.mFrom = target.transform.localPosition;
-		tween.mEase = args.ContainsKey("easetype") ? (EaseType)args["easetype"] : EaseType.linear;
+		tween.mTo = args.ContainsKey("position") ? (Vector3)args["position"] : new Vector3(tween.mFrom.x, System.Convert.ToSingle(args["y"]), tween.mFrom.z);
+		tween.mTime = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f;
+		tween.mElapsed = args.ContainsKey("delay") ? -System.Convert.ToSingle(args["delay"]) : 0f;
+		tween.mLoop = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none;
+		tween.mEase = args["easetype"] is EaseType ? (EaseType)args["easetype"] : EaseType.linear;
 	}
 
 	/// <summary>Keys: "scale" (a local Vector3), "time" (seconds), "easetype".</summary>
@@ -80,6 +84,8 @@ public class iTween : MonoBehaviour
 	void Update()
 	{
 		mElapsed += Time.deltaTime;
+		if (mElapsed < 0f)
+			return;
 		float t = mTime <= 0f ? 1f : mElapsed / mTime;
 		if (mLoop == LoopType.none && t >= 1f)
 		{
