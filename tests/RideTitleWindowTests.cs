@@ -1,9 +1,12 @@
+using System;
+using System.Linq;
 using GameServerStub;
+using InterMsg;
 using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The mount toggle of the in-game controls. (The title window is not tested: nothing opens it.)</summary>
+/// <summary>The mount toggle of the in-game controls; the title window, a tab of the role window.</summary>
 [Collection("Player")]
 public class RideTitleWindowTests
 {
@@ -38,6 +41,83 @@ public class RideTitleWindowTests
 			Player.Click(RidePath);
 			Assert.True(Player.RunUntil(() => CoreTests.Shown("Alert"), 2f), "no alert");
 			Assert.Contains("坐骑技能冷却中,请稍后...", Player.Screen());
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	const string Window = "Root/UI/Windows/AfWindow";
+	const string Titles = Window + "/Content/称号(Clone)";
+	const string Cell = Titles + "/Grid/TitleItem(Clone)";
+
+	static bool Loaded(string path)
+	{
+		return CoreTests.Shown(path) && Player.Find(path).GetComponent<UITexture>().mainTexture != null;
+	}
+
+	static string[] TabSprites()
+	{
+		return Player.Find(Window + "/SubMenu/Items").GetComponentsInChildren<UISprite>(false).Select(t => t.spriteName).ToArray();
+	}
+
+	static int[] TitleRequests(GameServer server)
+	{
+		return server.Received().Where(m => m.mId == InterMsgIds.REQ_OPERATOR_TITLE).Select(m => BitConverter.ToInt32(m.mBody, 4) * 10000 + BitConverter.ToInt32(m.mBody, 0)).ToArray();
+	}
+
+	[Fact]
+	public void TheTitleTabShowsTheTitlesTheDetailAndThePreviewAndACellWearsAndRemovesItsTitle()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// the login script dresses the hero in a cloth, a weapon and a wing whose looks the resource
+			// server holds, and gives title 1001
+			BagBreakDownTests.OpenBag();
+			string[] tabs = Player.Find(Window + "/SubMenu/Items").GetComponentsInChildren<UILabel>(false).Select(l => l.text).ToArray();
+			Assert.Equal(new[] { "背包", "称号" }, tabs);
+			Assert.Equal(new[] { "annius_a", "annius_b" }, TabSprites());
+			Player.Click(Window + "/SubMenu/Items/SubMenuItem(Clone)#2");
+			Player.RunFor(0.1f);
+			Assert.Equal(new[] { "annius_b", "annius_a" }, TabSprites());
+			Assert.False(CoreTests.Shown(Window + "/Content/背包(Clone)"));
+
+			// the grid: the owned title first, then the next war-god level; the first is selected and detailed
+			Assert.True(Player.RunUntil(() => Loaded(Cell + "/Title") && Loaded(Titles + "/Character/Cloth") && Loaded(Titles + "/Character/Weapon"), 5f), "no titles or preview: " + string.Join("\n", Player.Errors));
+			Assert.Equal(2, Player.Find(Titles + "/Grid").transform.childCount);
+			Assert.Equal("生命上限+100", CoreTests.Text(Titles + "/Detail/Attribute"));
+			Assert.Equal("永久", CoreTests.Text(Titles + "/Detail/Time"));
+			Assert.True(CoreTests.Shown(Cell + "/SelectLight"));
+			// the wing's frames turn in the frame loop; once they come the preview is whole
+			Assert.True(Player.RunUntil(() => !CoreTests.Shown(Titles + "/Character/Loading"), 5f), "the preview still loads");
+			Assert.Contains("Wing  [tk2d ", Player.Screen());
+			Assert.Contains(server.Received(), m => m.mId == InterMsgIds.ICON_TALK && System.Text.Encoding.UTF8.GetString(m.mBody).Contains("TitleWindow"));
+
+			// its check wears it; worn, the check shows, and a second click removes it
+			Player.Click(Cell + "/Check");
+			Assert.True(Player.RunUntil(() => TitleRequests(server).Length == 1, 3f), "no wear request");
+			server.Send(ServerScript.ParseMessage("28673 int 1001 int 1 int 0 int 1"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Cell + "/Check/Gou"), 5f), "not worn");
+			Player.Click(Cell + "/Check");
+			Assert.True(Player.RunUntil(() => TitleRequests(server).Length == 2, 3f), "no remove request");
+			Assert.Equal(new[] { 11001, 1001 }, TitleRequests(server));
+
+			// the all-attributes popup; the server's reply to the window's talk builds the grid again
+			Player.Click(Titles + "/ShowAllAttribute");
+			Assert.True(CoreTests.Shown(Titles + "/AllAttribute/Text"));
+			Player.Click(Titles + "/AllAttribute/Close");
+			Assert.False(CoreTests.Shown(Titles + "/AllAttribute"));
+			GameObject first = Player.Find(Cell);
+			server.Send(ServerScript.ParseMessage("28770 string \"TitleWindow\" string \"\""));
+			Assert.True(Player.RunUntil(() => !first, 5f), "the grid is not built again");
+
+			// the bag tab brings the bag back
+			Player.Click(Window + "/SubMenu/Items/SubMenuItem(Clone)#1");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Window + "/Content/背包(Clone)") && !CoreTests.Shown(Titles), 2f), "no bag");
 			Assert.Empty(Player.Errors);
 		}
 		finally

@@ -412,7 +412,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			DeadGiveEquip = (string)death["gift"];
 		}));
 		// An icon talk's reply, by the name it was asked with: the mall's VIP picture, the selected
-		// boss's next refresh, the features' unlock levels ("name_level,name_level").
+		// boss's next refresh, the title window's grid built again with the titles the server sent,
+		// the features' unlock levels ("name_level,name_level").
 		inter2UIMap.Register(InterMsgIds.RES_ICON_TALK, new UIMsgDeal(delegate(Msgparam msg)
 		{
 			Dictionary<object, object> reply = (Dictionary<object, object>)msg.param;
@@ -422,8 +423,21 @@ public partial class UIMsgReceive : MonoBehaviour
 			case "shopbg":
 				UpdateAfWindow("商城", null, "SetBGTex", text);
 				break;
+			case "Mount":
+				// the player's mounts, "mountid_typeid" joined by ','
+				List<MountData> mounts = new List<MountData>();
+				foreach (string entry in text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string[] ids = entry.Split('_');
+					mounts.Add(new MountData { mMountID = int.Parse(ids[0]), mMountTypeId = int.Parse(ids[1]) });
+				}
+				UpdateAfWindow("坐骑", null, "ShowMounts", mounts);
+				break;
 			case "BossReliveTime":
 				UpdateAfWindow("BOSS挑战", null, "SetBossUpdateTime", text);
+				break;
+			case "TitleWindow":
+				UpdateAfWindow("角色", "称号", "RefreshTitleItem", text);
 				break;
 			case "FunctionLevel":
 				FunctionLevel.Clear();
