@@ -231,4 +231,53 @@ public class LoginScreenTests
 			Stop(server);
 		}
 	}
+
+	[Fact]
+	public void TheExitControlGoesBackToCharacterSelectAndToLogin()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// back to character select: signed in anew, the characters show, and the game is entered again
+			Player.Click("Root/UI/Main/Out/SelectChar");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(CoreTests.CharEnter), 10f), "no character select");
+			Assert.Equal(2, Count(server, 12288));
+			Assert.False(CoreTests.Shown("Root/UI/Main/LeftTop"));
+			Player.Click(CoreTests.CharEnter);
+			Assert.True(Player.RunUntil(() => Count(server, 12352) == 2 && DisplayMap.mTarget != null && CoreTests.Shown("Root/UI/Main/Out/Login"), 10f), "not in the world again");
+
+			// back to login
+			Player.Click("Root/UI/Main/Out/Login");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Login + "/Start") && DisplayMap.mTarget == null, 10f), "not back at the login screen");
+			Player.RunFor(1f);
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Stop(server);
+		}
+	}
+
+	[Fact]
+	public void ASessionClosedRightAfterEnteringGoesBackToLoginLeavingNothingThatThrows()
+	{
+		GameServer server = Server("on 30747 send 28708 string \"Closed by the server\"");
+		try
+		{
+			CoreTests.StartAndClickLogin(server);
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(CoreTests.CharEnter), 10f), "no character select");
+			Player.Click(CoreTests.CharEnter);
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Alert"), 10f), "no reason shown");
+			Assert.Contains("Closed by the server", Player.Screen());
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Login + "/Start"), 10f), "not back at the login screen");
+			Player.RunFor(1f);
+			Assert.Null(DisplayMap.mTarget);
+			Assert.False(CoreTests.Shown("Root/UI/Main/LeftTop"));
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Stop(server);
+		}
+	}
 }

@@ -71,7 +71,7 @@ namespace mCharacter
 			{
 				return;
 			}
-			login.EnterGame();
+			login.StartGame();
 		}
 
 		/// <summary>

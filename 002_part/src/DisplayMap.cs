@@ -165,11 +165,12 @@ public static class DisplayMap
 	}
 
 	/// <summary>
-	/// Leaves the world: the map is emptied, the hero goes, and the next entermap is a first
-	/// entry.
+	/// Leaves the world: the game's messages still waiting are dropped, the map is emptied, the
+	/// hero goes, and the next entermap is a first entry.
 	/// </summary>
 	public static void DestroyTheEnd(bool destroyObjects)
 	{
+		Global.mGameReceive.GetComponent<GameMsgReceive>().DestroyedTheEnd();
 		CleanData(destroyObjects);
 		if (mTarget != null)
 		{

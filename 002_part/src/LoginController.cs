@@ -106,17 +106,19 @@ public class LoginController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reconnected after a loss: straight back into the game with the same character.
+	/// Back to the character select from the game: the session is made anew, and its sign-in
+	/// shows the account's characters.
 	/// </summary>
-	public void StartGame()
+	public void EnterGame()
 	{
-		EnterGame();
+		ConnectServer();
 	}
 
 	/// <summary>
-	/// Enters the game with the chosen character, or the one chosen last time.
+	/// Enters the game with the chosen character, or the one chosen last time (also straight
+	/// back in after a reconnect).
 	/// </summary>
-	public void EnterGame()
+	public void StartGame()
 	{
 		if (mCharName == string.Empty)
 		{

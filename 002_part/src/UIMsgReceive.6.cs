@@ -455,7 +455,7 @@ public partial class UIMsgReceive : MonoBehaviour
 
 	/// <summary>
 	/// After entering the game: once the first map has loaded, the game controls show and the main
-	/// panel fades in.
+	/// panel fades in, unless the game was left before.
 	/// </summary>
 	IEnumerator OnEnterGame()
 	{
@@ -465,6 +465,11 @@ public partial class UIMsgReceive : MonoBehaviour
 			yield return null;
 		}
 		yield return null;
+		// the game was left meanwhile (session closed, back to login or character select)
+		if (!_DisplayGround.isingame)
+		{
+			yield break;
+		}
 		_LoginController.GameCon.SetActive(true);
 		_LoginController.LittleMap.SetActive(true);
 		_ChatMessage.gameObject.SetActive(true);
