@@ -115,6 +115,7 @@ public partial class UIMsgReceive : MonoBehaviour
 	public AfWindow fullShiledMgr;
 	public ConfirmWindow confirmWindow;
 	public ItemTipPanel itemTipPanel;
+	public OneKeyResult mOneKeyResult;
 	public OtherPlayerStatus OplayerS;
 	public GuideTip GuidePanel;
 	public Recieve m_Recieve;
@@ -376,6 +377,11 @@ public partial class UIMsgReceive : MonoBehaviour
 			WhoKillMe = (string)death["killer"];
 			DeadGiveEquip = (string)death["gift"];
 		}));
+		// The break-down's result shows in its panel.
+		inter2UIMap.Register(InterMsgIds.RES_BREAK_DOWN_ITEM, new UIMsgDeal(delegate(Msgparam msg)
+		{
+			mOneKeyResult.ShowResuilt((string)msg.param);
+		}));
 		// An icon talk's reply, by the name it was asked with: the mall's VIP picture, the selected
 		// boss's next refresh, the title window's grid built again with the titles the server sent,
 		// the features' unlock levels ("name_level,name_level").
@@ -387,6 +393,9 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 			case "shopbg":
 				UpdateAfWindow("商城", null, "SetBGTex", text);
+				break;
+			case "KaiFu":
+				UpdateAfWindow("开服活动", null, "SetButtons", text);
 				break;
 			case "Mount":
 				// the player's mounts, "mountid_typeid" joined by ','
@@ -415,6 +424,10 @@ public partial class UIMsgReceive : MonoBehaviour
 						FunctionLevel[pair[0]] = level;
 					}
 				}
+				break;
+			default:
+				// a server-open event tab's content
+				UpdateAfWindow("开服活动", null, "SetContent", reply);
 				break;
 			}
 		}));
@@ -631,6 +644,14 @@ public partial class UIMsgReceive : MonoBehaviour
 		loadingPanel.SetActive(true);
 		SetDepth(loadingPanel, depth, 1);
 		loadController.StartLoadProcess(stage, loadController.Hide);
+	}
+
+	/// <summary>
+	/// The trade window (交易) shows: its trade panel is loaded.
+	/// </summary>
+	public void LoadTransactionPanel()
+	{
+		loadAssetBundle("transactionpanel", new LoadCallback(loadTransaction), null);
 	}
 
 	void ShowLeftTaskPanel(bool show)
