@@ -110,6 +110,11 @@ public class BagBreakDownTests
 			server.Send(ServerScript.ParseMessage("28677 int 0"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME <= 0, 5f), "VIP time stays");
 
+			// the window closed, the server's GUI panel 90 opens the role window's bag in depot mode
+			Player.Click(Window + "/Menu/CloseBtn");
+			server.Send(ServerScript.ParseMessage("28692 int 90"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Bag + "/Buttons/Arrange/Label") && CoreTests.Text(Bag + "/Buttons/Arrange/Label") == "整理仓库", 5f), "no depot");
+
 			// a reward slot (EquipItem) of the royal-city window: a click shows its item's tip and lights the slot
 			server.Send(ServerScript.ParseMessage("28704 int 53 int 1 string \"win1_E#30012_1:win2_O#1001_2\""));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Window + "/Content/皇城争霸(Clone)/Up/Claim"), 5f), "no rewards");
@@ -119,6 +124,40 @@ public class BagBreakDownTests
 			Assert.True(CoreTests.Shown(Tip), "no tip");
 			Assert.Contains("物理防御", CoreTests.Text(Tip + "/Tip"));
 			Assert.True(CoreTests.Shown(Window + "/Content/皇城争霸(Clone)/Up/Item1/Shine"), "the slot is not lit");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void TheSellAnswerOpensTheNpcsShopAsTheSellWindowWhoseTipSellsAnItem()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			server.Send(ServerScript.ParseMessage(ItemDesp(1001, "Potion", 0, 0)));
+			server.Send(ServerScript.ParseMessage(Items(1, 1001, 5)));
+			// the smith talks; the server's prompt offers to sell, its OK answers "sell" to him
+			server.Send(ServerScript.ParseMessage("28808 uint 7001 string \"Smith\" string \"Goods?\""));
+			server.Send(ServerScript.ParseMessage("28685 int 10000 string \"Sell#Sell your goods?#OK#No#event:sell#\" int 0 int 0 string \"\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Windows/ConfirmWindow/OK"), 5f), "no prompt");
+			Player.Click("Root/UI/Windows/ConfirmWindow/OK");
+			Assert.Equal("sell", System.Text.Encoding.UTF8.GetString(server.WaitFor(InterMsgIds.NPC_TALK, 3000).mBody, 6, 4));
+
+			// his shop comes back: it opens as the sell window, whose tip sells the whole stack to him
+			server.Send(ServerScript.ParseMessage("28900 uint 7001 int 0 string \"sell\" int 0"));
+			const string Sell = "Root/UI/Windows_BG/EquipPanel(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Sell + "/ItemPanel/Item0"), 5f), "no sell window: " + string.Join("\n", Player.Errors));
+			Assert.False(CoreTests.Shown(Window), "the shop opened");
+			Player.Click(Sell + "/ItemPanel/Item0");
+			string[] shown = Player.Find(Tip + "/Buttons").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
+			Assert.Equal(new[] { "SellButton" }, shown);
+			Player.Click(Tip + "/Buttons/SellButton");
+			Assert.Equal(new[] { 7001, 1, 1001, 5 }, Ints(server.WaitFor(InterMsgIds.NPC_SELL, 3000).mBody));
 			Assert.Empty(Player.Errors);
 		}
 		finally
@@ -160,6 +199,16 @@ public class BagBreakDownTests
 			int[] request = Ints(server.WaitFor(InterMsgIds.BREAK_DOWN_ITEM, 3000).mBody);
 			Assert.Equal(0, request[0]);
 			Assert.Equal(new[] { 0, 7 }, request.Skip(2).OrderBy(c => c).ToArray());
+
+			// the server's result: the cost and what the pieces gave show in the result panel
+			const string Result = "Root/UI/Windows/OneKeyResult";
+			server.Send(ServerScript.ParseMessage("28742 string \"-120#Stone_3;Gold_50;\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Result + "/Grid/ResultObj(Clone)#2"), 5f), "no result");
+			Assert.Equal("120", CoreTests.Text(Result + "/Cost"));
+			Assert.Equal("Stone", CoreTests.Text(Result + "/Grid/ResultObj(Clone)#1/Name"));
+			Assert.Equal("x 50", CoreTests.Text(Result + "/Grid/ResultObj(Clone)#2/Num"));
+			Player.Click(Result + "/Close");
+			Assert.False(CoreTests.Shown(Result));
 
 			// the server takes the armor away: the grid is rebuilt without it
 			server.Send(ServerScript.ParseMessage(Items(0, 0, 0)));

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using GameServerStub;
 using InterMsg;
 using StandIn;
@@ -19,6 +21,15 @@ public class WorldActionTests
 		for (int i = 0; i < count; i++)
 			values[i] = BitConverter.ToInt32(msg.mBody, i * 4);
 		return values;
+	}
+
+	const string Dialog = "Root/UI/Windows/Dialog";
+	const string Confirm = "Root/UI/Windows/ConfirmWindow";
+
+	/// <summary>The answer of a talk request (after the NPC's id).</summary>
+	static string TalkText(ServerMessage talk)
+	{
+		return System.Text.Encoding.UTF8.GetString(talk.mBody, 6, talk.mBody.Length - 6);
 	}
 
 	static bool HeroStandsAt(int x, int y)
@@ -128,7 +139,7 @@ public class WorldActionTests
 	}
 
 	[Fact]
-	public void AClickedNpcIsWalkedToAndTalkedTo()
+	public void AClickedNpcIsWalkedToAndTalkedToAndADialogLinkAnswersIt()
 	{
 		GameServer server = EnterWithTheScarecrow();
 		try
@@ -142,7 +153,18 @@ public class WorldActionTests
 			ServerMessage talk = server.WaitFor(InterMsgIds.NPC_TALK, 0);
 			Assert.True(HeroStandsAt(13, 13));
 			Assert.Equal(2001, Ints(talk, 1)[0]);
-			Assert.Equal("100", System.Text.Encoding.UTF8.GetString(talk.mBody, 6, talk.mBody.Length - 6));
+			Assert.Equal("100", TalkText(talk));
+
+			// its answer: the dialog with its links as lines; a link answers the NPC and closes the dialog
+			server.Send(ServerScript.ParseMessage("28808 uint 2001 string \"Smith\" string \"<p>Need repairs?</p><a href='event:talk_repair'><u>Repair</u></a><a href='event:talk_bye'>Bye</a>\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Dialog + "/Links/Link1"), 5f), "no dialog links");
+			Assert.Equal("Need repairs?", CoreTests.Text(Dialog + "/Content"));
+			Assert.Equal("Repair", CoreTests.Text(Dialog + "/Links/Link0"));
+			Assert.Equal("Bye", CoreTests.Text(Dialog + "/Links/Link1"));
+			Player.Click(Dialog + "/Links/Link0");
+			Assert.False(CoreTests.Shown(Dialog));
+			Assert.True(Player.RunUntil(() => server.Received().FindAll(m => m.mId == InterMsgIds.NPC_TALK).Count == 2, 5f), "no answer");
+			Assert.Equal("talk_repair", TalkText(server.Received().FindLast(m => m.mId == InterMsgIds.NPC_TALK)));
 			Assert.Empty(Player.Errors);
 		}
 		finally
@@ -160,6 +182,84 @@ public class WorldActionTests
 		{
 			server.Send(ServerScript.ParseMessage("32768 string \"1\" string \"Cave\" string \"map1\" int 0 int 0 int 0 int 5 int 5 int 4 int 0"));
 			Assert.True(Player.RunUntil(() => CoreTests.Text(Main + "LittleMap/MapName") == "Cave", 5f), "the minimap keeps the old name");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void TheRideToggleHidesAndShowsTheHerosMountAndAMapWithoutMountsRefusesIt()
+	{
+		// the default script's login with a hero of its own name (its own saved toggle) on mount 7
+		string script = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "scripts", "login.txt"))
+			.Replace("\"Hero\"", "\"Rider\"").Replace("int 20001 int 1 int 0 int 0 int 100", "int 20001 int 1 int 0 int 7 int 100");
+		GameServer server = new GameServer(ServerScript.Parse(script), TextWriter.Null);
+		const string Mount = "Root/Game/Players/MainPlayer/Mount";
+		const string Ride = Main + "Ride";
+		try
+		{
+			CoreTests.StartAndClickLogin(server);
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(CoreTests.CharEnter), 10f), "no character select");
+			Player.Click(CoreTests.CharEnter);
+			Assert.True(Player.RunUntil(() => CoreTests.Text(Main + "LeftTop/Name") == "Rider" && CoreTests.Shown(Ride), 10f), "not in the world");
+			Player.RunFor(0.2f);
+			Assert.True(CoreTests.Shown(Mount));
+			// the button's first sprite is listed, the second (alpha 0) is not
+			Assert.Contains("\n        BG  [sprite", Player.Screen());
+			Assert.DoesNotContain("\n        BG2  [sprite", Player.Screen());
+
+			// the first click brings the saved flag and the open mount in step; the second puts the mount away
+			Player.Click(Ride);
+			Player.RunFor(0.1f);
+			Assert.True(CoreTests.Shown(Mount));
+			Player.Click(Ride);
+			Player.RunFor(0.1f);
+			Assert.False(CoreTests.Shown(Mount));
+			// the third brings it out, the button fading over to its second sprite
+			Player.Click(Ride);
+			Assert.True(Player.RunUntil(() => !Player.Screen().Contains("\n        BG  [sprite"), 2f), "no fade");
+			Assert.Contains("\n        BG2  [sprite", Player.Screen());
+			Assert.True(CoreTests.Shown(Mount));
+
+			// on a map that allows no mount the toggle is refused
+			server.Send(ServerScript.ParseMessage("32768 string \"2\" string \"Arena\" string \"map2\" int 0 int 1 int 0 int 5 int 5 int 4 int 0"));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(Main + "LittleMap/MapName") == "Arena", 5f), "no map change");
+			Player.Click(Ride);
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Alert"), 2f), "no alert");
+			Assert.Contains("该地图无法骑乘坐骑！", Player.Screen());
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void ADamagedWornItemIsRepairedAtTheNpcShopForItsCost()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// 1000 gold; the worn blade (-4) at 40 of 100, its type priced 300: the cost is a third of the price
+			// for what is left (40), scaled by the missing over the left durability (60)
+			server.Send(ServerScript.ParseMessage("28737 int 20001 int 0 string \"Blade\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 29)) + " int 300 int 0 int 0 int 0 string \"\""));
+			server.Send(ServerScript.ParseMessage("28821 string \"\" int 0 int 1000"));
+			server.Send(ServerScript.ParseMessage("28950 int 1 int -4 int 20001 int 1 int 0 int 0 int 0 int 40 int 100 int 0"));
+			server.Send(ServerScript.ParseMessage("28900 uint 2001 int 0 string \"\" int 1 int 0 int 7 int 20001 int 30 int 0 int 5 int 99"));
+			string shop = "Root/UI/Windows/AfWindow/Content/npc商店(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(shop + "/NpcShopUI/Repair"), 5f), "no NPC shop");
+			Player.Click(shop + "/NpcShopUI/Repair");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Confirm), 5f), "no repair confirmation");
+			Assert.Equal("修理全身装备需要    60    绑定金币", CoreTests.Text(Confirm + "/Info"));
+			Player.Click(Confirm + "/OK");
+			ServerMessage repair = server.WaitFor(InterMsgIds.NPC_REPAIR, 5000);
+			Assert.Equal(new[] { 2001, 0, 0, 4 }, Ints(repair, 4));
 			Assert.Empty(Player.Errors);
 		}
 		finally

@@ -115,6 +115,7 @@ public partial class UIMsgReceive : MonoBehaviour
 	public AfWindow fullShiledMgr;
 	public ConfirmWindow confirmWindow;
 	public ItemTipPanel itemTipPanel;
+	public OneKeyResult mOneKeyResult;
 	public OtherPlayerStatus OplayerS;
 	public GuideTip GuidePanel;
 	public Recieve m_Recieve;
@@ -411,6 +412,11 @@ public partial class UIMsgReceive : MonoBehaviour
 			WhoKillMe = (string)death["killer"];
 			DeadGiveEquip = (string)death["gift"];
 		}));
+		// The break-down's result shows in its panel.
+		inter2UIMap.Register(InterMsgIds.RES_BREAK_DOWN_ITEM, new UIMsgDeal(delegate(Msgparam msg)
+		{
+			mOneKeyResult.ShowResuilt((string)msg.param);
+		}));
 		// An icon talk's reply, by the name it was asked with: the mall's VIP picture, the selected
 		// boss's next refresh, the title window's grid built again with the titles the server sent,
 		// the features' unlock levels ("name_level,name_level").
@@ -422,6 +428,9 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 			case "shopbg":
 				UpdateAfWindow("商城", null, "SetBGTex", text);
+				break;
+			case "KaiFu":
+				UpdateAfWindow("开服活动", null, "SetButtons", text);
 				break;
 			case "Mount":
 				// the player's mounts, "mountid_typeid" joined by ','
@@ -451,17 +460,21 @@ public partial class UIMsgReceive : MonoBehaviour
 					}
 				}
 				break;
+			default:
+				// a server-open event tab's content
+				UpdateAfWindow("开服活动", null, "SetContent", reply);
+				break;
 			}
 		}));
 	}
 
 	/// <summary>
-	/// The connection is gone. In the game the first loss reconnects by itself; a loss while
-	/// reconnecting, or outside the game, shows the no-network tip.
+	/// The connection is gone. In the game (the hero on the map) the first loss reconnects by
+	/// itself; a loss while reconnecting, or outside the game, shows the no-network tip.
 	/// </summary>
 	void DisconnectNet()
 	{
-		if (DisplayMap.mConnectState == (int)DisplayMap.ConnectState.PLAY_GAME && mConnectAgainTime == 0f)
+		if (DisplayMap.mTarget != null && mConnectAgainTime == 0f)
 		{
 			mConnectAgainTime = Time.time;
 			GoConnectAgain();
@@ -490,7 +503,7 @@ public partial class UIMsgReceive : MonoBehaviour
 
 	/// <summary>
 	/// After entering the game: once the first map has loaded, the game controls show and the main
-	/// panel fades in.
+	/// panel fades in, unless the game was left before.
 	/// </summary>
 	IEnumerator OnEnterGame()
 	{
@@ -500,6 +513,11 @@ public partial class UIMsgReceive : MonoBehaviour
 			yield return null;
 		}
 		yield return null;
+		// the game was left meanwhile (session closed, back to login or character select)
+		if (!_DisplayGround.isingame)
+		{
+			yield break;
+		}
 		_LoginController.GameCon.SetActive(true);
 		_LoginController.LittleMap.SetActive(true);
 		_ChatMessage.gameObject.SetActive(true);
@@ -661,6 +679,14 @@ public partial class UIMsgReceive : MonoBehaviour
 		loadingPanel.SetActive(true);
 		SetDepth(loadingPanel, depth, 1);
 		loadController.StartLoadProcess(stage, loadController.Hide);
+	}
+
+	/// <summary>
+	/// The trade window (交易) shows: its trade panel is loaded.
+	/// </summary>
+	public void LoadTransactionPanel()
+	{
+		loadAssetBundle("transactionpanel", new LoadCallback(loadTransaction), null);
 	}
 
 	void ShowLeftTaskPanel(bool show)

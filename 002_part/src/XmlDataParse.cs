@@ -195,7 +195,8 @@ public class XmlDataParse : MonoBehaviour
 	/// <summary>
 	/// Answers a dialog through one of its links: "event:&lt;answer&gt;" tells the answer (with
 	/// extra after it) to the NPC talked with, or to the item for an "itemtalk" answer or one with a
-	/// seed; closeDialog closes the dialog panel. Other links carry no answer.
+	/// seed; closeDialog closes the dialog panel. Other links carry no answer. The answer "sell"
+	/// sets the sell mode (mIsSell), any other clears it.
 	/// </summary>
 	public void ParseLinkText(string link, string extra, bool closeDialog = false, int seed = 0)
 	{
@@ -210,6 +211,8 @@ public class XmlDataParse : MonoBehaviour
 			return;
 		}
 		string answer = link.Substring("event:".Length) + extra;
+		// the sell answer: the NPC's shop that comes back opens as the sell window
+		mIsSell = answer == "sell";
 		if (answer.StartsWith("itemtalk") || seed != 0)
 		{
 			Global.mInterClient.NpcTalk(mItemTalkID, answer);
@@ -299,10 +302,17 @@ public class XmlDataParse : MonoBehaviour
 	/// </summary>
 	public void GetTeamData()
 	{
-		if (TeamListLab == null)
+		if (TeamListLab != null)
 		{
-			return;
+			TeamListLab.text = TeamText();
 		}
+	}
+
+	/// <summary>
+	/// The members of the player's team, one a line, or "没有队伍".
+	/// </summary>
+	public static string TeamText()
+	{
 		InterCharacter hero = Global.mInterClient.mMainCharacter;
 		System.Text.StringBuilder text = new System.Text.StringBuilder();
 		lock (hero.mTeamMembers)
@@ -323,7 +333,7 @@ public class XmlDataParse : MonoBehaviour
 				text.Append("\n");
 			}
 		}
-		TeamListLab.text = text.Length > 0 ? text.ToString().TrimEnd('\n') : "没有队伍";
+		return text.Length > 0 ? text.ToString().TrimEnd('\n') : "没有队伍";
 	}
 
 	/// <summary>
