@@ -91,4 +91,28 @@ public class NoticeReminderTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void TheBossWindowsHelpControlShowsItsHelpTipWhichClosesAgain()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Boss");
+			string boss = "Root/UI/Windows/AfWindow/Content/BOSS挑战(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(boss), 5f), "no boss window");
+			Assert.False(CoreTests.Shown(boss + "/HelpTip"));
+			Player.Click(boss + "/Help");
+			Assert.True(CoreTests.Shown(boss + "/HelpTip"), "no help tip");
+			Assert.Equal("BOSS按时刷新,击败后按伤害分配掉落", CoreTests.Text(boss + "/HelpTip/Label"));
+			Player.Click(boss + "/HelpTip/Close");
+			Assert.False(CoreTests.Shown(boss + "/HelpTip"));
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
 }
