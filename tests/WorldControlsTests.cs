@@ -211,4 +211,29 @@ public class WorldControlsTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void TheFriendsIconListsTheFriendsAgainOnEachRefresh()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			server.Send(ServerScript.ParseMessage("28690 string \"Ann\" int 0 int 1 int 1 int 30 int 0 int 0 int 0"));
+			server.Send(ServerScript.ParseMessage("28691"));
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Friends");
+			string friends = Window + "/Content/好友(Clone)/Friends";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(friends) && CoreTests.Text(friends) == "Ann Lv.30 在线", 5f), "no friends");
+			// another friend, Ann gone offline: the refresh lists them
+			server.Send(ServerScript.ParseMessage("28690 string \"Ann\" int 0 int 0 int 1 int 31 int 0 int 0 int 0"));
+			server.Send(ServerScript.ParseMessage("28690 string \"Bob\" int 0 int 1 int 2 int 12 int 0 int 0 int 0"));
+			server.Send(ServerScript.ParseMessage("28691"));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(friends) == "Ann Lv.31 离线\nBob Lv.12 在线", 5f), "no refresh");
+			Assert.True(Player.Errors.Count == 0, string.Join("\n", Player.Errors));
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
 }
