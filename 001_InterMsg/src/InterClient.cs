@@ -879,6 +879,8 @@ namespace InterMsg
 		public InterMap mMap = new InterMap();
 		//物品类型id -> 物品定义
 		public Dictionary<int, InterItemDef> mItemDesp2 = new Dictionary<int, InterItemDef>();
+		//成就id -> {name, achieve, item}
+		public Dictionary<int, Dictionary<object, object>> mAchDesp = new Dictionary<int, Dictionary<object, object>>();
 		//接收缓冲区,只存放还没处理完的字节
 		private ByteArray mMsg = new ByteArray();
 		//发送时每个字节经过mDict,接收时经过mDict2
@@ -1232,6 +1234,8 @@ namespace InterMsg
 			mHandlers[InterMsgIds.RES_DELETE_CHARACTER] = netResDeleteCharacter;
 			mHandlers[InterMsgIds.NOTIFY_MAIN_CHARACTER] = netNotifyMainCharacter;
 			mHandlers[InterMsgIds.NOTIFY_LOGIN_TIME] = netNotifyLoginTime;
+			mHandlers[InterMsgIds.NOTIFY_ACHIEVE_DESP] = netNotifyAchieveDesp;
+			mHandlers[InterMsgIds.NOTIFY_NEW_FUNCTION] = netNotifyNewFunction;
 			mHandlers[InterMsgIds.NOTIFY_MAP_ENTER] = netNotifyMapEnter;
 			mHandlers[InterMsgIds.NOTIFY_FIND_ROAD_GOTO] = netNotifyFindRoadGoto;
 			mHandlers[InterMsgIds.NOTIFY_ITEM_TALK] = netNotifyItemTalk;
@@ -1263,6 +1267,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_CHINA_LIMIT] = netNotifyChinaLimit;
 			mHandlers[InterMsgIds.NOTIFY_GAME_EVENT] = netNotifyGameEvent;
 			mHandlers[InterMsgIds.RES_ICON_TALK] = netResIconTalk;
+			mHandlers[InterMsgIds.RES_BREAK_DOWN_ITEM] = netResBreakDownItem;
 			mHandlers[InterMsgIds.RES_BUY_VIP_CARD] = netResBuyVipCard;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_INVITE] = netNotifyTeamInvite;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_REQUEST] = netNotifyTeamRequest;
@@ -1667,6 +1672,17 @@ namespace InterMsg
 			SendMsg(ba);
 		}
 
+		//卖给Npc
+		public void NpcSell(uint shop_id, int pos, int type_id, int number)
+		{
+			ByteArray ba = BuildBA(InterMsgIds.NPC_SELL);
+			ba.writeUnsignedInt(shop_id);
+			ba.writeInt(pos);
+			ba.writeInt(type_id);
+			ba.writeInt(number);
+			SendMsg(ba);
+		}
+
 		//Npc对话
 		public void NpcTalk(int npc_id, string msg)
 		{
@@ -2022,6 +2038,30 @@ namespace InterMsg
 			mMainCharacter.mLoadtime = msg.readInt();
 		} //end netNotifyLoginTime
 
+		//成就的说明:id,名字,达成的文字,奖励
+		private void netNotifyAchieveDesp(ByteArray msg)
+		{
+			int id = msg.readInt();
+			Dictionary<object, object> desp = new Dictionary<object, object>();
+			desp["name"] = readString(msg);
+			desp["achieve"] = readString(msg);
+			desp["item"] = readString(msg);
+			lock (mAchDesp)
+			{
+				mAchDesp[id] = desp;
+			}
+		} //end netNotifyAchieveDesp
+
+		//新功能开启:标志,功能名,提示
+		private void netNotifyNewFunction(ByteArray msg)
+		{
+			Dictionary<string, object> d = new Dictionary<string, object>();
+			d["flag"] = msg.readInt();
+			d["Icon"] = readString(msg);
+			d["notice"] = readString(msg);
+			InterClientEvent.Call_NEW_FUNCTION(d);
+		} //end netNotifyNewFunction
+
 		/// <summary>
 		/// The player enters a map (the first one or another): a new map holding only the player, the
 		/// player's place on it, then its safe areas (centre x, centre y, range in cells).
@@ -2076,6 +2116,12 @@ namespace InterMsg
 			_talk["msg"] = readString(msg);
 			InterClientEvent.Call_ICON_TALK(_talk);
 		} //end netResIconTalk
+
+		//分解的结果:"花费#名字_数量;名字_数量;..."
+		private void netResBreakDownItem(ByteArray msg)
+		{
+			InterClientEvent.Call_BREAK_DOWN_RESULT(readString(msg));
+		} //end netResBreakDownItem
 
 		//购买VIP卡的回应:VIP的时限(秒)
 		private void netResBuyVipCard(ByteArray msg)

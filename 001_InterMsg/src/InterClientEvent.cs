@@ -64,8 +64,12 @@ namespace InterMsg
 		public static event Action<object> GAME_EVENT;
 		//图标对话的回应:{name, msg}
 		public static event Action<object> ICON_TALK;
+		//分解的结果:"花费#名字_数量;..."
+		public static event Action<object> BREAK_DOWN_RESULT;
 		//主角死亡的信息:{killer, gift}
 		public static event Action<object> DEATH_INFO;
+		//新功能开启:{flag, Icon, notice}
+		public static event Action<object> NEW_FUNCTION;
 		//物品放入或变动:{position}
 		public static event Action<object> ITEM_CHANGE;
 		public static event Action<object> VIP_BUY_CARD;
@@ -610,9 +614,19 @@ namespace InterMsg
 			Raise(ICON_TALK, param);
 		}
 
+		public static void Call_BREAK_DOWN_RESULT(object param)
+		{
+			Raise(BREAK_DOWN_RESULT, param);
+		}
+
 		public static void Call_DEATH_INFO(object param)
 		{
 			Raise(DEATH_INFO, param);
+		}
+
+		public static void Call_NEW_FUNCTION(object param)
+		{
+			Raise(NEW_FUNCTION, param);
 		}
 
 		public static void Call_ITEM_CHANGE(object param)

@@ -46,6 +46,8 @@ namespace InterMsg
 		//角色:创建(名字),删除(名字)
 		public const int CREATE_CHARACTER = 30760;
 		public const int DELETE_CHARACTER = 30761;
+		//卖给NPC:NPC的id,位置,类型,数量
+		public const int NPC_SELL = 30770;
 		public const int USE_SKILL = 30790;
 		public const int CHANGE_ATTACK_MODE = 30791;
 
@@ -103,10 +105,16 @@ namespace InterMsg
 		public const int RES_DELETE_CHARACTER = 28712;
 		//图标对话(IconTalk)的回应:名字,消息
 		public const int RES_ICON_TALK = 28770;
+		//分解(BreakDownItem)的结果:"花费#名字_数量;名字_数量;..."
+		public const int RES_BREAK_DOWN_ITEM = 28742;
 		//登录时服务器的时间(秒)
 		public const int NOTIFY_LOGIN_TIME = 28771;
 		//主角死亡的信息:击杀者与掉落("击杀者?掉落_gid"),死亡补偿("文字:物品x数量,..."),空串为无
 		public const int NOTIFY_DEATH_INFO = 28772;
+		//成就的说明(成就提示用):id,名字,达成的文字,奖励("物品idx数量,...")
+		public const int NOTIFY_ACHIEVE_DESP = 28773;
+		//新功能开启:标志(1为新开启),功能名,提示("<NewFunction>...",空串为不提示)
+		public const int NOTIFY_NEW_FUNCTION = 28774;
 		//物品提示用的定义
 		public const int RES_ITEM_DESP = 28737;
 		public const int NOTIFY_SUIT_SET_DESP = 28738;

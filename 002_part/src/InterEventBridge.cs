@@ -57,6 +57,7 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_TITLE_CHANGE += OnTitleChange;
 		InterClientEvent.GAME_EVENT += OnGameEvent;
 		InterClientEvent.ICON_TALK += OnIconTalk;
+		InterClientEvent.BREAK_DOWN_RESULT += OnBreakDownResult;
 		InterClientEvent.NOTIFY_TEAM_INFO += OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS += OnTeamMemberStatus;
 		InterClientEvent.ONLINE += OnOnline;
@@ -79,6 +80,7 @@ public static class InterEventBridge
 		InterClientEvent.RUN += OnRun;
 		InterClientEvent.DIE += OnDie;
 		InterClientEvent.DEATH_INFO += OnDeathInfo;
+		InterClientEvent.NEW_FUNCTION += OnNewFunction;
 		InterClientEvent.TURN += OnTurn;
 		InterClientEvent.PLAY_EFFECT += OnPlayEffect;
 		InterClientEvent.ZHANSHEN_TITLE += OnZhanshenTitle;
@@ -151,6 +153,7 @@ public static class InterEventBridge
 		InterClientEvent.NOTIFY_TITLE_CHANGE -= OnTitleChange;
 		InterClientEvent.GAME_EVENT -= OnGameEvent;
 		InterClientEvent.ICON_TALK -= OnIconTalk;
+		InterClientEvent.BREAK_DOWN_RESULT -= OnBreakDownResult;
 		InterClientEvent.NOTIFY_TEAM_INFO -= OnTeamInfo;
 		InterClientEvent.NOTIFY_TEAM_MEMBER_STATUS -= OnTeamMemberStatus;
 		InterClientEvent.ONLINE -= OnOnline;
@@ -173,6 +176,7 @@ public static class InterEventBridge
 		InterClientEvent.RUN -= OnRun;
 		InterClientEvent.DIE -= OnDie;
 		InterClientEvent.DEATH_INFO -= OnDeathInfo;
+		InterClientEvent.NEW_FUNCTION -= OnNewFunction;
 		InterClientEvent.TURN -= OnTurn;
 		InterClientEvent.PLAY_EFFECT -= OnPlayEffect;
 		InterClientEvent.ZHANSHEN_TITLE -= OnZhanshenTitle;
@@ -263,8 +267,12 @@ public static class InterEventBridge
 	}
 	// an icon talk's reply ({name, msg}): to the window or table of that name (UIMsgReceive.RegisterInterMsg)
 	static void OnIconTalk(object param) { ToUI(InterMsgIds.RES_ICON_TALK, param); }
+	// the break-down's result ("cost#name_n;..."): for the result panel
+	static void OnBreakDownResult(object param) { ToUI(InterMsgIds.RES_BREAK_DOWN_ITEM, param); }
 	// who killed the hero with the drops, and the dead gift: for the revival panel and the relive
 	static void OnDeathInfo(object param) { ToUI(InterMsgIds.NOTIFY_DEATH_INFO, param); }
+	// a feature unlocked ({flag, Icon, notice}): UIMsgReceive's case NewFunction
+	static void OnNewFunction(object param) { ToUI(ProtoConstants.NewFunction, param); }
 	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }
 	static void OnTeamMemberStatus(object param) { ToUI(ProtoConstants.S2C_TEAM_ALL_MEMBER_STATUS, param); }
 	// the login: signed in with the character list, the session closed (its reason), entering the game (its result)
