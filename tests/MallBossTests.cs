@@ -157,7 +157,7 @@ public class MallBossTests
 			Assert.Equal("Bone Lord", CoreTests.Text(boss + "/Name"));
 			Assert.Equal("Crypt", CoreTests.Text(boss + "/Map"));
 			// its next refresh comes as the reply to the icon talk naming it: the count-down shows
-			Assert.True(Player.RunUntil(() => IconTalks(server).Last().StartsWith("BossReliveTime|"), 5f), "no refresh time asked");
+			Assert.True(Player.RunUntil(() => IconTalks(server).Count(t => t.StartsWith("BossReliveTime|")) == 2, 5f), "no refresh time asked");
 			string id = IconTalks(server).Last().Split('|')[1];
 			server.Send(ServerScript.ParseMessage("28770 string \"BossReliveTime\" string \"" + id + "_1_125\""));
 			Assert.True(Player.RunUntil(() => CoreTests.Text(boss + "/Time").StartsWith("00:02:0"), 5f), "no boss refresh time");
