@@ -30,7 +30,7 @@ public class BagBreakDownTests
 		string msg = "28950 int " + entries.Length / 3;
 		for (int i = 0; i < entries.Length; i += 3)
 		{
-			msg += " int " + entries[i] + " int " + entries[i + 1] + " int " + entries[i + 2] + string.Concat(Enumerable.Repeat(" int 0", 6));
+			msg += " int " + entries[i] + " int " + entries[i + 1] + " int " + entries[i + 2] + string.Concat(Enumerable.Repeat(" int 0", 9));
 		}
 		return msg;
 	}
@@ -93,6 +93,17 @@ public class BagBreakDownTests
 			server.Send(ServerScript.ParseMessage(Items(7, 20005, 1)));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Bag + "/ItemPanel/Item2"), 5f), "the new item has no cell");
 			Assert.Equal(3, Cells());
+
+			// a soul-chain bracelet, with the server's tables of what activates a chain and its maximum: its tip
+			// tells its wood attribute, its value against the maximum and what it needs
+			server.Send(ServerScript.ParseMessage("28743 int 1 int -10 string \"木灵项链\""));
+			server.Send(ServerScript.ParseMessage("28744 int 1 int 3 int 105 int 1 int -10 int 300"));
+			server.Send(ServerScript.ParseMessage("28737 int 50001 int 1002 string \"Soul Bracelet\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 33)) + " string \"\""));
+			server.Send(ServerScript.ParseMessage("28950 int 1 int 8 int 50001 int 1" + string.Concat(Enumerable.Repeat(" int 0", 6)) + " int 2105 int 155 int 1"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Bag + "/ItemPanel/Item3"), 5f), "no bracelet");
+			Player.Click(Bag + "/ItemPanel/Item3");
+			Assert.Contains("物理防御增加:15.50%(30%)", CoreTests.Text(Tip + "/Tip"));
+			Assert.Contains("激活需要:[00FF00]木属性[-]木灵项链", CoreTests.Text(Tip + "/Tip"));
 
 			// the depot: without VIP time its offer shows; with it the depot's items, whose tip takes them out
 			// to the first free bag cell

@@ -1268,6 +1268,8 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_GAME_EVENT] = netNotifyGameEvent;
 			mHandlers[InterMsgIds.RES_ICON_TALK] = netResIconTalk;
 			mHandlers[InterMsgIds.RES_BREAK_DOWN_ITEM] = netResBreakDownItem;
+			mHandlers[InterMsgIds.NOTIFY_LING_HUN_SUO_LIAN_DEF] = netNotifyLingHunSuoLianDef;
+			mHandlers[InterMsgIds.NOTIFY_LING_HUN_SUO_LIAN_MAX_DEF] = netNotifyLingHunSuoLianMaxDef;
 			mHandlers[InterMsgIds.RES_BUY_VIP_CARD] = netResBuyVipCard;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_INVITE] = netNotifyTeamInvite;
 			mHandlers[InterMsgIds.NOTIFY_TEAM_REQUEST] = netNotifyTeamRequest;
@@ -2123,6 +2125,42 @@ namespace InterMsg
 			InterClientEvent.Call_BREAK_DOWN_RESULT(readString(msg));
 		} //end netResBreakDownItem
 
+		//灵魂锁链的激活条件:数量n,n x (装备位置,需要的名字)
+		private void netNotifyLingHunSuoLianDef(ByteArray msg)
+		{
+			List<LingHunSuoLianDef> list = new List<LingHunSuoLianDef>();
+			int n = msg.readInt();
+			for (int i = 0; i < n; i++)
+			{
+				LingHunSuoLianDef def = new LingHunSuoLianDef();
+				def.selfPos = msg.readInt();
+				def.needName = readString(msg);
+				list.Add(def);
+			}
+			SetLingHunSuoLianDefList(list);
+		} //end netNotifyLingHunSuoLianDef
+
+		//灵魂锁链的最大值:数量n,n x (组,属性,数量m,m x (装备位置,最大值))
+		private void netNotifyLingHunSuoLianMaxDef(ByteArray msg)
+		{
+			List<LingHunSuoLianMaxDef> list = new List<LingHunSuoLianMaxDef>();
+			int n = msg.readInt();
+			for (int i = 0; i < n; i++)
+			{
+				LingHunSuoLianMaxDef def = new LingHunSuoLianMaxDef();
+				def.group = msg.readInt();
+				def.flag = msg.readInt();
+				int m = msg.readInt();
+				for (int j = 0; j < m; j++)
+				{
+					int pos = msg.readInt();
+					def.valueDic[pos] = msg.readInt();
+				}
+				list.Add(def);
+			}
+			SetLingHunSuoLianMaxDefList(list);
+		} //end netNotifyLingHunSuoLianMaxDef
+
 		//购买VIP卡的回应:VIP的时限(秒)
 		private void netResBuyVipCard(ByteArray msg)
 		{
@@ -2726,7 +2764,8 @@ namespace InterMsg
 			}
 		} //end netNotifyNpcShowFlags
 
-		//物品放入或变动:数量n,n x (位置,类型(0为取走),叠加数量,标志,强化等级,子类型,耐久,最大耐久,战斗力);每个位置通知一次
+		//物品放入或变动:数量n,n x (位置,类型(0为取走),叠加数量,标志,强化等级,子类型,耐久,最大耐久,战斗力,
+		//灵魂锁链的属性,数值,激活);每个位置通知一次
 		private void netNotifyItemChange(ByteArray msg)
 		{
 			int n = msg.readInt();
@@ -2742,6 +2781,9 @@ namespace InterMsg
 				it.mDuration = msg.readInt();
 				it.mDuraMax = msg.readInt();
 				it.mComat_effectiveness = msg.readInt();
+				it.rankAttrFlag = msg.readInt();
+				it.rankValue = msg.readInt();
+				it.activeFlag = msg.readInt();
 				lock (mMainCharacter.mItems)
 				{
 					if (it.mTypeID == 0)

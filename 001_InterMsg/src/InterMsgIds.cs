@@ -107,6 +107,9 @@ namespace InterMsg
 		public const int RES_ICON_TALK = 28770;
 		//分解(BreakDownItem)的结果:"花费#名字_数量;名字_数量;..."
 		public const int RES_BREAK_DOWN_ITEM = 28742;
+		//灵魂锁链的激活条件(装备位置,需要的名字)和最大值(组,属性,装备位置的最大值)
+		public const int NOTIFY_LING_HUN_SUO_LIAN_DEF = 28743;
+		public const int NOTIFY_LING_HUN_SUO_LIAN_MAX_DEF = 28744;
 		//登录时服务器的时间(秒)
 		public const int NOTIFY_LOGIN_TIME = 28771;
 		//主角死亡的信息:击杀者与掉落("击杀者?掉落_gid"),死亡补偿("文字:物品x数量,..."),空串为无
