@@ -89,6 +89,10 @@ public class BagBreakDownTests
 			// the potion's tip offers use, not equip; an item arriving while the bag is open gets its cell
 			Player.Click(Bag + "/ItemPanel/Item1");
 			Assert.True(CoreTests.Shown(Tip + "/Buttons/UseButton") && !CoreTests.Shown(Tip + "/Buttons/EquipButton"), "wrong buttons for a potion");
+			// its discard button asks first; confirmed, the server gets the drop of position 1, type 1001
+			Player.Click(Tip + "/Buttons/DiscardButton");
+			Player.Click("Root/UI/Windows/ConfirmWindow/OK");
+			Assert.Equal(new[] { 1, 1001 }, Ints(server.WaitFor(InterMsgIds.DROP_ITEM, 3000).mBody));
 			server.Send(ServerScript.ParseMessage(ItemDesp(20005, "Sword", 0, 0)));
 			server.Send(ServerScript.ParseMessage(Items(7, 20005, 1)));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Bag + "/ItemPanel/Item2"), 5f), "the new item has no cell");
