@@ -223,6 +223,10 @@ public class CoreTests
 			// a dialog the server names by its text replaces it
 			server.Send(ServerScript.ParseMessage("28809 string \"<p>Come back later</p>\""));
 			Assert.True(Player.RunUntil(() => Text("Root/UI/Windows/Dialog/Content") == "Come back later", 5f), "no server dialog");
+			// a far NPC's window talk comes as a list talk with its seed: the window dialog shows it
+			server.Send(ServerScript.ParseMessage("28683 string \"[far_npc:Sage_2002]<window>From afar\" int 3"));
+			Assert.True(Player.RunUntil(() => Shown("Root/UI/Windows/DialogSpecial"), 5f), "no far NPC talk");
+			Assert.Contains("From afar", Text("Root/UI/Windows/DialogSpecial/Content"));
 
 			// a trade invitation shows the trade icon
 			server.Send(ServerScript.ParseMessage("28804 string \"Trader\""));

@@ -332,7 +332,7 @@ public class InterClientTests : IDisposable
 		Assert.Equal("talk content", Next("NOTIFY_LIST_TALK_CONTENT"));
 		Send("28683 string Elder int 9");
 		Dictionary<object, object> title = (Dictionary<object, object>)Next("NOTIFY_LIST_TALK_TITLE");
-		Assert.Equal("Elder", title["m"]);
+		Assert.Equal("Elder", title["msg"]);
 		Assert.Equal(9, title["seed"]);
 		Send("28684 int 5 int 6 int 1 int 11 int 2 int 12 int 3 int 13 int 4 int 14 int 5 int 15 int 6 int 16 string merge");
 		Dictionary<object, object> merge = (Dictionary<object, object>)Next("GUI_SHOW_MERGE_EQUIP");

@@ -477,7 +477,7 @@ namespace InterMsg
         public void netNotifyListTalkTitle(ByteArray msg)
         {
             Dictionary<object, object> ltt = new Dictionary<object, object>();
-            ltt.Add("m", readString(msg));
+            ltt.Add("msg", readString(msg));
             ltt.Add("seed", msg.readInt());
             InterClientEvent.Call_NOTIFY_LIST_TALK_TITLE(ltt);
         } //end netNotifyListTalkTitle

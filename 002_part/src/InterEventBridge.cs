@@ -81,6 +81,7 @@ public static class InterEventBridge
 		InterClientEvent.DIE += OnDie;
 		InterClientEvent.DEATH_INFO += OnDeathInfo;
 		InterClientEvent.NEW_FUNCTION += OnNewFunction;
+		InterClientEvent.NOTIFY_LIST_TALK_TITLE += OnListTalkTitle;
 		InterClientEvent.TURN += OnTurn;
 		InterClientEvent.PLAY_EFFECT += OnPlayEffect;
 		InterClientEvent.ZHANSHEN_TITLE += OnZhanshenTitle;
@@ -177,6 +178,7 @@ public static class InterEventBridge
 		InterClientEvent.DIE -= OnDie;
 		InterClientEvent.DEATH_INFO -= OnDeathInfo;
 		InterClientEvent.NEW_FUNCTION -= OnNewFunction;
+		InterClientEvent.NOTIFY_LIST_TALK_TITLE -= OnListTalkTitle;
 		InterClientEvent.TURN -= OnTurn;
 		InterClientEvent.PLAY_EFFECT -= OnPlayEffect;
 		InterClientEvent.ZHANSHEN_TITLE -= OnZhanshenTitle;
@@ -273,6 +275,8 @@ public static class InterEventBridge
 	static void OnDeathInfo(object param) { ToUI(InterMsgIds.NOTIFY_DEATH_INFO, param); }
 	// a feature unlocked ({flag, Icon, notice}): UIMsgReceive's case NewFunction
 	static void OnNewFunction(object param) { ToUI(ProtoConstants.NewFunction, param); }
+	// a talk to the player with its seed ({msg, seed}): UIMsgReceive's case CS_SHOW_PLAYER_TALK
+	static void OnListTalkTitle(object param) { ToUI(ProtoConstants.CS_SHOW_PLAYER_TALK, param); }
 	static void OnTeamInfo(object param) { ToUI(ProtoConstants.S2C_TEAM_INFO, param); }
 	static void OnTeamMemberStatus(object param) { ToUI(ProtoConstants.S2C_TEAM_ALL_MEMBER_STATUS, param); }
 	// the login: signed in with the character list, the session closed (its reason), entering the game (its result)
