@@ -101,7 +101,8 @@ public class RideTitleWindowTests
 			Player.Click(Cell + "/Check");
 			Assert.True(Player.RunUntil(() => TitleRequests(server).Length == 1, 3f), "no wear request");
 			server.Send(ServerScript.ParseMessage("28673 int 1001 int 1 int 0 int 1"));
-			Assert.True(Player.RunUntil(() => CoreTests.Shown(Cell + "/Check/Gou"), 5f), "not worn");
+			server.Send(ServerScript.ParseMessage("6404 uint 1001 short 1001 short 0 short 0"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Cell + "/Check/Gou") && Loaded(Titles + "/Used/Title0"), 5f), "not worn");
 			Player.Click(Cell + "/Check");
 			Assert.True(Player.RunUntil(() => TitleRequests(server).Length == 2, 3f), "no remove request");
 			Assert.Equal(new[] { 11001, 1001 }, TitleRequests(server));
