@@ -115,4 +115,26 @@ public class NoticeReminderTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void TheFeaturesUnlockLevelsFromTheServerMarkTheTabsOfFeaturesAboveTheHerosLevel()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// the reply to the icon talk asked on entering: the titles open at level 30
+			server.Send(ServerScript.ParseMessage("28770 string \"FunctionLevel\" string \"称号_30,背包_1\""));
+			Player.RunFor(0.2f);
+			Player.Click("Root/UI/Main/LeftTop/RolePanel");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Windows/AfWindow/SubMenu/Items"), 5f), "no role window");
+			Assert.Contains("[label \"Lv.30\"]", Player.Screen());
+			Assert.DoesNotContain("[label \"Lv.1\"]", Player.Screen());
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
 }
