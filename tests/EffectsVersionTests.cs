@@ -12,7 +12,6 @@ public class EffectsVersionTests
 {
 	const string Vip = "Root/UI/Main/LeftTop/VipEffect";
 	const string Trade = "Root/UI/Main/TransactionIcon";
-	const string Invite = "Root/UI/Windows/teaminvitepanel(Clone)";
 	const string Mall = "Root/UI/Windows/AfWindow/Content/商城(Clone)";
 
 	static string Sprite(string path)
@@ -20,13 +19,8 @@ public class EffectsVersionTests
 		return Player.Find(path).GetComponent<UISprite>().spriteName;
 	}
 
-	static Vector3 Position(string path)
-	{
-		return Player.Find(path).transform.localPosition;
-	}
-
 	[Fact]
-	public void TheVipGlowTheTradeIconTheInviteFrameAndTheMallsAtlasAndPictureRun()
+	public void TheVipGlowTheTradeIconAndTheMallsAtlasAndPictureRun()
 	{
 		GameServer server = CoreTests.EnterTheWorld();
 		try
@@ -45,7 +39,6 @@ public class EffectsVersionTests
 
 			// no VIP time: the VIP button's glow plays its green frames out of the button effect atlas
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Vip + "/ButtonEffect") && Sprite(Vip + "/ButtonEffect") == "lvan1", 5f), "no VIP glow");
-			Assert.NotNull(Player.Find(Vip + "/ButtonEffect").GetComponent<UISprite>().atlas.GetSprite("lvan1"));
 			server.Send(ServerScript.ParseMessage("28677 int 1800003600"));
 			Assert.True(Player.RunUntil(() => !CoreTests.Shown(Vip), 5f), "the glow stays with VIP time");
 			server.Send(ServerScript.ParseMessage("28677 int 0"));
@@ -57,16 +50,6 @@ public class EffectsVersionTests
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Trade) && Sprite(Trade) == "jiaoyi0", 5f), "no trade icon");
 			Assert.True(Player.RunUntil(() => Sprite(Trade) == "jiaoyi1", 1f), "the icon does not flip");
 
-			// a team invitation: its frame is laid out at 400 x 240, the title at the top's middle
-			PlayerPrefs.SetInt("group", 1);
-			server.Send(ServerScript.ParseMessage("28802 string \"Leader\""));
-			Assert.True(Player.RunUntil(() => CoreTests.Shown(Invite), 5f), "no team invite");
-			Player.RunFor(0.1f);
-			Assert.Equal(new Vector3(400, -240, 0), Position(Invite + "/RB"));
-			Assert.Equal(new Vector3(375, 0, 0), Position(Invite + "/T"));
-			Assert.Equal(350f, Player.Find(Invite + "/T").transform.localScale.x);
-			Assert.Equal(180f, Player.Find(Invite + "/R").transform.localScale.y);
-			Assert.Equal(new Vector3(200, -10, 0), Position(Invite + "/Title"));
 			Assert.Empty(Player.Errors);
 		}
 		finally

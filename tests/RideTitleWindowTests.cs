@@ -76,7 +76,9 @@ public class RideTitleWindowTests
 		try
 		{
 			// the login script dresses the hero in a cloth, a weapon and a wing whose looks the resource
-			// server holds, and gives title 1001
+			// server holds, and gives title 1001; the server's property message gives its power, shown for a moment
+			server.Send(ServerScript.ParseMessage("28775 int 1234"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Windows/PowerAnimation(Clone)") && CoreTests.Text("Root/UI/Windows/PowerAnimation(Clone)") == "战斗力 1234", 5f), "no power shown");
 			BagBreakDownTests.OpenBag();
 			string[] tabs = Player.Find(Window + "/SubMenu/Items").GetComponentsInChildren<UILabel>(false).Select(l => l.text).ToArray();
 			Assert.Equal(new[] { "背包", "称号" }, tabs);
@@ -91,6 +93,7 @@ public class RideTitleWindowTests
 			Assert.Equal(2, Player.Find(Titles + "/Grid").transform.childCount);
 			Assert.Equal("生命上限+100", CoreTests.Text(Titles + "/Detail/Attribute"));
 			Assert.Equal("永久", CoreTests.Text(Titles + "/Detail/Time"));
+			Assert.Equal("1234", CoreTests.Text(Titles + "/Power"));
 			Assert.True(CoreTests.Shown(Cell + "/SelectLight"));
 			// the wing's frames turn in the frame loop; once they come the preview is whole
 			Assert.True(Player.RunUntil(() => !CoreTests.Shown(Titles + "/Character/Loading"), 5f), "the preview still loads");

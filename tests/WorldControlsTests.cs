@@ -90,6 +90,13 @@ public class WorldControlsTests
 			string invite = "Root/UI/Windows/teaminvitepanel(Clone)";
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(invite), 5f), "no invitation");
 			Assert.Equal("Leader 邀请你加入队伍", CoreTests.Text(invite + "/Info"));
+			// its frame (bg) is laid out at 400 x 240, the title at the top's middle
+			Player.RunFor(0.1f);
+			Assert.Equal(new Vector3(400, -240, 0), Player.Find(invite + "/RB").transform.localPosition);
+			Assert.Equal(new Vector3(375, 0, 0), Player.Find(invite + "/T").transform.localPosition);
+			Assert.Equal(350f, Player.Find(invite + "/T").transform.localScale.x);
+			Assert.Equal(180f, Player.Find(invite + "/R").transform.localScale.y);
+			Assert.Equal(new Vector3(200, -10, 0), Player.Find(invite + "/Title").transform.localPosition);
 			Player.Click(invite + "/Agree");
 			byte[] join = server.WaitFor(InterMsg.InterMsgIds.FAST_TEAM, 5000).mBody;
 			Assert.Equal("Leader", System.Text.Encoding.UTF8.GetString(join, 2, join.Length - 2));

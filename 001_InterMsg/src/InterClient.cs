@@ -1292,6 +1292,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_EXP_CHANGE] = netNotifyExpChange;
 			mHandlers[InterMsgIds.NOTIFY_MONEY_CHANGE] = netNotifyMoneyChange;
 			mHandlers[InterMsgIds.NOTIFY_EQUIP_SKILL] = netNotifyEquipSkill;
+			mHandlers[InterMsgIds.NOTIFY_USER_PROPERTY] = netNotifyUserProperty;
 			mHandlers[InterMsgIds.NOTIFY_ITEM_CHANGE] = netNotifyItemChange;
 			mHandlers[InterMsgIds.RES_VCOIN_SHOP_LIST] = netResVcoinShopList;
 		}
@@ -2039,6 +2040,13 @@ namespace InterMsg
 		{
 			mMainCharacter.mLoadtime = msg.readInt();
 		} //end netNotifyLoginTime
+
+		//主角的属性变了:战斗力
+		private void netNotifyUserProperty(ByteArray msg)
+		{
+			mMainCharacter.mAllce = msg.readInt();
+			InterClientEvent.Call_USER_PROPERTY(null);
+		} //end netNotifyUserProperty
 
 		//成就的说明:id,名字,达成的文字,奖励
 		private void netNotifyAchieveDesp(ByteArray msg)

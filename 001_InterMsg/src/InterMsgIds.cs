@@ -118,6 +118,8 @@ namespace InterMsg
 		public const int NOTIFY_ACHIEVE_DESP = 28773;
 		//新功能开启:标志(1为新开启),功能名,提示("<NewFunction>...",空串为不提示)
 		public const int NOTIFY_NEW_FUNCTION = 28774;
+		//主角的属性变了:战斗力
+		public const int NOTIFY_USER_PROPERTY = 28775;
 		//物品提示用的定义
 		public const int RES_ITEM_DESP = 28737;
 		public const int NOTIFY_SUIT_SET_DESP = 28738;

@@ -120,6 +120,7 @@ public static class InterEventBridge
 		InterClientEvent.EXP_CHANGE += OnExpChange;
 		InterClientEvent.MONEY_CHANGE += OnMoneyChange;
 		InterClientEvent.EQUIP_SKILL += OnEquipSkill;
+		InterClientEvent.USER_PROPERTY += OnUserProperty;
 		InterClientEvent.ITEM_CHANGE += OnItemChange;
 	}
 
@@ -217,6 +218,7 @@ public static class InterEventBridge
 		InterClientEvent.EXP_CHANGE -= OnExpChange;
 		InterClientEvent.MONEY_CHANGE -= OnMoneyChange;
 		InterClientEvent.EQUIP_SKILL -= OnEquipSkill;
+		InterClientEvent.USER_PROPERTY -= OnUserProperty;
 		InterClientEvent.ITEM_CHANGE -= OnItemChange;
 	}
 
@@ -315,6 +317,8 @@ public static class InterEventBridge
 	static void OnExpChange(object param) { ToUI(ProtoConstants.MESSAGE_EXP_SYSTEM, param); }
 	static void OnMoneyChange(object param) { ToUI(ProtoConstants.MESSAGE_MONEY_NOTIFY, param); }
 	static void OnEquipSkill(object param) { ToUI(ProtoConstants.GetEquipSkill, param); }
+	// the hero's combat power changed: shown for a moment
+	static void OnUserProperty(object param) { ToUI(ProtoConstants.MESSAGE_USERPROPETRY_NOTIFY, param); }
 	// an item put in or changed: to the MsgDispatch listeners, and to UIMsgReceive's case (the sell window, ...)
 	static void OnItemChange(object param) { ToUI(ITEM_CHANGE, param); ToUI(InterRecEvent.CHANGEPLAYER, param); }
 	// GameMsgReceive's world and combat messages (their wire ids); the hero's arrival at the end of a goto is its case 33029

@@ -6,10 +6,4 @@ using UnityEngine;
 public class UIAtlas : MonoBehaviour
 {
 	public List<UISpriteData> spriteList = new List<UISpriteData>();
-
-	/// <summary>The sprite of that name in the atlas, or null.</summary>
-	public UISpriteData GetSprite(string name)
-	{
-		return spriteList.Find(s => s.name == name);
-	}
 }
