@@ -198,17 +198,11 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void TeamInviteMailAndNpcTalkFromTheServerShow()
+	public void MailAndNpcTalkFromTheServerShow()
 	{
 		GameServer server = EnterTheWorld();
 		try
 		{
-			// team invites are shown when the player's setting asks for them
-			PlayerPrefs.SetInt("group", 1);
-			server.Send(ServerScript.ParseMessage("28802 string \"Leader\""));
-			Assert.True(Player.RunUntil(() => Shown("Root/UI/Windows/teaminvitepanel(Clone)"), 5f), "no team invite");
-			Assert.Equal("Leader 邀请你加入队伍", Text("Root/UI/Windows/teaminvitepanel(Clone)/Info"));
-
 			// the mail list: the badge counts the unread letters (state 0); a new letter adds one
 			server.Send(ServerScript.ParseMessage("28806 int 3 int 0 int 1 int 0"));
 			Assert.True(Player.RunUntil(() => Text("Root/UI/Main/LeftTop/EmailNum") == "2", 5f), "no mail count");

@@ -108,7 +108,8 @@ public class WorldActionTests
 			Assert.True(Player.RunUntil(() => HeroStandsAt(13, 12), 5f), "the hero does not go to the target");
 			Player.Click(Main + "RotaryAnchor/Slot0");
 			Assert.Equal(new[] { 106, 14, 12, 5001 }, Ints(server.WaitFor(InterMsgIds.USE_SKILL, 5000), 4));
-			// the server's cast and effect: the effect's art is fetched and the skill cools down
+			// the server's cast and effect: the effect plays on the hero, its art is fetched and the skill cools down
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/Game/Players/MainPlayer/Effect(Clone)"), 5f), "no effect");
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Main + "RotaryAnchor/Slot0/CD"), 5f), "no cool-down");
 			Assert.True(Player.RunUntil(() => TestGame.Server.Requests("/asset/qmsf/data/e/106/1.png") == 1, 5f), "no effect art fetched");
 			Assert.Empty(Player.Errors);

@@ -1357,16 +1357,19 @@ namespace InterMsg
 		private void processRecv()
 		{
 			byte[] buf = new byte[8192];
-			while (threadRecflag)
+			// the socket of this connection: once a later TheInit puts another in mSock, that one's own
+			// thread reads it, and this one closes its socket and ends
+			Socket sock = mSock;
+			while (threadRecflag && sock == mSock)
 			{
 				int n;
 				try
 				{
-					if (!mSock.Poll(100000, SelectMode.SelectRead))
+					if (!sock.Poll(100000, SelectMode.SelectRead))
 					{
 						continue;
 					}
-					n = mSock.Receive(buf);
+					n = sock.Receive(buf);
 				}
 				catch (Exception e)
 				{
@@ -1375,7 +1378,7 @@ namespace InterMsg
 				}
 				if (n <= 0)
 				{
-					if (threadRecflag)
+					if (threadRecflag && sock == mSock)
 					{
 						this.Closed();
 					}
@@ -1432,6 +1435,10 @@ namespace InterMsg
 				byte[] rest = mMsg.readBytes(mMsg.bytesAvailable);
 				mMsg.Clear();
 				mMsg.writeBytes(rest, 0, rest.Length);
+			}
+			if (sock != mSock)
+			{
+				sock.Close();
 			}
 		}
 

@@ -130,7 +130,7 @@ namespace GameServerStub
 			mLog.WriteLine("connect " + s.RemoteEndPoint);
 			try
 			{
-				bool open = Answer(s, ServerScript.CONNECT);
+				bool open = Answer(s, ServerScript.CONNECT, new byte[0]);
 				while (open)
 				{
 					ByteArray head = ReadExact(s, 4);
@@ -145,7 +145,7 @@ namespace GameServerStub
 						mReceived.Add(msg);
 						Monitor.PulseAll(mReceived);
 					}
-					open = Answer(s, id);
+					open = Answer(s, id, msg.mBody);
 				}
 			}
 			catch (Exception e)
@@ -157,10 +157,10 @@ namespace GameServerStub
 			s.Close();
 		}
 
-		/// <summary>Sends the script's messages for the trigger in order; false at a "close" rule.</summary>
-		private bool Answer(Socket s, int trigger)
+		/// <summary>Sends the script's messages for the trigger (and body) in order; false at a "close" rule.</summary>
+		private bool Answer(Socket s, int trigger, byte[] body)
 		{
-			foreach (ServerMessage m in mScript.For(trigger))
+			foreach (ServerMessage m in mScript.For(trigger, body))
 			{
 				if (m == ServerScript.CLOSE) return false;
 				Send(s, m);

@@ -9,6 +9,7 @@ using InterMsg;
 //   connect send <id> <fields>       sent to each client when it connects
 //   on <N> send <id> <fields>        sent back when a message with command id N arrives
 //   on <N> close                     the connection is closed when a message with command id N arrives
+//   on <N> with "<text>" ...         the same, only when the message's body holds the text (UTF-8)
 // Fields are typed values: int 5, short 3, uint 1001, string "two words". Several lines of one
 // trigger are sent in their order.
 namespace GameServerStub
@@ -20,7 +21,8 @@ namespace GameServerStub
 		/// <summary>The rule "close": the server closes the connection there.</summary>
 		public static readonly ServerMessage CLOSE = new ServerMessage(-1, new byte[0]);
 
-		private Dictionary<int, List<ServerMessage>> mRules = new Dictionary<int, List<ServerMessage>>();
+		// per trigger, in order: the text the body must hold (null for any) and the message
+		private Dictionary<int, List<KeyValuePair<string, ServerMessage>>> mRules = new Dictionary<int, List<KeyValuePair<string, ServerMessage>>>();
 
 		public static ServerScript Load(string path)
 		{
@@ -40,18 +42,28 @@ namespace GameServerStub
 				if (t[0] == "connect") { trigger = CONNECT; at = 1; }
 				else if (t[0] == "on" && t.Count > 1) { trigger = int.Parse(t[1]); at = 2; }
 				else throw new FormatException("line " + lineNo + ": expected 'connect' or 'on <id>'");
+				string with = null;
+				if (trigger != CONNECT && t.Count > at + 1 && t[at] == "with") { with = t[at + 1]; at += 2; }
 				bool close = t.Count == at + 1 && t[at] == "close";
 				if (!close && (t.Count <= at || t[at] != "send")) throw new FormatException("line " + lineNo + ": expected 'send' or 'close'");
-				if (!script.mRules.ContainsKey(trigger)) script.mRules[trigger] = new List<ServerMessage>();
-				script.mRules[trigger].Add(close ? CLOSE : Message(t, at + 1));
+				if (!script.mRules.ContainsKey(trigger)) script.mRules[trigger] = new List<KeyValuePair<string, ServerMessage>>();
+				script.mRules[trigger].Add(new KeyValuePair<string, ServerMessage>(with, close ? CLOSE : Message(t, at + 1)));
 			}
 			return script;
 		}
 
-		public List<ServerMessage> For(int trigger)
+		/// <summary>The messages of the trigger's rules whose text, if any, the body holds.</summary>
+		public List<ServerMessage> For(int trigger, byte[] body)
 		{
-			List<ServerMessage> list;
-			return mRules.TryGetValue(trigger, out list) ? list : new List<ServerMessage>();
+			List<ServerMessage> list = new List<ServerMessage>();
+			List<KeyValuePair<string, ServerMessage>> rules;
+			if (mRules.TryGetValue(trigger, out rules))
+			{
+				string text = Encoding.UTF8.GetString(body);
+				foreach (KeyValuePair<string, ServerMessage> rule in rules)
+					if (rule.Key == null || text.Contains(rule.Key)) list.Add(rule.Value);
+			}
+			return list;
 		}
 
 		/// <summary>A message written as in a script: id, then typed fields.</summary>
