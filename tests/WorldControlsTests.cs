@@ -243,4 +243,36 @@ public class WorldControlsTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void TheGuildAndRankIconsListTheServersGuildsAndChart()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			server.Send(ServerScript.ParseMessage("28815 int 1 string \"Lions\""));
+			server.Send(ServerScript.ParseMessage("2050 int 1 int 0 int 2 int 2 string \"Ann\" int 60 int 100 int 3 int 1 string \"Lions\" int 60 string \"Hero\" int 1 int 100 int 0 int 0 string \"\" int 1"));
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Guild");
+			string guilds = Window + "/Content/公会(Clone)/Guilds";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(guilds) && CoreTests.Text(guilds) == "Lions", 5f), "no guilds");
+			// the list changes while the window is open: it lists again
+			server.Send(ServerScript.ParseMessage("28815 int 2 string \"Lions\" string \"Wolves\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(guilds) == "Lions\nWolves", 5f), "no new guild list");
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Rank");
+			string rank = Window + "/Content/排行(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(rank) && CoreTests.Text(rank + "/MyRank") != "", 5f), "no ranking");
+			Assert.Equal("1. Ann Lv.60 Lions\n2. Hero Lv.1", CoreTests.Text(rank + "/Rows"));
+			Assert.Equal("我的排名 2", CoreTests.Text(rank + "/MyRank"));
+			// a new chart while it is open
+			server.Send(ServerScript.ParseMessage("2050 int 1 int 0 int 1 int 1 string \"Hero\" int 2 int 100 int 0 int 0 string \"\" int 2"));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(rank + "/Rows") == "1. Hero Lv.2", 5f), "no new chart");
+			Assert.Equal("我的排名 1", CoreTests.Text(rank + "/MyRank"));
+			Assert.True(Player.Errors.Count == 0, string.Join("\n", Player.Errors));
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
 }

@@ -2304,9 +2304,16 @@ namespace InterMsg
 			InterClientEvent.Call_GUILD_SHOP_CHANGE(null);
 		} //end netNotifyGuildShopChange
 
-		//公会列表更新
+		//公会列表更新:数量,每个(公会名)
 		private void netNotifyGuildList(ByteArray msg)
 		{
+			Dictionary<string, InterGuild> guilds = new Dictionary<string, InterGuild>();
+			int count = msg.readInt();
+			for (int i = 0; i < count; i++)
+			{
+				guilds[readString(msg)] = new InterGuild();
+			}
+			mGuildList = guilds;
 			InterClientEvent.Call_GUILD_LIST(null);
 		} //end netNotifyGuildList
 
