@@ -156,14 +156,12 @@ public class CoreTests
 		GameServer server = EnterTheWorld();
 		try
 		{
-			// VIP until an hour after the server time at login: the VIP button's effect goes
+			// VIP until an hour after the server time at login
 			server.Send(ServerScript.ParseMessage("28677 int 1800003600"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 3500 && UIMsgReceive.VIPTIME <= 3600, 5f), "no VIP time");
-			Assert.False(Shown("Root/UI/Main/LeftTop/VipEffect"));
-			// none left: the effect shows
+			// none left
 			server.Send(ServerScript.ParseMessage("28677 int 0"));
-			Assert.True(Player.RunUntil(() => Shown("Root/UI/Main/LeftTop/VipEffect"), 5f), "no VIP effect");
-			Assert.True(UIMsgReceive.VIPTIME <= 0);
+			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME <= 0, 5f), "the VIP time stays");
 			// a VIP card bought: the reply's time limit
 			server.Send(ServerScript.ParseMessage("28801 int 1800007200"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 3600, 5f), "no VIP card time");
@@ -221,10 +219,6 @@ public class CoreTests
 			server.Send(ServerScript.ParseMessage("28683 string \"[far_npc:Sage_2002]<window>From afar\" int 3"));
 			Assert.True(Player.RunUntil(() => Shown("Root/UI/Windows/DialogSpecial"), 5f), "no far NPC talk");
 			Assert.Contains("From afar", Text("Root/UI/Windows/DialogSpecial/Content"));
-
-			// a trade invitation shows the trade icon
-			server.Send(ServerScript.ParseMessage("28804 string \"Trader\""));
-			Assert.True(Player.RunUntil(() => Shown("Root/UI/Main/TransactionIcon"), 5f), "no trade icon");
 			Assert.Empty(Player.Errors);
 		}
 		finally

@@ -11,7 +11,6 @@ using Xunit;
 public class EffectsVersionTests
 {
 	const string Vip = "Root/UI/Main/LeftTop/VipEffect";
-	const string Trade = "Root/UI/Main/TransactionIcon";
 	const string Mall = "Root/UI/Windows/AfWindow/Content/商城(Clone)";
 
 	static string Sprite(string path)
@@ -44,11 +43,6 @@ public class EffectsVersionTests
 			server.Send(ServerScript.ParseMessage("28677 int 0"));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Vip + "/ButtonEffect"), 5f), "no glow again");
 			Assert.Single(Player.Find(Vip).transform.Cast<Transform>());
-
-			// a trade invitation: the trade icon flips through its frames
-			server.Send(ServerScript.ParseMessage("28804 string \"Trader\""));
-			Assert.True(Player.RunUntil(() => CoreTests.Shown(Trade) && Sprite(Trade) == "jiaoyi0", 5f), "no trade icon");
-			Assert.True(Player.RunUntil(() => Sprite(Trade) == "jiaoyi1", 1f), "the icon does not flip");
 
 			Assert.Empty(Player.Errors);
 		}

@@ -98,16 +98,6 @@ public class MallBossTests
 			Assert.Equal(new[] { 3, 0 }, Request(server, InterMsg.InterMsgIds.VCOIN_SHOP_LIST, 2));
 			CloseWindow();
 
-			// an NPC's shop list opens the NPC shop; its repair finds nothing to repair
-			server.Send(ServerScript.ParseMessage("28900 uint 2001 int 0 string \"\"" + Good));
-			string npc = Window + "/Content/npc商店(Clone)";
-			Assert.True(Player.RunUntil(() => CoreTests.Shown(npc + "/NpcShopUI/List/Item0"), 5f), "no NPC shop");
-			Assert.False(CoreTests.Shown(npc + "/MallUI"));
-			Player.Click(npc + "/NpcShopUI/Repair");
-			Assert.True(Player.RunUntil(() => CoreTests.Shown("Alert"), 5f), "no repair alert");
-			Assert.Contains("您的装备不需要修理", Player.Screen());
-			CloseWindow();
-
 			// the guild shop: its goods with the guild's limit; a purchase sends the position and count
 			server.Send(ServerScript.ParseMessage("28812" + Good));
 			string guild = Window + "/Content/公会商店(Clone)";

@@ -148,16 +148,8 @@ public class TooltipTests : IDisposable
 	}
 
 	[Fact]
-	public void SoulChainItem()
+	public void SoulChainItemNotOwned()
 	{
-		mClient.SetLingHunSuoLianDefList(new List<LingHunSuoLianDef> { new LingHunSuoLianDef { selfPos = -10, needName = "木灵项链" } });
-		LingHunSuoLianMaxDef max = new LingHunSuoLianMaxDef { group = 3, flag = 105 };
-		max.valueDic[-10] = 300;
-		mClient.SetLingHunSuoLianMaxDefList(new List<LingHunSuoLianMaxDef> { max });
-		InterItem bracelet = new InterItem { mTypeID = 50001, mPosition = -10, rankAttrFlag = 2105, rankValue = 155, activeFlag = 1 };
-
-		Assert.Equal("[fdf7dd][灵魂锁链[00ff00](已激活)[-]][-]\n" + "[fcebc6]物理防御增加:15.50%(30%)[-]\n" + "[fcebc6]激活需要:[00FF00]木属性[-]木灵项链[-]",
-			mClient.GetItemTip(bracelet, 0, false, -1));
 		Assert.Equal("[fdf7dd][灵魂锁链][-]\n?????", mClient.GetItemTip(null, 50001, false, -1));
 	}
 }

@@ -201,6 +201,7 @@ public class WorldActionTests
 		GameServer server = new GameServer(ServerScript.Parse(script), TextWriter.Null);
 		const string Mount = "Root/Game/Players/MainPlayer/Mount";
 		const string Ride = Main + "Ride";
+		Func<string, float> alpha = name => Player.Find(Ride + "/" + name).GetComponent<UISprite>().alpha;
 		try
 		{
 			CoreTests.StartAndClickLogin(server);
@@ -209,9 +210,6 @@ public class WorldActionTests
 			Assert.True(Player.RunUntil(() => CoreTests.Text(Main + "LeftTop/Name") == "Rider" && CoreTests.Shown(Ride), 10f), "not in the world");
 			Player.RunFor(0.2f);
 			Assert.True(CoreTests.Shown(Mount));
-			// the button's first sprite is listed, the second (alpha 0) is not
-			Assert.Contains("\n        BG  [sprite", Player.Screen());
-			Assert.DoesNotContain("\n        BG2  [sprite", Player.Screen());
 
 			// the first click brings the saved flag and the open mount in step; the second puts the mount away
 			Player.Click(Ride);
@@ -220,18 +218,18 @@ public class WorldActionTests
 			Player.Click(Ride);
 			Player.RunFor(0.1f);
 			Assert.False(CoreTests.Shown(Mount));
-			// the third brings it out, the button fading over to its second sprite
+			// the third brings it out, the button fading over to its second sprite; a click while it cools down is refused
 			Player.Click(Ride);
-			Assert.True(Player.RunUntil(() => !Player.Screen().Contains("\n        BG  [sprite"), 2f), "no fade");
-			Assert.Contains("\n        BG2  [sprite", Player.Screen());
+			Assert.True(Player.RunUntil(() => alpha("BG") == 0f && alpha("BG2") == 1f, 2f), "no fade");
 			Assert.True(CoreTests.Shown(Mount));
+			Player.Click(Ride);
+			Assert.True(Player.RunUntil(() => Player.Screen().Contains("坐骑技能冷却中,请稍后..."), 2f), "no cooldown alert");
 
 			// on a map that allows no mount the toggle is refused
 			server.Send(ServerScript.ParseMessage("32768 string \"2\" string \"Arena\" string \"map2\" int 0 int 1 int 0 int 5 int 5 int 4 int 0"));
 			Assert.True(Player.RunUntil(() => CoreTests.Text(Main + "LittleMap/MapName") == "Arena", 5f), "no map change");
 			Player.Click(Ride);
-			Assert.True(Player.RunUntil(() => CoreTests.Shown("Alert"), 2f), "no alert");
-			Assert.Contains("该地图无法骑乘坐骑！", Player.Screen());
+			Assert.True(Player.RunUntil(() => Player.Screen().Contains("该地图无法骑乘坐骑！"), 2f), "no alert");
 			Assert.Empty(Player.Errors);
 		}
 		finally

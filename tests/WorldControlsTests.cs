@@ -134,9 +134,12 @@ public class WorldControlsTests
 		GameServer server = CoreTests.EnterTheWorld();
 		try
 		{
-			// an invitation shows the trade icon; its click asks the hero, whose yes goes to the server
+			// an invitation shows the trade icon, flipping through its frames; its click asks the hero, whose yes
+			// goes to the server
 			server.Send(ServerScript.ParseMessage("28804 string \"Trader\""));
-			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Main/TransactionIcon"), 5f), "no trade icon");
+			UISprite icon = Player.Find("Root/UI/Main/TransactionIcon").GetComponent<UISprite>();
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Main/TransactionIcon") && icon.spriteName == "jiaoyi0", 5f), "no trade icon");
+			Assert.True(Player.RunUntil(() => icon.spriteName == "jiaoyi1", 1f), "the icon does not flip");
 			Player.Click("Root/UI/Main/TransactionIcon");
 			Assert.True(CoreTests.Shown("Root/UI/Windows/ConfirmWindow"), "no confirmation");
 			Assert.Equal("Trader 邀请你交易，是否同意？", CoreTests.Text("Root/UI/Windows/ConfirmWindow/Info"));
@@ -210,6 +213,10 @@ public class WorldControlsTests
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(shop + "/NpcShopUI/List/Item0"), 5f), "no NPC shop");
 			Assert.Equal("Smith", CoreTests.Text(Window + "/Menu/Title"));
 			Assert.Equal("Potion", CoreTests.Text(shop + "/NpcShopUI/List/Item0/5_Name"));
+			Assert.False(CoreTests.Shown(shop + "/MallUI"));
+			// its repair finds nothing to repair
+			Player.Click(shop + "/NpcShopUI/Repair");
+			Assert.True(Player.RunUntil(() => Player.Screen().Contains("您的装备不需要修理"), 5f), "no repair alert");
 			Assert.True(Player.Errors.Count == 0, string.Join("\n", Player.Errors));
 		}
 		finally
