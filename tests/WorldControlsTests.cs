@@ -129,6 +129,27 @@ public class WorldControlsTests
 	}
 
 	[Fact]
+	public void TheTaskButtonShowsTheServersTask()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// the default script sends a task on entering, before the board goes and the task button shows
+			Assert.True(Player.RunUntil(() => CoreTests.Shown("Root/UI/Main/LeftTask/TaskButton"), 5f), "no task button");
+			Player.Click("Root/UI/Main/LeftTask/TaskButton");
+			string tasks = "Root/UI/Windows/TaskPanel(Clone)/Tasks";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(tasks) && CoreTests.Text(tasks) != "", 5f), "no task");
+			Assert.Equal("Defeat the Scarecrow 0/1", CoreTests.Text(tasks));
+			Assert.True(Player.Errors.Count == 0, string.Join("\n", Player.Errors));
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
 	public void ATradeInvitationShowsTheTradeIconWhoseAnswerOpensTheTradeWindow()
 	{
 		GameServer server = CoreTests.EnterTheWorld();

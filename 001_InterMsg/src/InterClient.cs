@@ -1293,6 +1293,7 @@ namespace InterMsg
 			mHandlers[InterMsgIds.NOTIFY_MONEY_CHANGE] = netNotifyMoneyChange;
 			mHandlers[InterMsgIds.NOTIFY_EQUIP_SKILL] = netNotifyEquipSkill;
 			mHandlers[InterMsgIds.NOTIFY_USER_PROPERTY] = netNotifyUserProperty;
+			mHandlers[InterMsgIds.NOTIFY_TASK] = netNotifyTask;
 			mHandlers[InterMsgIds.NOTIFY_ITEM_CHANGE] = netNotifyItemChange;
 			mHandlers[InterMsgIds.RES_VCOIN_SHOP_LIST] = netResVcoinShopList;
 		}
@@ -2054,6 +2055,21 @@ namespace InterMsg
 			mMainCharacter.mAllce = msg.readInt();
 			InterClientEvent.Call_USER_PROPERTY(null);
 		} //end netNotifyUserProperty
+
+		//任务:id,名字,状态,简短描述,四个参数
+		private void netNotifyTask(ByteArray msg)
+		{
+			InterTask task = new InterTask();
+			task.mTaskID = msg.readInt();
+			task.mName = readString(msg);
+			task.mState = msg.readInt();
+			task.mShortDesp = readString(msg);
+			task.mParam_1 = msg.readInt();
+			task.mParam_2 = msg.readInt();
+			task.mParam_3 = msg.readInt();
+			task.mParam_4 = msg.readInt();
+			InterClientEvent.Call_TASK(task);
+		} //end netNotifyTask
 
 		//成就的说明:id,名字,达成的文字,奖励
 		private void netNotifyAchieveDesp(ByteArray msg)

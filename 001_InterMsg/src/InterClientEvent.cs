@@ -99,6 +99,7 @@ namespace InterMsg
 		public static event Action<object> MONEY_CHANGE;
 		public static event Action<object> EQUIP_SKILL;
 		public static event Action<object> USER_PROPERTY;
+		public static event Action<object> TASK;
 		//世界和战斗:GameMsgReceive的消息(参数即它读取的形状)
 		public static event Action<object> FIND_ROAD_GOTO;
 		public static event Action<object> ITEM_TALK;
@@ -478,6 +479,11 @@ namespace InterMsg
 		public static void Call_USER_PROPERTY(object param)
 		{
 			Raise(USER_PROPERTY, param);
+		}
+
+		public static void Call_TASK(object param)
+		{
+			Raise(TASK, param);
 		}
 
 		public static void Call_FIND_ROAD_GOTO(object param)

@@ -120,6 +120,8 @@ namespace InterMsg
 		public const int NOTIFY_NEW_FUNCTION = 28774;
 		//主角的属性变了:战斗力
 		public const int NOTIFY_USER_PROPERTY = 28775;
+		//任务(新的或有变化):id,名字,状态,简短描述(第一个链接的文字是寻路的目标),四个参数
+		public const int NOTIFY_TASK = 28750;
 		//物品提示用的定义
 		public const int RES_ITEM_DESP = 28737;
 		public const int NOTIFY_SUIT_SET_DESP = 28738;

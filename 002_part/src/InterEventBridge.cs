@@ -121,6 +121,7 @@ public static class InterEventBridge
 		InterClientEvent.MONEY_CHANGE += OnMoneyChange;
 		InterClientEvent.EQUIP_SKILL += OnEquipSkill;
 		InterClientEvent.USER_PROPERTY += OnUserProperty;
+		InterClientEvent.TASK += OnTask;
 		InterClientEvent.ITEM_CHANGE += OnItemChange;
 	}
 
@@ -219,6 +220,7 @@ public static class InterEventBridge
 		InterClientEvent.MONEY_CHANGE -= OnMoneyChange;
 		InterClientEvent.EQUIP_SKILL -= OnEquipSkill;
 		InterClientEvent.USER_PROPERTY -= OnUserProperty;
+		InterClientEvent.TASK -= OnTask;
 		InterClientEvent.ITEM_CHANGE -= OnItemChange;
 	}
 
@@ -319,6 +321,8 @@ public static class InterEventBridge
 	static void OnEquipSkill(object param) { ToUI(ProtoConstants.GetEquipSkill, param); }
 	// the hero's combat power changed: shown for a moment
 	static void OnUserProperty(object param) { ToUI(ProtoConstants.MESSAGE_USERPROPETRY_NOTIFY, param); }
+	// a task new or changed (an InterTask): for the task panel and the task's find-road target
+	static void OnTask(object param) { ToUI(InterRecEvent.PICKITEM, param); }
 	// an item put in or changed: to the MsgDispatch listeners, and to UIMsgReceive's case (the sell window, ...)
 	static void OnItemChange(object param) { ToUI(ITEM_CHANGE, param); ToUI(InterRecEvent.CHANGEPLAYER, param); }
 	// GameMsgReceive's world and combat messages (their wire ids); the hero's arrival at the end of a goto is its case 33029
