@@ -303,4 +303,28 @@ public class WorldControlsTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void TheMailIconListsTheServersMails()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			int asked = server.Received().FindAll(m => m.mId == 30737).Count;
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Email");
+			string mails = Window + "/Content/邮件(Clone)/Emails";
+			// the window asks for the list and lists the server's answer
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(mails) && server.Received().FindAll(m => m.mId == 30737).Count > asked, 5f), "no mail request");
+			server.Send(ServerScript.ParseMessage("28806 int 2 int 0 int 1"));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(mails) == "1. 未读\n2. 已读", 5f), "no mails");
+			server.Send(ServerScript.ParseMessage("28807"));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(mails) == "1. 未读\n2. 已读\n3. 未读", 5f), "no new mail");
+			Assert.True(Player.Errors.Count == 0, string.Join("\n", Player.Errors));
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
 }
