@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using GameServerStub;
 using InterMsg;
@@ -30,7 +31,7 @@ public class BagBreakDownTests
 		string msg = "28950 int " + entries.Length / 3;
 		for (int i = 0; i < entries.Length; i += 3)
 		{
-			msg += " int " + entries[i] + " int " + entries[i + 1] + " int " + entries[i + 2] + string.Concat(Enumerable.Repeat(" int 0", 9));
+			msg += " int " + entries[i] + " int " + entries[i + 1] + " int " + entries[i + 2] + string.Concat(Enumerable.Repeat(" int 0", 29));
 		}
 		return msg;
 	}
@@ -103,7 +104,7 @@ public class BagBreakDownTests
 			server.Send(ServerScript.ParseMessage("28743 int 1 int -10 string \"木灵项链\""));
 			server.Send(ServerScript.ParseMessage("28744 int 1 int 3 int 105 int 1 int -10 int 300"));
 			server.Send(ServerScript.ParseMessage("28737 int 50001 int 1002 string \"Soul Bracelet\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 33)) + " string \"\""));
-			server.Send(ServerScript.ParseMessage("28950 int 1 int 8 int 50001 int 1" + string.Concat(Enumerable.Repeat(" int 0", 6)) + " int 2105 int 155 int 1"));
+			server.Send(ServerScript.ParseMessage("28950 int 1 int 8 int 50001 int 1" + string.Concat(Enumerable.Repeat(" int 0", 6)) + " int 2105 int 155 int 1" + string.Concat(Enumerable.Repeat(" int 0", 20))));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Bag + "/ItemPanel/Item3"), 5f), "no bracelet");
 			Player.Click(Bag + "/ItemPanel/Item3");
 			Assert.Contains("物理防御增加:15.50%(30%)", CoreTests.Text(Tip + "/Tip"));
@@ -139,6 +140,29 @@ public class BagBreakDownTests
 			Assert.True(CoreTests.Shown(Tip), "no tip");
 			Assert.Contains("物理防御", CoreTests.Text(Tip + "/Tip"));
 			Assert.True(CoreTests.Shown(Window + "/Content/皇城争霸(Clone)/Up/Item1/Shine"), "the slot is not lit");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void ABagItemsTipShowsItsExtraStats()
+	{
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			// the sell script's items on entering: the blade's tip shows its +2 maximum attack under 极品属性
+			foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "scripts", "sell.txt")).Where(l => l.StartsWith("on 12352 send ")))
+				server.Send(ServerScript.ParseMessage(line.Substring(14)));
+			OpenBag();
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Bag + "/ItemPanel/Item1"), 5f), "no blade");
+			Player.Click(Bag + "/ItemPanel/Item1");
+			Assert.Contains("极品属性[-]\n[", CoreTests.Text(Tip + "/Tip"));
+			Assert.Contains("]+2 最大物攻[-]", CoreTests.Text(Tip + "/Tip"));
 			Assert.Empty(Player.Errors);
 		}
 		finally

@@ -89,6 +89,11 @@ public class InterClientTests : IDisposable
 		Next("BLACK_BOARD_NOTIFY");
 	}
 
+	private static string Zeros(int count)
+	{
+		return new StringBuilder().Insert(0, " int 0", count).ToString();
+	}
+
 	private static ByteArray Body(ServerMessage m)
 	{
 		Assert.NotNull(m);
@@ -288,18 +293,15 @@ public class InterClientTests : IDisposable
 		Assert.Equal(0, hp["hp"]);
 		Assert.Equal(0, wolf.mHp);
 		Assert.Equal(130, wolf.mMaxHp);
-		// The main character takes it as its max MP.
-		mClient.mMainCharacter.mID = 1001;
+		// The main character (from the server's message of it) takes it as its max MP.
+		Send("28710 uint 1001 string Hero int 100 int 200 int 1" + Zeros(12));
 		Send("33031 uint 1001 int 70 int 80");
 		Next("HPMP_CHANGE");
 		Assert.Equal(70, mClient.mMainCharacter.mHp);
 		Assert.Equal(80, mClient.mMainCharacter.mMaxMp);
 		// A packed appearance (cloth > 100000000): job 101, gender 200, layout 1, resource 234, wing 56, mount 78.
-		lock (mClient.mItemDesp2)
-		{
-			mClient.mItemDesp2[30235] = new InterItemDef { mResourceID = 7001 };
-			mClient.mItemDesp2[20235] = new InterItemDef { mResourceID = 7002 };
-		}
+		Send("28737 int 30235 int 0 string \"\" string \"\" int 7001" + Zeros(33) + " string \"\"");
+		Send("28737 int 20235 int 0 string \"\" string \"\" int 7002" + Zeros(33) + " string \"\"");
 		Send("32769 uint 43 int 1 string Boss int 312345678 int 0 int 0 int 0 int 1 int 1 int 0 int 5 int 5 int 0 int 0 int 0 int 0");
 		InterGhost boss = (InterGhost)Next("MAP_MEET");
 		Assert.True(boss.mSpecialMonster);
@@ -353,8 +355,7 @@ public class InterClientTests : IDisposable
 	public void Items()
 	{
 		Connect();
-		InterItemDef def = new InterItemDef();
-		lock (mClient.mItemDesp2) mClient.mItemDesp2[50010] = def;
+		Send("28737 int 50010 int 0 string \"\" string \"\"" + Zeros(34) + " string \"\"");
 		StringBuilder plus = new StringBuilder("28687 int 2 int 50010");
 		for (int i = 3; i <= 36; i++) plus.Append(" int ").Append(i);
 		Send(plus.ToString());
@@ -364,6 +365,8 @@ public class InterClientTests : IDisposable
 		Assert.Equal(17, Next("RES_PROTECT_ITEM"));
 		Send("28698 int 3");
 		Assert.Equal(3, Next("RES_UPGRADE_NOGOLD"));
+		InterItemDef def;
+		lock (mClient.mItemDesp2) def = mClient.mItemDesp2[50010];
 		InterItemPlusDef ipd = Assert.Single(def.mPlusA);
 		Assert.Equal(new int[] { 2, 50010, 3, 8, 9, 19, 20, 36 },
 			new int[] { ipd.mItemPlusDef, ipd.mItemTypeID, ipd.mNeedType, ipd.mNeedParam5, ipd.mAC, ipd.mLuck, ipd.Accuracy, ipd.mComatEffectiveness });
@@ -388,12 +391,8 @@ public class InterClientTests : IDisposable
 		Next("NOTIFY_TREASURE_FIND_NEWS");
 		Assert.Equal("C", ((Dictionary<object, object>)Assert.Single(mClient.mTreasureList))["treasure_name"]);
 		Assert.Equal(4, ((Dictionary<object, object>)Assert.Single(mClient.mTreasureFindNews))["type_id"]);
-		// Type 5 takes the listed positions out of the bag.
-		lock (mClient.mMainCharacter.mItems)
-		{
-			mClient.mMainCharacter.mItems[2001] = "first";
-			mClient.mMainCharacter.mItems[2002] = "second";
-		}
+		// Type 5 takes the listed positions out of the bag (two items the server put there).
+		Send("28950 int 2 int 2001 int 1001 int 1" + Zeros(29) + " int 2002 int 1001 int 1" + Zeros(29));
 		Send("28688 int 5 int 0 int 1 int 6 string E int 2001");
 		Next("NOTIFY_TREASURE_DEPOT_UPDATE");
 		Assert.Equal(new object[] { 2002 }, new List<object>(mClient.mMainCharacter.mItems.Keys));

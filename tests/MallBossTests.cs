@@ -104,6 +104,9 @@ public class MallBossTests
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(guild + "/GuildShopUI/List/Item0"), 5f), "no guild shop");
 			Assert.Equal("gonghuishangdian", Player.Find(guild + "/Title").GetComponent<UISprite>().spriteName);
 			Assert.True(Player.RunUntil(() => CoreTests.Text(guild + "/GuildShopUI/List/Item0/Limit") == "99/5", 2f), "no guild limit");
+			// the server's update of a good (its position, its remaining count) shows on it
+			server.Send(ServerScript.ParseMessage("28813 int 0 int 3"));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(guild + "/GuildShopUI/List/Item0/Limit") == "3/5", 2f), "no guild update");
 			Player.Click(guild + "/GuildShopUI/List/Item0/Buy");
 			Player.RunFor(0.1f);
 			Player.Click(guild + "/BuyPanel/OK");

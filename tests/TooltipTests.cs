@@ -1,14 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using GameServerStub;
 using InterMsg;
 using Xunit;
 
-// Item tooltip text through InterClient.GetItemTip, the way the item tip panel asks for it, with the
-// definitions delivered by the stand-in game server (scripts/tooltip.txt) in answer to GetItemDesp.
+// Item tooltip text through InterClient.GetItemTip, the way the item tip panel asks for it, with the main
+// character and its items delivered by the stand-in game server (scripts/tooltip.txt) on connect and the
+// definitions in answer to GetItemDesp.
 [Collection("InterClientEvent")]
 public class TooltipTests : IDisposable
 {
@@ -27,22 +29,19 @@ public class TooltipTests : IDisposable
 		mOnBoard = v => mBoard.Set();
 		InterClientEvent.BLACK_BOARD_NOTIFY += mOnBoard;
 
-		// The main character: a level 40 warrior wearing the Dragon Sword and the Dragon Armour.
-		InterCharacter hero = new InterCharacter();
-		hero.mID = 1001;
-		hero.mJob = 100;
-		hero.mLevel = 40;
-		hero.mItems[-4] = Sword(-4);
-		hero.mItems[-6] = new InterItem { mTypeID = 30001, mPosition = -6 };
-		mClient.mMainCharacter = hero;
-
+		// the main character, a level 40 warrior wearing the Dragon Sword and the Dragon Armour, comes on connect
 		mClient.TheInit("127.0.0.1", port);
 		Assert.True(mBoard.Wait(WAIT), "not connected");
 		mClient.GetItemDesp(20001, string.Empty);
+		Until(() => Known(50001), "definitions did not arrive");
+	}
+
+	private static void Until(Func<bool> done, string what)
+	{
 		DateTime end = DateTime.UtcNow.AddMilliseconds(WAIT);
-		while (!Known(50001))
+		while (!done())
 		{
-			Assert.True(DateTime.UtcNow < end, "definitions did not arrive");
+			Assert.True(DateTime.UtcNow < end, what);
 			Thread.Sleep(10);
 		}
 	}
@@ -59,11 +58,9 @@ public class TooltipTests : IDisposable
 		lock (mClient.mItemDesp2) return mClient.mItemDesp2.ContainsKey(typeId);
 	}
 
-	// The Dragon Sword as its owner has it: +2 extra attack, upgraded once and to level 3,
-	// strengthened to +4, washed for +1 maximum attack.
-	private static InterItem Sword(int position)
+	private InterItem Item(int position)
 	{
-		return new InterItem { mTypeID = 20001, mPosition = position, mAddDC = 2, mUpdDC = 1, mLevel = 3, mUpgradeCount = 4, mWashPrayflags = 1, mWashPrayAdd = 1, mComat_effectiveness = 120 };
+		lock (mClient.mMainCharacter.mItems) return (InterItem)mClient.mMainCharacter.mItems[position];
 	}
 
 	// The text as the tip panel shows it, without the colour spans.
@@ -81,7 +78,7 @@ public class TooltipTests : IDisposable
 	public void WornEquipmentOfTheMainCharacter()
 	{
 		Assert.NotNull(mServer.WaitFor(InterMsgIds.GET_ITEM_DESP, WAIT));
-		string tip = mClient.GetItemTip((InterItem)mClient.mMainCharacter.mItems[-4], 0, false, -1);
+		string tip = mClient.GetItemTip(Item(-4), 0, false, -1);
 
 		Assert.Equal(string.Join("<br>",
 			"物攻: 2-8(+3)(+9)",
@@ -110,9 +107,11 @@ public class TooltipTests : IDisposable
 	[Fact]
 	public void BagEquipmentComparedWithTheWornOne()
 	{
-		mClient.mMainCharacter.mItems[-4] = new InterItem { mTypeID = 20002, mPosition = -4 };
+		// the server puts the Iron Sword in the weapon slot; the Dragon Sword of the bag is compared with it
+		mServer.Send(ServerScript.ParseMessage("28950 int 1 int -4 int 20002 int 1" + string.Concat(Enumerable.Repeat(" int 0", 29))));
+		Until(() => Item(-4).mTypeID == 20002, "the item change did not arrive");
 
-		string tip = mClient.GetItemTip(Sword(5), 0, true, -1);
+		string tip = mClient.GetItemTip(Item(5), 0, true, -1);
 
 		// maximum attack 8 against 6 is better, accuracy 3 against 5 worse, luck 1 against 1 even
 		Assert.Contains(Span("ffffff", "-") + Span("00ff00", "8"), tip);

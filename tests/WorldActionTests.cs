@@ -249,7 +249,7 @@ public class WorldActionTests
 			// for what is left (40), scaled by the missing over the left durability (60)
 			server.Send(ServerScript.ParseMessage("28737 int 20001 int 0 string \"Blade\" string \"\" int 0" + string.Concat(Enumerable.Repeat(" int 0", 29)) + " int 300 int 0 int 0 int 0 string \"\""));
 			server.Send(ServerScript.ParseMessage("28821 string \"\" int 0 int 1000"));
-			server.Send(ServerScript.ParseMessage("28950 int 1 int -4 int 20001 int 1 int 0 int 0 int 0 int 40 int 100 int 0 int 0 int 0 int 0"));
+			server.Send(ServerScript.ParseMessage("28950 int 1 int -4 int 20001 int 1 int 0 int 0 int 0 int 40 int 100 int 0 int 0 int 0 int 0" + string.Concat(Enumerable.Repeat(" int 0", 20))));
 			server.Send(ServerScript.ParseMessage("28900 uint 2001 int 0 string \"\" int 1 int 0 int 7 int 20001 int 30 int 0 int 5 int 99"));
 			string shop = "Root/UI/Windows/AfWindow/Content/npc商店(Clone)";
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(shop + "/NpcShopUI/Repair"), 5f), "no NPC shop");

@@ -2308,10 +2308,13 @@ namespace InterMsg
 			InterClientEvent.Call_GUILD_SHOP(readGuildGoods(msg));
 		} //end netNotifyGuildShop
 
-		//公会商店的商品更新
+		//公会商店的商品更新:位置,剩余数量
 		private void netNotifyGuildShopUpdate(ByteArray msg)
 		{
-			InterClientEvent.Call_GUILD_SHOP_UPDATE(readGuildGoods(msg));
+			Dictionary<string, int> d = new Dictionary<string, int>();
+			d.Add("index", msg.readInt());
+			d.Add("num", msg.readInt());
+			InterClientEvent.Call_GUILD_SHOP_UPDATE(d);
 		} //end netNotifyGuildShopUpdate
 
 		//公会商店变动了(再请求)
@@ -2803,7 +2806,8 @@ namespace InterMsg
 		} //end netNotifyNpcShowFlags
 
 		//物品放入或变动:数量n,n x (位置,类型(0为取走),叠加数量,标志,强化等级,子类型,耐久,最大耐久,战斗力,
-		//灵魂锁链的属性,数值,激活);每个位置通知一次
+		//灵魂锁链的属性,数值,激活,等级,物品等级,洗炼标志,洗炼值,极品(物攻,魔攻,道攻,物防,魔防,生命,魔法),
+		//升级(物攻,魔攻,道攻,物防,魔防),幸运,准确,敏捷,暴击);每个位置通知一次
 		private void netNotifyItemChange(ByteArray msg)
 		{
 			int n = msg.readInt();
@@ -2822,6 +2826,26 @@ namespace InterMsg
 				it.rankAttrFlag = msg.readInt();
 				it.rankValue = msg.readInt();
 				it.activeFlag = msg.readInt();
+				it.mLevel = msg.readInt();
+				it.mItemlevel = msg.readInt();
+				it.mWashPrayflags = msg.readInt();
+				it.mWashPrayAdd = msg.readInt();
+				it.mAddDC = msg.readInt();
+				it.mAddMC = msg.readInt();
+				it.mAddSC = msg.readInt();
+				it.mAddAC = msg.readInt();
+				it.mAddMAC = msg.readInt();
+				it.mAddHp = msg.readInt();
+				it.mAddMp = msg.readInt();
+				it.mUpdDC = msg.readInt();
+				it.mUpdMC = msg.readInt();
+				it.mUpdSC = msg.readInt();
+				it.mUpdAC = msg.readInt();
+				it.mUpdMAC = msg.readInt();
+				it.mLuck = msg.readInt();
+				it.mPAccuracy = msg.readInt();
+				it.mPDodge = msg.readInt();
+				it.mCritRate = msg.readInt();
 				lock (mMainCharacter.mItems)
 				{
 					if (it.mTypeID == 0)
