@@ -15,7 +15,7 @@ public class NoticeReminderTests
 	/// <summary>
 	/// A level-40 hero enters the world at 12:10 on the server clock: the 12:00-12:30 activity is
 	/// live, so the reminder button shows its 20-minute countdown and the tip pops up by itself;
-	/// once closed, the button shows it again.
+	/// once closed, the button shows it again, and its Go walks the hero toward the activity's map.
 	/// </summary>
 	[Fact]
 	public void EnteringTheGameDuringAnActivityShowsTheReminderAndItsTip()
@@ -36,13 +36,20 @@ public class NoticeReminderTests
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(HDTSButton), 10f), "no reminder button");
 			Assert.True(Player.RunUntil(() => CoreTests.Text(HDTSButton + "/Time").StartsWith("19:5"), 5f), "no countdown");
 			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.hdtsPanel != null, 5f), "no reminder tip");
-			// the tip shows the live activity's picture
+			// the tip shows the live activity's picture and description
 			Assert.Equal("1", Global.uiMsgReceive.hdtsPanel.transform.Find("Picture").GetComponent<UISprite>().spriteName);
+			Assert.Equal("午间与晚间的怪物攻城", Global.uiMsgReceive.hdtsPanel.transform.Find("Content").GetComponent<UILabel>().text);
 			// closed, the reminder button opens it again
 			Player.Click("Root/UI/" + Global.uiMsgReceive.hdtsPanel.name + "/Close");
 			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.hdtsPanel == null, 5f), "the tip stays");
 			Player.Click(HDTSButton);
 			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.hdtsPanel != null, 5f), "the button opens no tip");
+			// the way to the activity's map xhc is the portal at 13,12: Go walks the hero east toward it
+			server.Send(ServerScript.ParseMessage("32771 string \"xhc\" int 13 int 12"));
+			Player.RunFor(0.2f);
+			Player.Click("Root/UI/" + Global.uiMsgReceive.hdtsPanel.name + "/Go");
+			Assert.Equal(11, BitConverter.ToInt32(server.WaitFor(InterMsgIds.WALK, 5000).mBody, 4));
+			Assert.True(Player.RunUntil(() => Global.uiMsgReceive.hdtsPanel == null, 5f), "the tip stays");
 			Assert.Empty(Player.Errors);
 		}
 		finally

@@ -44,6 +44,12 @@ public class RevivalTitleMountTests
 			Player.Click(Gift + "/Claim");
 			Assert.Equal("compensation", System.Text.Encoding.UTF8.GetString(server.WaitFor(30744, 3000).mBody, 2, 12));
 			Assert.True(Player.RunUntil(() => Player.Find(Gift) == null, 5f), "the dead gift stays");
+			// a second death by a player, its details taken after the panel is built: the panel names its own killer and drops
+			server.Send(ServerScript.ParseMessage("33030 uint 1001 int 5001 int 30"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Revival + "/Top/Name"), 5f), "no revival panel");
+			server.Send(ServerScript.ParseMessage("28772 string \"Rogue?Swordx1_7\" string \"\""));
+			Assert.True(Player.RunUntil(() => CoreTests.Text(Revival + "/Top/Name") == "Rogue", 5f), "no killer on the second death");
+			Assert.Equal("[ffffff]Sword[-] [ebb703]x1[-]", CoreTests.Text(Revival + "/Top/Items"));
 			Assert.Empty(Player.Errors);
 		}
 		finally

@@ -405,12 +405,14 @@ public partial class UIMsgReceive : MonoBehaviour
 				UpdateAfWindow("成长基金", null, (int)windowEvent["talkid"] == 1 ? "SetDate" : "BuyDown", windowEvent["msg"]);
 			}
 		}));
-		// The hero's death: the killer and drops the revival panel shows, the gift opened on relive.
+		// The hero's death: the killer and drops the revival panel shows, the gift opened on relive;
+		// a panel already built for this death (its bundle kept) shows them at once.
 		inter2UIMap.Register(InterMsgIds.NOTIFY_DEATH_INFO, new UIMsgDeal(delegate(Msgparam msg)
 		{
 			Dictionary<object, object> death = (Dictionary<object, object>)msg.param;
 			WhoKillMe = (string)death["killer"];
 			DeadGiveEquip = (string)death["gift"];
+			loadRevival(null, null);
 		}));
 		// The break-down's result shows in its panel.
 		inter2UIMap.Register(InterMsgIds.RES_BREAK_DOWN_ITEM, new UIMsgDeal(delegate(Msgparam msg)
