@@ -26,7 +26,7 @@ public class BagBreakDownTests
 	}
 
 	/// <summary>Items put in or changed (NOTIFY_ITEM_CHANGE): each (position, type, count), type 0 takes it away.</summary>
-	static string Items(params int[] entries)
+	internal static string Items(params int[] entries)
 	{
 		string msg = "28950 int " + entries.Length / 3;
 		for (int i = 0; i < entries.Length; i += 3)

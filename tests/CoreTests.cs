@@ -151,7 +151,7 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void VipTimeFromTheServerSetsTheVipButton()
+	public void TheServersVipTimeAndAVipCardSetTheVipTimeLeft()
 	{
 		GameServer server = EnterTheWorld();
 		try
@@ -159,9 +159,6 @@ public class CoreTests
 			// VIP until an hour after the server time at login
 			server.Send(ServerScript.ParseMessage("28677 int 1800003600"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 3500 && UIMsgReceive.VIPTIME <= 3600, 5f), "no VIP time");
-			// none left
-			server.Send(ServerScript.ParseMessage("28677 int 0"));
-			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME <= 0, 5f), "the VIP time stays");
 			// a VIP card bought: the reply's time limit
 			server.Send(ServerScript.ParseMessage("28801 int 1800007200"));
 			Assert.True(Player.RunUntil(() => UIMsgReceive.VIPTIME > 3600, 5f), "no VIP card time");

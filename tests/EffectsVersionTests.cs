@@ -19,7 +19,7 @@ public class EffectsVersionTests
 	}
 
 	[Fact]
-	public void TheVipGlowTheTradeIconAndTheMallsAtlasAndPictureRun()
+	public void TheVipGlowAndTheMallsAtlasAndPictureRun()
 	{
 		GameServer server = CoreTests.EnterTheWorld();
 		try

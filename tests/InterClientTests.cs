@@ -355,7 +355,7 @@ public class InterClientTests : IDisposable
 	public void Items()
 	{
 		Connect();
-		Send("28737 int 50010 int 0 string \"\" string \"\"" + Zeros(34) + " string \"\"");
+		Send(MallBossTests.ItemDesp(50010, ""));
 		StringBuilder plus = new StringBuilder("28687 int 2 int 50010");
 		for (int i = 3; i <= 36; i++) plus.Append(" int ").Append(i);
 		Send(plus.ToString());
@@ -392,7 +392,7 @@ public class InterClientTests : IDisposable
 		Assert.Equal("C", ((Dictionary<object, object>)Assert.Single(mClient.mTreasureList))["treasure_name"]);
 		Assert.Equal(4, ((Dictionary<object, object>)Assert.Single(mClient.mTreasureFindNews))["type_id"]);
 		// Type 5 takes the listed positions out of the bag (two items the server put there).
-		Send("28950 int 2 int 2001 int 1001 int 1" + Zeros(29) + " int 2002 int 1001 int 1" + Zeros(29));
+		Send(BagBreakDownTests.Items(2001, 1001, 1, 2002, 1001, 1));
 		Send("28688 int 5 int 0 int 1 int 6 string E int 2001");
 		Next("NOTIFY_TREASURE_DEPOT_UPDATE");
 		Assert.Equal(new object[] { 2002 }, new List<object>(mClient.mMainCharacter.mItems.Keys));

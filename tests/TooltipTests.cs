@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using GameServerStub;
@@ -108,7 +106,7 @@ public class TooltipTests : IDisposable
 	public void BagEquipmentComparedWithTheWornOne()
 	{
 		// the server puts the Iron Sword in the weapon slot; the Dragon Sword of the bag is compared with it
-		mServer.Send(ServerScript.ParseMessage("28950 int 1 int -4 int 20002 int 1" + string.Concat(Enumerable.Repeat(" int 0", 29))));
+		mServer.Send(ServerScript.ParseMessage(BagBreakDownTests.Items(-4, 20002, 1)));
 		Until(() => Item(-4).mTypeID == 20002, "the item change did not arrive");
 
 		string tip = mClient.GetItemTip(Item(5), 0, true, -1);
