@@ -38,9 +38,9 @@ public class DisplayDieEffect:MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-        // Dividing by timeScale makes playback follow real time, so slow motion or speed-up does
-        // not change the 0.075 s frame gap; a timeScale of zero would divide by zero.
-        Sp_time += Time.deltaTime / Time.timeScale;
+        // Playback follows real time, so slow motion, speed-up or a pause does not change the
+        // 0.075 s frame gap.
+        Sp_time += Time.unscaledDeltaTime;
 
         // Catch-up loop: after a long frame several ticks run at once, e.g. a 0.2 s frame advances
         // up to three frames.

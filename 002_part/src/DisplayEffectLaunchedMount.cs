@@ -28,8 +28,8 @@ public class DisplayEffectLaunchedMount : DisplayEffectMC
 	/// </summary>
 	private float mGap = 0.03f;//时间间隔
 	public override void TheUpdate() {
-        	// Real-time pacing as in the death effect; a timeScale of zero divides by zero.
-        	Sp_time += Time.deltaTime / Time.timeScale;
+        	// Real-time pacing as in the death effect.
+        	Sp_time += Time.unscaledDeltaTime;
 
 	        while (mTick < Sp_time)
 	        {

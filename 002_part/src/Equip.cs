@@ -477,9 +477,9 @@ public class Equip : CustomBehavior
 
         if (UpLvDepotPanel.activeSelf)
         {
-            // Dividing by timeScale makes the timer count real time, so it is unaffected by game
-            // slow-down. The price text is refreshed every 0.1 s.
-            mUpLvTime += Time.deltaTime / Time.timeScale;
+            // The timer counts real time, so it is unaffected by game slow-down. The price text is
+            // refreshed every 0.1 s.
+            mUpLvTime += Time.unscaledDeltaTime;
             if (mUpLvTime >= 0.1f)
             {
                 mUpLvTime = 0;

@@ -103,9 +103,8 @@ public class EquipItem : MonoBehaviour {
 
         if (shine.activeSelf)
         {
-            // Dividing by timeScale keeps the shine speed steady when game time is scaled; a
-            // timeScale of zero gives an infinite step.
-            shineTime += Time.deltaTime / Time.timeScale;
+            // Real time keeps the shine speed steady when game time is scaled or paused.
+            shineTime += Time.unscaledDeltaTime;
             if (shineTime >= 0.2f)
             {
                 shineTime = 0;

@@ -784,9 +784,8 @@ public class GameMsgReceive : MonoBehaviour
 
 	void Update()
 	{
-		// Dividing by timeScale turns the scaled frame time back into real seconds, so the check
-		// below fires every 3 real seconds.
-		MapMeetPingTime += Time.deltaTime / Time.timeScale;
+		// Real seconds, so the check below fires every 3 real seconds.
+		MapMeetPingTime += Time.unscaledDeltaTime;
 		if (MapMeetPingTime >= 3.0f)
 		{
 			MapMeetPingTime = 0;

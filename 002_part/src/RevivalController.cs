@@ -99,9 +99,8 @@ public class RevivalController : MonoBehaviour {
 	void Update () {
 		if(CountDown )
 		{
-			// Divides by timeScale so the countdown runs in real seconds even when the game is
-			// slowed; a timeScale of 0 gives infinity, which ends the count at once.
-			Sce_time += Time.deltaTime / Time.timeScale;
+			// The countdown runs in real seconds even when the game is slowed or paused.
+			Sce_time += Time.unscaledDeltaTime;
 			// E.g. Sce 10 and 3.4 s elapsed shows 6; the int casts truncate, so the last second
 			// shows as 0 before the revive fires.
 			if(Sce > (int)Sce_time)

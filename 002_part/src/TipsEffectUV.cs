@@ -46,9 +46,8 @@ public class TipsEffectUV : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		// Dividing by timeScale keeps the frame rate independent of game slow-down; a timeScale of
-		// zero gives infinity, so every frame advances.
-		mEffectTime += Time.deltaTime / Time.timeScale;
+		// Real time keeps the frame rate independent of game slow-down, and a pause (timeScale 0) stops nothing.
+		mEffectTime += Time.unscaledDeltaTime;
 		
 		//一直循环播放
 		//其他时间

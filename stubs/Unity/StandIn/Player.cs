@@ -68,6 +68,7 @@ namespace StandIn
 			Directory.CreateDirectory(dataPath);
 			Time.time = 0f;
 			Time.deltaTime = 0f;
+			Time.unscaledDeltaTime = 0f;
 			Time.frameCount = 0;
 		}
 
@@ -85,7 +86,8 @@ namespace StandIn
 		/// <summary>One frame: Start for new scripts, FixedUpdate and Update, coroutines, Invoke, then pending Destroy.</summary>
 		public static void Frame(float deltaTime)
 		{
-			Time.deltaTime = deltaTime;
+			Time.unscaledDeltaTime = deltaTime;
+			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += deltaTime;
 			Time.frameCount++;
 			List<MonoBehaviour> live = new List<MonoBehaviour>();
