@@ -293,12 +293,13 @@ public class InterClientTests : IDisposable
 		Assert.Equal(0, hp["hp"]);
 		Assert.Equal(0, wolf.mHp);
 		Assert.Equal(130, wolf.mMaxHp);
-		// The main character (from the server's message of it) takes it as its max MP.
-		Send("28710 uint 1001 string Hero int 100 int 200 int 1" + Zeros(12));
+		// The main character (from the server's message of it) takes it as its max HP too; its max MP stays.
+		Send("28710 uint 1001 string Hero int 100 int 200 int 1" + Zeros(6) + " int 100 int 100 int 50" + Zeros(3));
 		Send("33031 uint 1001 int 70 int 80");
 		Next("HPMP_CHANGE");
 		Assert.Equal(70, mClient.mMainCharacter.mHp);
-		Assert.Equal(80, mClient.mMainCharacter.mMaxMp);
+		Assert.Equal(80, mClient.mMainCharacter.mMaxHp);
+		Assert.Equal(50, mClient.mMainCharacter.mMaxMp);
 		// A packed appearance (cloth > 100000000): job 101, gender 200, layout 1, resource 234, wing 56, mount 78.
 		Send("28737 int 30235 int 0 string \"\" string \"\" int 7001" + Zeros(33) + " string \"\"");
 		Send("28737 int 20235 int 0 string \"\" string \"\" int 7002" + Zeros(33) + " string \"\"");

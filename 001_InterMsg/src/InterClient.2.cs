@@ -214,9 +214,9 @@ namespace InterMsg
             if (_charID == mMainCharacter.mID)
             {
                 mMainCharacter.mHp = _hp;
-                // For the main character the second value goes to mMaxMp, and for ghosts to
-                // mMaxHp; only hp is sent in the event.
-                mMainCharacter.mMaxMp = _mp;
+                // The second value is the max HP, for the main character as for ghosts; only hp
+                // is sent in the event.
+                mMainCharacter.mMaxHp = _mp;
             } //end if (_charID == mMainCharacter.mID)
             else
             {
