@@ -83,14 +83,20 @@ public class EffectsVersionTests
 		Assert.Contains("1.0.1", File.ReadAllText(version));
 		Assert.Equal(1, TestGame.Server.Requests(Offsets));
 
-		// a newer version on the server is fetched again
+		// a newer version on the server is fetched again, a file that ends in a line break too
 		TestGame.Server.Set("/asset/qmsf/data/xml/EquipInside/EquipInsideVer.txt", "2");
-		TestGame.Server.Set(Offsets, "30001#1#2");
+		TestGame.Server.Set(Offsets, "30001#1#2;\n");
 		coordinate.CoordinateDate.Clear();
 		TestGame.Start();
 		Assert.True(Player.RunUntil(() => coordinate.CoordinateDate.Count == 1, 5f), "the newer offsets are not fetched");
 		Assert.Equal(new Vector2(1, 2), coordinate.CoordinateDate[30001]);
 		Assert.Equal("2", File.ReadAllText(Path.Combine(cache, "EquipInsideVer.txt")));
+		Assert.Empty(Player.Errors);
+		// and the next start reads them from the cache
+		coordinate.CoordinateDate.Clear();
+		TestGame.Start();
+		Assert.True(Player.RunUntil(() => coordinate.CoordinateDate.Count == 1, 5f), "no newer offsets from the cache");
+		Assert.Equal(2, TestGame.Server.Requests(Offsets));
 		Assert.Empty(Player.Errors);
 	}
 }

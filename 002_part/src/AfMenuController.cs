@@ -182,21 +182,33 @@ public class AfMenuController : MonoBehaviour
         if (titleLbl.text == "特惠" && _itemList.Count > 7)
         {
             listBorader.GetComponent<UISprite>().width += 15;
-            // AddComponent runs every time this branch is reached, so a second build on the same
-            // items object adds duplicate components.
-            UIPanel panel = items.AddComponent<UIPanel>();
+            // A later build on the same items object reuses the panel, scroll view and scrollbar
+            // of the first one.
+            UIPanel panel = items.GetComponent<UIPanel>();
+            if (panel == null)
+            {
+                panel = items.AddComponent<UIPanel>();
+            }
             panel.depth = 91;
             panel.clipping = UIDrawCall.Clipping.SoftClip;
             panel.clipOffset = Vector2.zero;
             panel.baseClipRegion = new Vector4(135f, -278f, 200f, 590f);
-            UIScrollView scroll = items.AddComponent<UIScrollView>();
+            UIScrollView scroll = items.GetComponent<UIScrollView>();
+            if (scroll == null)
+            {
+                scroll = items.AddComponent<UIScrollView>();
+            }
             scroll.movement = UIScrollView.Movement.Vertical;
             scroll.showScrollBars = UIScrollView.ShowCondition.Always;
-            GameObject obj2 = UnityEngine.Object.Instantiate(ScrollPref) as GameObject;
-            obj2.transform.parent = items.transform.parent;
-            obj2.transform.localScale = Vector3.one;
-            obj2.transform.localPosition = new Vector3(-438f, 255.5f, 0f);
-            UIScrollBar bar = obj2.GetComponent<UIScrollBar>();
+            UIScrollBar bar = scroll.verticalScrollBar as UIScrollBar;
+            if (bar == null)
+            {
+                GameObject obj2 = UnityEngine.Object.Instantiate(ScrollPref) as GameObject;
+                obj2.transform.parent = items.transform.parent;
+                obj2.transform.localScale = Vector3.one;
+                obj2.transform.localPosition = new Vector3(-438f, 255.5f, 0f);
+                bar = obj2.GetComponent<UIScrollBar>();
+            }
             scroll.verticalScrollBar = bar;
             bar.value = 0f;
             bar.barSize = 0.08136f;

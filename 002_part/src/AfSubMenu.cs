@@ -9,8 +9,8 @@ public class AfSubMenu : MonoBehaviour
     public AfWindow afFullShiled;
 
     /// <summary>
-    /// Index into subBtns of the highlighted button; it is not reset by Close, so it carries over
-    /// if no name matches the highlight.
+    /// Index into subBtns of the highlighted button; Close resets it, so it stays -1 if no name
+    /// matches the highlight.
     /// </summary>
     private int curNameIndex;
     private List<string> subNames = new List<string>();
@@ -33,6 +33,7 @@ public class AfSubMenu : MonoBehaviour
         }
         subNames.Clear();
         subBtns.Clear();
+        curNameIndex = -1;
     }
 
     public Transform GetBtnTransform(string name)

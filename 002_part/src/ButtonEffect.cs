@@ -71,12 +71,12 @@ public class ButtonEffect : MonoBehaviour {
 
 	public void ChangeColor(ButtonColor buttonColor)
 	{
-		if(!colorDic.ContainsKey(buttonColor))
+		// obj is only set after OnEnable with a target, so calling this earlier has nothing to
+		// animate.
+		if(!obj || !colorDic.ContainsKey(buttonColor))
 		{
 			return;
 		}
-		// obj is only set after OnEnable with a target, so calling this earlier has nothing to
-		// animate.
 		var afFrameAnimation = obj.GetComponent<AFFrameAnimation>();
 		// Frames 0 to 7 at 0.125 s each give a one-second loop, matching the defaults set in
 		// NewAFFrameAnimation.

@@ -349,6 +349,7 @@ public class HDTSController : MonoBehaviour {
 			GetData ();
 		}else{
 			Debug.Log("GetActivityVersionError:"+getVersion.error);
+			GetData ();
 		}
 	}
 	

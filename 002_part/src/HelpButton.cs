@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The help control of a window: a click fills the window's help tip with its help text, then
-/// shows the tip (filling it leaves it hidden).
+/// The help control of a window: a click fills the window's help tip with its help text, which
+/// shows the tip (the tip is made active first: an inactive object gets no messages).
 /// </summary>
 public class HelpButton : MonoBehaviour
 {
@@ -13,6 +13,5 @@ public class HelpButton : MonoBehaviour
 	{
 		mHelpTip.gameObject.SetActive(true);
 		mHelpTip.SendMessage("SetHelpTips", mHelpText);
-		mHelpTip.gameObject.SetActive(true);
 	}
 }

@@ -10,8 +10,7 @@ public class HelpTip : MonoBehaviour
 	{
 		mShowLabel.text = str;
 		transform.localScale = Vector3.one;
-		// The label is filled but the window is hidden right after, so the caller must show it.
-		gameObject.SetActive(false);
+		gameObject.SetActive(true);
 	}
 	
 	// [ 關閉幫助窗口 ]

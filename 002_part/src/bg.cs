@@ -81,8 +81,8 @@ public class bg : MonoBehaviour {
 		bgSprite.transform.localPosition = Vector3.zero;
 		LTSprite.transform.localPosition = Vector3.zero;
 		LSprite.transform.localPosition = new Vector3(0f,-(LTSprite.transform.localScale.y - 10),0);
-		// Here the side scale puts the length in x with a thickness of 5.
-		LSprite.transform.localScale = new Vector3(bgSprite.transform.localScale.y - LTSprite.transform.localScale.y - LBSprite.transform.localScale.y + 20,5,1);
+		// The side is 5 thick, its length in y as in Start.
+		LSprite.transform.localScale = new Vector3(5,bgSprite.transform.localScale.y - LTSprite.transform.localScale.y - LBSprite.transform.localScale.y + 20,1);
 		LBSprite.transform.localPosition = new Vector3(0f,-bgSprite.transform.localScale.y,1.0f);
 		BSprite.transform.localPosition = new Vector3(LBSprite.transform.localScale.x - 10,-bgSprite.transform.localScale.y,0f);
 		BSprite.transform.localScale = new Vector3(bgSprite.transform.localScale.x - LBSprite.transform.localScale.x - RBSprite.transform.localScale.x + 20,5,1.0f);

@@ -115,17 +115,18 @@ public class coordinate : MonoBehaviour {
 				for( int i = _arr.Length - 1; i >= 0 ; --i )
 				{
 					string []_str = _arr[i].Split( new char[]{'#'}, System.StringSplitOptions.RemoveEmptyEntries );
-					// A record with fewer than three fields throws here and ends the coroutine.
+					// A record with fewer than three fields (e.g. the line break after the last ';') is skipped.
+					if( _str.Length < 3 )continue;
 					int.TryParse( _str[0], out key );
 					int.TryParse( _str[1], out _x );
 					int.TryParse( _str[2], out _y );
 					CoordinateDate[key] = new Vector2( _x, _y );
 				}
 				
-				// The version is written before the data, so if the second write fails the cache
-				// claims a version it does not hold.
-				Global.WriteBytes( Global.APP_Path + "/cache1/xml/EquipInside/EquipInsideVer.txt", GetNetVer.bytes );
+				// The data is written before the version, so a cache whose data failed to write
+				// never claims the new version.
 				Global.WriteBytes( Global.APP_Path + "/cache1/xml/EquipInside/EquipInside.txt", www.bytes );
+				Global.WriteBytes( Global.APP_Path + "/cache1/xml/EquipInside/EquipInsideVer.txt", GetNetVer.bytes );
 			}
 		}
 		else
@@ -142,6 +143,7 @@ public class coordinate : MonoBehaviour {
 				for( int i = _arr.Length - 1; i >= 0 ; --i )
 				{
 					string []_str = _arr[i].Split( new char[]{'#'}, System.StringSplitOptions.RemoveEmptyEntries );
+					if( _str.Length < 3 )continue;
 					int.TryParse( _str[0], out key );
 					int.TryParse( _str[1], out _x );
 					int.TryParse( _str[2], out _y );
