@@ -131,6 +131,22 @@ public class BagBreakDownTests
 			server.Send(ServerScript.ParseMessage("28692 int 90"));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Bag + "/Buttons/Arrange/Label") && CoreTests.Text(Bag + "/Buttons/Arrange/Label") == "整理仓库", 5f), "no depot");
 
+			// back to the bag with a token (19003) in it: a click uses the token at once; a potion the
+			// server puts in its cell takes its cell, and a click shows the potion's tip
+			server.Send(ServerScript.ParseMessage(ItemDesp(19003, "Token", 0, 0)));
+			server.Send(ServerScript.ParseMessage(Items(9, 19003, 1)));
+			Player.RunFor(0.2f);
+			Player.Click(Bag + "/Buttons/ToEquip");
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Bag + "/ItemPanel/Item4"), 5f), "no token");
+			Player.Click(Bag + "/ItemPanel/Item4");
+			Assert.True(Player.RunUntil(() => server.Received().Count(m => m.mId == InterMsgIds.BAG_USE_ITEM) == 2, 5f), "the token is not used");
+			Assert.Equal(new[] { 9, 19003, 1 }, Ints(server.Received().Last(m => m.mId == InterMsgIds.BAG_USE_ITEM).mBody));
+			server.Send(ServerScript.ParseMessage(Items(9, 1001, 2)));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Bag + "/ItemPanel/Item4/Count"), 5f), "no potion");
+			Player.Click(Bag + "/ItemPanel/Item4");
+			Assert.True(CoreTests.Shown(Tip + "/Buttons/UseButton"), "the potion's click uses it");
+			Assert.Equal(2, server.Received().Count(m => m.mId == InterMsgIds.BAG_USE_ITEM));
+
 			// a reward slot (EquipItem) of the royal-city window: a click shows its item's tip and lights the slot
 			server.Send(ServerScript.ParseMessage("28704 int 53 int 1 string \"win1_E#30012_1:win2_O#1001_2\""));
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Window + "/Content/皇城争霸(Clone)/Up/Claim"), 5f), "no rewards");

@@ -404,12 +404,14 @@ public class Equip : CustomBehavior
         if(guideId > 0)
         {
             ShowGuide();
+            guideId = 0;
         }
         
         //一键分解面板的引导
         if(breakDownGuideId > 0)
         {
             ShowBreakDownGuide(breakDownGuideId);
+            breakDownGuideId = 0;
         }
     }
 
@@ -678,8 +680,9 @@ public class Equip : CustomBehavior
     {
         int i = 0;
 
-        // This is ceiling division. 49 cells give 5 rows, and 58 cells give 6.
-        row = MaxEquipNum % column == 0 ? MaxEquipNum / column : MaxEquipNum / column + 1;
+        // The rows hold the cells and the extra one after them (cell MaxEquipNum). 49 cells give 5
+        // rows, 50 give 6 and 58 give 6.
+        row = MaxEquipNum / column + 1;
         for (int k = 0; k < row; k++)
         {
             for (int j = 0; j < column; j++)
@@ -697,8 +700,7 @@ public class Equip : CustomBehavior
     /// </summary>
     private void Init()
     {
-        // The extra background sits on cell MaxEquipNum, which InitArr has already placed because
-        // rows are rounded up.
+        // The extra background sits on cell MaxEquipNum, which InitArr has already placed.
         int Count = MaxEquipNum + 1;
         int j = 0;
         int k = 0;
@@ -842,6 +844,8 @@ public class Equip : CustomBehavior
                         }
                         else
                         {
+                            IconID = string.Empty;
+                            ImageUrl = string.Empty;
                             Debug.Log("ItemDespFindNull:" + it.mTypeID);
                         }
 
@@ -884,10 +888,7 @@ public class Equip : CustomBehavior
                     }
                     else spr.Binding = false;
                     
-                    if(it.mTypeID == 19003)//声望令牌
-                    {
-                        spr.EquipBt.TransactionClick = true;
-                    }
+                    spr.EquipBt.TransactionClick = it.mTypeID == 19003;//声望令牌
                     spr.SetEquipItemLockStatus(spr.Binding);
                     EquipArr.Add(spr);
 
@@ -915,6 +916,7 @@ public class Equip : CustomBehavior
                 if (ItemMat.ContainsKey(p.IconID))
                 {
                     p.ItemTex.material = ItemMat[p.IconID];
+                    Destroy(img);
                 }
                 else
                 {
@@ -1306,11 +1308,12 @@ public class Equip : CustomBehavior
                 btn.Target = this;
                 btn.buttonNum = num;
                 itemBg.transform.localPosition = new Vector3(Equip2V3[it.mPosition - Offset, 1], Equip2V3[it.mPosition - Offset, 2], -4f);
-                if ((1 & it.mItemFlags) != 0)
+                if ((1 & it.mItemFlags) != 0 && it.mTypeID != 19003)
                 {
                     spr.Binding = true;
                 }
                 else spr.Binding = false;
+                spr.EquipBt.TransactionClick = it.mTypeID == 19003;
 
                 spr.SetEquipItemLockStatus(spr.Binding);
 
@@ -1344,6 +1347,7 @@ public class Equip : CustomBehavior
                 if (ItemMat.ContainsKey(p.IconID))
                 {
                     p.ItemTex.material = ItemMat[p.IconID];
+                    Destroy(img);
                 }
                 else
                 {
@@ -1438,11 +1442,11 @@ public class Equip : CustomBehavior
         }
 
         //根据移动距离获取对应行列值
-        int cx = (int)((AbsX - gridBGWidth / 2) / gridBGWidth + 1);
-        cx = AbsX < gridBGWidth / 2 ? 0 : cx;
+        int cx = (int)((AbsX - (gridBGWidth + 8) / 2) / (gridBGWidth + 8) + 1);
+        cx = AbsX < (gridBGWidth + 8) / 2 ? 0 : cx;
         cx = _arr[1] < 0 ? -cx : cx;
-        int dy = (int)((AbsY - gridBGWidth / 2) / gridBGWidth + 1);
-        dy = AbsY < gridBGWidth / 2 ? 0 : dy;
+        int dy = (int)((AbsY - (gridBGHeight + 6) / 2) / (gridBGHeight + 6) + 1);
+        dy = AbsY < (gridBGHeight + 6) / 2 ? 0 : dy;
         // Grid rows increase downward, so a positive y drag means fewer rows.
         dy = _arr[2] < 0 ? dy : -dy;
         for (int i = 0; i < MaxEquipNum; i++)
@@ -1452,7 +1456,7 @@ public class Equip : CustomBehavior
             int aimIndex = dy * column + i + cx;
             // Moves are only allowed in the unfiltered view and within the grid. Otherwise the
             // item slides back over 0.2 s.
-            if (aimIndex > Equip2V3.GetLength(0) || aimIndex == MaxEquipNum || ShowStat != EquipShowStat.ALLItem)
+            if (aimIndex > Equip2V3.GetLength(0) || aimIndex >= MaxEquipNum || ShowStat != EquipShowStat.ALLItem)
             {
                 Vector3 src_pos = itemPos - new Vector3(_arr[1], _arr[2], 0);
                 iTween.MoveTo(EquipArr[Num].gameObject, iTween.Hash("position", src_pos, "time", 0.2f, "EaseType", iTween.EaseType.linear, "islocal", true));

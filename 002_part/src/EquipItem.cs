@@ -70,6 +70,7 @@ public class EquipItem : MonoBehaviour {
         EffectColor = string.Empty;
         shine.SetActive(false);
         icon.SetActive(false);
+        interItem = null;
         isEmpty = true;
         characterTip.SetActive(true);
         if (upgradeCount != null)
@@ -204,6 +205,8 @@ public class EquipItem : MonoBehaviour {
     /// </summary>
     public void ClearEquipInfo()
     {
+        interItem = null;
+        isEmpty = true;
         icon.GetComponent<UITexture>().mainTexture = null;
         upgradeCount.text = string.Empty;
         EffectColor = string.Empty;
@@ -243,6 +246,11 @@ public class EquipItem : MonoBehaviour {
     private int mTypeId = 0;
     public void SetEquipInfo(int mTypeId)
     {
+        interItem = null;
+        if (upgradeCount != null)
+        {
+            upgradeCount.text = string.Empty;
+        }
         this.mTypeId = mTypeId;
         LoadIcon(mTypeId);
     }
@@ -268,6 +276,9 @@ public class EquipItem : MonoBehaviour {
 
     void LoadDone(object retVal, object param)
     {
+        // A load of the slot's earlier item that ends late leaves the icon to the current one.
+        if ((int)param != typeId)
+            return;
         byte[] idata = retVal as byte[];
         Texture2D texture = Global.byte2texture(idata);
         icon.SetActive(true);
@@ -286,7 +297,7 @@ public class EquipItem : MonoBehaviour {
     {
         string icontid = ToolsID2String.tran(itemDef.mIconID);
         string path = "data/i/" + icontid + ".png";
-        Global.netload.LoadData(path, LoadDone, null, true);
+        Global.netload.LoadData(path, LoadDone, itemDef.mTypeID, true);
     }
 
 
