@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using GameServerStub;
 using InterMsg;
 using StandIn;
@@ -13,6 +14,7 @@ public class RideTitleWindowTests
 	const string Window = "Root/UI/Windows/AfWindow";
 	const string Titles = Window + "/Content/称号(Clone)";
 	const string Cell = Titles + "/Grid/TitleItem(Clone)";
+	const string Asset = "/asset/qmsf/data/";
 
 	static bool Loaded(string path)
 	{
@@ -75,13 +77,33 @@ public class RideTitleWindowTests
 			Assert.True(CoreTests.Shown(Titles + "/AllAttribute/Text"));
 			Player.Click(Titles + "/AllAttribute/Close");
 			Assert.False(CoreTests.Shown(Titles + "/AllAttribute"));
+			// two replies taken in one frame build it once
 			GameObject first = Player.Find(Cell);
 			server.Send(ServerScript.ParseMessage("28770 string \"TitleWindow\" string \"\""));
+			server.Send(ServerScript.ParseMessage("28770 string \"TitleWindow\" string \"\""));
+			Thread.Sleep(500);
 			Assert.True(Player.RunUntil(() => !first, 5f), "the grid is not built again");
+			Player.RunFor(0.3f);
+			Assert.Equal(2, Player.Find(Titles + "/Grid").transform.childCount);
 
 			// the bag tab brings the bag back
 			Player.Click(Window + "/SubMenu/Items/SubMenuItem(Clone)#1");
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Window + "/Content/背包(Clone)") && !CoreTests.Shown(Titles), 2f), "no bag");
+
+			// the weapon's look and the title table's version file do not come: the preview stops
+			// loading with the cloth alone, and the grid comes from the cached table
+			TestGame.Server.Set(Asset + "in/201.png", (byte[])null);
+			TestGame.Server.Set(Asset + "json/titledef/titledefver.txt", (byte[])null);
+			Player.Click(Window + "/SubMenu/Items/SubMenuItem(Clone)#2");
+			Assert.True(Player.RunUntil(() => Loaded(Cell + "/Title") && Loaded(Titles + "/Character/Cloth") && !CoreTests.Shown(Titles + "/Character/Loading"), 5f), "no titles or the preview still loads");
+			Assert.Equal(2, Player.Find(Titles + "/Grid").transform.childCount);
+			// a newer version whose table does not come: the cached table still fills the grid
+			Player.Click(Window + "/SubMenu/Items/SubMenuItem(Clone)#1");
+			Assert.True(Player.RunUntil(() => !CoreTests.Shown(Titles), 2f), "no bag");
+			TestGame.Server.Set(Asset + "json/titledef/titledefver.txt", "2");
+			TestGame.Server.Set(Asset + "json/titledef/titledef.json", (byte[])null);
+			Player.Click(Window + "/SubMenu/Items/SubMenuItem(Clone)#2");
+			Assert.True(Player.RunUntil(() => Loaded(Cell + "/Title"), 5f), "no titles from the cache");
 			Assert.Empty(Player.Errors);
 		}
 		finally

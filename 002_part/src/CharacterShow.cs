@@ -94,6 +94,11 @@ public class CharacterShow : MonoBehaviour
         WeaponInfo = -1;
         ClothInfo = -1;
         WingInfo = -1;
+        // The last look's weapon and wing go; a weapon or wing read below brings its own (the wing
+        // case sets its scale again).
+        weapon.GetComponent<UITexture>().mainTexture = null;
+        LoadWing = false;
+        wing.transform.localScale = Vector3.zero;
         loading.SetActive(true);
 
         bool clothSet = false;
@@ -281,10 +286,14 @@ public class CharacterShow : MonoBehaviour
             return;
         }
         interGhost = player;
+        loadself = false;
         startLoad = true;
         WeaponInfo = -1;
         ClothInfo = -1;
         WingInfo = -1;
+        weapon.GetComponent<UITexture>().mainTexture = null;
+        LoadWing = false;
+        wing.transform.localScale = Vector3.zero;
         loading.SetActive(true);
 
         bool clothSet = false;
@@ -570,7 +579,8 @@ public class CharacterShow : MonoBehaviour
     private void LoadDone(object retValue, object param)
     {
         byte[] downBuffer = (byte[])retValue;
-        // A null buffer leaves WeaponInfo at 0, so the spinner stays up.
+        // A null buffer (a failed download) shows no new weapon but still ends the layer's load,
+        // so the spinner closes.
         if (downBuffer != null)
         {
             Texture2D tex = Global.byte2texture(downBuffer);
@@ -588,9 +598,9 @@ public class CharacterShow : MonoBehaviour
                 InnerResource.AdjustWeaponSize(weapon, interGhost.mGhostJob, interGhost.mGhostGender);
             }
             weapon.SetActive(true);
-            WeaponInfo = 1;
-            CloseLoadingIfDone();
         }
+        WeaponInfo = 1;
+        CloseLoadingIfDone();
     }
 
     private void SetCloth(string path)
@@ -608,9 +618,9 @@ public class CharacterShow : MonoBehaviour
             uitex.mainTexture = tex;
             uitex.MakePixelPerfect();
             cloth.SetActive(true);
-            ClothInfo = 1;
-            CloseLoadingIfDone();
         }
+        ClothInfo = 1;
+        CloseLoadingIfDone();
     }
 
     private void SetHat(string path)

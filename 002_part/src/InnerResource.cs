@@ -31,6 +31,10 @@ public class InnerResource
     {
         SetCloth(cloth);
         SetWeapon(weapon);
+        if (hatID != 0)
+        {
+            Global.netload.LoadData(CharacterShow.ConstructInnerPath(hatID), LoadDone3, hat);
+        }
         // draw is never set in this class and must be assigned before this call.
         draw.StartDraw("in/" + wingID, wing.GetComponent<tk2dSprite>(), wingID, new Vector3(0, -110, 0), false);
     }

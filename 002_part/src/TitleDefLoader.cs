@@ -368,7 +368,9 @@ public class TitleDefLoader
         yield return www;//wait for response
         if (www.error != null)
         {
+            // No version to compare: the cached JSON is used.
             Debug.Log(www.error + "\nURL = " + url);
+            SetSkillJson(GetLocalJson());
         }
         else
         {
@@ -451,7 +453,9 @@ public class TitleDefLoader
         yield return www;//wait for response
         if (www.error != null)
         {
+            // The new JSON did not come: the cached one is used, and its version is kept.
             Debug.Log(www.error + "\nURL = " + url);
+            SetSkillJson(GetLocalJson());
         }
         else
         {

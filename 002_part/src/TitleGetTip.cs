@@ -17,13 +17,19 @@ public class TitleGetTip : MonoBehaviour
     TitleDefLoader titleDefLoader;
 
     /// <summary>
-    /// Listens from Awake with no matching removal shown, so the pop-up keeps receiving title
-    /// events while disabled.
+    /// Listens from Awake until OnDestroy, so the pop-up keeps receiving title events while
+    /// disabled.
     /// </summary>
     void Awake()
     {
         MsgDispatch.AddListener(MSG_KIND.GET_TITLE, OnTitleChange);
         MsgDispatch.AddListener(MSG_KIND.UI + (int)UI_msg_id.UNCONDITIONAL_SWITCH_INTERFACE, Clear);
+    }
+
+    void OnDestroy()
+    {
+        MsgDispatch.RemoveListener(MSG_KIND.GET_TITLE, OnTitleChange);
+        MsgDispatch.RemoveListener(MSG_KIND.UI + (int)UI_msg_id.UNCONDITIONAL_SWITCH_INTERFACE, Clear);
     }
 
     void OnTitleChange(System.Object param)

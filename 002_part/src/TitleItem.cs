@@ -148,8 +148,8 @@ public class TitleItem : MonoBehaviour
     void LoadTitleTextureDone(System.Object retValue, System.Object param)
     {
         byte[] bytes = (byte[])retValue;
-        // A failed load leaves the indicator on.
-        if (bytes != null)
+        // A failed load leaves the indicator on; a cell destroyed meanwhile takes nothing.
+        if (bytes != null && this != null)
         {
             Texture2D texture = Global.byte2texture(bytes);
             if (texture != null)

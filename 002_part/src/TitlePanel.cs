@@ -34,6 +34,7 @@ public class TitlePanel : MonoBehaviour
 
     public TitleDefLoader titleDefLoader = new TitleDefLoader();
     List<TitleItem> itemList = new List<TitleItem>();
+    string mMainTitleURL;
 
     void Start()
     {
@@ -51,8 +52,8 @@ public class TitlePanel : MonoBehaviour
         //第一次进入打开称号窗口
         Global.mInterClient.IconTalk("TitleWindow", string.Empty, "100");
 
-        // RefreshTitleItem runs only once the download or the cache read finishes; when the
-        // version request fails it never runs.
+        // RefreshTitleItem runs once the download or the cache read finishes; a failed download
+        // reads the cache.
         titleDefLoader.BeginLoadJson(this, RefreshTitleItem);
     }
 
@@ -111,14 +112,16 @@ public class TitlePanel : MonoBehaviour
     void RefreshTitleItem()
     {
         // Destroy is deferred to the end of the frame; itemList is cleared in DelayToCreate after
-        // a one-frame wait, so the old cells are gone before new ones are built.
+        // a one-frame wait, so the old cells are gone before new ones are built. A second refresh
+        // in that wait restarts it, so the cells are built once.
         foreach (TitleItem item in itemList)
         {
             Destroy(item.gameObject);
         }
         if (gameObject.activeInHierarchy)
         {
-            StartCoroutine(DelayToCreate());
+            StopCoroutine("DelayToCreate");
+            StartCoroutine("DelayToCreate");
         }
     }
 
@@ -218,13 +221,15 @@ public class TitlePanel : MonoBehaviour
     void LoadMainTitleTexture(string fileName)
     {
         string URL = "data/ch/" + fileName + ".png";
-        Global.netload.LoadData(URL, LoadMainTitleTextureDone, null, false);
+        mMainTitleURL = URL;
+        Global.netload.LoadData(URL, LoadMainTitleTextureDone, URL, false);
     }
 
     void LoadMainTitleTextureDone(System.Object retValue, System.Object param)
     {
         byte[] bytes = (byte[])retValue;
-        if (bytes != null)
+        // Only the image of the title selected last is shown.
+        if (bytes != null && mMainTitleURL.Equals(param))
         {
             Texture2D texture = Global.byte2texture(bytes);
             if (texture != null)
