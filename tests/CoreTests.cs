@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using GameServerStub;
 using StandIn;
 using UnityEngine;
@@ -243,8 +244,11 @@ public class CoreTests
 			server.Send(ServerScript.ParseMessage("33024 uint 5001 int 6 int 13 int 12"));
 			Assert.True(Player.RunUntil(() => Creature(5001).mPixelPositionX == 13 * DisplayPixesObject.CELL_WIDTH, 5f), "the Scarecrow does not walk");
 			Assert.Equal(13, Global.mInterClient.mMap.mGhosts["5001"].mX);
-			// it leaves the view: gone from the map and from the client's ghosts
+			// its name changes just as it leaves the view, both read before the next frame: the change finds its ghost
+			// gone and is skipped, and the leave after it is handled: gone from the map and from the client's ghosts
+			server.Send(ServerScript.ParseMessage("33050 uint 5001 string \"Old Scarecrow\" int 0"));
 			server.Send(ServerScript.ParseMessage("32772 uint 5001"));
+			Assert.True(SpinWait.SpinUntil(() => { lock (Global.mInterClient.mMap.mGhosts) return !Global.mInterClient.mMap.mGhosts.ContainsKey("5001"); }, 5000), "no leave read");
 			Assert.True(Player.RunUntil(() => DisplayMap.mLayerMid.find_object(5001) == null && Creature(5001) == null, 5f), "the Scarecrow stays");
 			Assert.False(Global.mInterClient.mMap.mGhosts.ContainsKey("5001"));
 			// the server puts the hero on another cell at once

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using GameServerStub;
 using StandIn;
 using UnityEngine;
@@ -44,6 +45,37 @@ public class EffectsVersionTests
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(Vip + "/ButtonEffect"), 5f), "no glow again");
 			Assert.Single(Player.Find(Vip).transform.Cast<Transform>());
 
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void ABoltWhoseCasterLeavesTheViewAsItsCastEndsDoesNotFly()
+	{
+		const string Scarecrow = "Root/Game/Players/OtherPlayer(Clone)";
+		GameServer server = CoreTests.EnterTheWorld();
+		try
+		{
+			Assert.True(Player.RunUntil(() => Player.Find(Scarecrow) != null, 5f), "no Scarecrow");
+			// the Scarecrow casts a bolt (401) at the hero: the cast plays on it for 8 frames, then the bolt flies
+			server.Send(ServerScript.ParseMessage("33033 uint 5001 int 401 string \"skill401\" uint 1001 int 10 int 12 int 401"));
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(Scarecrow + "/Effect(Clone)"), 5f), "no cast");
+			int frames = 0;
+			Player.RunUntil(() => frames++ == 6, 5f);
+			// it leaves the view, read by the frame the cast ends in (its eighth): no bolt, and nothing thrown
+			server.Send(ServerScript.ParseMessage("32772 uint 5001"));
+			Assert.True(SpinWait.SpinUntil(() => { lock (Global.mInterClient.mMap.mGhosts) return !Global.mInterClient.mMap.mGhosts.ContainsKey("5001"); }, 5000), "no leave read");
+			Thread.Sleep(100);
+			frames = 0;
+			Player.RunUntil(() => frames++ == 1, 5f);
+			Assert.Null(DisplayMap.mLayerMid.find_object(5001));
+			Assert.Null(Player.Find("Root/Game/AttactEffect(Clone)"));
+			Player.RunFor(0.2f);
 			Assert.Empty(Player.Errors);
 		}
 		finally

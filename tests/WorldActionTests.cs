@@ -193,6 +193,32 @@ public class WorldActionTests
 	}
 
 	[Fact]
+	public void APathFromTheServerWalksTheHeroAndOneSentBeforeTheHeroIsOnTheMapHoldsNothingUp()
+	{
+		// the default script's login with a path to the Town's cell 12,12 sent before the map enter
+		const string Path12 = "2048 string \"Town\" int 12 int 12 string \"\" int 1";
+		string script = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "scripts", "login.txt"))
+			.Replace("on 12352 send 32768", "on 12352 send " + Path12 + "\non 12352 send 32768");
+		GameServer server = new GameServer(ServerScript.Parse(script), TextWriter.Null);
+		try
+		{
+			CoreTests.StartAndClickLogin(server);
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(CoreTests.CharEnter), 10f), "no character select");
+			Player.Click(CoreTests.CharEnter);
+			Assert.True(Player.RunUntil(() => CoreTests.Text(Main + "LeftTop/Name") == "Hero", 10f), "not in the world");
+			// on the map, the same path walks the hero to the cell
+			server.Send(ServerScript.ParseMessage(Path12));
+			Assert.True(Player.RunUntil(() => HeroStandsAt(12, 12), 5f), "the hero does not take the path");
+			Assert.Empty(Player.Errors);
+		}
+		finally
+		{
+			Global.mInterClient.DestroyTheEnd();
+			server.Stop();
+		}
+	}
+
+	[Fact]
 	public void TheRideToggleHidesAndShowsTheHerosMountAndAMapWithoutMountsRefusesIt()
 	{
 		// the default script's login with a hero of its own name (its own saved toggle) on mount 7

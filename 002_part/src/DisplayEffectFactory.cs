@@ -165,7 +165,7 @@ public class DisplayEffectFactory{
 
             // Takes the first row whose column 0 matches, and sends its column 2 as the direction
             // field. With no match, no message is sent.
-            for (int i=0; i<SkillParam.data.Length; i++)
+            for (int i=0; i<SkillParam.data.GetLength(0); i++)
             {
                 if (SkillParam.data[i, 0] != skillType)
                     continue;

@@ -12,9 +12,12 @@ public class DisplayEffectFly : DisplayEffect
 		}
 		public override void TheInit() {
 			DisplayObjectPlayer owner = DisplayMap.mLayerMid.find_object(mParam.ownerID) as DisplayObjectPlayer;
+			// An owner gone from the map has no place to start from: no bolt flies.
+			if (owner == null)
+				return;
 			Effect = GameMsgReceive.CloneAttackEffect(true);
 			Effect.transform.parent = Global.mGameReceive.transform;
-			// Owner must exist; the bolt starts at the owner's local position under the game root.
+			// The bolt starts at the owner's local position under the game root.
 			Effect.transform.localPosition = owner.gameObject.transform.localPosition;
 			tk2dSprite sprite = Effect.GetComponent<tk2dSprite>();
 			mMapFly = Effect.GetComponent<DisplayEffectMapFly>();

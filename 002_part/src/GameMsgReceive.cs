@@ -829,9 +829,10 @@ public class GameMsgReceive : MonoBehaviour
 		}
 
 		// The loop processes at most the messages counted above, plus any that arrive while it
-		// runs, because i is refreshed after each dequeue. A message is peeked under the lock but
+		// runs, because i is refreshed after each message. A message is dequeued under the lock but
 		// handled outside it, so other threads can keep enqueueing while a handler runs. It leaves
-		// the queue only after its handler returns, and an empty queue ends the loop.
+		// the queue before its handler runs, so a handler that throws drops only its own message,
+		// and an empty queue ends the loop.
 		while (i > 0)
 		{
 			Msgparam msgparam;
@@ -839,7 +840,7 @@ public class GameMsgReceive : MonoBehaviour
 			{
 				if(queue.Count==0)
 					break;
-				msgparam = (Msgparam)queue.Peek();
+				msgparam = (Msgparam)queue.Dequeue();
 			}
 			switch (msgparam.msgType)
 			{
@@ -1349,15 +1350,11 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 			}
-			// This dequeues the message that was just handled. The count is re-read so that
-			// messages added during the handler are processed in the same frame.
+			// The count is re-read so that messages added during the handler are processed in the
+			// same frame.
 			lock(queue)
 			{
-				if(queue.Count>=1)
-				{
-					queue.Dequeue();
-					i = queue.Count;
-				}
+				i = queue.Count;
 			}
 		}
 
@@ -1835,7 +1832,7 @@ public class GameMsgReceive : MonoBehaviour
 				case 106:
 
 					param1.param = 106;
-					for (int i = 0; i < SkillParam.data.Length; i++)
+					for (int i = 0; i < SkillParam.data.GetLength(0); i++)
 					{
 						if (SkillParam.data[i, 0] == 106)
 						{
@@ -1847,7 +1844,7 @@ public class GameMsgReceive : MonoBehaviour
 				case 406:
 
 					param1.param = 406;
-					for (int i = 0; i < SkillParam.data.Length; i++)
+					for (int i = 0; i < SkillParam.data.GetLength(0); i++)
 					{
 						if (SkillParam.data[i, 0] == 406)
 						{
@@ -2188,10 +2185,10 @@ public class GameMsgReceive : MonoBehaviour
 
 	public void processLaunchedMount(object param)
 	{
+		if (Global.mInterClient.mMap == null)
+			return;
 		lock (Global.mInterClient.mMap.mGhosts)
 		{
-			if (Global.mInterClient.mMap == null)
-				return;
 			if (!Global.mInterClient.mMap.mGhosts.ContainsKey(((uint)(param)).ToString()))
 			{
 				return;
@@ -2514,10 +2511,10 @@ public class GameMsgReceive : MonoBehaviour
 												}
 												if (DisplayMap.PlayerHide == false)
 												{
-													game.Clothing_sprite.gameObject.SetActive(true);
-													game.Weapon_sprite.gameObject.SetActive(true);
-													game.Wing_sprite.gameObject.SetActive(true);
-													game.Mount_sprite.gameObject.SetActive(true);
+													attacker.Clothing_sprite.gameObject.SetActive(true);
+													attacker.Weapon_sprite.gameObject.SetActive(true);
+													attacker.Wing_sprite.gameObject.SetActive(true);
+													attacker.Mount_sprite.gameObject.SetActive(true);
 												}
 												break;
 											default:
@@ -2554,10 +2551,10 @@ public class GameMsgReceive : MonoBehaviour
 												}
 												if (DisplayMap.PlayerHide == false)
 												{
-													game.Clothing_sprite.gameObject.SetActive(true);
-													game.Weapon_sprite.gameObject.SetActive(true);
-													game.Wing_sprite.gameObject.SetActive(true);
-													game.Mount_sprite.gameObject.SetActive(true);
+													attacker.Clothing_sprite.gameObject.SetActive(true);
+													attacker.Weapon_sprite.gameObject.SetActive(true);
+													attacker.Wing_sprite.gameObject.SetActive(true);
+													attacker.Mount_sprite.gameObject.SetActive(true);
 												}
 												break;
 										}
@@ -2925,7 +2922,7 @@ public class GameMsgReceive : MonoBehaviour
 		lock (Global.mInterClient.mMap.mGhosts)
 		{
 			DisplayPixesObject diso = DisplayMap.mLayerMid.find_object(id);
-			InterGhost game1 = Global.mInterClient.mMap.mGhosts[id.ToString()];
+			InterGhost game1 = Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()) ? Global.mInterClient.mMap.mGhosts[id.ToString()] : null;
 			if (diso != null && game1 != null && DisplayMap.mShowPlayerName)
 			{
 				int b = (game1.mName).IndexOf("||");
@@ -2961,8 +2958,8 @@ public class GameMsgReceive : MonoBehaviour
 		if (DisplayMap.mTarget != null)
 		{
 			DisplayMap.mTarget.StopMove();
+			DisplayMap.mTarget.AttackTarget = null;
 		}
-		DisplayMap.mTarget.AttackTarget = null;
 		DisplayMap.mStartFindTarget = false;
 		DisplayMap.mIsDoingTask = true;
 		Dictionary<object, object> idec = (Dictionary<object, object>)param;

@@ -44,7 +44,7 @@ public partial class UIMsgReceive : MonoBehaviour {
 
     /// <summary>
     /// Returns true only when inter2UIMap has a handler for this msgType. The handler has then run,
-    /// and the caller should drop the message.
+    /// and the caller handles the message no further.
     /// </summary>
     private bool RegisterDeal(InterSource.Msgparam msg)
     {
@@ -68,7 +68,7 @@ public partial class UIMsgReceive : MonoBehaviour {
         {
             MessageLength = queue.Count;
         }
-        // MessageLength is refreshed after every dequeue, so messages enqueued by other threads
+        // MessageLength is refreshed after every message, so messages enqueued by other threads
         // while this frame is draining are also handled in the same frame. The loop stops only
         // when the queue is empty.
         while (MessageLength > 0)
@@ -77,11 +77,11 @@ public partial class UIMsgReceive : MonoBehaviour {
             lock (queue)
             {
                 // The count read above may be stale by now, so it is checked again under the lock
-                // before peeking.
+                // before dequeuing.
                 if (queue.Count == 0) break;
-                // Peek, not Dequeue. The message stays at the head while it is handled, and the
-                // lock is released before handling so producer threads are not blocked.
-                Msg = (InterSource.Msgparam)queue.Peek();
+                // Dequeued before it is handled, so a handler that throws drops only its own
+                // message. The lock is released before handling so producer threads are not blocked.
+                Msg = (InterSource.Msgparam)queue.Dequeue();
             }
 
             // Registered handlers take precedence. A message they accept skips the switch below
@@ -92,11 +92,7 @@ public partial class UIMsgReceive : MonoBehaviour {
             {
                 lock (queue)
                 {
-                    if (queue.Count > 0)
-                    {
-                        queue.Dequeue();
-                        MessageLength = queue.Count;
-                    }
+                    MessageLength = queue.Count;
                 }
                 continue;
             }
@@ -884,15 +880,10 @@ public partial class UIMsgReceive : MonoBehaviour {
                     break;
             }
 
-            // This removes the message that was peeked at the top of the loop. interToui only
-            // appends at the tail, so that message is still at the head.
+            // The message was dequeued at the top of the loop; the count is read again.
             lock (queue)
             {
-                if (queue.Count > 0)
-                {
-                    queue.Dequeue();
-                    MessageLength = queue.Count;
-                }
+                MessageLength = queue.Count;
             }
         }
     }
