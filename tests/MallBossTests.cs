@@ -126,31 +126,50 @@ public class MallBossTests
 		GameServer server = CoreTests.EnterTheWorld();
 		try
 		{
+			// without the resource server's version file the bundled boss.xml shows: fifteen elite bosses, three pages
+			string paged = "<xml>" + string.Concat(Enumerable.Range(1, 15).Select(i => "<boss><id>" + i + "</id><type>精英</type><name>Boss " + i
+				+ "</name><map>Forest</map><gopos>forest_10_12_0_Boss</gopos></boss>")) + "</xml>";
+			TestGame.Server.Set("/asset/qmsf/data/xml/BossXml/version.inf", (string)null);
+			TestGame.Server.Set("/asset/bundles/BossXml/boss.xml", paged);
+			Player.Click("Root/UI/Main/LittleMap/RightTop/Boss");
+			string boss = Window + "/Content/BOSS挑战(Clone)";
+			Assert.True(Player.RunUntil(() => CoreTests.Shown(boss + "/BossList/Grid/15"), 5f), "no bundled boss list");
+			Assert.False(CoreTests.Shown("Root/UI/JiaZai"));
+			// the forward arrow (Left) goes to the middle page, where the back arrow (Right) shows too, and to the
+			// last; back from the last to the middle page, the forward arrow shows again
+			Assert.False(CoreTests.Shown(boss + "/Right"));
+			Player.Click(boss + "/Left");
+			Assert.True(CoreTests.Shown(boss + "/Left") && CoreTests.Shown(boss + "/Right"), "an arrow hidden on the middle page");
+			Player.Click(boss + "/Left");
+			Assert.False(CoreTests.Shown(boss + "/Left"));
+			Player.Click(boss + "/Right");
+			Assert.True(CoreTests.Shown(boss + "/Left") && CoreTests.Shown(boss + "/Right"), "an arrow hidden back on the middle page");
+			CloseWindow();
+			int talks = IconTalks(server).Count(t => t.StartsWith("BossReliveTime|"));
+
 			// boss.xml, newer than the client's, on the resource server
 			string xml = "<xml>"
 				+ "<boss><id>1</id><type>精英</type><name>Wolf King</name><map>Forest</map><fresh>every hour</fresh><gopos>forest_10_12_0_Wolf King</gopos></boss>"
 				+ "<boss><id>2</id><type>精英</type><name>Bone Lord</name><map>Crypt</map><event>go_crypt</event></boss>"
 				+ "<boss><id>3</id><type>世界</type><name>Dragon</name><map>Peak</map></boss>"
 				+ "</xml>";
-			foreach (string folder in new[] { "/asset/qmsf/data/xml/BossXml/", "/asset/bundles/BossXml/" })
-				TestGame.Server.Set(folder + "boss.xml", xml);
+			TestGame.Server.Set("/asset/qmsf/data/xml/BossXml/boss.xml", xml);
 			TestGame.Server.Set("/asset/qmsf/data/xml/BossXml/version.inf", "9");
 
 			// the boss icon of the minimap's bar opens the boss window on its elite tab: the list, the first boss's details
 			Player.Click("Root/UI/Main/LittleMap/RightTop/Boss");
-			string boss = Window + "/Content/BOSS挑战(Clone)";
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(boss + "/BossList/Grid/2"), 5f), "no boss list");
 			Assert.Equal("zuoan_hong", Player.Find(boss + "/Tabs/JY").GetComponent<UISprite>().spriteName);
 			Assert.Equal("Wolf King", CoreTests.Text(boss + "/Name"));
 			Assert.Equal("every hour", CoreTests.Text(boss + "/Time"));
-			Assert.NotNull(server.WaitFor(InterMsg.InterMsgIds.ICON_TALK, 5000));
+			Assert.True(Player.RunUntil(() => IconTalks(server).Count(t => t.StartsWith("BossReliveTime|")) == talks + 1, 5f), "no refresh time asked");
 			Assert.Null(Player.Find(boss + "/BossList/Grid/3"));
 			// another boss: its details; go runs its event script on the server
 			Player.Click(boss + "/BossList/Grid/2");
 			Assert.Equal("Bone Lord", CoreTests.Text(boss + "/Name"));
 			Assert.Equal("Crypt", CoreTests.Text(boss + "/Map"));
 			// its next refresh comes as the reply to the icon talk naming it: the count-down shows
-			Assert.True(Player.RunUntil(() => IconTalks(server).Count(t => t.StartsWith("BossReliveTime|")) == 2, 5f), "no refresh time asked");
+			Assert.True(Player.RunUntil(() => IconTalks(server).Count(t => t.StartsWith("BossReliveTime|")) == talks + 2, 5f), "no refresh time asked");
 			string id = IconTalks(server).Last().Split('|')[1];
 			server.Send(ServerScript.ParseMessage("28770 string \"BossReliveTime\" string \"" + id + "_1_125\""));
 			Assert.True(Player.RunUntil(() => CoreTests.Text(boss + "/Time").StartsWith("00:02:0"), 5f), "no boss refresh time");
@@ -162,6 +181,8 @@ public class MallBossTests
 			Assert.True(Player.RunUntil(() => CoreTests.Shown(boss + "/BossList/Grid/3"), 5f), "no world boss");
 			Assert.False(CoreTests.Shown(boss + "/BossList/Grid/1"));
 			Assert.Equal("Dragon", CoreTests.Text(boss + "/Name"));
+			// it names neither a place nor an event: go has nowhere to go
+			Player.Click(boss + "/Go");
 			Player.RunFor(0.3f);
 			Assert.Empty(Player.Errors);
 		}

@@ -236,7 +236,7 @@ public class Boss : CustomBehavior
 				this._xmlDataParse.PlayFlyEffect();
 				Global.mInterClient.ServerScript(this.SelectedBoss.Event);
 			}
-			else
+			else if (!string.IsNullOrEmpty(this.SelectedBoss.GoPos))
 			{
 				string text = string.Empty;
 				string targetName = string.Empty;
@@ -531,6 +531,7 @@ public class Boss : CustomBehavior
 		else
 		{
 			UnityEngine.Debug.Log("GetBossVersionError: " + Ver.error);
+			this.GetData();
 		}
 	}
 
@@ -787,6 +788,11 @@ public class Boss : CustomBehavior
 					iTween.Stop(this.LeftArrow);
 					this.BossTran.baseClipRegion = new Vector4(389f, -24f, 910f, 178f);
 				}
+				else if (!this.RightArrow.activeSelf)
+				{
+					this.RightArrow.SetActive(true);
+					this.RightArrowAnim();
+				}
 			}
 			else
 			{
@@ -821,6 +827,11 @@ public class Boss : CustomBehavior
 					this.RightArrowAnim();
 					iTween.Stop(this.LeftArrow);
 					this.BossTran.baseClipRegion = new Vector4(389f, -24f, 910f, 178f);
+				}
+				else if (!this.LeftArrow.activeSelf)
+				{
+					this.LeftArrow.SetActive(true);
+					this.LeftArrowAnim();
 				}
 			}
 			else
@@ -888,13 +899,14 @@ public class Boss : CustomBehavior
 		{
 			return;
 		}
+		this.Items.Clear();
+		foreach (SevenDayItem current in this.ShowItem)
+		{
+			current.TypeID = 0;
+			current.gameObject.SetActive(false);
+		}
 		if (!string.IsNullOrEmpty(this.SelectedBoss.Drop))
 		{
-			foreach (SevenDayItem current in this.ShowItem)
-			{
-				current.TypeID = 0;
-				current.gameObject.SetActive(false);
-			}
 			string[] array = this.SelectedBoss.Drop.Split(new char[]
 			{
 				'_'
@@ -1001,6 +1013,7 @@ public class Boss : CustomBehavior
 				if (this.ItemMat.ContainsKey(loadParam.IconID))
 				{
 					loadParam.ItemTex.material = this.ItemMat[loadParam.IconID];
+					UnityEngine.Object.Destroy(texture2D);
 				}
 				else
 				{

@@ -366,8 +366,8 @@ public class Mall : CustomBehavior
             mJiantouXia.gameObject.SetActive(false);
         }
         // The quantity label is reparsed and clamped every frame, so typed text that is not a
-        // number or is out of range turns back into a value between 1 and BuyLimitCount. The total
-        // is Price * count, for example 30 * 4 = 120.
+        // number or is out of range turns back into a value between 1 and BuyLimitCount (0 when
+        // no purchase is left). The total is Price * count, for example 30 * 4 = 120.
         if (isShowBuying)
         {
             buyLabel[3].text = Price.ToString();
@@ -376,7 +376,7 @@ public class Mall : CustomBehavior
             {
                 count = BuyLimitCount;
             }
-            else if (count < 1)
+            else if (count < 1 && BuyLimitCount > 0)
             {
                 count = 1;
             }
@@ -675,6 +675,7 @@ public class Mall : CustomBehavior
             VipBackground.transform.localEulerAngles = Vector3.zero;
             Global.WriteBytes(savepath, ImgData.bytes);
         }
+        ImgData.Dispose();
     }
     void HideVIP()
     {
@@ -968,7 +969,7 @@ public class Mall : CustomBehavior
             InterGoods iG = GoodArr[i];
 			lock(Global.mInterClient.mItemDesp2)
 			{
-				if (Global.mInterClient.mItemDesp2[iG.type_id].mName.ToString() == Name)
+				if (Global.mInterClient.mItemDesp2.ContainsKey(iG.type_id) && Global.mInterClient.mItemDesp2[iG.type_id].mName.ToString() == Name)
 				{
 					Price = iG.price;
 					Price_Type = iG.price_type;

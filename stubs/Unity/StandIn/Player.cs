@@ -430,7 +430,13 @@ namespace StandIn
 				go.mDestroyed = true;
 				return;
 			}
-			Component comp = (Component)target;
+			Component comp = target as Component;
+			if (comp == null)
+			{
+				// an asset (a texture, a material): gone from now on
+				target.mDestroyed = true;
+				return;
+			}
 			DestroyComponent(comp);
 			comp.gameObject.mComponents.Remove(comp);
 		}

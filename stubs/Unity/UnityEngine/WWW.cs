@@ -1,6 +1,6 @@
 // Stands in for UnityEngine.WWW (legacy download): fetches an http:// URL over the network or
 // reads a file:// URL in the background; a coroutine yielding it resumes once it is done.
-// error is null on success; text is the body decoded as UTF-8.
+// error is null on success; text is the body decoded as UTF-8; Dispose lets go of the body.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient sClient = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -74,6 +74,12 @@ namespace UnityEngine
 		public string text
 		{
 			get { return Encoding.UTF8.GetString(mBytes); }
+		}
+
+		/// <summary>Lets go of the downloaded body.</summary>
+		public void Dispose()
+		{
+			mBytes = new byte[0];
 		}
 	}
 }
