@@ -6,7 +6,7 @@ using System.Threading;
 // Stand-in for the game server: command line.
 //   dotnet run --project stubs/GameServer -- <port> [script] [--http <port> <folder>]
 // Port 0 takes a free port; the port in use is printed. The script defaults to scripts/login.txt.
-// The game's files are served over HTTP from the folder (default: port 9001, 002_part/Resources).
+// The game's files are served over HTTP from the folder (default: port 9001, Game/Resources).
 namespace GameServerStub
 {
 	public static class Program
@@ -15,7 +15,7 @@ namespace GameServerStub
 		{
 			List<string> rest = new List<string>(args);
 			int httpPort = 9001;
-			string folder = "002_part/Resources";
+			string folder = "Game/Resources";
 			int at = rest.IndexOf("--http");
 			if (at >= 0 && at + 2 < rest.Count)
 			{
