@@ -297,14 +297,14 @@ public class Equip : CustomBehavior
     /// </summary>
     void OnEnable()
     {
-        MsgDispatch.AddListener(1024, RefreshItem);
-        MsgDispatch.AddListener("ui" + 32771, ResetEquipPowerTitle);
+        MsgDispatch.AddListener(InterEventBridge.ITEM_CHANGE, RefreshItem);
+        MsgDispatch.AddListener("ui" + UIMsgType.REFRESH_EQUIP_POWER_TAG, ResetEquipPowerTitle);
     }
 
     void OnDisable()
     {
-        MsgDispatch.RemoveListener(1024, RefreshItem);
-        MsgDispatch.RemoveListener("ui" + 32771, ResetEquipPowerTitle);
+        MsgDispatch.RemoveListener(InterEventBridge.ITEM_CHANGE, RefreshItem);
+        MsgDispatch.RemoveListener("ui" + UIMsgType.REFRESH_EQUIP_POWER_TAG, ResetEquipPowerTitle);
     }
 
     void Start()
@@ -1721,7 +1721,7 @@ public class Equip : CustomBehavior
     public void reloads()
     {
         InterSource.Msgparam msgapp = new InterSource.Msgparam();
-        msgapp.msgType = 5890;
+        msgapp.msgType = UIMsgEumn.Open_ChargePanel;
         InterSource.Msgparam msgpa = new InterSource.Msgparam();
         msgpa.msgType = 1;//切换全屏面板
         msgpa.msgDirection = 1;

@@ -152,12 +152,12 @@ public class OneKeyBreakDownPanel:CustomBehavior
     {
         // Subscribes only while enabled so a hidden panel does not rebuild its grid on item
         // changes.
-        MsgDispatch.AddListener(1024, ItemChange);
+        MsgDispatch.AddListener(InterEventBridge.ITEM_CHANGE, ItemChange);
     }
 
     void OnDisable()
     {
-        MsgDispatch.RemoveListener(1024, ItemChange);
+        MsgDispatch.RemoveListener(InterEventBridge.ITEM_CHANGE, ItemChange);
     }
 
     void OnDestroy()
