@@ -546,8 +546,7 @@ public class Equip : CustomBehavior
                             {
                                 if (Global.mInterClient.mItemDesp2.ContainsKey(item.mTypeID))
                                 {
-                                    InterItemDef itemdef = Global.mInterClient.mItemDesp2[item.mTypeID];
-                                    return itemdef;
+                                    return Global.mInterClient.mItemDesp2[item.mTypeID];
                                 }
                             }
                         }
@@ -704,10 +703,9 @@ public class Equip : CustomBehavior
         int Count = MaxEquipNum + 1;
         int j = 0;
         int k = 0;
-        for (int it = 0; it < EquipBgArr.Count; it++)
+        for (int i = 0; i < EquipBgArr.Count; i++)
         {
-            GameObject itemBg = EquipBgArr[it];
-            Destroy(itemBg);
+            Destroy(EquipBgArr[i]);
         }
         EquipBgArr.Clear();
         // The collider is 1.3 times the sprite size, so that taps near the edge still hit the
@@ -718,12 +716,12 @@ public class Equip : CustomBehavior
             GameObject itemBg;
             if (i == Count - 1)
             {
-                itemBg = GameObject.Instantiate(EquipItemBgL) as GameObject;
+                itemBg = GameObject.Instantiate(EquipItemBgL);
                 itemBg.GetComponent<UIButtonMessage>().target = this.gameObject;
             }
             else
             {
-                itemBg = GameObject.Instantiate(EquipItemBg) as GameObject;
+                itemBg = GameObject.Instantiate(EquipItemBg);
                 itemBg.GetComponent<UISprite>().atlas = Global.ItemAtlas;
             }
             itemBg.transform.parent = this.ItemBgPanel.transform;
@@ -763,7 +761,7 @@ public class Equip : CustomBehavior
         int k = 0;
         string IconID = string.Empty;
         string ImageUrl = string.Empty;
-        bool mOn = false;
+        bool inRange = false;
 
         // 清除原有图	
         for (int j = 0; j < EquipArr.Count; j++)
@@ -781,7 +779,7 @@ public class Equip : CustomBehavior
         {
             foreach (object obj in Global.mInterClient.mMainCharacter.mItems.Values)
             {
-                mOn = false;
+                inRange = false;
                 InterItem it = obj as InterItem;
 
                 switch (mMode)
@@ -790,18 +788,18 @@ public class Equip : CustomBehavior
                     case EquipMode.Sell:
                         if (it.mPosition >= 0 && it.mPosition < 100)
                         {
-                            mOn = true;
+                            inRange = true;
                         }
                         break;
                     case EquipMode.Depot:
-                        if (it.mPosition >= 1000 && it.mPosition < 2000) mOn = true;
+                        if (it.mPosition >= 1000 && it.mPosition < 2000) inRange = true;
                         break;
                     case EquipMode.TreasureHuntDeport:
-                        if (it.mPosition >= 2000 && it.mPosition < 2049) mOn = true;
+                        if (it.mPosition >= 2000 && it.mPosition < 2049) inRange = true;
                         break;
                 }
 
-                if (mOn)
+                if (inRange)
                 {
                     GameObject itemBg;
                     // Sprites are reused from the pool before any new one is instantiated.
@@ -813,7 +811,7 @@ public class Equip : CustomBehavior
                     }
                     else
                     {
-                        itemBg = GameObject.Instantiate(Res_EquipSpr) as GameObject;
+                        itemBg = GameObject.Instantiate(Res_EquipSpr);
                     }
 
                     EquipSpr spr = itemBg.GetComponent<EquipSpr>();
@@ -827,7 +825,7 @@ public class Equip : CustomBehavior
 
                     spr._UiMsgReceive = _UIMsgReceive;
                     spr.it = it;
-                    if ((int)it.mTypeID == guideId)
+                    if (it.mTypeID == guideId)
                     {
                         guideEquipSpr = spr;
                     }
@@ -942,10 +940,9 @@ public class Equip : CustomBehavior
         {
             return;
         }
-        for (int it = 0; it < EquipArr.Count; it++)
+        for (int i = 0; i < EquipArr.Count; i++)
         {
-            EquipSpr spr = EquipArr[it];
-            SetEquipPowerTitle(spr);
+            SetEquipPowerTitle(EquipArr[i]);
         }
     }
 
@@ -1195,7 +1192,7 @@ public class Equip : CustomBehavior
     /// </summary>
     public void ChangeItem(int Pos)
     {
-        bool mOn = false;
+        bool inRange = false;
 
         lock (Global.mInterClient.mMainCharacter.mItems)
         {
@@ -1205,25 +1202,25 @@ public class Equip : CustomBehavior
             foreach (object obj in Global.mInterClient.mMainCharacter.mItems.Values)
             {
                 it = obj as InterItem;
-                mOn = false;
+                inRange = false;
                 switch (mMode)
                 {
                     case EquipMode.Equip:
                     case EquipMode.Sell:
                         if (it.mPosition >= 0 && it.mPosition < 100)
                         {
-                            mOn = true;
+                            inRange = true;
                         }
                         break;
                     case EquipMode.Depot:
-                        if (it.mPosition >= 1000 && it.mPosition < 2000) mOn = true;
+                        if (it.mPosition >= 1000 && it.mPosition < 2000) inRange = true;
                         break;
                     case EquipMode.TreasureHuntDeport:
-                        if (it.mPosition >= 2000 && it.mPosition < 2049) mOn = true;
+                        if (it.mPosition >= 2000 && it.mPosition < 2049) inRange = true;
                         break;
                 }
 
-                if (mOn)
+                if (inRange)
                 {
                     // Counts the in-range items up to and including the match. This count is only
                     // a provisional index, which the renumbering loop below replaces.
@@ -1260,7 +1257,7 @@ public class Equip : CustomBehavior
                 }
                 else
                 {
-                    itemBg = GameObject.Instantiate(Res_EquipSpr) as GameObject;
+                    itemBg = GameObject.Instantiate(Res_EquipSpr);
                 }
 
                 EquipButton btn = itemBg.GetComponent<EquipButton>();
@@ -1375,7 +1372,7 @@ public class Equip : CustomBehavior
     private void OpenGrayPanel(int id, int position)
     {
         GameObject grayPanelResource = Resources.Load("GameController/Prefab/Skill/GrayPanel", typeof(GameObject)) as GameObject;
-        GameObject grayPanel = GameObject.Instantiate(grayPanelResource) as GameObject;
+        GameObject grayPanel = GameObject.Instantiate(grayPanelResource);
         grayPanel.transform.parent = mGrayPanel.transform;
         grayPanel.transform.localScale = Vector3.one;
         grayPanel.transform.localPosition = Vector3.zero;
@@ -1424,9 +1421,9 @@ public class Equip : CustomBehavior
                     _UIMsgReceive.confirmWindow.Init(content, onConfirmDiscardResult, null, "确认提示");
                     // Cells stop taking clicks while the confirm window is open. CloseDiscardPanel
                     // turns them back on.
-                    for (int Conf = 0; Conf < EquipArr.Count; Conf++)
+                    for (int i = 0; i < EquipArr.Count; i++)
                     {
-                        EquipArr[Conf].gameObject.GetComponent<Collider>().enabled = false;
+                        EquipArr[i].gameObject.GetComponent<Collider>().enabled = false;
                     }
                     ready_Discard = true;
                 }
@@ -1489,10 +1486,10 @@ public class Equip : CustomBehavior
     /// </summary>
     public void CheckPos(float x, float y, int id, int pos)
     {
-        float damnx = EquipBg.transform.localScale.x;
-        float damny = EquipBg.transform.localScale.y;
+        float bgWidth = EquipBg.transform.localScale.x;
+        float bgHeight = EquipBg.transform.localScale.y;
 
-        if (x < (this.transform.localPosition.x + damnx / 2) && x > (this.transform.localPosition.x - damnx / 2) && y < (this.transform.localPosition.y + damny / 2) && y > (this.transform.localPosition.y - damny / 2))
+        if (x < (this.transform.localPosition.x + bgWidth / 2) && x > (this.transform.localPosition.x - bgWidth / 2) && y < (this.transform.localPosition.y + bgHeight / 2) && y > (this.transform.localPosition.y - bgHeight / 2))
         {
             int Num = 0;
             for (int i = 0; i < Equip2V3.GetLength(0); i++)
@@ -1672,22 +1669,22 @@ public class Equip : CustomBehavior
             return;
         }
 
-        int tempMode = 0;
+        int sortMode = 0;
 
         switch (mMode)
         {
             case EquipMode.Equip:
             case EquipMode.Sell:
-                tempMode = 0;
+                sortMode = 0;
                 break;
             case EquipMode.Depot:
-                tempMode = 1;
+                sortMode = 1;
                 break;
             case EquipMode.TreasureHuntDeport:
-                tempMode = 2;
+                sortMode = 2;
                 break;
         }
-        Global.mInterClient.SortItem(tempMode);
+        Global.mInterClient.SortItem(sortMode);
         mSliderShower.Restart();
     }
 
@@ -1722,9 +1719,6 @@ public class Equip : CustomBehavior
     {
         InterSource.Msgparam msgapp = new InterSource.Msgparam();
         msgapp.msgType = UIMsgEumn.Open_ChargePanel;
-        InterSource.Msgparam msgpa = new InterSource.Msgparam();
-        msgpa.msgType = 1;//切换全屏面板
-        msgpa.msgDirection = 1;
         Global.mUIReceive.SendMessage("uiToui", msgapp);
     }
     /// <summary>
@@ -1797,10 +1791,10 @@ public class Equip : CustomBehavior
         {
             if (EquipArr[Num] != null)
             {
-                Collider temp = EquipArr[Num].gameObject.GetComponent<Collider>();
-                if (temp != null)
+                Collider cellCollider = EquipArr[Num].gameObject.GetComponent<Collider>();
+                if (cellCollider != null)
                 {
-                    temp.enabled = true;
+                    cellCollider.enabled = true;
                 }
             }
         }
@@ -1883,16 +1877,16 @@ public class Equip : CustomBehavior
         msgpa.msgType = 1;
         msgpa.msgDirection = 0;
 
-        InterSource.Msgparam _msgpa = new InterSource.Msgparam();
-        _msgpa.msgType = 1;
-        _msgpa.msgDirection = 0;
+        InterSource.Msgparam rollbackMsg = new InterSource.Msgparam();
+        rollbackMsg.msgType = 1;
+        rollbackMsg.msgDirection = 0;
         // When the portable shop closes, the return message reopens the role screen on the bag
         // tab.
-        _msgpa.param = new FullShieldWindowMsg("角色", "背包", null);
+        rollbackMsg.param = new FullShieldWindowMsg("角色", "背包", null);
 
-        FullShieldWindowMsg p = new FullShieldWindowMsg("随身商店", null, null);
-        p.messageRollBack = _msgpa;
-        msgpa.param = p;
+        FullShieldWindowMsg shopMsg = new FullShieldWindowMsg("随身商店", null, null);
+        shopMsg.messageRollBack = rollbackMsg;
+        msgpa.param = shopMsg;
 
         Global.mUIReceive.SendMessage("uiToui", msgpa);
     }
@@ -1961,7 +1955,7 @@ public class Equip : CustomBehavior
     //存进仓库
     public void PutToDepot()
     {
-        int _pos = -1;
+        int freePos = -1;
         int maxDepotSize = 1048 + Global.mInterClient.mMainCharacter.mDepotSlotAdd;
         lock (Global.mInterClient.mMainCharacter.mItems)
         {
@@ -1969,17 +1963,17 @@ public class Equip : CustomBehavior
             {
                 if (!Global.mInterClient.mMainCharacter.mItems.ContainsKey(k))
                 {
-                    _pos = k;
+                    freePos = k;
                     break;
                 }
             }
         }
-        if (_pos == -1)
+        if (freePos == -1)
         {
             Global.Alert("仓库已满,无法存入");
             return;
         }
-        Global.mInterClient.ItemPositionExchange(TargetObj.it.mPosition, _pos);
+        Global.mInterClient.ItemPositionExchange(TargetObj.it.mPosition, freePos);
     }
     //拆分
     void Divide_Click()
@@ -2028,16 +2022,16 @@ public class Equip : CustomBehavior
         InitArr();
         if (EquipBgArr.Count > 0)
         {
-            GameObject itemgb = EquipBgArr[EquipBgArr.Count - 1];
+            GameObject lastBg = EquipBgArr[EquipBgArr.Count - 1];
             EquipBgArr.RemoveAt(EquipBgArr.Count - 1);
-            Destroy(itemgb);
+            Destroy(lastBg);
         }
         Init();
     }
     //取出
     public void PutToEquip()
     {
-        int _pos = -1;
+        int freePos = -1;
         int maxEquipSize = 49;
         lock (Global.mInterClient.mMainCharacter.mItems)
         {
@@ -2045,17 +2039,17 @@ public class Equip : CustomBehavior
             {
                 if (!Global.mInterClient.mMainCharacter.mItems.ContainsKey(k))
                 {
-                    _pos = k;
+                    freePos = k;
                     break;
                 }
             }
         }
-        if (_pos == -1)
+        if (freePos == -1)
         {
             Global.Alert("背包已满,无法取出");
             return;
         }
-        Global.mInterClient.ItemPositionExchange(TargetObj.it.mPosition, _pos);
+        Global.mInterClient.ItemPositionExchange(TargetObj.it.mPosition, freePos);
 
     }
 
