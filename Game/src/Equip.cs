@@ -1018,8 +1018,8 @@ public class Equip : CustomBehavior
         int compatePos = 0;
         int comparePos2 = 0;
         int itemType = interItem.mTypeID;
-        InterItem leftRing;
-        InterItem rightRing;
+        InterItem wornItem;
+        InterItem wornItem2;
         switch (itemType / 10000)
         {
             case 2: //武器
@@ -1078,12 +1078,12 @@ public class Equip : CustomBehavior
                     //如果身上已经有这个物品
                     if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(compatePos))
                     {
-                        leftRing = Global.mInterClient.mMainCharacter.mItems[compatePos] as InterItem;
-                        if (interItem.mComat_effectiveness > leftRing.mComat_effectiveness)
+                        wornItem = Global.mInterClient.mMainCharacter.mItems[compatePos] as InterItem;
+                        if (interItem.mComat_effectiveness > wornItem.mComat_effectiveness)
                         {
                             return 1;
                         }
-                        else if (interItem.mComat_effectiveness == leftRing.mComat_effectiveness)
+                        else if (interItem.mComat_effectiveness == wornItem.mComat_effectiveness)
                         {
                             return 3;
                         }
@@ -1105,17 +1105,17 @@ public class Equip : CustomBehavior
             }
             else //身上已经有这个装备
             {
-                leftRing = Global.mInterClient.mMainCharacter.mItems[compatePos] as InterItem;
-                rightRing = Global.mInterClient.mMainCharacter.mItems[comparePos2] as InterItem;
+                wornItem = Global.mInterClient.mMainCharacter.mItems[compatePos] as InterItem;
+                wornItem2 = Global.mInterClient.mMainCharacter.mItems[comparePos2] as InterItem;
                 // With both slots filled, being better than either worn item counts as better.
                 // Counting as equal requires matching both.
-                if (interItem.mComat_effectiveness > leftRing.mComat_effectiveness ||
-                    interItem.mComat_effectiveness > rightRing.mComat_effectiveness)
+                if (interItem.mComat_effectiveness > wornItem.mComat_effectiveness ||
+                    interItem.mComat_effectiveness > wornItem2.mComat_effectiveness)
                 {
                     return 1;
                 }
-                else if (interItem.mComat_effectiveness == leftRing.mComat_effectiveness &&
-                    interItem.mComat_effectiveness == rightRing.mComat_effectiveness)
+                else if (interItem.mComat_effectiveness == wornItem.mComat_effectiveness &&
+                    interItem.mComat_effectiveness == wornItem2.mComat_effectiveness)
                 {
                     return 3;
                 }
@@ -1133,12 +1133,12 @@ public class Equip : CustomBehavior
                 //如果身上已经有这个物品
                 if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(compatePos))
                 {
-                    leftRing = Global.mInterClient.mMainCharacter.mItems[compatePos] as InterItem;
-                    if (interItem.mComat_effectiveness > leftRing.mComat_effectiveness)
+                    wornItem = Global.mInterClient.mMainCharacter.mItems[compatePos] as InterItem;
+                    if (interItem.mComat_effectiveness > wornItem.mComat_effectiveness)
                     {
                         return 1;
                     }
-                    else if (interItem.mComat_effectiveness == leftRing.mComat_effectiveness)
+                    else if (interItem.mComat_effectiveness == wornItem.mComat_effectiveness)
                     {
                         return 3;
                     }
