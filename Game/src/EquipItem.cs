@@ -165,9 +165,9 @@ public class EquipItem : MonoBehaviour {
 
             if (xiexia)
             {
-                Dictionary<string, ItemTipButtonMsg.ClickCallBack> lstButtonImg = new Dictionary<string, ItemTipButtonMsg.ClickCallBack>();
-                lstButtonImg.Add("ResurrectionButton", Xiexiahandler);
-                Global.uiMsgReceive.itemTipPanel.InitButton(lstButtonImg);
+                Dictionary<string, ItemTipButtonMsg.ClickCallBack> buttonList = new Dictionary<string, ItemTipButtonMsg.ClickCallBack>();
+                buttonList.Add("ResurrectionButton", Xiexiahandler);
+                Global.uiMsgReceive.itemTipPanel.InitButton(buttonList);
             }
         }
     }
@@ -244,18 +244,18 @@ public class EquipItem : MonoBehaviour {
 
 
     private int mTypeId = 0;
-    public void SetEquipInfo(int mTypeId)
+    public void SetEquipInfo(int itemTypeId)
     {
         interItem = null;
         if (upgradeCount != null)
         {
             upgradeCount.text = string.Empty;
         }
-        this.mTypeId = mTypeId;
-        LoadIcon(mTypeId);
+        this.mTypeId = itemTypeId;
+        LoadIcon(itemTypeId);
     }
 
-    public void LoadIcon( int iconId)
+    public void LoadIcon( int itemTypeId)
     {
         // Marks the slot filled and shows the spinner before the icon arrives, so a click during
         // loading already opens the tooltip.
@@ -264,7 +264,7 @@ public class EquipItem : MonoBehaviour {
 
         characterTip.SetActive(false);
 
-        typeId = iconId;
+        typeId = itemTypeId;
 
         EquipUtil.GetDesp(typeId, OnGetDespCallBack, null);
     }
@@ -295,8 +295,8 @@ public class EquipItem : MonoBehaviour {
 
     private void OnGetDespCallBack(InterMsg.InterItemDef itemDef, object param)
     {
-        string icontid = ToolsID2String.tran(itemDef.mIconID);
-        string path = "data/i/" + icontid + ".png";
+        string iconId = ToolsID2String.tran(itemDef.mIconID);
+        string path = "data/i/" + iconId + ".png";
         Global.netload.LoadData(path, LoadDone, itemDef.mTypeID, true);
     }
 
