@@ -58,7 +58,7 @@ public class OneKeyBreakDownPanel:CustomBehavior
 
     private void ShowGuide()
     {
-        bool isGreeter = false;
+        bool isBelowView = false;
         for(int i = 0; i < itemList.Count; i++)
         {
             OneKeyBreakDownItem item = itemList[i];
@@ -72,7 +72,7 @@ public class OneKeyBreakDownPanel:CustomBehavior
                 targetItem = item;
                 // The grid starts with 4 rows of 10 visible; a match at index 40 or later is below
                 // that, so the scroll bar is moved to the end first.
-                isGreeter = (i >= 40);
+                isBelowView = (i >= 40);
                 break;
             }
         }
@@ -85,7 +85,7 @@ public class OneKeyBreakDownPanel:CustomBehavior
             return;
         }
 
-        if(isGreeter)
+        if(isBelowView)
         {
             slider.value = 1;
             // The short delay lets the grid and scroll position settle before the highlight is
@@ -270,7 +270,7 @@ public class OneKeyBreakDownPanel:CustomBehavior
         List<OneKeyBreakDownItem> itemList = new List<OneKeyBreakDownItem>();
         for(int i = 0; i < actualCount; i++)
         {
-            OneKeyBreakDownItem item = Instantiate(itemPrefab) as OneKeyBreakDownItem;
+            OneKeyBreakDownItem item = Instantiate(itemPrefab);
             item.transform.parent = itemTransform;
             item.transform.localScale = Vector3.one;
             itemList.Add(item);

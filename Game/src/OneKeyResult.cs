@@ -36,7 +36,7 @@ public class OneKeyResult : MonoBehaviour
             if (BackPackItem.Contains(";"))
             {
                 string[] items = BackPackItem.Split(";"[0]);
-				int start = 0;
+				int shownCount = 0;
                 for (int i = 0; i < items.Length; i++)
                 {
                     // At most six entries are shown; empty entries, such as the one after a
@@ -51,11 +51,11 @@ public class OneKeyResult : MonoBehaviour
 							// An entry with a zero or unparsable count is hidden by SetParam, so
 							// only visible entries are counted.
 							if (AllObjs[i].gameObject.activeSelf)
-								start++;
+								shownCount++;
 						}
 						else
 						{
-							GameObject item = Instantiate(ObjPrefab) as GameObject;
+							GameObject item = Instantiate(ObjPrefab);
 							item.transform.parent = ObjTran;
 							item.transform.localScale = new Vector3(0.8f, 0.8f, 1f);
 							item.transform.localPosition = Vector3.zero;
@@ -63,7 +63,7 @@ public class OneKeyResult : MonoBehaviour
 							obj.SetParam(items[i]);	
 							AllObjs.Add(obj);
 							if (obj.gameObject.activeSelf)
-								start++;
+								shownCount++;
 						}
                     }
 
@@ -71,20 +71,20 @@ public class OneKeyResult : MonoBehaviour
 
 				// Fewer than four entries go in a single row. From four on they are split into
 				// columns of three, for example 4 or 5 entries give maxPerLine 2 and 6 gives 2.
-				if (start < 4)
+				if (shownCount < 4)
                 {
                     mGrid.maxPerLine = 0;
                 }
-                else if ((start % 3) == 0)
+                else if ((shownCount % 3) == 0)
                 {
-					mGrid.maxPerLine = start / 3;
+					mGrid.maxPerLine = shownCount / 3;
                 }
                 else
                 {
-					mGrid.maxPerLine = (start / 3) + 1;
+					mGrid.maxPerLine = (shownCount / 3) + 1;
                 }
 
-				switch(start)
+				switch(shownCount)
 				{
 					// If no entry has a positive count there is nothing to show, so the panel
 					// closes itself.
