@@ -74,7 +74,7 @@ public class Boss : CustomBehavior
 
 	private int SelectedState = 1;
 
-	private List<Boss.BossParam> mBossItem = new List<Boss.BossParam>();
+	private List<BossParam> mBossParams = new List<BossParam>();
 
 	private List<SevenDayItem> Items = new List<SevenDayItem>();
 
@@ -171,8 +171,7 @@ public class Boss : CustomBehavior
 
 	private void ChangePanel()
 	{
-		string text = this.mType;
-		switch (text)
+		switch (this.mType)
 		{
 		case "精英":
 			this.JYButtonBG.spriteName = "zuoan_hong";
@@ -238,7 +237,7 @@ public class Boss : CustomBehavior
 			}
 			else if (!string.IsNullOrEmpty(this.SelectedBoss.GoPos))
 			{
-				string text = string.Empty;
+				string mapName = string.Empty;
 				string targetName = string.Empty;
 				int x = 0;
 				int y = 0;
@@ -247,7 +246,7 @@ public class Boss : CustomBehavior
 					'_'
 				}).Length > 0)
 				{
-					text = this.SelectedBoss.GoPos.Split(new char[]
+					mapName = this.SelectedBoss.GoPos.Split(new char[]
 					{
 						'_'
 					})[0];
@@ -282,13 +281,13 @@ public class Boss : CustomBehavior
 						'_'
 					})[4];
 				}
-				DisplayMap.mLastFindMap = text;
+				DisplayMap.mLastFindMap = mapName;
 				DisplayMap.mLastFindMapX = x;
 				DisplayMap.mLastFindMapY = y;
 				DisplayMap.mLastFindTargetName = targetName;
 				DisplayMap.mWalk = 1;
 				this.mUIMsgReceive._xmlDataParse.mFlyButtonState = 1;
-				DisplayMap.CrossAutoFindRoad(text, x, y, targetName, 1, true);
+				DisplayMap.CrossAutoFindRoad(mapName, x, y, targetName, 1, true);
 			}
 		}
 	}
@@ -329,34 +328,33 @@ public class Boss : CustomBehavior
 
 	private string GetMsgID()
 	{
-		int num = 0;
+		int msgId = 0;
 		if (this.SelectedBoss != null)
 		{
-			string type = this.SelectedBoss.Type;
-			switch (type)
+			switch (this.SelectedBoss.Type)
 			{
 			case "精英":
-				num = 100 + this.SelectedBoss.ID + 1;
+				msgId = 100 + this.SelectedBoss.ID + 1;
 				break;
 
 			case "世界":
-				num = 200 + this.SelectedBoss.ID + 1;
+				msgId = 200 + this.SelectedBoss.ID + 1;
 				break;
 
 			case "VIP":
-				num = 300 + this.SelectedBoss.ID + 1;
+				msgId = 300 + this.SelectedBoss.ID + 1;
 				break;
 
 			case "封印":
-				num = 400 + this.SelectedBoss.ID + 1;
+				msgId = 400 + this.SelectedBoss.ID + 1;
 				break;
 
 			case "个人":
-				num = 500 + this.SelectedBoss.ID + 1;
+				msgId = 500 + this.SelectedBoss.ID + 1;
 				break;
 			}
 		}
-		return num.ToString();
+		return msgId.ToString();
 	}
 
 	private void LoadBossUpdateTime(object date)
@@ -369,58 +367,56 @@ public class Boss : CustomBehavior
 		{
 			return;
 		}
-		string[] array = ((string)msg).Split(new char[]
+		string[] parts = ((string)msg).Split(new char[]
 		{
 			'_'
 		});
-		if (array.Length > 0)
+		if (parts.Length > 0)
 		{
-			int num = 0;
-			if (int.TryParse(array[0], out num))
+			int msgId = 0;
+			if (int.TryParse(parts[0], out msgId))
 			{
-				int num2 = 0;
-				string type = this.SelectedBoss.Type;
-				switch (type)
+				int selectedMsgId = 0;
+				switch (this.SelectedBoss.Type)
 				{
 				case "精英":
-					num2 = 100 + this.SelectedBoss.ID + 1;
+					selectedMsgId = 100 + this.SelectedBoss.ID + 1;
 					break;
 
 				case "世界":
-					num2 = 200 + this.SelectedBoss.ID + 1;
+					selectedMsgId = 200 + this.SelectedBoss.ID + 1;
 					break;
 
 				case "VIP":
-					num2 = 300 + this.SelectedBoss.ID + 1;
+					selectedMsgId = 300 + this.SelectedBoss.ID + 1;
 					break;
 
 				case "封印":
-					num2 = 400 + this.SelectedBoss.ID + 1;
+					selectedMsgId = 400 + this.SelectedBoss.ID + 1;
 					break;
 
 				case "个人":
-					num2 = 500 + this.SelectedBoss.ID + 1;
+					selectedMsgId = 500 + this.SelectedBoss.ID + 1;
 					break;
 				}
-				if (num2 != num)
+				if (selectedMsgId != msgId)
 				{
 					return;
 				}
-				if (array.Length > 2)
+				if (parts.Length > 2)
 				{
-					string text = array[1];
-					string text2 = array[2];
+					string stateText = parts[1];
+					string valueText = parts[2];
 					if (string.IsNullOrEmpty(this.SelectedBoss.Fresh))
 					{
-						string text3 = text;
-						if (text3 != null)
+						if (stateText != null)
 						{
-							if (!(text3 == "0"))
+							if (!(stateText == "0"))
 							{
-								if (text3 == "1")
+								if (stateText == "1")
 								{
 									this.mTime = 0;
-									int.TryParse(text2, out this.mTime);
+									int.TryParse(valueText, out this.mTime);
 									if (this.mTime > 0)
 									{
 										base.InvokeRepeating("ShowBossTime", 0f, 1f);
@@ -435,11 +431,11 @@ public class Boss : CustomBehavior
 					}
 					if (string.IsNullOrEmpty(this.SelectedBoss.Recommend))
 					{
-						this.mRecommendLevel.text = text2;
+						this.mRecommendLevel.text = valueText;
 					}
-					if (num > 500 && num < 601)
+					if (msgId > 500 && msgId < 601)
 					{
-						this.mCount.text = text + " / " + text2;
+						this.mCount.text = stateText + " / " + valueText;
 						this.mCount.transform.parent.gameObject.SetActive(true);
 					}
 				}
@@ -452,44 +448,44 @@ public class Boss : CustomBehavior
 		this.mTime--;
 		if (this.mTime > 0)
 		{
-			int num = this.mTime / 3600;
-			int num2 = this.mTime - num * 3600;
-			int num3 = num2 / 60;
-			int num4 = num2 - num3 * 60;
-			string text;
-			if (num < 10)
+			int hours = this.mTime / 3600;
+			int rest = this.mTime - hours * 3600;
+			int minutes = rest / 60;
+			int seconds = rest - minutes * 60;
+			string hoursText;
+			if (hours < 10)
 			{
-				text = "0" + num.ToString();
+				hoursText = "0" + hours.ToString();
 			}
 			else
 			{
-				text = num.ToString();
+				hoursText = hours.ToString();
 			}
-			string text2;
-			if (num3 < 10)
+			string minutesText;
+			if (minutes < 10)
 			{
-				text2 = "0" + num3.ToString();
-			}
-			else
-			{
-				text2 = num3.ToString();
-			}
-			string text3;
-			if (num4 < 10)
-			{
-				text3 = "0" + num4.ToString();
+				minutesText = "0" + minutes.ToString();
 			}
 			else
 			{
-				text3 = num4.ToString();
+				minutesText = minutes.ToString();
+			}
+			string secondsText;
+			if (seconds < 10)
+			{
+				secondsText = "0" + seconds.ToString();
+			}
+			else
+			{
+				secondsText = seconds.ToString();
 			}
 			this.mBossTime.text = string.Concat(new string[]
 			{
-				text,
+				hoursText,
 				":",
-				text2,
+				minutesText,
 				":",
-				text3
+				secondsText
 			});
 		}
 		else
@@ -537,16 +533,16 @@ public class Boss : CustomBehavior
 
 	private void GetData()
 	{
-		string text = InterSource.StaticData.SavePath + "/cache1/data/xml/BossXml/boss.xml";
-		if (System.IO.File.Exists(text))
+		string path = InterSource.StaticData.SavePath + "/cache1/data/xml/BossXml/boss.xml";
+		if (System.IO.File.Exists(path))
 		{
-			text = "file://" + text;
+			path = "file://" + path;
 		}
 		else
 		{
-			text = Global.ASSERT_PATH + text.Substring(text.LastIndexOf("BossXml/"));
+			path = Global.ASSERT_PATH + path.Substring(path.LastIndexOf("BossXml/"));
 		}
-		base.StartCoroutine(this.loadBossXml(text));
+		base.StartCoroutine(this.loadBossXml(path));
 	}
 
 	private IEnumerator loadBossXml(string Path)
@@ -572,96 +568,95 @@ public class Boss : CustomBehavior
 			}
 			if (nodeList != null)
 			{
-				this.mBossItem.Clear();
+				this.mBossParams.Clear();
 				foreach (XmlNode node in nodeList)
 				{
 					if (node.Name == "boss")
 					{
-						XmlNode xn = node;
-						Boss.BossParam item = new Boss.BossParam();
-						foreach (XmlNode xmlNode in xn.ChildNodes)
+						BossParam bossParam = new BossParam();
+						foreach (XmlNode xmlNode in node.ChildNodes)
 						{
 							switch (xmlNode.Name)
 							{
 							case "id":
 								if (!string.IsNullOrEmpty(xmlNode.InnerText))
 								{
-									int.TryParse(xmlNode.InnerText, out item.ID);
+									int.TryParse(xmlNode.InnerText, out bossParam.ID);
 								}
 								break;
 
 							case "type":
 								if (!string.IsNullOrEmpty(xmlNode.InnerText))
 								{
-									item.Type = xmlNode.InnerText;
+									bossParam.Type = xmlNode.InnerText;
 								}
 								break;
 
 							case "name":
 								if (!string.IsNullOrEmpty(xmlNode.InnerText))
 								{
-									item.Name = xmlNode.InnerText;
+									bossParam.Name = xmlNode.InnerText;
 								}
 								break;
 
 							case "iconname":
 								if (!string.IsNullOrEmpty(xmlNode.InnerText))
 								{
-									item.Icon = xmlNode.InnerText;
+									bossParam.Icon = xmlNode.InnerText;
 								}
 								break;
 
 							case "fresh":
 								if (!string.IsNullOrEmpty(xmlNode.InnerText))
 								{
-									item.Fresh = xmlNode.InnerText;
+									bossParam.Fresh = xmlNode.InnerText;
 								}
 								break;
 
 							case "map":
 								if (!string.IsNullOrEmpty(xmlNode.InnerText))
 								{
-									item.Map = xmlNode.InnerText;
+									bossParam.Map = xmlNode.InnerText;
 								}
 								break;
 
 							case "gopos":
 								if (!string.IsNullOrEmpty(xmlNode.InnerText))
 								{
-									item.GoPos = xmlNode.InnerText;
+									bossParam.GoPos = xmlNode.InnerText;
 								}
 								break;
 
 							case "event":
 								if (!string.IsNullOrEmpty(xmlNode.InnerText))
 								{
-									item.Event = xmlNode.InnerText;
+									bossParam.Event = xmlNode.InnerText;
 								}
 								break;
 
 							case "level":
 								if (!string.IsNullOrEmpty(xmlNode.InnerText))
 								{
-									item.Level = xmlNode.InnerText;
+									bossParam.Level = xmlNode.InnerText;
 								}
 								break;
 
 							case "recommend":
 								if (!string.IsNullOrEmpty(xmlNode.InnerText))
 								{
-									item.Recommend = xmlNode.InnerText;
+									bossParam.Recommend = xmlNode.InnerText;
 								}
 								break;
 
 							case "drop":
 								if (!string.IsNullOrEmpty(xmlNode.InnerText))
 								{
-									item.Drop = xmlNode.InnerText;
+									bossParam.Drop = xmlNode.InnerText;
 								}
 								break;
 							}
 						}
-						this.mBossItem.Add(item);
+						this.mBossParams.Add(bossParam);
 					}
 				}
 				this.ChangePanel();
@@ -675,68 +670,68 @@ public class Boss : CustomBehavior
 		{
 			current.gameObject.SetActive(false);
 		}
-		bool flag = true;
+		bool isFirst = true;
 		this.mBossNum = 0;
-		for (int i = 0; i < this.mBossItem.Count; i++)
+		for (int i = 0; i < this.mBossParams.Count; i++)
 		{
-			if (this.mBossItem[i].Type == this.mType)
+			if (this.mBossParams[i].Type == this.mType)
 			{
 				if (this.ShowBossItem != null && this.ShowBossItem.Count > i)
 				{
-					this.ShowBossItem[i].Type = this.mBossItem[i].Type;
-					this.ShowBossItem[i].ID = this.mBossItem[i].ID;
-					this.ShowBossItem[i].Name = this.mBossItem[i].Name;
-					this.ShowBossItem[i].Icon = this.mBossItem[i].Icon;
-					this.ShowBossItem[i].Fresh = this.mBossItem[i].Fresh;
-					this.ShowBossItem[i].Map = this.mBossItem[i].Map;
-					this.ShowBossItem[i].GoPos = this.mBossItem[i].GoPos;
-					this.ShowBossItem[i].Event = this.mBossItem[i].Event;
-					this.ShowBossItem[i].Level = this.mBossItem[i].Level;
-					this.ShowBossItem[i].Recommend = this.mBossItem[i].Recommend;
-					this.ShowBossItem[i].Drop = this.mBossItem[i].Drop;
+					this.ShowBossItem[i].Type = this.mBossParams[i].Type;
+					this.ShowBossItem[i].ID = this.mBossParams[i].ID;
+					this.ShowBossItem[i].Name = this.mBossParams[i].Name;
+					this.ShowBossItem[i].Icon = this.mBossParams[i].Icon;
+					this.ShowBossItem[i].Fresh = this.mBossParams[i].Fresh;
+					this.ShowBossItem[i].Map = this.mBossParams[i].Map;
+					this.ShowBossItem[i].GoPos = this.mBossParams[i].GoPos;
+					this.ShowBossItem[i].Event = this.mBossParams[i].Event;
+					this.ShowBossItem[i].Level = this.mBossParams[i].Level;
+					this.ShowBossItem[i].Recommend = this.mBossParams[i].Recommend;
+					this.ShowBossItem[i].Drop = this.mBossParams[i].Drop;
 					this.ShowBossItem[i].SetDate();
 					this.ShowBossItem[i].gameObject.SetActive(true);
 					this.mBossNum++;
-					if (flag)
+					if (isFirst)
 					{
 						this.SelectedBoss = this.ShowBossItem[i];
 					}
 				}
 				else
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(this.BossItemPrefab) as GameObject;
-					gameObject.name = this.mBossItem[i].ID.ToString();
-					gameObject.transform.parent = this.BossItemTran.transform;
-					gameObject.transform.localScale = Vector3.one;
-					gameObject.transform.localPosition = Vector3.zero;
-					BossItem component = gameObject.GetComponent<BossItem>();
-					component.mTarget = base.gameObject;
-					component.Type = this.mBossItem[i].Type;
-					component.ID = this.mBossItem[i].ID;
-					component.Name = this.mBossItem[i].Name;
-					component.Icon = this.mBossItem[i].Icon;
-					component.Fresh = this.mBossItem[i].Fresh;
-					component.Map = this.mBossItem[i].Map;
-					component.GoPos = this.mBossItem[i].GoPos;
-					component.Event = this.mBossItem[i].Event;
-					component.Level = this.mBossItem[i].Level;
-					component.Recommend = this.mBossItem[i].Recommend;
-					component.Drop = this.mBossItem[i].Drop;
-					component.SetDate();
-					component.mBossDrag.mBOSS = this;
-					this.ShowBossItem.Add(component);
+					GameObject bossObj = UnityEngine.Object.Instantiate(this.BossItemPrefab);
+					bossObj.name = this.mBossParams[i].ID.ToString();
+					bossObj.transform.parent = this.BossItemTran.transform;
+					bossObj.transform.localScale = Vector3.one;
+					bossObj.transform.localPosition = Vector3.zero;
+					BossItem bossItem = bossObj.GetComponent<BossItem>();
+					bossItem.mTarget = base.gameObject;
+					bossItem.Type = this.mBossParams[i].Type;
+					bossItem.ID = this.mBossParams[i].ID;
+					bossItem.Name = this.mBossParams[i].Name;
+					bossItem.Icon = this.mBossParams[i].Icon;
+					bossItem.Fresh = this.mBossParams[i].Fresh;
+					bossItem.Map = this.mBossParams[i].Map;
+					bossItem.GoPos = this.mBossParams[i].GoPos;
+					bossItem.Event = this.mBossParams[i].Event;
+					bossItem.Level = this.mBossParams[i].Level;
+					bossItem.Recommend = this.mBossParams[i].Recommend;
+					bossItem.Drop = this.mBossParams[i].Drop;
+					bossItem.SetDate();
+					bossItem.mBossDrag.mBOSS = this;
+					this.ShowBossItem.Add(bossItem);
 					this.mBossNum++;
-					if (flag)
+					if (isFirst)
 					{
-						this.SelectedBoss = component;
+						this.SelectedBoss = bossItem;
 					}
 				}
-				if (flag)
+				if (isFirst)
 				{
 					this.SetShowDate();
 					this.DownSelected.SetActive(true);
 					this.DownSelected.transform.position = this.SelectedBoss.transform.position;
-					flag = false;
+					isFirst = false;
 				}
 			}
 		}
@@ -883,10 +878,8 @@ public class Boss : CustomBehavior
 
 	private void ReSetDragPanel()
 	{
-		Transform transform = this.DownSelected.transform;
-		Vector3 localPosition = Vector3.zero;
-		this.BossItemTran.transform.localPosition = localPosition;
-		transform.localPosition = localPosition;
+		this.BossItemTran.transform.localPosition = Vector3.zero;
+		this.DownSelected.transform.localPosition = Vector3.zero;
 		this.BossTran.transform.localPosition = new Vector3(-385f, 25f, 0f);
 		this.BossTran.clipOffset = new Vector2(-5f, 0f);
 		this.BossTran.baseClipRegion = new Vector4(389f, -24f, 1020f, 178f);
@@ -907,13 +900,13 @@ public class Boss : CustomBehavior
 		}
 		if (!string.IsNullOrEmpty(this.SelectedBoss.Drop))
 		{
-			string[] array = this.SelectedBoss.Drop.Split(new char[]
+			string[] dropIds = this.SelectedBoss.Drop.Split(new char[]
 			{
 				'_'
 			});
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < dropIds.Length; i++)
 			{
-				if (!string.IsNullOrEmpty(array[i]))
+				if (!string.IsNullOrEmpty(dropIds[i]))
 				{
 					if (i > 11)
 					{
@@ -921,43 +914,43 @@ public class Boss : CustomBehavior
 					}
 					if (this.ShowItem != null && this.ShowItem.Count > i)
 					{
-						int.TryParse(array[i], out this.ShowItem[i].TypeID);
+						int.TryParse(dropIds[i], out this.ShowItem[i].TypeID);
 						base.StartCoroutine(this.RefreshItem(this.ShowItem[i], 0f));
 						this.ShowItem[i].gameObject.SetActive(true);
 					}
 					else
 					{
-						GameObject gameObject = UnityEngine.Object.Instantiate(this.ItemPrefab) as GameObject;
-						gameObject.name = array[i];
-						gameObject.transform.parent = this.ItemTran;
-						gameObject.transform.localScale = new Vector3(0.791667f, 0.791667f, 1f);
+						GameObject itemObj = UnityEngine.Object.Instantiate(this.ItemPrefab);
+						itemObj.name = dropIds[i];
+						itemObj.transform.parent = this.ItemTran;
+						itemObj.transform.localScale = new Vector3(0.791667f, 0.791667f, 1f);
 						float x = 0f;
 						float y = 0f;
-						x = (float)(i % 6) * 92f;
-						y = -(float)(i / 6) * 90f;
-						gameObject.transform.localPosition = new Vector3(x, y, 0f);
-						SevenDayItem component = gameObject.GetComponent<SevenDayItem>();
-						if (component.ItemBG != null)
+						x = (i % 6) * 92f;
+						y = -(i / 6) * 90f;
+						itemObj.transform.localPosition = new Vector3(x, y, 0f);
+						SevenDayItem dropItem = itemObj.GetComponent<SevenDayItem>();
+						if (dropItem.ItemBG != null)
 						{
-							component.ItemBG.gameObject.SetActive(true);
+							dropItem.ItemBG.gameObject.SetActive(true);
 						}
-						if (component.UpGradeCount != null)
+						if (dropItem.UpGradeCount != null)
 						{
-							component.UpGradeCount.text = string.Empty;
+							dropItem.UpGradeCount.text = string.Empty;
 						}
-						if (component.Tips != null)
+						if (dropItem.Tips != null)
 						{
-							component.Tips.gameObject.SetActive(false);
+							dropItem.Tips.gameObject.SetActive(false);
 						}
-						int.TryParse(array[i], out component.TypeID);
-						component.Pos = 2147483647;
-						if (component.Num != null)
+						int.TryParse(dropIds[i], out dropItem.TypeID);
+						dropItem.Pos = int.MaxValue;
+						if (dropItem.Num != null)
 						{
-							component.Num.text = string.Empty;
+							dropItem.Num.text = string.Empty;
 						}
-						component.init(base.gameObject, 2147483647);
-						base.StartCoroutine(this.RefreshItem(component, 0f));
-						this.ShowItem.Add(component);
+						dropItem.init(base.gameObject, int.MaxValue);
+						base.StartCoroutine(this.RefreshItem(dropItem, 0f));
+						this.ShowItem.Add(dropItem);
 					}
 				}
 			}
@@ -979,23 +972,23 @@ public class Boss : CustomBehavior
 				else
 				{
 					this.Items.Add(mItem);
-					string item = ToolsID2String.tran(Global.mInterClient.mItemDesp2[mItem.TypeID].mIconID);
+					string iconId = ToolsID2String.tran(Global.mInterClient.mItemDesp2[mItem.TypeID].mIconID);
 					mItem.ItemEffect.atlas = this.mUIMsgReceive.Res_ItemEffect;
 					mItem.ItemEffect.spriteName = string.Empty;
 					mItem.OpenEffect = true;
 					mItem.StartLoading = true;
 					mItem.mEffectID = UnityEngine.Random.Range(0, 4);
-					int mQuality = Global.mInterClient.mItemDesp2[mItem.TypeID].mQuality;
-					mItem.EffectColor = EquipUtil.GetEffectColor(mQuality, ItemUtil.GetMainCharacterItem(mItem.Pos));
+					int quality = Global.mInterClient.mItemDesp2[mItem.TypeID].mQuality;
+					mItem.EffectColor = EquipUtil.GetEffectColor(quality, ItemUtil.GetMainCharacterItem(mItem.Pos));
 					if (mItem.EffectColor.Equals(string.Empty))
 					{
 						mItem.OpenEffect = false;
 					}
-					string path = "data/i/" + item + ".png";
-					Boss.LoadParam lp = new Boss.LoadParam();
-					lp.IconID = item;
+					string path = "data/i/" + iconId + ".png";
+					LoadParam lp = new LoadParam();
+					lp.IconID = iconId;
 					lp.ItemTex = mItem.ItemTex;
-					Global.netload.LoadData(path, new LoadCallback(this.LoadDone), lp, false);
+					Global.netload.LoadData(path, this.LoadDone, lp, false);
 				}
 			}
 		}
@@ -1003,28 +996,28 @@ public class Boss : CustomBehavior
 
 	private void LoadDone(object retValue, object param)
 	{
-		byte[] array = (byte[])retValue;
-		Boss.LoadParam loadParam = (Boss.LoadParam)param;
-		if (array != null)
+		byte[] data = (byte[])retValue;
+		LoadParam loadParam = (LoadParam)param;
+		if (data != null)
 		{
-			Texture2D texture2D = Global.byte2texture(array);
-			if (texture2D != null)
+			Texture2D texture = Global.byte2texture(data);
+			if (texture != null)
 			{
 				if (this.ItemMat.ContainsKey(loadParam.IconID))
 				{
 					loadParam.ItemTex.material = this.ItemMat[loadParam.IconID];
-					UnityEngine.Object.Destroy(texture2D);
+					UnityEngine.Object.Destroy(texture);
 				}
 				else
 				{
 					Material material = new Material(this.Item_Shader);
-					material.mainTexture = texture2D;
+					material.mainTexture = texture;
 					loadParam.ItemTex.material = material;
 					this.ItemMat[loadParam.IconID] = material;
 				}
-				texture2D = null;
+				texture = null;
 			}
-			array = null;
+			data = null;
 		}
 	}
 
@@ -1042,10 +1035,10 @@ public class Boss : CustomBehavior
 
 	private void Selected_Click(GameObject obj)
 	{
-		SevenDayItem component = obj.GetComponent<SevenDayItem>();
-		if (component != null && component.TypeID != 0)
+		SevenDayItem dropItem = obj.GetComponent<SevenDayItem>();
+		if (dropItem != null && dropItem.TypeID != 0)
 		{
-			this.mUIMsgReceive.itemTipPanel.Init(null, component.TypeID, string.Empty, true, true, -1);
+			this.mUIMsgReceive.itemTipPanel.Init(null, dropItem.TypeID, string.Empty, true, true, -1);
 			this.mUIMsgReceive.itemTipPanel.mTargetTip = this.SelectedEffect.gameObject;
 			this.SelectedEffect.gameObject.transform.parent = obj.transform.parent;
 			this.SelectedEffect.gameObject.transform.localScale = new Vector3(obj.transform.localScale.x, obj.transform.localScale.y, obj.transform.localScale.z);
