@@ -505,8 +505,7 @@ public class Boss : CustomBehavior
 			int newVersion = 0;
 			if (int.TryParse(Ver.text, out newVersion))
 			{
-				int oldVersion = 0;
-				oldVersion = PlayerPrefs.GetInt("BossVersion", 8);
+				int oldVersion = PlayerPrefs.GetInt("BossVersion", 8);
 				if (newVersion > oldVersion)
 				{
 					WWW boss = new WWW(InterSource.StaticData.MAINURL + "data/xml/BossXml/boss.xml");
@@ -924,10 +923,8 @@ public class Boss : CustomBehavior
 						itemObj.name = dropIds[i];
 						itemObj.transform.parent = this.ItemTran;
 						itemObj.transform.localScale = new Vector3(0.791667f, 0.791667f, 1f);
-						float x = 0f;
-						float y = 0f;
-						x = (i % 6) * 92f;
-						y = -(i / 6) * 90f;
+						float x = (i % 6) * 92f;
+						float y = -(float)(i / 6) * 90f;
 						itemObj.transform.localPosition = new Vector3(x, y, 0f);
 						SevenDayItem dropItem = itemObj.GetComponent<SevenDayItem>();
 						if (dropItem.ItemBG != null)
@@ -957,37 +954,37 @@ public class Boss : CustomBehavior
 		}
 	}
 
-	private IEnumerator RefreshItem(SevenDayItem mItem, float waitCount = 0f)
+	private IEnumerator RefreshItem(SevenDayItem dropItem, float waitCount = 0f)
 	{
 		yield return new WaitForSeconds(waitCount);
-		if (mItem != null)
+		if (dropItem != null)
 		{
 			lock (Global.mInterClient.mItemDesp2)
 			{
-				if (!Global.mInterClient.mItemDesp2.ContainsKey(mItem.TypeID))
+				if (!Global.mInterClient.mItemDesp2.ContainsKey(dropItem.TypeID))
 				{
-					Global.mInterClient.GetItemDesp(mItem.TypeID, string.Empty);
-					base.StartCoroutine(this.RefreshItem(mItem, 0.5f));
+					Global.mInterClient.GetItemDesp(dropItem.TypeID, string.Empty);
+					base.StartCoroutine(this.RefreshItem(dropItem, 0.5f));
 				}
 				else
 				{
-					this.Items.Add(mItem);
-					string iconId = ToolsID2String.tran(Global.mInterClient.mItemDesp2[mItem.TypeID].mIconID);
-					mItem.ItemEffect.atlas = this.mUIMsgReceive.Res_ItemEffect;
-					mItem.ItemEffect.spriteName = string.Empty;
-					mItem.OpenEffect = true;
-					mItem.StartLoading = true;
-					mItem.mEffectID = UnityEngine.Random.Range(0, 4);
-					int quality = Global.mInterClient.mItemDesp2[mItem.TypeID].mQuality;
-					mItem.EffectColor = EquipUtil.GetEffectColor(quality, ItemUtil.GetMainCharacterItem(mItem.Pos));
-					if (mItem.EffectColor.Equals(string.Empty))
+					this.Items.Add(dropItem);
+					string iconId = ToolsID2String.tran(Global.mInterClient.mItemDesp2[dropItem.TypeID].mIconID);
+					dropItem.ItemEffect.atlas = this.mUIMsgReceive.Res_ItemEffect;
+					dropItem.ItemEffect.spriteName = string.Empty;
+					dropItem.OpenEffect = true;
+					dropItem.StartLoading = true;
+					dropItem.mEffectID = UnityEngine.Random.Range(0, 4);
+					int quality = Global.mInterClient.mItemDesp2[dropItem.TypeID].mQuality;
+					dropItem.EffectColor = EquipUtil.GetEffectColor(quality, ItemUtil.GetMainCharacterItem(dropItem.Pos));
+					if (dropItem.EffectColor.Equals(string.Empty))
 					{
-						mItem.OpenEffect = false;
+						dropItem.OpenEffect = false;
 					}
 					string path = "data/i/" + iconId + ".png";
 					LoadParam lp = new LoadParam();
 					lp.IconID = iconId;
-					lp.ItemTex = mItem.ItemTex;
+					lp.ItemTex = dropItem.ItemTex;
 					Global.netload.LoadData(path, this.LoadDone, lp, false);
 				}
 			}
@@ -1021,15 +1018,15 @@ public class Boss : CustomBehavior
 		}
 	}
 
-	private void Boss_Click(BossItem mBoss)
+	private void Boss_Click(BossItem boss)
 	{
-		if (this.SelectedBoss == mBoss)
+		if (this.SelectedBoss == boss)
 		{
 			return;
 		}
-		this.SelectedBoss = mBoss;
+		this.SelectedBoss = boss;
 		this.DownSelected.SetActive(true);
-		this.DownSelected.transform.position = mBoss.transform.position;
+		this.DownSelected.transform.position = boss.transform.position;
 		this.SetShowDate();
 	}
 
