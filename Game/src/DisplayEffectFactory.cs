@@ -157,9 +157,9 @@ public class DisplayEffectFactory{
         public static void SendSkillCDMsg(int skillType)
         {
             Msgparam msg = new Msgparam();
-            // 3332 is the interface message code that starts a skill's cooldown; msg.param carries
+            // Skill_CD is the interface message that starts a skill's cooldown; msg.param carries
             // the skill number.
-            msg.msgType = 3332;
+            msg.msgType = UIMsgEumn.Skill_CD;
 
             msg.param = skillType;
 

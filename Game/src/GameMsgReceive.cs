@@ -100,7 +100,7 @@ public class GameMsgReceive : MonoBehaviour
 	void RegisterGameEvent()
 	{
 		//GameEvent分发
-		MsgDispatch.AddListener(6404, processTitleUsed);
+		MsgDispatch.AddListener(MSG_KIND.UPDATE_USED_TITLE, processTitleUsed);
 		MsgDispatch.AddListener("SkillTest", TestSkillEffect);
 	}
 
@@ -240,7 +240,7 @@ public class GameMsgReceive : MonoBehaviour
 
 			case 256:
 			{
-					MsgDispatch.SendMsg("ui" + 32784, msgparam.param, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.ATTACK, msgparam.param, false);
 					attack(msgparam.param);
 
 					break;
@@ -248,7 +248,7 @@ public class GameMsgReceive : MonoBehaviour
 
 			case 257:
 			{
-					MsgDispatch.SendMsg("ui" + 32785, msgparam.msgDirection, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.DIE, msgparam.msgDirection, false);
 					die(msgparam.msgDirection);
 					break;
 				}
@@ -260,21 +260,21 @@ public class GameMsgReceive : MonoBehaviour
 				}
 			case 259:
 			{
-					MsgDispatch.SendMsg("ui" + 32787, msgparam.msgDirection, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.MAGIC, msgparam.msgDirection, false);
 					magic(msgparam.msgDirection);
 					break;
 				}
 
 			case 260:
 			{
-					MsgDispatch.SendMsg("ui" + 32788, msgparam.msgDirection, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.RUN, msgparam.msgDirection, false);
 					run(msgparam.msgDirection);
 					break;
 				}
 
 			case 261:
 			{
-					MsgDispatch.SendMsg("ui" + 32789, msgparam.msgDirection, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.WALK, msgparam.msgDirection, false);
 					walk(msgparam.msgDirection);
 					break;
 				}
@@ -924,7 +924,7 @@ public class GameMsgReceive : MonoBehaviour
 							mUIMsgRec.littleMap.Init();
 
 							Msgparam switchParam = new Msgparam();
-							switchParam.msgType = 5634;
+							switchParam.msgType = UIMsgType.ChANGEMAP;
 							switchParam.param = false;
 							Global.mUIReceive.SendMessage("uiToui", switchParam);
 
@@ -1309,7 +1309,7 @@ public class GameMsgReceive : MonoBehaviour
 							{
 								DisplayMap.mIsDelayTalk = false;
 								InterClientEvent.Call_PLAYER_GOTO_END(null);
-								MsgDispatch.SendMsg("ui" + 32899, null, false);
+								MsgDispatch.SendMsg("ui" + UIMsgType.GOTOEND, null, false);
 							}
 
 						}
@@ -1761,7 +1761,7 @@ public class GameMsgReceive : MonoBehaviour
 				DisplayMap.SetGhostName(ghost, player);
 				if (DisplayMap.mTarget != null && id == DisplayMap.mTarget.mParam)
 				{
-					MsgDispatch.SendMsg("ui" + 32771, null, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.REFRESH_EQUIP_POWER_TAG, null, false);
 				}
 			}
 		}
@@ -1808,7 +1808,7 @@ public class GameMsgReceive : MonoBehaviour
 						// The new HP is compared with the value from the previous update, so the
 						// first update after start compares against 0.
 						bool hpRaised = hp > LastMainCharacterHP;
-						MsgDispatch.SendMsg(18688, hpRaised, false);
+						MsgDispatch.SendMsg(UIMsgType.MAIN_CHARACTER_HP_CHANGE, hpRaised, false);
 						LastMainCharacterHP = hp;
 					}
 				}
@@ -1825,7 +1825,7 @@ public class GameMsgReceive : MonoBehaviour
 		{
 
 			Msgparam param1 = new Msgparam();
-			param1.msgType = 3332;
+			param1.msgType = UIMsgEumn.Skill_CD;
 			bool have = true;
 			switch ((int)idata["skill_type"])
 			{
@@ -2261,7 +2261,7 @@ public class GameMsgReceive : MonoBehaviour
 							if (((attackID == DisplayMap.mTarget.mParam) && (game.mObjectType == 501)) || game.mIsMain)
 							{
 								InterSource.Msgparam msgdatamain = new InterSource.Msgparam();
-								msgdatamain.msgType = 13312;
+								msgdatamain.msgType = UIMsgEumn.Show_Shake;
 								Global.uiMsgReceive.uiToui(msgdatamain);
 							}
 							if (game.mIsMain && game.mMountReady)
@@ -2307,7 +2307,7 @@ public class GameMsgReceive : MonoBehaviour
 					else
 					{
 						InterSource.Msgparam msgparam = new InterSource.Msgparam();
-						msgparam.msgType = 6656;
+						msgparam.msgType = UIMsgEumn.Dead_Open_RevivalPanel;
 						Global.uiMsgReceive.uiToui(msgparam);
 					}
 				}
@@ -2370,7 +2370,7 @@ public class GameMsgReceive : MonoBehaviour
 					DisplayMap.mTarget.StopMove();
 
 					Msgparam param1 = new Msgparam();
-					param1.msgType = 6657;
+					param1.msgType = UIMsgEumn.Player_Reborn;
 					Global.uiMsgReceive.uiToui(param1);
 					StartCoroutine(SkillSlave());
 				}
