@@ -881,7 +881,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 32768:
+				case InterMsgIds.NOTIFY_MAP_ENTER:
 					{
 
 						Global.mInterClient.GetVipinfo(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mVip);
@@ -1003,13 +1003,13 @@ public class GameMsgReceive : MonoBehaviour
 					}
 
 
-				case 32769:
+				case InterMsgIds.NOTIFY_MAP_MEET:
 					{
 						processMapMeetAddQueue(msgparam.param);
 						break;
 					}
 
-				case 32771:
+				case InterMsgIds.NOTIFY_MAP_CONN:
 					{
 						processMapConn(msgparam.param);
 
@@ -1018,13 +1018,13 @@ public class GameMsgReceive : MonoBehaviour
 				case 32770:
 					break;
 
-				case 32772:
+				case InterMsgIds.NOTIFY_MAP_BYE:
 					{
 						processMapDequeue(msgparam.param);
 						break;
 					}
 
-				case 32773:
+				case InterMsgIds.NOTIFY_MAP_LEAVE:
 					{
 						if (ChatMessage.isChangItem && mUIMsgRec.changItemTipsPanel != null)
 						{
@@ -1084,21 +1084,21 @@ public class GameMsgReceive : MonoBehaviour
 
 						break;
 					}
-				case 33043:
+				case InterMsgIds.NOTIFY_RELIVE:
 					{
 
 						processRelive(msgparam.param);
 
 						break;
 					}
-				case 33046:
+				case InterMsgIds.RES_ATTACK_MODE:
 					{
 
 						processAttackModeRes(msgparam.param);
 
 						break;
 					}
-				case 33024:
+				case InterMsgIds.NOTIFY_WALK:
 					{
 						if (DisplayMap.mLayerMid == null)//因为异步的问题，所以这个地方也要判断。
 							break;
@@ -1127,7 +1127,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33028:
+				case InterMsgIds.NOTIFY_RUN:
 					{
 						if (DisplayMap.mLayerMid == null)
 							break;
@@ -1155,7 +1155,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33030:
+				case InterMsgIds.NOTIFY_DIE:
 					{
 
 						processDie(msgparam.param);
@@ -1164,34 +1164,34 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33026:
+				case InterMsgIds.NOTIFY_USE_SKILL:
 					{
 						processUseSkill(msgparam.param);
 						break;
 					}
 
-				case 33048:
+				case InterMsgIds.RES_SKILL_UPGRADE:
 					{
 
 						processRseSkill(msgparam.param);
 						break;
 					}
 
-				case 33032:
+				case InterMsgIds.NOTIFY_TURN:
 					{
 						processTurn(msgparam.param);
 						break;
 
 					}
 
-				case 33041:
+				case InterMsgIds.NOTIFY_INJURY:
 					{
 
 						ProcessInjury(msgparam.param);
 						break;
 					}
 
-				case 33033:
+				case InterMsgIds.NOTIFY_PLAY_EFFECT:
 					{
 
 						processPlay_Effect(msgparam.param);
@@ -1205,7 +1205,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33045:
+				case InterMsgIds.NOTIFY_PK_STATE:
 					{
 
 						processPKstate_Effect(msgparam.param);
@@ -1213,7 +1213,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 				//人物行走
-				case 33025:
+				case InterMsgIds.NOTIFY_PLAYER_WALK:
 					{
 						if (DisplayMap.mLayerMid == null)
 							break;
@@ -1244,7 +1244,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33027:
+				case InterMsgIds.RES_RUN:
 					{
 
 						processResRun(msgparam.param);
@@ -1253,7 +1253,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33044:
+				case InterMsgIds.NOTIFY_PLAYER_CHANGE:
 					{
 
 						processPlayerChange(msgparam.param);
@@ -1262,7 +1262,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 3329:
+				case InterMsgIds.NOTIFY_ITEM_TALK:
 					{
 						
 						processItemTalk(msgparam.param);
@@ -1272,18 +1272,18 @@ public class GameMsgReceive : MonoBehaviour
 					}
 				
 				//buff 增加
-				case 33042:
+				case InterMsgIds.NOTIFY_STATUS_CHANGE:
 				{
 						processPlayer_BuffChange(msgparam.param);
 						break;
 				}
-				case 33031://change hp /mp
+				case InterMsgIds.NOTIFY_HP_CHANGE://change hp /mp
 					{
 						processHpMpChange(msgparam.param);
 						break;
 					}
 
-				case 33282:
+				case InterMsgIds.NOTIFY_FORCE_POSITION:
 					{
 						Dictionary<object, object> idata = msgparam.param as Dictionary<object, object>;
 						if (idata != null)
@@ -1324,27 +1324,27 @@ public class GameMsgReceive : MonoBehaviour
 
 						break;
 					}
-				case 33040:
+				case InterMsgIds.NOTIFY_ZHANSHEN_TITLE:
 					processPlayerTitle(msgparam.param);
 					break;
-				case 2048:
+				case InterMsgIds.NOTIFY_FIND_ROAD_GOTO:
 					processFindRoadGoto(msgparam.param);
 					break;
-				case 33283:
+				case InterMsgIds.NOTIFY_NPC_SHOW_FLAGS:
 					{
 						processNpcShowFlags(msgparam.param);
 						break;
 					}
-				case 5120:
+				case InterMsgIds.NOTIFY_MAIN_PLAYER_POSITION:
 				{
 						//服务端主角位置
 						processMainPlayerPosition(msgparam.param);
 						break;
 				}
-				case 5888:
+				case InterMsgIds.NOTIFY_OPERATOR_MOUNT:
 					processOperatorMount(msgparam.param);
 					break;
-				case 33050://处理头顶名变化
+				case InterMsgIds.NOTIFY_NAME_CHANGE://处理头顶名变化
 					{
 						processNPCNameChange(msgparam.param);
 						break;
