@@ -574,7 +574,7 @@ public class GameMsgReceive : MonoBehaviour
 			{
 				// A result greater than 0 requires the hero's name to appear after the first
 				// character, so a name that starts with it does not count.
-				if (ghost.mName.IndexOf(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mName) > 0)
+				if (ghost.mName.IndexOf(Global.mInterClient.mMainCharacter.mName) > 0)
 				{
 					player.mIsMainSlave = true;
 				}
@@ -852,7 +852,7 @@ public class GameMsgReceive : MonoBehaviour
 
 				case 4:
 					{
-						mUIMsgRec._GamePanelController.lastHp = ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mHp;
+						mUIMsgRec._GamePanelController.lastHp = Global.mInterClient.mMainCharacter.mHp;
 						
 						mUIMsgRec.leftTopController.HpMpUpdate();
 						mUIMsgRec._LoginController.InGame();
@@ -884,7 +884,7 @@ public class GameMsgReceive : MonoBehaviour
 				case InterMsgIds.NOTIFY_MAP_ENTER:
 					{
 
-						Global.mInterClient.GetVipinfo(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mVip);
+						Global.mInterClient.GetVipinfo(Global.mInterClient.mMainCharacter.mVip);
 						DisplayMap.mIsOutHookPoint = false;
 						InterMap gomsg = (InterMap)msgparam.param;
 
@@ -965,7 +965,7 @@ public class GameMsgReceive : MonoBehaviour
 						}
 						enterflag = false;
 						//加载新图
-						DisplayMap.entermap(gomsg.mMapFile,gomsg.mWeather,netloaderM, ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mX, ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mY);
+						DisplayMap.entermap(gomsg.mMapFile,gomsg.mWeather,netloaderM, Global.mInterClient.mMainCharacter.mX, Global.mInterClient.mMainCharacter.mY);
 						if (gomsg.mMapFile.Contains("fb1") || gomsg.mMapFile.Contains("fb2"))
 						{
 							LastGameCameraSize = DisplayMap.GameCameraSize;
@@ -1393,9 +1393,9 @@ public class GameMsgReceive : MonoBehaviour
 									if(staterecNow!=null)
 									{
 										int staterecID = staterecNow.id;
-										if(((Dictionary<object, object>)game1.mStatus).ContainsKey(staterecID))
+										if(game1.mStatus.ContainsKey(staterecID))
 										{
-											staterecNow = (InterStatus)((Dictionary<object, object>)game1.mStatus)[(object)staterecID];
+											staterecNow = (InterStatus)game1.mStatus[staterecID];
 											if(staterecNow!=null)
 											{
 												// A status with time left is applied. A status with
@@ -1511,10 +1511,10 @@ public class GameMsgReceive : MonoBehaviour
 								diso.mGrayColor = false;
 								int retn = -1;
 								int staterecID = 0;
-								foreach (var stateId in ((Dictionary<object, object>)game1.mStatus).Keys)
+								foreach (var stateId in game1.mStatus.Keys)
 								{
 									staterecID = (int)stateId;
-									InterStatus staterec = ((Dictionary<object, object>)game1.mStatus)[(object)staterecID] as InterStatus;
+									InterStatus staterec = game1.mStatus[staterecID] as InterStatus;
 									if(staterec!=null)
 									{
 										if(staterec.dura>0)
@@ -1630,7 +1630,7 @@ public class GameMsgReceive : MonoBehaviour
 
 		// Each RingBuff checks one bit of mEquipEffect, counted by rightPosition. A buff item is
 		// created when its bit is set and removed when it is not.
-		System.String bin = Convert.ToString(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mEquipEffect, 2);
+		System.String bin = Convert.ToString(Global.mInterClient.mMainCharacter.mEquipEffect, 2);
 		for (int i = 0; i < BuffList.Count; i++)
 		{
 			RingBuff item = BuffList[i];
@@ -1652,7 +1652,7 @@ public class GameMsgReceive : MonoBehaviour
 		{
 
 			//实时网络坐标和本地坐标校正
-			if (Math.Abs(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mX - (int)idata["newx"]) >= 5 || Math.Abs(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mY - (int)idata["newy"]) >= 5)
+			if (Math.Abs(Global.mInterClient.mMainCharacter.mX - (int)idata["newx"]) >= 5 || Math.Abs(Global.mInterClient.mMainCharacter.mY - (int)idata["newy"]) >= 5)
 			{
 				ResRunHander((int)idata["dir"], (int)idata["newx"], (int)idata["newy"]);
 			}
@@ -1798,7 +1798,7 @@ public class GameMsgReceive : MonoBehaviour
 					{
 						player.SetHP(ghost.mHp, ghost.mMaxHp);
 					}
-					if (id == ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID)
+					if (id == Global.mInterClient.mMainCharacter.mID)
 					{
 						if (hpChange > 0)
 						{
@@ -2042,8 +2042,8 @@ public class GameMsgReceive : MonoBehaviour
 			_LevelUpHDTSSound.GetComponent<AudioSource>().volume = 1.0f;
 			_LevelUpHDTSSound.PlaySound(10215);
 			FunPreNotice.Refresh();
-			string LocalLevel = "[" + ((InterGhost)Global.mInterClient.mMainCharacter).mRebornLevel.ToString()
-						+ "转] Lv." + ((InterGhost)Global.mInterClient.mMainCharacter).mLevel.ToString();
+			string LocalLevel = "[" + Global.mInterClient.mMainCharacter.mRebornLevel.ToString()
+						+ "转] Lv." + Global.mInterClient.mMainCharacter.mLevel.ToString();
 			mUIMsgRec._DisplayGround._LeftTopController.Level.text = LocalLevel;
 			mUIMsgRec._DisplayGround.newUnlockDefLoader.TryShowNewUnlockPanel();
 			GameObject.Find("AF_Recieve").GetComponent<Recieve>().OnRoleLevelUp();
@@ -2067,7 +2067,7 @@ public class GameMsgReceive : MonoBehaviour
 
 			lock (Global.mInterClient.mMainCharacter.mItems)
 			{
-				foreach (object itemObj in ((Dictionary<object, object>)Global.mInterClient.mMainCharacter.mItems).Values)
+				foreach (object itemObj in Global.mInterClient.mMainCharacter.mItems.Values)
 				{
 					InterItem mItem = itemObj as InterItem;
 					EquipUtil.GetDesp(mItem.mTypeID, ShowEquipCanEquipTips, mItem);
@@ -2200,7 +2200,7 @@ public class GameMsgReceive : MonoBehaviour
 			// more.
 			if (game.mMount < 3)
 				return;
-			if ((uint)(param) != ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID)
+			if ((uint)(param) != Global.mInterClient.mMainCharacter.mID)
 			{
 				return;
 			}
@@ -2275,7 +2275,7 @@ public class GameMsgReceive : MonoBehaviour
 				}
 				game.SetHP(0, 0);
 
-				if (game.mParam == ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID && game.mState != PlayerState.ghost && _mHeroSound != null)
+				if (game.mParam == Global.mInterClient.mMainCharacter.mID && game.mState != PlayerState.ghost && _mHeroSound != null)
 				{
 					if (Global.mInterClient.mMainCharacter.mGender == 200)
 					{
@@ -2293,7 +2293,7 @@ public class GameMsgReceive : MonoBehaviour
 					_MonsterSound.PlaySound(game.mTeXiao);
 				}
 				game.die();
-				if (game.mParam == ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID)
+				if (game.mParam == Global.mInterClient.mMainCharacter.mID)
 				{
 					DisplayMap.mTarget.StopMove();
 					if(DisplayMap.mIsCrossAuto){
@@ -2365,7 +2365,7 @@ public class GameMsgReceive : MonoBehaviour
 			DisplayObjectPlayer game = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
 			if (game != null)
 			{
-				if (id == ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID)
+				if (id == Global.mInterClient.mMainCharacter.mID)
 				{
 					DisplayMap.mTarget.StopMove();
 
@@ -2428,7 +2428,7 @@ public class GameMsgReceive : MonoBehaviour
 			// Auto-hook reacts only when the hero is hit and HP has fallen to half or less. For
 			// example, 400 of 1000 gives 0.4. Maps whose ID contains fb4, pk or lwc are excluded.
 			if ((((DisplayMap.mAutoFightState == 1) && (id == DisplayMap.mTarget.mParam))
-				&& ((((float)newhp) / ((float)(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mMaxHp))) <= 0.5f))
+				&& ((((float)newhp) / ((float)(Global.mInterClient.mMainCharacter.mMaxHp))) <= 0.5f))
 				&& (((Global.mInterClient != null) && (Global.mInterClient.mMap != null))
 				&& ((!Global.mInterClient.mMap.mMap_ID.Contains("fb4")
 				 && !Global.mInterClient.mMap.mMap_ID.Contains("pk")) && !Global.mInterClient.mMap.mMap_ID.Contains("lwc"))))
@@ -2573,7 +2573,7 @@ public class GameMsgReceive : MonoBehaviour
 						}
 
 					}
-					if (id == ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID && game!=null)
+					if (id == Global.mInterClient.mMainCharacter.mID && game!=null)
 					{
 						if (_mHeroSound != null)
 						{
