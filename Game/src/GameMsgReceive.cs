@@ -616,8 +616,8 @@ public class GameMsgReceive : MonoBehaviour
 				{
 					// The display name is the text after "||" when there is one. For example,
 					// "abc||Bob" shows as "Bob", and a name without "||" is shown whole.
-					int b = ghost.mName.IndexOf("||");
-					string name = (b == -1) ? ghost.mName : ghost.mName.Substring(b + 2, ghost.mName.Length - (b + 2));
+					int sepIndex = ghost.mName.IndexOf("||");
+					string name = (sepIndex == -1) ? ghost.mName : ghost.mName.Substring(sepIndex + 2, ghost.mName.Length - (sepIndex + 2));
 					player.SetName(name, ghost.mNameColor, false);
 				}
 				if (ghost.mName == LastFindNpcName)
@@ -1373,11 +1373,11 @@ public class GameMsgReceive : MonoBehaviour
 				{
 					if(Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()))
 					{
-						InterGhost game1 = Global.mInterClient.mMap.mGhosts[id.ToString()];
-						if(game1!=null)
+						InterGhost ghost = Global.mInterClient.mMap.mGhosts[id.ToString()];
+						if(ghost!=null)
 						{
 							bool IsMain = false;
-							if(DisplayMap.mTarget!=null && game1.mID == DisplayMap.mTarget.mParam)
+							if(DisplayMap.mTarget!=null && ghost.mID == DisplayMap.mTarget.mParam)
 							{
 								IsMain = true;
 							}
@@ -1393,9 +1393,9 @@ public class GameMsgReceive : MonoBehaviour
 									if(staterecNow!=null)
 									{
 										int staterecID = staterecNow.id;
-										if(game1.mStatus.ContainsKey(staterecID))
+										if(ghost.mStatus.ContainsKey(staterecID))
 										{
-											staterecNow = (InterStatus)game1.mStatus[staterecID];
+											staterecNow = (InterStatus)ghost.mStatus[staterecID];
 											if(staterecNow!=null)
 											{
 												// A status with time left is applied. A status with
@@ -1488,11 +1488,11 @@ public class GameMsgReceive : MonoBehaviour
 			{
 				if(Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()))
 				{
-					InterGhost game1 = Global.mInterClient.mMap.mGhosts[id.ToString()];
-					if(game1!=null)
+					InterGhost ghost = Global.mInterClient.mMap.mGhosts[id.ToString()];
+					if(ghost!=null)
 					{
 						bool IsMain = false;
-						if(DisplayMap.mTarget!=null && game1.mID == DisplayMap.mTarget.mParam)
+						if(DisplayMap.mTarget!=null && ghost.mID == DisplayMap.mTarget.mParam)
 						{
 							IsMain = true;
 							Buff.Init();
@@ -1511,10 +1511,10 @@ public class GameMsgReceive : MonoBehaviour
 								diso.mGrayColor = false;
 								int retn = -1;
 								int staterecID = 0;
-								foreach (var stateId in game1.mStatus.Keys)
+								foreach (var stateId in ghost.mStatus.Keys)
 								{
 									staterecID = (int)stateId;
-									InterStatus staterec = game1.mStatus[staterecID] as InterStatus;
+									InterStatus staterec = ghost.mStatus[staterecID] as InterStatus;
 									if(staterec!=null)
 									{
 										if(staterec.dura>0)
@@ -1824,31 +1824,31 @@ public class GameMsgReceive : MonoBehaviour
 		if (DisplayMap.mTarget != null && (int)idata["skill_param"] == 0)
 		{
 
-			Msgparam param1 = new Msgparam();
-			param1.msgType = UIMsgEumn.Skill_CD;
+			Msgparam cdMsg = new Msgparam();
+			cdMsg.msgType = UIMsgEumn.Skill_CD;
 			bool have = true;
 			switch ((int)idata["skill_type"])
 			{
 				case 106:
 
-					param1.param = 106;
+					cdMsg.param = 106;
 					for (int i = 0; i < SkillParam.data.GetLength(0); i++)
 					{
 						if (SkillParam.data[i, 0] == 106)
 						{
-							param1.msgDirection = SkillParam.data[i, 2];
+							cdMsg.msgDirection = SkillParam.data[i, 2];
 							break;
 						}
 					}
 					break;
 				case 406:
 
-					param1.param = 406;
+					cdMsg.param = 406;
 					for (int i = 0; i < SkillParam.data.GetLength(0); i++)
 					{
 						if (SkillParam.data[i, 0] == 406)
 						{
-							param1.msgDirection = SkillParam.data[i, 2];
+							cdMsg.msgDirection = SkillParam.data[i, 2];
 							break;
 						}
 					}
@@ -1858,7 +1858,7 @@ public class GameMsgReceive : MonoBehaviour
 					break;
 			}
 			if (have)
-				Global.uiMsgReceive.uiToui(param1);
+				Global.uiMsgReceive.uiToui(cdMsg);
 
 		}
 	}
@@ -1871,8 +1871,8 @@ public class GameMsgReceive : MonoBehaviour
 
 
 		uint id = (uint)idata["srcid"];
-		DisplayObjectPlayer game = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
-		if (game == null)
+		DisplayObjectPlayer player = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
+		if (player == null)
 			return;
 
 		// While a shield, bell or frenzy start flag is set, a repeated cast message for that skill
@@ -1882,7 +1882,7 @@ public class GameMsgReceive : MonoBehaviour
 		{
 		case 412://魔法盾
 			{
-				if(game.mMofadunbegin)
+				if(player.mMofadunbegin)
 				{
 					return;
 				}
@@ -1890,7 +1890,7 @@ public class GameMsgReceive : MonoBehaviour
 			}
 		case 903://金钟罩
 			{
-				if(game.mJZZbegin)
+				if(player.mJZZbegin)
 				{
 					return;
 				}
@@ -1898,7 +1898,7 @@ public class GameMsgReceive : MonoBehaviour
 			}
 		case 904://狂暴
 			{
-				if(game.mKBbegin)
+				if(player.mKBbegin)
 				{
 					return;
 				}
@@ -1917,11 +1917,11 @@ public class GameMsgReceive : MonoBehaviour
 		// Skill types of 400 and above play as magic, 105 has its own path, and everything else
 		// plays as a normal attack.
 		if (eff.skill_type >= 400)
-			game.magic(eff);
+			player.magic(eff);
 		else if (eff.skill_type == 105)//野蛮冲撞
 			ShowYeManChongZhuang(eff);
 		else
-			game.attack(eff);
+			player.attack(eff);
 
 		DisplayObjectPlayer target = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(eff.paramID));
 		if (target != null && target.mObjectType == 501 && DisplayMap.mTarget != null && eff.ownerID == DisplayMap.mTarget.mParam)
@@ -1936,12 +1936,12 @@ public class GameMsgReceive : MonoBehaviour
 		Dictionary<object, object> idata = param as Dictionary<object, object>;
 		if (idata != null)
 		{
-			DisplayObjectPlayer game = DisplayMap.mLayerMid.find_object((uint)(idata["srcid"])) as DisplayObjectPlayer;
-			if (game != null)
+			DisplayObjectPlayer player = DisplayMap.mLayerMid.find_object((uint)(idata["srcid"])) as DisplayObjectPlayer;
+			if (player != null)
 			{
-				if (game.mPlayer.Direction != (int)(idata["dir"]))
+				if (player.mPlayer.Direction != (int)(idata["dir"]))
 				{
-					game.trun((int)idata["dir"]);
+					player.trun((int)idata["dir"]);
 				}
 			}
 
@@ -1952,9 +1952,9 @@ public class GameMsgReceive : MonoBehaviour
 	//仅供调试使用，发送技能特效消息
 	void TestSkillEffect(object param)
 	{
-		int Id = (int)param;
+		int skillType = (int)param;
 		Dictionary<object, object> eff = new Dictionary<object, object>();
-		switch (Id)
+		switch (skillType)
 		{
 			case 903:
 				eff["skill_name"] = "skill903";
@@ -1995,8 +1995,8 @@ public class GameMsgReceive : MonoBehaviour
 		if (idata.ContainsKey("local"))
 			eff.local = (bool)idata["local"];
 
-		DisplayObjectPlayer game = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(eff.ownerID));
-		if (game!=null)
+		DisplayObjectPlayer player = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(eff.ownerID));
+		if (player!=null)
 		{
 			switch (eff.skill_type)
 			{
@@ -2005,30 +2005,30 @@ public class GameMsgReceive : MonoBehaviour
 						// On the first effect, the cast is routed back through processUseSkill,
 						// and only then is the flag set. Swapping these two steps would make
 						// processUseSkill drop the cast.
-						if(!game.mMofadunbegin)
+						if(!player.mMofadunbegin)
 						{
 						CreatSkillParam(eff);
-						game.mMofadunbegin=true;
+						player.mMofadunbegin=true;
 						return;
 						}
 						break;
 					}
 				case 903://金钟罩
 					{
-						if(!game.mJZZbegin)
+						if(!player.mJZZbegin)
 						{
 							CreatSkillParam(eff);
-							game.mJZZbegin=true;
+							player.mJZZbegin=true;
 							return;
 						}
 						break;
 					}
 				case 904://狂暴
 					{
-						if(!game.mKBbegin)
+						if(!player.mKBbegin)
 						{
 						CreatSkillParam(eff);
-						game.mKBbegin=true;
+						player.mKBbegin=true;
 						return;
 						}
 						break;
@@ -2036,7 +2036,7 @@ public class GameMsgReceive : MonoBehaviour
 			}
 		}
 
-		if (game != null && eff.skill_type == 602 && game.mIsMain)
+		if (player != null && eff.skill_type == 602 && player.mIsMain)
 		{
 
 			_LevelUpHDTSSound.GetComponent<AudioSource>().volume = 1.0f;
@@ -2056,9 +2056,9 @@ public class GameMsgReceive : MonoBehaviour
 
 		lock(Global.mInterClient.mMap.mGhosts)
 		{
-			if(game!=null && Global.mInterClient.mMap.mGhosts.ContainsKey(game.mParam.ToString()) && eff.skill_type == 602)
+			if(player!=null && Global.mInterClient.mMap.mGhosts.ContainsKey(player.mParam.ToString()) && eff.skill_type == 602)
 			{
-				DisplayMap.SetGhostName(Global.mInterClient.mMap.mGhosts[game.mParam.ToString()],game);
+				DisplayMap.SetGhostName(Global.mInterClient.mMap.mGhosts[player.mParam.ToString()],player);
 			}
 		}
 		if (DisplayMap.mTarget!=null && eff.ownerID == DisplayMap.mTarget.mParam &&
@@ -2069,8 +2069,8 @@ public class GameMsgReceive : MonoBehaviour
 			{
 				foreach (object itemObj in Global.mInterClient.mMainCharacter.mItems.Values)
 				{
-					InterItem mItem = itemObj as InterItem;
-					EquipUtil.GetDesp(mItem.mTypeID, ShowEquipCanEquipTips, mItem);
+					InterItem item = itemObj as InterItem;
+					EquipUtil.GetDesp(item.mTypeID, ShowEquipCanEquipTips, item);
 
 				}
 			}
@@ -2092,46 +2092,46 @@ public class GameMsgReceive : MonoBehaviour
 	}
 	void ShowEquipCanEquipTips(InterItemDef itemDef,object param)
 	{
-		InterItem mItem=(InterItem)param;
-		if (InterItemDef.IsEquipment(mItem.mTypeID) || InterItemDef.IsWingEquip(mItem.mTypeID) || mItem.mTypeID / 10000 == 12 || InterItemDef.IsfashionCloth(mItem.mTypeID) || InterItemDef.IsfashionWeapon(mItem.mTypeID))
+		InterItem item=(InterItem)param;
+		if (InterItemDef.IsEquipment(item.mTypeID) || InterItemDef.IsWingEquip(item.mTypeID) || item.mTypeID / 10000 == 12 || InterItemDef.IsfashionCloth(item.mTypeID) || InterItemDef.IsfashionWeapon(item.mTypeID))
 		{
-			if (EquipUtil.IsEnoughLevelToEquip(Global.mInterClient.mItemDesp2[mItem.mTypeID]))
+			if (EquipUtil.IsEnoughLevelToEquip(Global.mInterClient.mItemDesp2[item.mTypeID]))
 			{
-				if (Global.mInterClient.mItemDesp2[mItem.mTypeID].mNeedType == Global.mInterClient.mMainCharacter.mJob || Global.mInterClient.mItemDesp2[mItem.mTypeID].mNeedType == 0)
+				if (Global.mInterClient.mItemDesp2[item.mTypeID].mNeedType == Global.mInterClient.mMainCharacter.mJob || Global.mInterClient.mItemDesp2[item.mTypeID].mNeedType == 0)
 				{
 					// Only positions 0 to 49 are considered, and only for items with durability
 					// left.
-					if (mItem.mPosition >= 0 && mItem.mPosition < 50 && mItem.mDuration > 0)
+					if (item.mPosition >= 0 && item.mPosition < 50 && item.mDuration > 0)
 					{
-						if (InterItemDef.IsCloth(mItem.mTypeID) || InterItemDef.IsfashionCloth(mItem.mTypeID))
+						if (InterItemDef.IsCloth(item.mTypeID) || InterItemDef.IsfashionCloth(item.mTypeID))
 						{
 							// For gender 200, only resource IDs from 1 to 999 count. For other
 							// genders, only IDs above 1000 count.
 							if (Global.mInterClient.mMainCharacter.mGender == 200)
 							{
-								if (Global.mInterClient.mItemDesp2[mItem.mTypeID].mResourceID != 0 && Global.mInterClient.mItemDesp2[mItem.mTypeID].mResourceID < 1000)
+								if (Global.mInterClient.mItemDesp2[item.mTypeID].mResourceID != 0 && Global.mInterClient.mItemDesp2[item.mTypeID].mResourceID < 1000)
 								{
-									if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(mItem.mPosition))
+									if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(item.mPosition))
 									{
-										mUIMsgRec._ChatMessage.ItemList.Add(mItem.mPosition, mItem.mTypeID);
+										mUIMsgRec._ChatMessage.ItemList.Add(item.mPosition, item.mTypeID);
 									}
 									else
 									{
-										mUIMsgRec._ChatMessage.ItemList[mItem.mPosition] =mItem.mTypeID;
+										mUIMsgRec._ChatMessage.ItemList[item.mPosition] =item.mTypeID;
 									}
 								}
 							}
 							else
 							{
-								if (Global.mInterClient.mItemDesp2[mItem.mTypeID].mResourceID > 1000)
+								if (Global.mInterClient.mItemDesp2[item.mTypeID].mResourceID > 1000)
 								{
-									if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(mItem.mPosition))
+									if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(item.mPosition))
 									{
-										mUIMsgRec._ChatMessage.ItemList.Add(mItem.mPosition, mItem.mTypeID);
+										mUIMsgRec._ChatMessage.ItemList.Add(item.mPosition, item.mTypeID);
 									}
 									else
 									{
-										mUIMsgRec._ChatMessage.ItemList[mItem.mPosition] =mItem.mTypeID;
+										mUIMsgRec._ChatMessage.ItemList[item.mPosition] =item.mTypeID;
 									}
 								}
 							}
@@ -2140,13 +2140,13 @@ public class GameMsgReceive : MonoBehaviour
 						}
 						else
 						{
-							if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(mItem.mPosition))
+							if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(item.mPosition))
 							{
-								mUIMsgRec._ChatMessage.ItemList.Add(mItem.mPosition, mItem.mTypeID);
+								mUIMsgRec._ChatMessage.ItemList.Add(item.mPosition, item.mTypeID);
 							}
 							else
 							{
-								mUIMsgRec._ChatMessage.ItemList[mItem.mPosition] =mItem.mTypeID;
+								mUIMsgRec._ChatMessage.ItemList[item.mPosition] =item.mTypeID;
 							}
 
 						}
@@ -2193,12 +2193,12 @@ public class GameMsgReceive : MonoBehaviour
 			{
 				return;
 			}
-			InterGhost game = Global.mInterClient.mMap.mGhosts[((uint)(param)).ToString()];
-			if (game == null)
+			InterGhost ghost = Global.mInterClient.mMap.mGhosts[((uint)(param)).ToString()];
+			if (ghost == null)
 				return;
 			// The launch effect plays only for the main character, and only when mMount is 3 or
 			// more.
-			if (game.mMount < 3)
+			if (ghost.mMount < 3)
 				return;
 			if ((uint)(param) != Global.mInterClient.mMainCharacter.mID)
 			{
@@ -2224,13 +2224,13 @@ public class GameMsgReceive : MonoBehaviour
 		{
 			if (Global.mInterClient.mMap.mGhosts.ContainsKey(((uint)(param)).ToString()))
 			{
-				InterGhost game = Global.mInterClient.mMap.mGhosts[((uint)(param)).ToString()];
-				if (game.mType == 501 || game.mType == 999)
+				InterGhost ghost = Global.mInterClient.mMap.mGhosts[((uint)(param)).ToString()];
+				if (ghost.mType == 501 || ghost.mType == 999)
 				{
-					DisplayObjectPlayer game2 = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object((uint)(param)));
-					if (game2 != null)
+					DisplayObjectPlayer player = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object((uint)(param)));
+					if (player != null)
 					{
-						DisplayMap.SetGhostName(game, game2);
+						DisplayMap.SetGhostName(ghost, player);
 					}
 				}
 			}
@@ -2242,40 +2242,40 @@ public class GameMsgReceive : MonoBehaviour
 		if (idata != null && DisplayMap.mTarget != null)
 		{
 
-			DisplayObjectPlayer game = DisplayMap.mLayerMid.find_object((uint)(idata["srcid"])) as DisplayObjectPlayer;
-			if (game != null)
+			DisplayObjectPlayer player = DisplayMap.mLayerMid.find_object((uint)(idata["srcid"])) as DisplayObjectPlayer;
+			if (player != null)
 			{
 				// The attacker arrives as an int and is converted here to match the uint object
 				// IDs.
 				uint attackID = Convert.ToUInt32((int)idata["attacker"]);
-				DisplayObjectPlayer game2 = DisplayMap.mLayerMid.find_object(attackID) as DisplayObjectPlayer;
-				if (game.mObjectType != 507)
+				DisplayObjectPlayer attacker = DisplayMap.mLayerMid.find_object(attackID) as DisplayObjectPlayer;
+				if (player.mObjectType != 507)
 				{
 					if ((int)idata["change"] != 0)
 					{
-						if (((DisplayMap.mTarget!=null&&attackID == DisplayMap.mTarget.mParam) || (DisplayMap.mTarget!=null&&(uint)(idata["srcid"]) == DisplayMap.mTarget.mParam)) || (game2 != null && game2.mIsMainSlave) || game.mIsMainSlave)
+						if (((DisplayMap.mTarget!=null&&attackID == DisplayMap.mTarget.mParam) || (DisplayMap.mTarget!=null&&(uint)(idata["srcid"]) == DisplayMap.mTarget.mParam)) || (attacker != null && attacker.mIsMainSlave) || player.mIsMainSlave)
 						{
-							game.Add_Injury((int)idata["change"], game.mParam, true, 301);
+							player.Add_Injury((int)idata["change"], player.mParam, true, 301);
 							// The UI message is sent when the hero kills a player, or when the
 							// hero dies.
-							if (((attackID == DisplayMap.mTarget.mParam) && (game.mObjectType == 501)) || game.mIsMain)
+							if (((attackID == DisplayMap.mTarget.mParam) && (player.mObjectType == 501)) || player.mIsMain)
 							{
 								InterSource.Msgparam msgdatamain = new InterSource.Msgparam();
 								msgdatamain.msgType = UIMsgEumn.Show_Shake;
 								Global.uiMsgReceive.uiToui(msgdatamain);
 							}
-							if (game.mIsMain && game.mMountReady)
+							if (player.mIsMain && player.mMountReady)
 							{
-								game.StartMountTimer();
+								player.StartMountTimer();
 							}
 
 
 						}
 					}
 				}
-				game.SetHP(0, 0);
+				player.SetHP(0, 0);
 
-				if (game.mParam == Global.mInterClient.mMainCharacter.mID && game.mState != PlayerState.ghost && _mHeroSound != null)
+				if (player.mParam == Global.mInterClient.mMainCharacter.mID && player.mState != PlayerState.ghost && _mHeroSound != null)
 				{
 					if (Global.mInterClient.mMainCharacter.mGender == 200)
 					{
@@ -2288,12 +2288,12 @@ public class GameMsgReceive : MonoBehaviour
 						_mHeroSound.PlaySound(153);
 					}
 				}
-				if (game.mObjectType == 502)
+				if (player.mObjectType == 502)
 				{
-					_MonsterSound.PlaySound(game.mTeXiao);
+					_MonsterSound.PlaySound(player.mTeXiao);
 				}
-				game.die();
-				if (game.mParam == Global.mInterClient.mMainCharacter.mID)
+				player.die();
+				if (player.mParam == Global.mInterClient.mMainCharacter.mID)
 				{
 					DisplayMap.mTarget.StopMove();
 					if(DisplayMap.mIsCrossAuto){
@@ -2362,53 +2362,53 @@ public class GameMsgReceive : MonoBehaviour
 		if ((idata != null) && (DisplayMap.mTarget != null))
 		{
 			uint id = Convert.ToUInt32(idata["srcid"]);
-			DisplayObjectPlayer game = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
-			if (game != null)
+			DisplayObjectPlayer player = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
+			if (player != null)
 			{
 				if (id == Global.mInterClient.mMainCharacter.mID)
 				{
 					DisplayMap.mTarget.StopMove();
 
-					Msgparam param1 = new Msgparam();
-					param1.msgType = UIMsgEumn.Player_Reborn;
-					Global.uiMsgReceive.uiToui(param1);
+					Msgparam reliveMsg = new Msgparam();
+					reliveMsg.msgType = UIMsgEumn.Player_Reborn;
+					Global.uiMsgReceive.uiToui(reliveMsg);
 					StartCoroutine(SkillSlave());
 				}
 
-				if ((game.mObjectType == 502) && (game.mState != PlayerState.ghost))
+				if ((player.mObjectType == 502) && (player.mState != PlayerState.ghost))
 				{
-					game.isRelive = true;
+					player.isRelive = true;
 				}
 				else
 				{
-					if (game.Clothing_sprite)
+					if (player.Clothing_sprite)
 					{
-						game.Clothing_sprite.SetSprite(DisplayMap.GameItem,"default");
-						game.Clothing_sprite.gameObject.SetActive(false);
+						player.Clothing_sprite.SetSprite(DisplayMap.GameItem,"default");
+						player.Clothing_sprite.gameObject.SetActive(false);
 					}
-					if (game.Weapon_sprite)
+					if (player.Weapon_sprite)
 					{
-						game.Weapon_sprite.SetSprite(DisplayMap.GameItem, "default");
-						game.Weapon_sprite.gameObject.SetActive(false);
+						player.Weapon_sprite.SetSprite(DisplayMap.GameItem, "default");
+						player.Weapon_sprite.gameObject.SetActive(false);
 					}
-					if (game.Wing_sprite)
-					{
-
-						game.Wing_sprite.SetSprite(DisplayMap.GameItem, "default");
-						game.Wing_sprite.gameObject.SetActive(false);
-					}
-					if (game.Mount_sprite)
+					if (player.Wing_sprite)
 					{
 
-						game.Mount_sprite.SetSprite(DisplayMap.GameItem, "default");
-						game.Mount_sprite.gameObject.SetActive(false);
+						player.Wing_sprite.SetSprite(DisplayMap.GameItem, "default");
+						player.Wing_sprite.gameObject.SetActive(false);
 					}
-					if (game.mEffect)
+					if (player.Mount_sprite)
 					{
-						game.mEffect.SetSprite(DisplayMap.GameItem, "default");
-						game.mEffect.gameObject.SetActive(false);
+
+						player.Mount_sprite.SetSprite(DisplayMap.GameItem, "default");
+						player.Mount_sprite.gameObject.SetActive(false);
 					}
-					game.relive();
+					if (player.mEffect)
+					{
+						player.mEffect.SetSprite(DisplayMap.GameItem, "default");
+						player.mEffect.gameObject.SetActive(false);
+					}
+					player.relive();
 				}
 			}
 		}
@@ -2441,8 +2441,8 @@ public class GameMsgReceive : MonoBehaviour
 						{
 							if (Global.mInterClient.mMap.mGhosts.ContainsKey((attackerID.ToString())))
 							{
-								InterGhost game1 = Global.mInterClient.mMap.mGhosts[(attackerID.ToString())];
-								if (game1.mType == 501)
+								InterGhost attackerGhost = Global.mInterClient.mMap.mGhosts[(attackerID.ToString())];
+								if (attackerGhost.mType == 501)
 								{
 									_hookController.StopHook();
 									
@@ -2460,29 +2460,29 @@ public class GameMsgReceive : MonoBehaviour
 			}
 
 
-			DisplayObjectPlayer game = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
+			DisplayObjectPlayer player = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
 			lock (Global.mInterClient.mMap.mGhosts)
 			{
-				if (game != null && Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()))//防止对象已经死了
+				if (player != null && Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()))//防止对象已经死了
 				{
-					InterGhost game1 = Global.mInterClient.mMap.mGhosts[id.ToString()];
-					if (game1.mDead > 0)
+					InterGhost ghost = Global.mInterClient.mMap.mGhosts[id.ToString()];
+					if (ghost.mDead > 0)
 					{
-						game.SetHP(0, 0);
+						player.SetHP(0, 0);
 					}
 					else
 					{
-						game.SetHP(newhp, game1.mMaxHp);
+						player.SetHP(newhp, ghost.mMaxHp);
 					}
-					game.injury();
+					player.injury();
 
 					DisplayObjectPlayer attacker = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(attackerID));
-					if ((DisplayMap.mTarget!=null&&attackerID == DisplayMap.mTarget.mParam) || (DisplayMap.mTarget!=null&&id == DisplayMap.mTarget.mParam) || (((attacker != null) && attacker.mIsMainSlave) || game.mIsMainSlave))
+					if ((DisplayMap.mTarget!=null&&attackerID == DisplayMap.mTarget.mParam) || (DisplayMap.mTarget!=null&&id == DisplayMap.mTarget.mParam) || (((attacker != null) && attacker.mIsMainSlave) || player.mIsMainSlave))
 					{
-						game.Add_Injury(change, attackerID, false, flags);
-						if (game.mIsMain && game.mMountReady)
+						player.Add_Injury(change, attackerID, false, flags);
+						if (player.mIsMain && player.mMountReady)
 						{
-							game.StartMountTimer();
+							player.StartMountTimer();
 						}
 						if (id == DisplayMap.mTarget.mParam)
 						{
@@ -2558,7 +2558,7 @@ public class GameMsgReceive : MonoBehaviour
 												}
 												break;
 										}
-										game.headgearPos();
+										player.headgearPos();
 									}
 								}
 								if (attacker.mObjectType == 501)
@@ -2573,19 +2573,19 @@ public class GameMsgReceive : MonoBehaviour
 						}
 
 					}
-					if (id == Global.mInterClient.mMainCharacter.mID && game!=null)
+					if (id == Global.mInterClient.mMainCharacter.mID && player!=null)
 					{
 						if (_mHeroSound != null)
 						{
 							if (Global.mInterClient.mMainCharacter.mGender == 200)
 							{
 								_mHeroSound.GetComponent<AudioSource>().volume = 1f;
-								game._mHeroSound.PlaySound(150);
+								player._mHeroSound.PlaySound(150);
 							}
 							else
 							{
 								_mHeroSound.GetComponent<AudioSource>().volume = 1f;
-								game._mHeroSound.PlaySound(151);
+								player._mHeroSound.PlaySound(151);
 							}
 						}
 					}
@@ -2679,11 +2679,11 @@ public class GameMsgReceive : MonoBehaviour
 
 	void processNpcShowFlags(object param)
 	{
-		InterGhost game = (InterGhost)param;
-		DisplayObjectPlayer dis = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(game.mID));
-		if (game != null && dis != null)
+		InterGhost ghost = (InterGhost)param;
+		DisplayObjectPlayer dis = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(ghost.mID));
+		if (ghost != null && dis != null)
 		{
-			switch (game.mNpcShowFlags)
+			switch (ghost.mNpcShowFlags)
 			{
 				case 1:
 					dis.Npc_flags.npcFlagAccept();
@@ -2745,21 +2745,21 @@ public class GameMsgReceive : MonoBehaviour
 		}
 		lock (Global.mInterClient.mMap.mGhosts)
 		{
-			foreach (InterGhost game in Global.mInterClient.mMap.mGhosts.Values)
+			foreach (InterGhost ghost in Global.mInterClient.mMap.mGhosts.Values)
 			{
 
-				switch (game.mType)
+				switch (ghost.mType)
 				{
 					case 500:
-						if (game.mName == DisplayMap.mLastFindTargetName)
+						if (ghost.mName == DisplayMap.mLastFindTargetName)
 						{
 							TalkToNpc = true;
-							LastFindNpcName = game.mName;
-							LastFindNpcID = game.mID;
+							LastFindNpcName = ghost.mName;
+							LastFindNpcID = ghost.mID;
 							DisplayMap.mIsCrossAuto = false;
 							if (mUIMsgRec._dialogController.gameObject.activeSelf || mUIMsgRec._dialogControllerSpecial.gameObject.activeSelf)
 							{
-								if(_xmlDataParse.mTalkNPCName == game.mName)
+								if(_xmlDataParse.mTalkNPCName == ghost.mName)
 								{
 									return;
 								}
@@ -2781,10 +2781,10 @@ public class GameMsgReceive : MonoBehaviour
 					case 501:
 						{
 							NpcTalkOver();//任务玩家
-							if (DisplayMap.mTarget.AttackTarget != null && game.mID == DisplayMap.mMonTarget)
+							if (DisplayMap.mTarget.AttackTarget != null && ghost.mID == DisplayMap.mMonTarget)
 							{
-								DisplayPixesObject temp = DisplayMap.mLayerMid.find_object(DisplayMap.mTarget.AttackTarget.mParam);
-								if (temp != null)
+								DisplayPixesObject target = DisplayMap.mLayerMid.find_object(DisplayMap.mTarget.AttackTarget.mParam);
+								if (target != null)
 								{
 									DisplayMap.mIsCrossAuto = false;
 									if (DisplayMap.mTarget._hookController != null)
@@ -2801,7 +2801,7 @@ public class GameMsgReceive : MonoBehaviour
 						{
 							if (DisplayMap.mIsDoTask || DisplayMap.mIsDoingTask)
 							{
-								if (DisplayMap.mLastFindTargetName.Contains("任意怪") || game.mName == DisplayMap.mLastFindTargetName)
+								if (DisplayMap.mLastFindTargetName.Contains("任意怪") || ghost.mName == DisplayMap.mLastFindTargetName)
 								{
 									DisplayMap.mIsDoTask = false;
 									DisplayMap.mIsCrossAuto = false;
@@ -2812,20 +2812,20 @@ public class GameMsgReceive : MonoBehaviour
 
 							}
 						}
-						if (game.mID == DisplayMap.mLastFindTargetID)
+						if (ghost.mID == DisplayMap.mLastFindTargetID)
 						{
-							DisplayPixesObject temp = DisplayMap.mLayerMid.find_object(DisplayMap.mLastFindTargetID);
-							DisplayObjectPlayer game1 = temp as DisplayObjectPlayer;
-							if (game1 != null && game1.mState == PlayerState.ghost)
+							DisplayPixesObject target = DisplayMap.mLayerMid.find_object(DisplayMap.mLastFindTargetID);
+							DisplayObjectPlayer targetPlayer = target as DisplayObjectPlayer;
+							if (targetPlayer != null && targetPlayer.mState == PlayerState.ghost)
 							{
 								DisplayMap.mMonTarget = 0;
 								DisplayMap.mIsCrossAuto = false;
 								return;
 							}
 
-							if (DisplayMap.mTarget != null && temp != null)
+							if (DisplayMap.mTarget != null && target != null)
 							{
-								DisplayMap.mTarget.AttackTarget = temp;
+								DisplayMap.mTarget.AttackTarget = target;
 								if (DisplayMap.mTarget._hookController != null)
 									DisplayMap.mUseSkillNowFlag = true;
 								DisplayMap.mStartAutoFight = true;
@@ -2837,9 +2837,9 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					case 507:
 						NpcTalkOver();//采集
-						if (game.mDead != 1)
+						if (ghost.mDead != 1)
 						{
-							if (DisplayMap.mIsDoTask && game.mName == DisplayMap.mLastFindTargetName)
+							if (DisplayMap.mIsDoTask && ghost.mName == DisplayMap.mLastFindTargetName)
 							{
 								DisplayMap.mIsDoTask = false;
 								DisplayMap.mIsCrossAuto = false;
@@ -2853,7 +2853,7 @@ public class GameMsgReceive : MonoBehaviour
 
 							if (DisplayMap.mTarget != null)
 							{
-								if (game.mID == DisplayMap.mLastFindTargetID)
+								if (ghost.mID == DisplayMap.mLastFindTargetID)
 								{
 									DisplayMap.mIsCrossAuto = false;
 									DisplayMap.mAutoFightState = 0;
@@ -2867,10 +2867,10 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					case 503:
 						NpcTalkOver();//道具
-						if (game.mID == DisplayMap.mLastFindTargetID)
+						if (ghost.mID == DisplayMap.mLastFindTargetID)
 						{
-							Global.mInterClient.PickUp(game.mID);
-							DisplayMap.mPickUpItemID = game.mID;
+							Global.mInterClient.PickUp(ghost.mID);
+							DisplayMap.mPickUpItemID = ghost.mID;
 							DisplayMap.mLastFindTargetName = string.Empty;
 							DisplayMap.mLastFindTargetID = 0;
 							if (DisplayMap.mAutoFightState != 0)
@@ -2922,12 +2922,12 @@ public class GameMsgReceive : MonoBehaviour
 		lock (Global.mInterClient.mMap.mGhosts)
 		{
 			DisplayPixesObject diso = DisplayMap.mLayerMid.find_object(id);
-			InterGhost game1 = Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()) ? Global.mInterClient.mMap.mGhosts[id.ToString()] : null;
-			if (diso != null && game1 != null && DisplayMap.mShowPlayerName)
+			InterGhost ghost = Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()) ? Global.mInterClient.mMap.mGhosts[id.ToString()] : null;
+			if (diso != null && ghost != null && DisplayMap.mShowPlayerName)
 			{
-				int b = (game1.mName).IndexOf("||");
-				String name = (b == -1) ? game1.mName : game1.mName.Substring(b + 2, game1.mName.Length - (b + 2));
-				diso.SetName(name, game1.mNameColor, false);
+				int sepIndex = (ghost.mName).IndexOf("||");
+				String name = (sepIndex == -1) ? ghost.mName : ghost.mName.Substring(sepIndex + 2, ghost.mName.Length - (sepIndex + 2));
+				diso.SetName(name, ghost.mNameColor, false);
 			}
 		}
 	}
@@ -2937,16 +2937,16 @@ public class GameMsgReceive : MonoBehaviour
 		Dictionary<string, int> idata = (Dictionary<string, int>)param;
 		if (idata != null)
 		{
-			DisplayPixesObject ghost = DisplayMap.mLayerMid.find_object((uint)(idata["id"]));
-			if (ghost != null)
+			DisplayPixesObject obj = DisplayMap.mLayerMid.find_object((uint)(idata["id"]));
+			if (obj != null)
 			{
 				if (idata["flags"] == 0)
 				{
-					ghost.mSetectMount = true;
+					obj.mSetectMount = true;
 				}
 				else
 				{
-					ghost.mSetectMount = false;
+					obj.mSetectMount = false;
 				}
 			}
 		}
@@ -2962,12 +2962,12 @@ public class GameMsgReceive : MonoBehaviour
 		}
 		DisplayMap.mStartFindTarget = false;
 		DisplayMap.mIsDoingTask = true;
-		Dictionary<object, object> idec = (Dictionary<object, object>)param;
-		DisplayMap.mLastFindMap = (string)idec["map"];
-		DisplayMap.mLastFindMapX = (int)idec["x"];
-		DisplayMap.mLastFindMapY = (int)idec["y"];
-		DisplayMap.mLastFindTargetName = (string)idec["target"];
-		DisplayMap.mWalk = (int)idec["walk"];
+		Dictionary<object, object> idata = (Dictionary<object, object>)param;
+		DisplayMap.mLastFindMap = (string)idata["map"];
+		DisplayMap.mLastFindMapX = (int)idata["x"];
+		DisplayMap.mLastFindMapY = (int)idata["y"];
+		DisplayMap.mLastFindTargetName = (string)idata["target"];
+		DisplayMap.mWalk = (int)idata["walk"];
 		DisplayMap.CrossAutoFindRoad(DisplayMap.mLastFindMap, DisplayMap.mLastFindMapX, DisplayMap.mLastFindMapY, DisplayMap.mLastFindTargetName, DisplayMap.mWalk, DisplayMap.mFlyToFight);
 
 	}
