@@ -1079,8 +1079,7 @@ public class GameMsgReceive : MonoBehaviour
 						mUIMsgRec.PanelOut(true, true);
 
 						//set UI backto the start state
-						InterSource.Msgparam ms = new Msgparam(1, 1, null);
-						mUIMsgRec.uiToui(ms);
+						mUIMsgRec.uiToui(new Msgparam(1, 1, null));
 
 						break;
 					}
@@ -1664,9 +1663,7 @@ public class GameMsgReceive : MonoBehaviour
 			//都在附近拾取，挂机的吸物也走相同的逻辑
 			if (DisplayMap.mAutoFightState == 0)
 			{
-				int new_x = (int)idata["newx"];
-				int new_y = (int)idata["newy"];
-				_xmlDataParse.TryPickupItem(new_x, new_y);
+				_xmlDataParse.TryPickupItem((int)idata["newx"], (int)idata["newy"]);
 
 			}
 
@@ -2042,9 +2039,8 @@ public class GameMsgReceive : MonoBehaviour
 			_LevelUpHDTSSound.GetComponent<AudioSource>().volume = 1.0f;
 			_LevelUpHDTSSound.PlaySound(10215);
 			FunPreNotice.Refresh();
-			string LocalLevel = "[" + Global.mInterClient.mMainCharacter.mRebornLevel.ToString()
+			mUIMsgRec._DisplayGround._LeftTopController.Level.text = "[" + Global.mInterClient.mMainCharacter.mRebornLevel.ToString()
 						+ "转] Lv." + Global.mInterClient.mMainCharacter.mLevel.ToString();
-			mUIMsgRec._DisplayGround._LeftTopController.Level.text = LocalLevel;
 			mUIMsgRec._DisplayGround.newUnlockDefLoader.TryShowNewUnlockPanel();
 			GameObject.Find("AF_Recieve").GetComponent<Recieve>().OnRoleLevelUp();
 
@@ -2902,9 +2898,7 @@ public class GameMsgReceive : MonoBehaviour
 					// turned since then, the correction is dropped.
 					if (idata.ContainsKey("spos_x") && idata.ContainsKey("spos_y") && idata.ContainsKey("sdir"))
 					{
-						int pos_x = idata["spos_x"];
-						int pos_y = idata["spos_y"];
-						DisplayMap.mTarget.Goto(pos_x, pos_y, 0);
+						DisplayMap.mTarget.Goto(idata["spos_x"], idata["spos_y"], 0);
 					}
 				}
 			}
