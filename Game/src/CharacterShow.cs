@@ -39,7 +39,7 @@ public class CharacterShow : MonoBehaviour
     private bool ReLoadWing;
     private int WingIconID = 0;
     private DisplayAnim WingAnim;
-    private int WingmFrame = 0;
+    private int WingFrame = 0;
 
     InterGhost interGhost;
     InnerResource inner;
@@ -514,25 +514,25 @@ public class CharacterShow : MonoBehaviour
             }
             if (WingAnim != null)
             {
-                tk2dSpriteCollectionData sprite = WingAnim.GetGameObject();
+                tk2dSpriteCollectionData collection = WingAnim.GetGameObject();
                 tk2dSprite wingSprite = wing.GetComponent<tk2dSprite>();
-                if (sprite != null)
+                if (collection != null)
                 {
                     // A collection that differs from the sprite's current one means the new wing
                     // has just arrived, so the wing counts as loaded.
-                    if (wingSprite.Collection != sprite)
+                    if (wingSprite.Collection != collection)
                     {
                         WingInfo = 1;
                         CloseLoadingIfDone();
                     }
 
-                    wingSprite.SetSprite(sprite, WingmFrame.ToString());
+                    wingSprite.SetSprite(collection, WingFrame.ToString());
 
-                    WingmFrame += 1;
+                    WingFrame += 1;
                     // Wing frames are named 0 to 3 and loop.
-                    if (WingmFrame > 3)
+                    if (WingFrame > 3)
                     {
-                        WingmFrame = 0;
+                        WingFrame = 0;
                     }
                 }
             }
@@ -573,10 +573,10 @@ public class CharacterShow : MonoBehaviour
 
     private void SetWeapon(string path)
     {
-        Global.netload.LoadData(path, LoadDone, null);
+        Global.netload.LoadData(path, WeaponLoadDone, null);
     }
 
-    private void LoadDone(object retValue, object param)
+    private void WeaponLoadDone(object retValue, object param)
     {
         byte[] downBuffer = (byte[])retValue;
         // A null buffer (a failed download) shows no new weapon but still ends the layer's load,
@@ -605,10 +605,10 @@ public class CharacterShow : MonoBehaviour
 
     private void SetCloth(string path)
     {
-        Global.netload.LoadData(path, LoadDone1, null);
+        Global.netload.LoadData(path, ClothLoadDone, null);
     }
 
-    private void LoadDone1(object retValue, object param)
+    private void ClothLoadDone(object retValue, object param)
     {
         byte[] downBuffer = (byte[])retValue;
         if (downBuffer != null)
@@ -625,10 +625,10 @@ public class CharacterShow : MonoBehaviour
 
     private void SetHat(string path)
     {
-        Global.netload.LoadData(path, LoadDone2, null);
+        Global.netload.LoadData(path, HatLoadDone, null);
     }
 
-    private void LoadDone2(object retValue, object param)
+    private void HatLoadDone(object retValue, object param)
     {
         byte[] downBuffer = (byte[])retValue;
         if (downBuffer != null)

@@ -33,7 +33,7 @@ public class InnerResource
         SetWeapon(weapon);
         if (hatID != 0)
         {
-            Global.netload.LoadData(CharacterShow.ConstructInnerPath(hatID), LoadDone3, hat);
+            Global.netload.LoadData(CharacterShow.ConstructInnerPath(hatID), TextureLoadDone, hat);
         }
         // draw is never set in this class and must be assigned before this call.
         draw.StartDraw("in/" + wingID, wing.GetComponent<tk2dSprite>(), wingID, new Vector3(0, -110, 0), false);
@@ -42,10 +42,10 @@ public class InnerResource
     public void SetCloth(GameObject cloth)
     {
         string path = ConstructClothPath(clothID,genderID);
-        Global.netload.LoadData(path, LoadDone3, cloth);
+        Global.netload.LoadData(path, TextureLoadDone, cloth);
     }
 
-    private void LoadDone3(object retValue, object param)
+    private void TextureLoadDone(object retValue, object param)
     {
         byte[] downBuffer = (byte[])retValue;
         // The caller passes the target object as the load param so the callback knows which
@@ -107,10 +107,10 @@ public class InnerResource
     public void SetWeapon(GameObject weapon)
     {
         string path = ConstructWeaponPath(weaponID);
-        Global.netload.LoadData(path, LoadDone4, weapon);
+        Global.netload.LoadData(path, WeaponLoadDone, weapon);
     }
 
-    private void LoadDone4(object retValue, object param)
+    private void WeaponLoadDone(object retValue, object param)
     {
         byte[] downBuffer = (byte[])retValue;
         GameObject gameObject = (GameObject)param;
