@@ -35,9 +35,9 @@ public class DisplayEffectFireWall : DisplayEffect
 			// Only the first tile's completion ends the whole wall; every tile loops 26 times, so
 			// they finish together.
 			if (mPositions.Count > 0)
-				mPositions[0].COMPLETE = processComplete3;
+				mPositions[0].COMPLETE = processWallComplete;
 
-			mOwner.COMPLETE = processComplete1;
+			mOwner.COMPLETE = processOwnerComplete;
 			mOwner.TheInit();
 
 			UnityEngine.Transform parent = Global.mGameReceive.transform;
@@ -101,7 +101,7 @@ public class DisplayEffectFireWall : DisplayEffect
 		/// The cast animation ends first, then all tiles start together; with no tiles, the whole
 		/// effect finishes at once.
 		/// </summary>
-		private void processComplete1(){
+		private void processOwnerComplete(){
 			if (mPositions.Count > 0)
 			{
 				foreach (DisplayEffectMCPosition position in mPositions)
@@ -119,7 +119,7 @@ public class DisplayEffectFireWall : DisplayEffect
 		/// Clears the tiles as soon as the wall finishes, so a later DestroyTheEnd finds an empty
 		/// list.
 		/// </summary>
-		private void processComplete3(){
+		private void processWallComplete(){
 			dispatchComplete(mOwner.EffectObj);
 			foreach (DisplayEffectMCPosition position in mPositions)
 			{

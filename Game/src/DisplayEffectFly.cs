@@ -23,7 +23,7 @@ public class DisplayEffectFly : DisplayEffect
 			mMapFly = Effect.GetComponent<DisplayEffectMapFly>();
 			// The map-fly component calls back into this effect to drive the movement.
 			mMapFly._OnlyFly = this;
-			mFly.COMPLETE = processComplete2;
+			mFly.COMPLETE = processFlyComplete;
 			mFly.EffectObj = sprite;
 			mFly.TheInit();
 		}
@@ -51,7 +51,7 @@ public class DisplayEffectFly : DisplayEffect
 		/// Returns the pooled object, notifies listeners, then tears itself down; mFly is nulled,
 		/// so TheUpdate must not run afterwards.
 		/// </summary>
-		private void processComplete2(){
+		private void processFlyComplete(){
 			Effect.SetActive(false);
 			GameMsgReceive.DestroyAttackEffect(Effect);
 			Effect = null;
