@@ -170,9 +170,7 @@ public class DisplayEffectFactory{
                 if (SkillParam.data[i, 0] != skillType)
                     continue;
 
-                int searchSkillType = SkillParam.data[i, 2];
-
-                msg.msgDirection = searchSkillType;
+                msg.msgDirection = SkillParam.data[i, 2];
 
                 Global.mUIReceive.SendMessage("uiToui", msg);
                 break;
