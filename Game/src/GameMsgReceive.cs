@@ -886,7 +886,7 @@ public class GameMsgReceive : MonoBehaviour
 
 						Global.mInterClient.GetVipinfo(Global.mInterClient.mMainCharacter.mVip);
 						DisplayMap.mIsOutHookPoint = false;
-						InterMap gomsg = (InterMap)msgparam.param;
+						InterMap mapInfo = (InterMap)msgparam.param;
 
 						DisplayMap.mOneAttack = false;
 						if (DisplayMap.mOneSkill == 100)
@@ -965,8 +965,8 @@ public class GameMsgReceive : MonoBehaviour
 						}
 						enterflag = false;
 						//加载新图
-						DisplayMap.entermap(gomsg.mMapFile,gomsg.mWeather,netloaderM, Global.mInterClient.mMainCharacter.mX, Global.mInterClient.mMainCharacter.mY);
-						if (gomsg.mMapFile.Contains("fb1") || gomsg.mMapFile.Contains("fb2"))
+						DisplayMap.entermap(mapInfo.mMapFile,mapInfo.mWeather,netloaderM, Global.mInterClient.mMainCharacter.mX, Global.mInterClient.mMainCharacter.mY);
+						if (mapInfo.mMapFile.Contains("fb1") || mapInfo.mMapFile.Contains("fb2"))
 						{
 							LastGameCameraSize = DisplayMap.GameCameraSize;
 							// For example, a screen height of 720 gives 720 / 7 / 80 ≈ 1.286, so
@@ -2256,9 +2256,9 @@ public class GameMsgReceive : MonoBehaviour
 							// hero dies.
 							if (((attackID == DisplayMap.mTarget.mParam) && (player.mObjectType == 501)) || player.mIsMain)
 							{
-								InterSource.Msgparam msgdatamain = new InterSource.Msgparam();
-								msgdatamain.msgType = UIMsgEumn.Show_Shake;
-								Global.uiMsgReceive.uiToui(msgdatamain);
+								InterSource.Msgparam shakeMsg = new InterSource.Msgparam();
+								shakeMsg.msgType = UIMsgEumn.Show_Shake;
+								Global.uiMsgReceive.uiToui(shakeMsg);
 							}
 							if (player.mIsMain && player.mMountReady)
 							{
