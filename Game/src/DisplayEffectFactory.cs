@@ -157,9 +157,9 @@ public class DisplayEffectFactory{
         public static void SendSkillCDMsg(int skillType)
         {
             Msgparam msg = new Msgparam();
-            // 3332 is the interface message code that starts a skill's cooldown; msg.param carries
+            // Skill_CD is the interface message that starts a skill's cooldown; msg.param carries
             // the skill number.
-            msg.msgType = 3332;
+            msg.msgType = UIMsgEumn.Skill_CD;
 
             msg.param = skillType;
 
@@ -170,9 +170,7 @@ public class DisplayEffectFactory{
                 if (SkillParam.data[i, 0] != skillType)
                     continue;
 
-                int searchSkillType = SkillParam.data[i, 2];
-
-                msg.msgDirection = searchSkillType;
+                msg.msgDirection = SkillParam.data[i, 2];
 
                 Global.mUIReceive.SendMessage("uiToui", msg);
                 break;

@@ -100,7 +100,7 @@ public class GameMsgReceive : MonoBehaviour
 	void RegisterGameEvent()
 	{
 		//GameEvent分发
-		MsgDispatch.AddListener(6404, processTitleUsed);
+		MsgDispatch.AddListener(MSG_KIND.UPDATE_USED_TITLE, processTitleUsed);
 		MsgDispatch.AddListener("SkillTest", TestSkillEffect);
 	}
 
@@ -240,7 +240,7 @@ public class GameMsgReceive : MonoBehaviour
 
 			case 256:
 			{
-					MsgDispatch.SendMsg("ui" + 32784, msgparam.param, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.ATTACK, msgparam.param, false);
 					attack(msgparam.param);
 
 					break;
@@ -248,7 +248,7 @@ public class GameMsgReceive : MonoBehaviour
 
 			case 257:
 			{
-					MsgDispatch.SendMsg("ui" + 32785, msgparam.msgDirection, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.DIE, msgparam.msgDirection, false);
 					die(msgparam.msgDirection);
 					break;
 				}
@@ -260,21 +260,21 @@ public class GameMsgReceive : MonoBehaviour
 				}
 			case 259:
 			{
-					MsgDispatch.SendMsg("ui" + 32787, msgparam.msgDirection, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.MAGIC, msgparam.msgDirection, false);
 					magic(msgparam.msgDirection);
 					break;
 				}
 
 			case 260:
 			{
-					MsgDispatch.SendMsg("ui" + 32788, msgparam.msgDirection, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.RUN, msgparam.msgDirection, false);
 					run(msgparam.msgDirection);
 					break;
 				}
 
 			case 261:
 			{
-					MsgDispatch.SendMsg("ui" + 32789, msgparam.msgDirection, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.WALK, msgparam.msgDirection, false);
 					walk(msgparam.msgDirection);
 					break;
 				}
@@ -574,7 +574,7 @@ public class GameMsgReceive : MonoBehaviour
 			{
 				// A result greater than 0 requires the hero's name to appear after the first
 				// character, so a name that starts with it does not count.
-				if (ghost.mName.IndexOf(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mName) > 0)
+				if (ghost.mName.IndexOf(Global.mInterClient.mMainCharacter.mName) > 0)
 				{
 					player.mIsMainSlave = true;
 				}
@@ -616,8 +616,8 @@ public class GameMsgReceive : MonoBehaviour
 				{
 					// The display name is the text after "||" when there is one. For example,
 					// "abc||Bob" shows as "Bob", and a name without "||" is shown whole.
-					int b = ghost.mName.IndexOf("||");
-					string name = (b == -1) ? ghost.mName : ghost.mName.Substring(b + 2, ghost.mName.Length - (b + 2));
+					int sepIndex = ghost.mName.IndexOf("||");
+					string name = (sepIndex == -1) ? ghost.mName : ghost.mName.Substring(sepIndex + 2, ghost.mName.Length - (sepIndex + 2));
 					player.SetName(name, ghost.mNameColor, false);
 				}
 				if (ghost.mName == LastFindNpcName)
@@ -852,7 +852,7 @@ public class GameMsgReceive : MonoBehaviour
 
 				case 4:
 					{
-						mUIMsgRec._GamePanelController.lastHp = ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mHp;
+						mUIMsgRec._GamePanelController.lastHp = Global.mInterClient.mMainCharacter.mHp;
 						
 						mUIMsgRec.leftTopController.HpMpUpdate();
 						mUIMsgRec._LoginController.InGame();
@@ -881,12 +881,12 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 32768:
+				case InterMsgIds.NOTIFY_MAP_ENTER:
 					{
 
-						Global.mInterClient.GetVipinfo(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mVip);
+						Global.mInterClient.GetVipinfo(Global.mInterClient.mMainCharacter.mVip);
 						DisplayMap.mIsOutHookPoint = false;
-						InterMap gomsg = (InterMap)msgparam.param;
+						InterMap mapInfo = (InterMap)msgparam.param;
 
 						DisplayMap.mOneAttack = false;
 						if (DisplayMap.mOneSkill == 100)
@@ -924,7 +924,7 @@ public class GameMsgReceive : MonoBehaviour
 							mUIMsgRec.littleMap.Init();
 
 							Msgparam switchParam = new Msgparam();
-							switchParam.msgType = 5634;
+							switchParam.msgType = UIMsgType.ChANGEMAP;
 							switchParam.param = false;
 							Global.mUIReceive.SendMessage("uiToui", switchParam);
 
@@ -965,8 +965,8 @@ public class GameMsgReceive : MonoBehaviour
 						}
 						enterflag = false;
 						//加载新图
-						DisplayMap.entermap(gomsg.mMapFile,gomsg.mWeather,netloaderM, ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mX, ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mY);
-						if (gomsg.mMapFile.Contains("fb1") || gomsg.mMapFile.Contains("fb2"))
+						DisplayMap.entermap(mapInfo.mMapFile,mapInfo.mWeather,netloaderM, Global.mInterClient.mMainCharacter.mX, Global.mInterClient.mMainCharacter.mY);
+						if (mapInfo.mMapFile.Contains("fb1") || mapInfo.mMapFile.Contains("fb2"))
 						{
 							LastGameCameraSize = DisplayMap.GameCameraSize;
 							// For example, a screen height of 720 gives 720 / 7 / 80 ≈ 1.286, so
@@ -1003,13 +1003,13 @@ public class GameMsgReceive : MonoBehaviour
 					}
 
 
-				case 32769:
+				case InterMsgIds.NOTIFY_MAP_MEET:
 					{
 						processMapMeetAddQueue(msgparam.param);
 						break;
 					}
 
-				case 32771:
+				case InterMsgIds.NOTIFY_MAP_CONN:
 					{
 						processMapConn(msgparam.param);
 
@@ -1018,13 +1018,13 @@ public class GameMsgReceive : MonoBehaviour
 				case 32770:
 					break;
 
-				case 32772:
+				case InterMsgIds.NOTIFY_MAP_BYE:
 					{
 						processMapDequeue(msgparam.param);
 						break;
 					}
 
-				case 32773:
+				case InterMsgIds.NOTIFY_MAP_LEAVE:
 					{
 						if (ChatMessage.isChangItem && mUIMsgRec.changItemTipsPanel != null)
 						{
@@ -1079,26 +1079,25 @@ public class GameMsgReceive : MonoBehaviour
 						mUIMsgRec.PanelOut(true, true);
 
 						//set UI backto the start state
-						InterSource.Msgparam ms = new Msgparam(1, 1, null);
-						mUIMsgRec.uiToui(ms);
+						mUIMsgRec.uiToui(new Msgparam(1, 1, null));
 
 						break;
 					}
-				case 33043:
+				case InterMsgIds.NOTIFY_RELIVE:
 					{
 
 						processRelive(msgparam.param);
 
 						break;
 					}
-				case 33046:
+				case InterMsgIds.RES_ATTACK_MODE:
 					{
 
 						processAttackModeRes(msgparam.param);
 
 						break;
 					}
-				case 33024:
+				case InterMsgIds.NOTIFY_WALK:
 					{
 						if (DisplayMap.mLayerMid == null)//因为异步的问题，所以这个地方也要判断。
 							break;
@@ -1127,7 +1126,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33028:
+				case InterMsgIds.NOTIFY_RUN:
 					{
 						if (DisplayMap.mLayerMid == null)
 							break;
@@ -1155,7 +1154,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33030:
+				case InterMsgIds.NOTIFY_DIE:
 					{
 
 						processDie(msgparam.param);
@@ -1164,34 +1163,34 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33026:
+				case InterMsgIds.NOTIFY_USE_SKILL:
 					{
 						processUseSkill(msgparam.param);
 						break;
 					}
 
-				case 33048:
+				case InterMsgIds.RES_SKILL_UPGRADE:
 					{
 
 						processRseSkill(msgparam.param);
 						break;
 					}
 
-				case 33032:
+				case InterMsgIds.NOTIFY_TURN:
 					{
 						processTurn(msgparam.param);
 						break;
 
 					}
 
-				case 33041:
+				case InterMsgIds.NOTIFY_INJURY:
 					{
 
 						ProcessInjury(msgparam.param);
 						break;
 					}
 
-				case 33033:
+				case InterMsgIds.NOTIFY_PLAY_EFFECT:
 					{
 
 						processPlay_Effect(msgparam.param);
@@ -1205,7 +1204,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33045:
+				case InterMsgIds.NOTIFY_PK_STATE:
 					{
 
 						processPKstate_Effect(msgparam.param);
@@ -1213,7 +1212,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 				//人物行走
-				case 33025:
+				case InterMsgIds.NOTIFY_PLAYER_WALK:
 					{
 						if (DisplayMap.mLayerMid == null)
 							break;
@@ -1244,7 +1243,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33027:
+				case InterMsgIds.RES_RUN:
 					{
 
 						processResRun(msgparam.param);
@@ -1253,7 +1252,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 33044:
+				case InterMsgIds.NOTIFY_PLAYER_CHANGE:
 					{
 
 						processPlayerChange(msgparam.param);
@@ -1262,7 +1261,7 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					}
 
-				case 3329:
+				case InterMsgIds.NOTIFY_ITEM_TALK:
 					{
 						
 						processItemTalk(msgparam.param);
@@ -1272,18 +1271,18 @@ public class GameMsgReceive : MonoBehaviour
 					}
 				
 				//buff 增加
-				case 33042:
+				case InterMsgIds.NOTIFY_STATUS_CHANGE:
 				{
 						processPlayer_BuffChange(msgparam.param);
 						break;
 				}
-				case 33031://change hp /mp
+				case InterMsgIds.NOTIFY_HP_CHANGE://change hp /mp
 					{
 						processHpMpChange(msgparam.param);
 						break;
 					}
 
-				case 33282:
+				case InterMsgIds.NOTIFY_FORCE_POSITION:
 					{
 						Dictionary<object, object> idata = msgparam.param as Dictionary<object, object>;
 						if (idata != null)
@@ -1309,7 +1308,7 @@ public class GameMsgReceive : MonoBehaviour
 							{
 								DisplayMap.mIsDelayTalk = false;
 								InterClientEvent.Call_PLAYER_GOTO_END(null);
-								MsgDispatch.SendMsg("ui" + 32899, null, false);
+								MsgDispatch.SendMsg("ui" + UIMsgType.GOTOEND, null, false);
 							}
 
 						}
@@ -1324,27 +1323,27 @@ public class GameMsgReceive : MonoBehaviour
 
 						break;
 					}
-				case 33040:
+				case InterMsgIds.NOTIFY_ZHANSHEN_TITLE:
 					processPlayerTitle(msgparam.param);
 					break;
-				case 2048:
+				case InterMsgIds.NOTIFY_FIND_ROAD_GOTO:
 					processFindRoadGoto(msgparam.param);
 					break;
-				case 33283:
+				case InterMsgIds.NOTIFY_NPC_SHOW_FLAGS:
 					{
 						processNpcShowFlags(msgparam.param);
 						break;
 					}
-				case 5120:
+				case InterMsgIds.NOTIFY_MAIN_PLAYER_POSITION:
 				{
 						//服务端主角位置
 						processMainPlayerPosition(msgparam.param);
 						break;
 				}
-				case 5888:
+				case InterMsgIds.NOTIFY_OPERATOR_MOUNT:
 					processOperatorMount(msgparam.param);
 					break;
-				case 33050://处理头顶名变化
+				case InterMsgIds.NOTIFY_NAME_CHANGE://处理头顶名变化
 					{
 						processNPCNameChange(msgparam.param);
 						break;
@@ -1373,11 +1372,11 @@ public class GameMsgReceive : MonoBehaviour
 				{
 					if(Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()))
 					{
-						InterGhost game1 = Global.mInterClient.mMap.mGhosts[id.ToString()];
-						if(game1!=null)
+						InterGhost ghost = Global.mInterClient.mMap.mGhosts[id.ToString()];
+						if(ghost!=null)
 						{
 							bool IsMain = false;
-							if(DisplayMap.mTarget!=null && game1.mID == DisplayMap.mTarget.mParam)
+							if(DisplayMap.mTarget!=null && ghost.mID == DisplayMap.mTarget.mParam)
 							{
 								IsMain = true;
 							}
@@ -1393,9 +1392,9 @@ public class GameMsgReceive : MonoBehaviour
 									if(staterecNow!=null)
 									{
 										int staterecID = staterecNow.id;
-										if(((Dictionary<object, object>)game1.mStatus).ContainsKey(staterecID))
+										if(ghost.mStatus.ContainsKey(staterecID))
 										{
-											staterecNow = (InterStatus)((Dictionary<object, object>)game1.mStatus)[(object)staterecID];
+											staterecNow = (InterStatus)ghost.mStatus[staterecID];
 											if(staterecNow!=null)
 											{
 												// A status with time left is applied. A status with
@@ -1488,11 +1487,11 @@ public class GameMsgReceive : MonoBehaviour
 			{
 				if(Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()))
 				{
-					InterGhost game1 = Global.mInterClient.mMap.mGhosts[id.ToString()];
-					if(game1!=null)
+					InterGhost ghost = Global.mInterClient.mMap.mGhosts[id.ToString()];
+					if(ghost!=null)
 					{
 						bool IsMain = false;
-						if(DisplayMap.mTarget!=null && game1.mID == DisplayMap.mTarget.mParam)
+						if(DisplayMap.mTarget!=null && ghost.mID == DisplayMap.mTarget.mParam)
 						{
 							IsMain = true;
 							Buff.Init();
@@ -1511,10 +1510,10 @@ public class GameMsgReceive : MonoBehaviour
 								diso.mGrayColor = false;
 								int retn = -1;
 								int staterecID = 0;
-								foreach (var stateId in ((Dictionary<object, object>)game1.mStatus).Keys)
+								foreach (var stateId in ghost.mStatus.Keys)
 								{
 									staterecID = (int)stateId;
-									InterStatus staterec = ((Dictionary<object, object>)game1.mStatus)[(object)staterecID] as InterStatus;
+									InterStatus staterec = ghost.mStatus[staterecID] as InterStatus;
 									if(staterec!=null)
 									{
 										if(staterec.dura>0)
@@ -1630,7 +1629,7 @@ public class GameMsgReceive : MonoBehaviour
 
 		// Each RingBuff checks one bit of mEquipEffect, counted by rightPosition. A buff item is
 		// created when its bit is set and removed when it is not.
-		System.String bin = Convert.ToString(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mEquipEffect, 2);
+		System.String bin = Convert.ToString(Global.mInterClient.mMainCharacter.mEquipEffect, 2);
 		for (int i = 0; i < BuffList.Count; i++)
 		{
 			RingBuff item = BuffList[i];
@@ -1652,7 +1651,7 @@ public class GameMsgReceive : MonoBehaviour
 		{
 
 			//实时网络坐标和本地坐标校正
-			if (Math.Abs(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mX - (int)idata["newx"]) >= 5 || Math.Abs(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mY - (int)idata["newy"]) >= 5)
+			if (Math.Abs(Global.mInterClient.mMainCharacter.mX - (int)idata["newx"]) >= 5 || Math.Abs(Global.mInterClient.mMainCharacter.mY - (int)idata["newy"]) >= 5)
 			{
 				ResRunHander((int)idata["dir"], (int)idata["newx"], (int)idata["newy"]);
 			}
@@ -1664,9 +1663,7 @@ public class GameMsgReceive : MonoBehaviour
 			//都在附近拾取，挂机的吸物也走相同的逻辑
 			if (DisplayMap.mAutoFightState == 0)
 			{
-				int new_x = (int)idata["newx"];
-				int new_y = (int)idata["newy"];
-				_xmlDataParse.TryPickupItem(new_x, new_y);
+				_xmlDataParse.TryPickupItem((int)idata["newx"], (int)idata["newy"]);
 
 			}
 
@@ -1761,7 +1758,7 @@ public class GameMsgReceive : MonoBehaviour
 				DisplayMap.SetGhostName(ghost, player);
 				if (DisplayMap.mTarget != null && id == DisplayMap.mTarget.mParam)
 				{
-					MsgDispatch.SendMsg("ui" + 32771, null, false);
+					MsgDispatch.SendMsg("ui" + UIMsgType.REFRESH_EQUIP_POWER_TAG, null, false);
 				}
 			}
 		}
@@ -1798,7 +1795,7 @@ public class GameMsgReceive : MonoBehaviour
 					{
 						player.SetHP(ghost.mHp, ghost.mMaxHp);
 					}
-					if (id == ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID)
+					if (id == Global.mInterClient.mMainCharacter.mID)
 					{
 						if (hpChange > 0)
 						{
@@ -1808,7 +1805,7 @@ public class GameMsgReceive : MonoBehaviour
 						// The new HP is compared with the value from the previous update, so the
 						// first update after start compares against 0.
 						bool hpRaised = hp > LastMainCharacterHP;
-						MsgDispatch.SendMsg(18688, hpRaised, false);
+						MsgDispatch.SendMsg(UIMsgType.MAIN_CHARACTER_HP_CHANGE, hpRaised, false);
 						LastMainCharacterHP = hp;
 					}
 				}
@@ -1824,31 +1821,31 @@ public class GameMsgReceive : MonoBehaviour
 		if (DisplayMap.mTarget != null && (int)idata["skill_param"] == 0)
 		{
 
-			Msgparam param1 = new Msgparam();
-			param1.msgType = 3332;
+			Msgparam cdMsg = new Msgparam();
+			cdMsg.msgType = UIMsgEumn.Skill_CD;
 			bool have = true;
 			switch ((int)idata["skill_type"])
 			{
 				case 106:
 
-					param1.param = 106;
+					cdMsg.param = 106;
 					for (int i = 0; i < SkillParam.data.GetLength(0); i++)
 					{
 						if (SkillParam.data[i, 0] == 106)
 						{
-							param1.msgDirection = SkillParam.data[i, 2];
+							cdMsg.msgDirection = SkillParam.data[i, 2];
 							break;
 						}
 					}
 					break;
 				case 406:
 
-					param1.param = 406;
+					cdMsg.param = 406;
 					for (int i = 0; i < SkillParam.data.GetLength(0); i++)
 					{
 						if (SkillParam.data[i, 0] == 406)
 						{
-							param1.msgDirection = SkillParam.data[i, 2];
+							cdMsg.msgDirection = SkillParam.data[i, 2];
 							break;
 						}
 					}
@@ -1858,7 +1855,7 @@ public class GameMsgReceive : MonoBehaviour
 					break;
 			}
 			if (have)
-				Global.uiMsgReceive.uiToui(param1);
+				Global.uiMsgReceive.uiToui(cdMsg);
 
 		}
 	}
@@ -1871,8 +1868,8 @@ public class GameMsgReceive : MonoBehaviour
 
 
 		uint id = (uint)idata["srcid"];
-		DisplayObjectPlayer game = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
-		if (game == null)
+		DisplayObjectPlayer player = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
+		if (player == null)
 			return;
 
 		// While a shield, bell or frenzy start flag is set, a repeated cast message for that skill
@@ -1882,7 +1879,7 @@ public class GameMsgReceive : MonoBehaviour
 		{
 		case 412://魔法盾
 			{
-				if(game.mMofadunbegin)
+				if(player.mMofadunbegin)
 				{
 					return;
 				}
@@ -1890,7 +1887,7 @@ public class GameMsgReceive : MonoBehaviour
 			}
 		case 903://金钟罩
 			{
-				if(game.mJZZbegin)
+				if(player.mJZZbegin)
 				{
 					return;
 				}
@@ -1898,7 +1895,7 @@ public class GameMsgReceive : MonoBehaviour
 			}
 		case 904://狂暴
 			{
-				if(game.mKBbegin)
+				if(player.mKBbegin)
 				{
 					return;
 				}
@@ -1917,11 +1914,11 @@ public class GameMsgReceive : MonoBehaviour
 		// Skill types of 400 and above play as magic, 105 has its own path, and everything else
 		// plays as a normal attack.
 		if (eff.skill_type >= 400)
-			game.magic(eff);
+			player.magic(eff);
 		else if (eff.skill_type == 105)//野蛮冲撞
 			ShowYeManChongZhuang(eff);
 		else
-			game.attack(eff);
+			player.attack(eff);
 
 		DisplayObjectPlayer target = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(eff.paramID));
 		if (target != null && target.mObjectType == 501 && DisplayMap.mTarget != null && eff.ownerID == DisplayMap.mTarget.mParam)
@@ -1936,12 +1933,12 @@ public class GameMsgReceive : MonoBehaviour
 		Dictionary<object, object> idata = param as Dictionary<object, object>;
 		if (idata != null)
 		{
-			DisplayObjectPlayer game = DisplayMap.mLayerMid.find_object((uint)(idata["srcid"])) as DisplayObjectPlayer;
-			if (game != null)
+			DisplayObjectPlayer player = DisplayMap.mLayerMid.find_object((uint)(idata["srcid"])) as DisplayObjectPlayer;
+			if (player != null)
 			{
-				if (game.mPlayer.Direction != (int)(idata["dir"]))
+				if (player.mPlayer.Direction != (int)(idata["dir"]))
 				{
-					game.trun((int)idata["dir"]);
+					player.trun((int)idata["dir"]);
 				}
 			}
 
@@ -1952,9 +1949,9 @@ public class GameMsgReceive : MonoBehaviour
 	//仅供调试使用，发送技能特效消息
 	void TestSkillEffect(object param)
 	{
-		int Id = (int)param;
+		int skillType = (int)param;
 		Dictionary<object, object> eff = new Dictionary<object, object>();
-		switch (Id)
+		switch (skillType)
 		{
 			case 903:
 				eff["skill_name"] = "skill903";
@@ -1995,8 +1992,8 @@ public class GameMsgReceive : MonoBehaviour
 		if (idata.ContainsKey("local"))
 			eff.local = (bool)idata["local"];
 
-		DisplayObjectPlayer game = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(eff.ownerID));
-		if (game!=null)
+		DisplayObjectPlayer player = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(eff.ownerID));
+		if (player!=null)
 		{
 			switch (eff.skill_type)
 			{
@@ -2005,30 +2002,30 @@ public class GameMsgReceive : MonoBehaviour
 						// On the first effect, the cast is routed back through processUseSkill,
 						// and only then is the flag set. Swapping these two steps would make
 						// processUseSkill drop the cast.
-						if(!game.mMofadunbegin)
+						if(!player.mMofadunbegin)
 						{
 						CreatSkillParam(eff);
-						game.mMofadunbegin=true;
+						player.mMofadunbegin=true;
 						return;
 						}
 						break;
 					}
 				case 903://金钟罩
 					{
-						if(!game.mJZZbegin)
+						if(!player.mJZZbegin)
 						{
 							CreatSkillParam(eff);
-							game.mJZZbegin=true;
+							player.mJZZbegin=true;
 							return;
 						}
 						break;
 					}
 				case 904://狂暴
 					{
-						if(!game.mKBbegin)
+						if(!player.mKBbegin)
 						{
 						CreatSkillParam(eff);
-						game.mKBbegin=true;
+						player.mKBbegin=true;
 						return;
 						}
 						break;
@@ -2036,15 +2033,14 @@ public class GameMsgReceive : MonoBehaviour
 			}
 		}
 
-		if (game != null && eff.skill_type == 602 && game.mIsMain)
+		if (player != null && eff.skill_type == 602 && player.mIsMain)
 		{
 
 			_LevelUpHDTSSound.GetComponent<AudioSource>().volume = 1.0f;
 			_LevelUpHDTSSound.PlaySound(10215);
 			FunPreNotice.Refresh();
-			string LocalLevel = "[" + ((InterGhost)Global.mInterClient.mMainCharacter).mRebornLevel.ToString()
-						+ "转] Lv." + ((InterGhost)Global.mInterClient.mMainCharacter).mLevel.ToString();
-			mUIMsgRec._DisplayGround._LeftTopController.Level.text = LocalLevel;
+			mUIMsgRec._DisplayGround._LeftTopController.Level.text = "[" + Global.mInterClient.mMainCharacter.mRebornLevel.ToString()
+						+ "转] Lv." + Global.mInterClient.mMainCharacter.mLevel.ToString();
 			mUIMsgRec._DisplayGround.newUnlockDefLoader.TryShowNewUnlockPanel();
 			GameObject.Find("AF_Recieve").GetComponent<Recieve>().OnRoleLevelUp();
 
@@ -2056,9 +2052,9 @@ public class GameMsgReceive : MonoBehaviour
 
 		lock(Global.mInterClient.mMap.mGhosts)
 		{
-			if(game!=null && Global.mInterClient.mMap.mGhosts.ContainsKey(game.mParam.ToString()) && eff.skill_type == 602)
+			if(player!=null && Global.mInterClient.mMap.mGhosts.ContainsKey(player.mParam.ToString()) && eff.skill_type == 602)
 			{
-				DisplayMap.SetGhostName(Global.mInterClient.mMap.mGhosts[game.mParam.ToString()],game);
+				DisplayMap.SetGhostName(Global.mInterClient.mMap.mGhosts[player.mParam.ToString()],player);
 			}
 		}
 		if (DisplayMap.mTarget!=null && eff.ownerID == DisplayMap.mTarget.mParam &&
@@ -2067,10 +2063,10 @@ public class GameMsgReceive : MonoBehaviour
 
 			lock (Global.mInterClient.mMainCharacter.mItems)
 			{
-				foreach (object itemObj in ((Dictionary<object, object>)Global.mInterClient.mMainCharacter.mItems).Values)
+				foreach (object itemObj in Global.mInterClient.mMainCharacter.mItems.Values)
 				{
-					InterItem mItem = itemObj as InterItem;
-					EquipUtil.GetDesp(mItem.mTypeID, ShowEquipCanEquipTips, mItem);
+					InterItem item = itemObj as InterItem;
+					EquipUtil.GetDesp(item.mTypeID, ShowEquipCanEquipTips, item);
 
 				}
 			}
@@ -2092,46 +2088,46 @@ public class GameMsgReceive : MonoBehaviour
 	}
 	void ShowEquipCanEquipTips(InterItemDef itemDef,object param)
 	{
-		InterItem mItem=(InterItem)param;
-		if (InterItemDef.IsEquipment(mItem.mTypeID) || InterItemDef.IsWingEquip(mItem.mTypeID) || mItem.mTypeID / 10000 == 12 || InterItemDef.IsfashionCloth(mItem.mTypeID) || InterItemDef.IsfashionWeapon(mItem.mTypeID))
+		InterItem item=(InterItem)param;
+		if (InterItemDef.IsEquipment(item.mTypeID) || InterItemDef.IsWingEquip(item.mTypeID) || item.mTypeID / 10000 == 12 || InterItemDef.IsfashionCloth(item.mTypeID) || InterItemDef.IsfashionWeapon(item.mTypeID))
 		{
-			if (EquipUtil.IsEnoughLevelToEquip(Global.mInterClient.mItemDesp2[mItem.mTypeID]))
+			if (EquipUtil.IsEnoughLevelToEquip(Global.mInterClient.mItemDesp2[item.mTypeID]))
 			{
-				if (Global.mInterClient.mItemDesp2[mItem.mTypeID].mNeedType == Global.mInterClient.mMainCharacter.mJob || Global.mInterClient.mItemDesp2[mItem.mTypeID].mNeedType == 0)
+				if (Global.mInterClient.mItemDesp2[item.mTypeID].mNeedType == Global.mInterClient.mMainCharacter.mJob || Global.mInterClient.mItemDesp2[item.mTypeID].mNeedType == 0)
 				{
 					// Only positions 0 to 49 are considered, and only for items with durability
 					// left.
-					if (mItem.mPosition >= 0 && mItem.mPosition < 50 && mItem.mDuration > 0)
+					if (item.mPosition >= 0 && item.mPosition < 50 && item.mDuration > 0)
 					{
-						if (InterItemDef.IsCloth(mItem.mTypeID) || InterItemDef.IsfashionCloth(mItem.mTypeID))
+						if (InterItemDef.IsCloth(item.mTypeID) || InterItemDef.IsfashionCloth(item.mTypeID))
 						{
 							// For gender 200, only resource IDs from 1 to 999 count. For other
 							// genders, only IDs above 1000 count.
 							if (Global.mInterClient.mMainCharacter.mGender == 200)
 							{
-								if (Global.mInterClient.mItemDesp2[mItem.mTypeID].mResourceID != 0 && Global.mInterClient.mItemDesp2[mItem.mTypeID].mResourceID < 1000)
+								if (Global.mInterClient.mItemDesp2[item.mTypeID].mResourceID != 0 && Global.mInterClient.mItemDesp2[item.mTypeID].mResourceID < 1000)
 								{
-									if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(mItem.mPosition))
+									if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(item.mPosition))
 									{
-										mUIMsgRec._ChatMessage.ItemList.Add(mItem.mPosition, mItem.mTypeID);
+										mUIMsgRec._ChatMessage.ItemList.Add(item.mPosition, item.mTypeID);
 									}
 									else
 									{
-										mUIMsgRec._ChatMessage.ItemList[mItem.mPosition] =mItem.mTypeID;
+										mUIMsgRec._ChatMessage.ItemList[item.mPosition] =item.mTypeID;
 									}
 								}
 							}
 							else
 							{
-								if (Global.mInterClient.mItemDesp2[mItem.mTypeID].mResourceID > 1000)
+								if (Global.mInterClient.mItemDesp2[item.mTypeID].mResourceID > 1000)
 								{
-									if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(mItem.mPosition))
+									if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(item.mPosition))
 									{
-										mUIMsgRec._ChatMessage.ItemList.Add(mItem.mPosition, mItem.mTypeID);
+										mUIMsgRec._ChatMessage.ItemList.Add(item.mPosition, item.mTypeID);
 									}
 									else
 									{
-										mUIMsgRec._ChatMessage.ItemList[mItem.mPosition] =mItem.mTypeID;
+										mUIMsgRec._ChatMessage.ItemList[item.mPosition] =item.mTypeID;
 									}
 								}
 							}
@@ -2140,13 +2136,13 @@ public class GameMsgReceive : MonoBehaviour
 						}
 						else
 						{
-							if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(mItem.mPosition))
+							if (!mUIMsgRec._ChatMessage.ItemList.ContainsKey(item.mPosition))
 							{
-								mUIMsgRec._ChatMessage.ItemList.Add(mItem.mPosition, mItem.mTypeID);
+								mUIMsgRec._ChatMessage.ItemList.Add(item.mPosition, item.mTypeID);
 							}
 							else
 							{
-								mUIMsgRec._ChatMessage.ItemList[mItem.mPosition] =mItem.mTypeID;
+								mUIMsgRec._ChatMessage.ItemList[item.mPosition] =item.mTypeID;
 							}
 
 						}
@@ -2193,14 +2189,14 @@ public class GameMsgReceive : MonoBehaviour
 			{
 				return;
 			}
-			InterGhost game = Global.mInterClient.mMap.mGhosts[((uint)(param)).ToString()];
-			if (game == null)
+			InterGhost ghost = Global.mInterClient.mMap.mGhosts[((uint)(param)).ToString()];
+			if (ghost == null)
 				return;
 			// The launch effect plays only for the main character, and only when mMount is 3 or
 			// more.
-			if (game.mMount < 3)
+			if (ghost.mMount < 3)
 				return;
-			if ((uint)(param) != ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID)
+			if ((uint)(param) != Global.mInterClient.mMainCharacter.mID)
 			{
 				return;
 			}
@@ -2224,13 +2220,13 @@ public class GameMsgReceive : MonoBehaviour
 		{
 			if (Global.mInterClient.mMap.mGhosts.ContainsKey(((uint)(param)).ToString()))
 			{
-				InterGhost game = Global.mInterClient.mMap.mGhosts[((uint)(param)).ToString()];
-				if (game.mType == 501 || game.mType == 999)
+				InterGhost ghost = Global.mInterClient.mMap.mGhosts[((uint)(param)).ToString()];
+				if (ghost.mType == 501 || ghost.mType == 999)
 				{
-					DisplayObjectPlayer game2 = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object((uint)(param)));
-					if (game2 != null)
+					DisplayObjectPlayer player = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object((uint)(param)));
+					if (player != null)
 					{
-						DisplayMap.SetGhostName(game, game2);
+						DisplayMap.SetGhostName(ghost, player);
 					}
 				}
 			}
@@ -2242,40 +2238,40 @@ public class GameMsgReceive : MonoBehaviour
 		if (idata != null && DisplayMap.mTarget != null)
 		{
 
-			DisplayObjectPlayer game = DisplayMap.mLayerMid.find_object((uint)(idata["srcid"])) as DisplayObjectPlayer;
-			if (game != null)
+			DisplayObjectPlayer player = DisplayMap.mLayerMid.find_object((uint)(idata["srcid"])) as DisplayObjectPlayer;
+			if (player != null)
 			{
 				// The attacker arrives as an int and is converted here to match the uint object
 				// IDs.
 				uint attackID = Convert.ToUInt32((int)idata["attacker"]);
-				DisplayObjectPlayer game2 = DisplayMap.mLayerMid.find_object(attackID) as DisplayObjectPlayer;
-				if (game.mObjectType != 507)
+				DisplayObjectPlayer attacker = DisplayMap.mLayerMid.find_object(attackID) as DisplayObjectPlayer;
+				if (player.mObjectType != 507)
 				{
 					if ((int)idata["change"] != 0)
 					{
-						if (((DisplayMap.mTarget!=null&&attackID == DisplayMap.mTarget.mParam) || (DisplayMap.mTarget!=null&&(uint)(idata["srcid"]) == DisplayMap.mTarget.mParam)) || (game2 != null && game2.mIsMainSlave) || game.mIsMainSlave)
+						if (((DisplayMap.mTarget!=null&&attackID == DisplayMap.mTarget.mParam) || (DisplayMap.mTarget!=null&&(uint)(idata["srcid"]) == DisplayMap.mTarget.mParam)) || (attacker != null && attacker.mIsMainSlave) || player.mIsMainSlave)
 						{
-							game.Add_Injury((int)idata["change"], game.mParam, true, 301);
+							player.Add_Injury((int)idata["change"], player.mParam, true, 301);
 							// The UI message is sent when the hero kills a player, or when the
 							// hero dies.
-							if (((attackID == DisplayMap.mTarget.mParam) && (game.mObjectType == 501)) || game.mIsMain)
+							if (((attackID == DisplayMap.mTarget.mParam) && (player.mObjectType == 501)) || player.mIsMain)
 							{
-								InterSource.Msgparam msgdatamain = new InterSource.Msgparam();
-								msgdatamain.msgType = 13312;
-								Global.uiMsgReceive.uiToui(msgdatamain);
+								InterSource.Msgparam shakeMsg = new InterSource.Msgparam();
+								shakeMsg.msgType = UIMsgEumn.Show_Shake;
+								Global.uiMsgReceive.uiToui(shakeMsg);
 							}
-							if (game.mIsMain && game.mMountReady)
+							if (player.mIsMain && player.mMountReady)
 							{
-								game.StartMountTimer();
+								player.StartMountTimer();
 							}
 
 
 						}
 					}
 				}
-				game.SetHP(0, 0);
+				player.SetHP(0, 0);
 
-				if (game.mParam == ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID && game.mState != PlayerState.ghost && _mHeroSound != null)
+				if (player.mParam == Global.mInterClient.mMainCharacter.mID && player.mState != PlayerState.ghost && _mHeroSound != null)
 				{
 					if (Global.mInterClient.mMainCharacter.mGender == 200)
 					{
@@ -2288,12 +2284,12 @@ public class GameMsgReceive : MonoBehaviour
 						_mHeroSound.PlaySound(153);
 					}
 				}
-				if (game.mObjectType == 502)
+				if (player.mObjectType == 502)
 				{
-					_MonsterSound.PlaySound(game.mTeXiao);
+					_MonsterSound.PlaySound(player.mTeXiao);
 				}
-				game.die();
-				if (game.mParam == ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID)
+				player.die();
+				if (player.mParam == Global.mInterClient.mMainCharacter.mID)
 				{
 					DisplayMap.mTarget.StopMove();
 					if(DisplayMap.mIsCrossAuto){
@@ -2307,7 +2303,7 @@ public class GameMsgReceive : MonoBehaviour
 					else
 					{
 						InterSource.Msgparam msgparam = new InterSource.Msgparam();
-						msgparam.msgType = 6656;
+						msgparam.msgType = UIMsgEumn.Dead_Open_RevivalPanel;
 						Global.uiMsgReceive.uiToui(msgparam);
 					}
 				}
@@ -2362,53 +2358,53 @@ public class GameMsgReceive : MonoBehaviour
 		if ((idata != null) && (DisplayMap.mTarget != null))
 		{
 			uint id = Convert.ToUInt32(idata["srcid"]);
-			DisplayObjectPlayer game = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
-			if (game != null)
+			DisplayObjectPlayer player = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
+			if (player != null)
 			{
-				if (id == ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID)
+				if (id == Global.mInterClient.mMainCharacter.mID)
 				{
 					DisplayMap.mTarget.StopMove();
 
-					Msgparam param1 = new Msgparam();
-					param1.msgType = 6657;
-					Global.uiMsgReceive.uiToui(param1);
+					Msgparam reliveMsg = new Msgparam();
+					reliveMsg.msgType = UIMsgEumn.Player_Reborn;
+					Global.uiMsgReceive.uiToui(reliveMsg);
 					StartCoroutine(SkillSlave());
 				}
 
-				if ((game.mObjectType == 502) && (game.mState != PlayerState.ghost))
+				if ((player.mObjectType == 502) && (player.mState != PlayerState.ghost))
 				{
-					game.isRelive = true;
+					player.isRelive = true;
 				}
 				else
 				{
-					if (game.Clothing_sprite)
+					if (player.Clothing_sprite)
 					{
-						game.Clothing_sprite.SetSprite(DisplayMap.GameItem,"default");
-						game.Clothing_sprite.gameObject.SetActive(false);
+						player.Clothing_sprite.SetSprite(DisplayMap.GameItem,"default");
+						player.Clothing_sprite.gameObject.SetActive(false);
 					}
-					if (game.Weapon_sprite)
+					if (player.Weapon_sprite)
 					{
-						game.Weapon_sprite.SetSprite(DisplayMap.GameItem, "default");
-						game.Weapon_sprite.gameObject.SetActive(false);
+						player.Weapon_sprite.SetSprite(DisplayMap.GameItem, "default");
+						player.Weapon_sprite.gameObject.SetActive(false);
 					}
-					if (game.Wing_sprite)
-					{
-
-						game.Wing_sprite.SetSprite(DisplayMap.GameItem, "default");
-						game.Wing_sprite.gameObject.SetActive(false);
-					}
-					if (game.Mount_sprite)
+					if (player.Wing_sprite)
 					{
 
-						game.Mount_sprite.SetSprite(DisplayMap.GameItem, "default");
-						game.Mount_sprite.gameObject.SetActive(false);
+						player.Wing_sprite.SetSprite(DisplayMap.GameItem, "default");
+						player.Wing_sprite.gameObject.SetActive(false);
 					}
-					if (game.mEffect)
+					if (player.Mount_sprite)
 					{
-						game.mEffect.SetSprite(DisplayMap.GameItem, "default");
-						game.mEffect.gameObject.SetActive(false);
+
+						player.Mount_sprite.SetSprite(DisplayMap.GameItem, "default");
+						player.Mount_sprite.gameObject.SetActive(false);
 					}
-					game.relive();
+					if (player.mEffect)
+					{
+						player.mEffect.SetSprite(DisplayMap.GameItem, "default");
+						player.mEffect.gameObject.SetActive(false);
+					}
+					player.relive();
 				}
 			}
 		}
@@ -2428,7 +2424,7 @@ public class GameMsgReceive : MonoBehaviour
 			// Auto-hook reacts only when the hero is hit and HP has fallen to half or less. For
 			// example, 400 of 1000 gives 0.4. Maps whose ID contains fb4, pk or lwc are excluded.
 			if ((((DisplayMap.mAutoFightState == 1) && (id == DisplayMap.mTarget.mParam))
-				&& ((((float)newhp) / ((float)(((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mMaxHp))) <= 0.5f))
+				&& ((((float)newhp) / ((float)(Global.mInterClient.mMainCharacter.mMaxHp))) <= 0.5f))
 				&& (((Global.mInterClient != null) && (Global.mInterClient.mMap != null))
 				&& ((!Global.mInterClient.mMap.mMap_ID.Contains("fb4")
 				 && !Global.mInterClient.mMap.mMap_ID.Contains("pk")) && !Global.mInterClient.mMap.mMap_ID.Contains("lwc"))))
@@ -2441,8 +2437,8 @@ public class GameMsgReceive : MonoBehaviour
 						{
 							if (Global.mInterClient.mMap.mGhosts.ContainsKey((attackerID.ToString())))
 							{
-								InterGhost game1 = Global.mInterClient.mMap.mGhosts[(attackerID.ToString())];
-								if (game1.mType == 501)
+								InterGhost attackerGhost = Global.mInterClient.mMap.mGhosts[(attackerID.ToString())];
+								if (attackerGhost.mType == 501)
 								{
 									_hookController.StopHook();
 									
@@ -2460,29 +2456,29 @@ public class GameMsgReceive : MonoBehaviour
 			}
 
 
-			DisplayObjectPlayer game = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
+			DisplayObjectPlayer player = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(id));
 			lock (Global.mInterClient.mMap.mGhosts)
 			{
-				if (game != null && Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()))//防止对象已经死了
+				if (player != null && Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()))//防止对象已经死了
 				{
-					InterGhost game1 = Global.mInterClient.mMap.mGhosts[id.ToString()];
-					if (game1.mDead > 0)
+					InterGhost ghost = Global.mInterClient.mMap.mGhosts[id.ToString()];
+					if (ghost.mDead > 0)
 					{
-						game.SetHP(0, 0);
+						player.SetHP(0, 0);
 					}
 					else
 					{
-						game.SetHP(newhp, game1.mMaxHp);
+						player.SetHP(newhp, ghost.mMaxHp);
 					}
-					game.injury();
+					player.injury();
 
 					DisplayObjectPlayer attacker = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(attackerID));
-					if ((DisplayMap.mTarget!=null&&attackerID == DisplayMap.mTarget.mParam) || (DisplayMap.mTarget!=null&&id == DisplayMap.mTarget.mParam) || (((attacker != null) && attacker.mIsMainSlave) || game.mIsMainSlave))
+					if ((DisplayMap.mTarget!=null&&attackerID == DisplayMap.mTarget.mParam) || (DisplayMap.mTarget!=null&&id == DisplayMap.mTarget.mParam) || (((attacker != null) && attacker.mIsMainSlave) || player.mIsMainSlave))
 					{
-						game.Add_Injury(change, attackerID, false, flags);
-						if (game.mIsMain && game.mMountReady)
+						player.Add_Injury(change, attackerID, false, flags);
+						if (player.mIsMain && player.mMountReady)
 						{
-							game.StartMountTimer();
+							player.StartMountTimer();
 						}
 						if (id == DisplayMap.mTarget.mParam)
 						{
@@ -2558,7 +2554,7 @@ public class GameMsgReceive : MonoBehaviour
 												}
 												break;
 										}
-										game.headgearPos();
+										player.headgearPos();
 									}
 								}
 								if (attacker.mObjectType == 501)
@@ -2573,19 +2569,19 @@ public class GameMsgReceive : MonoBehaviour
 						}
 
 					}
-					if (id == ((InterMsg.InterGhost)Global.mInterClient.mMainCharacter).mID && game!=null)
+					if (id == Global.mInterClient.mMainCharacter.mID && player!=null)
 					{
 						if (_mHeroSound != null)
 						{
 							if (Global.mInterClient.mMainCharacter.mGender == 200)
 							{
 								_mHeroSound.GetComponent<AudioSource>().volume = 1f;
-								game._mHeroSound.PlaySound(150);
+								player._mHeroSound.PlaySound(150);
 							}
 							else
 							{
 								_mHeroSound.GetComponent<AudioSource>().volume = 1f;
-								game._mHeroSound.PlaySound(151);
+								player._mHeroSound.PlaySound(151);
 							}
 						}
 					}
@@ -2679,11 +2675,11 @@ public class GameMsgReceive : MonoBehaviour
 
 	void processNpcShowFlags(object param)
 	{
-		InterGhost game = (InterGhost)param;
-		DisplayObjectPlayer dis = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(game.mID));
-		if (game != null && dis != null)
+		InterGhost ghost = (InterGhost)param;
+		DisplayObjectPlayer dis = (DisplayObjectPlayer)(DisplayMap.mLayerMid.find_object(ghost.mID));
+		if (ghost != null && dis != null)
 		{
-			switch (game.mNpcShowFlags)
+			switch (ghost.mNpcShowFlags)
 			{
 				case 1:
 					dis.Npc_flags.npcFlagAccept();
@@ -2745,21 +2741,21 @@ public class GameMsgReceive : MonoBehaviour
 		}
 		lock (Global.mInterClient.mMap.mGhosts)
 		{
-			foreach (InterGhost game in Global.mInterClient.mMap.mGhosts.Values)
+			foreach (InterGhost ghost in Global.mInterClient.mMap.mGhosts.Values)
 			{
 
-				switch (game.mType)
+				switch (ghost.mType)
 				{
 					case 500:
-						if (game.mName == DisplayMap.mLastFindTargetName)
+						if (ghost.mName == DisplayMap.mLastFindTargetName)
 						{
 							TalkToNpc = true;
-							LastFindNpcName = game.mName;
-							LastFindNpcID = game.mID;
+							LastFindNpcName = ghost.mName;
+							LastFindNpcID = ghost.mID;
 							DisplayMap.mIsCrossAuto = false;
 							if (mUIMsgRec._dialogController.gameObject.activeSelf || mUIMsgRec._dialogControllerSpecial.gameObject.activeSelf)
 							{
-								if(_xmlDataParse.mTalkNPCName == game.mName)
+								if(_xmlDataParse.mTalkNPCName == ghost.mName)
 								{
 									return;
 								}
@@ -2781,10 +2777,10 @@ public class GameMsgReceive : MonoBehaviour
 					case 501:
 						{
 							NpcTalkOver();//任务玩家
-							if (DisplayMap.mTarget.AttackTarget != null && game.mID == DisplayMap.mMonTarget)
+							if (DisplayMap.mTarget.AttackTarget != null && ghost.mID == DisplayMap.mMonTarget)
 							{
-								DisplayPixesObject temp = DisplayMap.mLayerMid.find_object(DisplayMap.mTarget.AttackTarget.mParam);
-								if (temp != null)
+								DisplayPixesObject target = DisplayMap.mLayerMid.find_object(DisplayMap.mTarget.AttackTarget.mParam);
+								if (target != null)
 								{
 									DisplayMap.mIsCrossAuto = false;
 									if (DisplayMap.mTarget._hookController != null)
@@ -2801,7 +2797,7 @@ public class GameMsgReceive : MonoBehaviour
 						{
 							if (DisplayMap.mIsDoTask || DisplayMap.mIsDoingTask)
 							{
-								if (DisplayMap.mLastFindTargetName.Contains("任意怪") || game.mName == DisplayMap.mLastFindTargetName)
+								if (DisplayMap.mLastFindTargetName.Contains("任意怪") || ghost.mName == DisplayMap.mLastFindTargetName)
 								{
 									DisplayMap.mIsDoTask = false;
 									DisplayMap.mIsCrossAuto = false;
@@ -2812,20 +2808,20 @@ public class GameMsgReceive : MonoBehaviour
 
 							}
 						}
-						if (game.mID == DisplayMap.mLastFindTargetID)
+						if (ghost.mID == DisplayMap.mLastFindTargetID)
 						{
-							DisplayPixesObject temp = DisplayMap.mLayerMid.find_object(DisplayMap.mLastFindTargetID);
-							DisplayObjectPlayer game1 = temp as DisplayObjectPlayer;
-							if (game1 != null && game1.mState == PlayerState.ghost)
+							DisplayPixesObject target = DisplayMap.mLayerMid.find_object(DisplayMap.mLastFindTargetID);
+							DisplayObjectPlayer targetPlayer = target as DisplayObjectPlayer;
+							if (targetPlayer != null && targetPlayer.mState == PlayerState.ghost)
 							{
 								DisplayMap.mMonTarget = 0;
 								DisplayMap.mIsCrossAuto = false;
 								return;
 							}
 
-							if (DisplayMap.mTarget != null && temp != null)
+							if (DisplayMap.mTarget != null && target != null)
 							{
-								DisplayMap.mTarget.AttackTarget = temp;
+								DisplayMap.mTarget.AttackTarget = target;
 								if (DisplayMap.mTarget._hookController != null)
 									DisplayMap.mUseSkillNowFlag = true;
 								DisplayMap.mStartAutoFight = true;
@@ -2837,9 +2833,9 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					case 507:
 						NpcTalkOver();//采集
-						if (game.mDead != 1)
+						if (ghost.mDead != 1)
 						{
-							if (DisplayMap.mIsDoTask && game.mName == DisplayMap.mLastFindTargetName)
+							if (DisplayMap.mIsDoTask && ghost.mName == DisplayMap.mLastFindTargetName)
 							{
 								DisplayMap.mIsDoTask = false;
 								DisplayMap.mIsCrossAuto = false;
@@ -2853,7 +2849,7 @@ public class GameMsgReceive : MonoBehaviour
 
 							if (DisplayMap.mTarget != null)
 							{
-								if (game.mID == DisplayMap.mLastFindTargetID)
+								if (ghost.mID == DisplayMap.mLastFindTargetID)
 								{
 									DisplayMap.mIsCrossAuto = false;
 									DisplayMap.mAutoFightState = 0;
@@ -2867,10 +2863,10 @@ public class GameMsgReceive : MonoBehaviour
 						break;
 					case 503:
 						NpcTalkOver();//道具
-						if (game.mID == DisplayMap.mLastFindTargetID)
+						if (ghost.mID == DisplayMap.mLastFindTargetID)
 						{
-							Global.mInterClient.PickUp(game.mID);
-							DisplayMap.mPickUpItemID = game.mID;
+							Global.mInterClient.PickUp(ghost.mID);
+							DisplayMap.mPickUpItemID = ghost.mID;
 							DisplayMap.mLastFindTargetName = string.Empty;
 							DisplayMap.mLastFindTargetID = 0;
 							if (DisplayMap.mAutoFightState != 0)
@@ -2902,9 +2898,7 @@ public class GameMsgReceive : MonoBehaviour
 					// turned since then, the correction is dropped.
 					if (idata.ContainsKey("spos_x") && idata.ContainsKey("spos_y") && idata.ContainsKey("sdir"))
 					{
-						int pos_x = idata["spos_x"];
-						int pos_y = idata["spos_y"];
-						DisplayMap.mTarget.Goto(pos_x, pos_y, 0);
+						DisplayMap.mTarget.Goto(idata["spos_x"], idata["spos_y"], 0);
 					}
 				}
 			}
@@ -2922,12 +2916,12 @@ public class GameMsgReceive : MonoBehaviour
 		lock (Global.mInterClient.mMap.mGhosts)
 		{
 			DisplayPixesObject diso = DisplayMap.mLayerMid.find_object(id);
-			InterGhost game1 = Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()) ? Global.mInterClient.mMap.mGhosts[id.ToString()] : null;
-			if (diso != null && game1 != null && DisplayMap.mShowPlayerName)
+			InterGhost ghost = Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()) ? Global.mInterClient.mMap.mGhosts[id.ToString()] : null;
+			if (diso != null && ghost != null && DisplayMap.mShowPlayerName)
 			{
-				int b = (game1.mName).IndexOf("||");
-				String name = (b == -1) ? game1.mName : game1.mName.Substring(b + 2, game1.mName.Length - (b + 2));
-				diso.SetName(name, game1.mNameColor, false);
+				int sepIndex = (ghost.mName).IndexOf("||");
+				String name = (sepIndex == -1) ? ghost.mName : ghost.mName.Substring(sepIndex + 2, ghost.mName.Length - (sepIndex + 2));
+				diso.SetName(name, ghost.mNameColor, false);
 			}
 		}
 	}
@@ -2937,16 +2931,16 @@ public class GameMsgReceive : MonoBehaviour
 		Dictionary<string, int> idata = (Dictionary<string, int>)param;
 		if (idata != null)
 		{
-			DisplayPixesObject ghost = DisplayMap.mLayerMid.find_object((uint)(idata["id"]));
-			if (ghost != null)
+			DisplayPixesObject obj = DisplayMap.mLayerMid.find_object((uint)(idata["id"]));
+			if (obj != null)
 			{
 				if (idata["flags"] == 0)
 				{
-					ghost.mSetectMount = true;
+					obj.mSetectMount = true;
 				}
 				else
 				{
-					ghost.mSetectMount = false;
+					obj.mSetectMount = false;
 				}
 			}
 		}
@@ -2962,12 +2956,12 @@ public class GameMsgReceive : MonoBehaviour
 		}
 		DisplayMap.mStartFindTarget = false;
 		DisplayMap.mIsDoingTask = true;
-		Dictionary<object, object> idec = (Dictionary<object, object>)param;
-		DisplayMap.mLastFindMap = (string)idec["map"];
-		DisplayMap.mLastFindMapX = (int)idec["x"];
-		DisplayMap.mLastFindMapY = (int)idec["y"];
-		DisplayMap.mLastFindTargetName = (string)idec["target"];
-		DisplayMap.mWalk = (int)idec["walk"];
+		Dictionary<object, object> idata = (Dictionary<object, object>)param;
+		DisplayMap.mLastFindMap = (string)idata["map"];
+		DisplayMap.mLastFindMapX = (int)idata["x"];
+		DisplayMap.mLastFindMapY = (int)idata["y"];
+		DisplayMap.mLastFindTargetName = (string)idata["target"];
+		DisplayMap.mWalk = (int)idata["walk"];
 		DisplayMap.CrossAutoFindRoad(DisplayMap.mLastFindMap, DisplayMap.mLastFindMapX, DisplayMap.mLastFindMapY, DisplayMap.mLastFindTargetName, DisplayMap.mWalk, DisplayMap.mFlyToFight);
 
 	}
