@@ -290,8 +290,7 @@ public class TitleDefLoader
             {
                 for (int i = 0; i < jd.Count; i++)
                 {
-                    TitleDef entity = MakeTitleDef(jd[i]);
-                    titleDefList.Add(entity);
+                    titleDefList.Add(MakeTitleDef(jd[i]));
                 }
                 // Ascending priority, so lower numbers come first in GetList.
                 titleDefList.Sort(SortTitleDefList);
@@ -346,7 +345,7 @@ public class TitleDefLoader
         return vals;
     }
 
-    void SetSkillJson(string text)
+    void SetTitleJson(string text)
     {
         MakeTitleDefs(text, null);
         if (loadJsonDone != null)
@@ -370,24 +369,24 @@ public class TitleDefLoader
         {
             // No version to compare: the cached JSON is used.
             Debug.Log(www.error + "\nURL = " + url);
-            SetSkillJson(GetLocalJson());
+            SetTitleJson(GetLocalJson());
         }
         else
         {
-            GetVerUrl(www.text);
+            CheckNetVer(www.text);
         }
     }
 
-    void GetVerUrl(string msg)
+    void CheckNetVer(string msg)
     {
         // The version must parse as an int. A larger remote value means a fresh download; an equal
         // or smaller one reuses the cached JSON.
         msg = msg.Trim();
-        int milliSecond;
-        if (int.TryParse(msg, out milliSecond))
+        int netVer;
+        if (int.TryParse(msg, out netVer))
         {
             int localVer = GetLocalVer();
-            if (milliSecond > localVer)
+            if (netVer > localVer)
             {
                 // The trimmed remote text is saved as the local version, so GetLocalVer later
                 // parses the same number back.
@@ -396,8 +395,7 @@ public class TitleDefLoader
             }
             else
             {
-                string localjson = GetLocalJson();
-                SetSkillJson(localjson);
+                SetTitleJson(GetLocalJson());
             }
         }
         else
@@ -455,7 +453,7 @@ public class TitleDefLoader
         {
             // The new JSON did not come: the cached one is used, and its version is kept.
             Debug.Log(www.error + "\nURL = " + url);
-            SetSkillJson(GetLocalJson());
+            SetTitleJson(GetLocalJson());
         }
         else
         {
@@ -465,7 +463,7 @@ public class TitleDefLoader
             string text = System.Text.Encoding.UTF8.GetString(www.bytes);
             if (!string.IsNullOrEmpty(text))
             {
-                SetSkillJson(text);
+                SetTitleJson(text);
             }
             else
             {
