@@ -154,9 +154,9 @@ public class TitleDefLoader
     /// <summary>
     /// 对穿戴的称号排序
     /// </summary>
-    public short[] SortUsedTitle(short[] ss)
+    public short[] SortUsedTitle(short[] usedTitles)
     {
-        List<short> list = new List<short>(ss);
+        List<short> list = new List<short>(usedTitles);
         list.Sort(Compare);
         return list.ToArray();
     }
@@ -200,14 +200,14 @@ public class TitleDefLoader
     /// <summary>
     /// 检查能否使用
     /// </summary>
-    public bool CheckCanUse(int targetID, short[] ss)
+    public bool CheckCanUse(int targetID, short[] usedTitles)
     {
         TitleDef targetDef = GetTitleDef(targetID);
         if (targetDef.type.Equals("无"))
         {
             return true;
         }
-        foreach (short item in ss)
+        foreach (short item in usedTitles)
         {
             if (item == 0)
             {
@@ -225,7 +225,7 @@ public class TitleDefLoader
     /// <summary>
     /// 检查是否需要提示
     /// </summary>
-    public bool CheckNeedShowTip(int targetID, short[] ss)
+    public bool CheckNeedShowTip(int targetID, short[] usedTitles)
     {
         TitleDef targetDef = GetTitleDef(targetID);
         if (targetDef == null) return false;
@@ -233,7 +233,7 @@ public class TitleDefLoader
         {
             return true;
         }
-        foreach (short item in ss)
+        foreach (short item in usedTitles)
         {
             if (item == 0)
             {

@@ -47,8 +47,8 @@ public class TitleGetTip : MonoBehaviour
         {
             return;
         }
-        short[] ss = Global.mInterClient.mMainCharacter.mUsedTitles;
-        if(!titleDefLoader.CheckNeedShowTip(newtitleid, ss))
+        short[] usedTitles = Global.mInterClient.mMainCharacter.mUsedTitles;
+        if(!titleDefLoader.CheckNeedShowTip(newtitleid, usedTitles))
         {
             return;
         }
@@ -96,8 +96,8 @@ public class TitleGetTip : MonoBehaviour
         {
             return;
         }
-        short[] ss = Global.mInterClient.mMainCharacter.mUsedTitles;
-        bool canUse = titleDefLoader.CheckCanUse(nowTitleID, ss);
+        short[] usedTitles = Global.mInterClient.mMainCharacter.mUsedTitles;
+        bool canUse = titleDefLoader.CheckCanUse(nowTitleID, usedTitles);
         if (canUse)
         {
             Global.mInterClient.ReqOperatorTitle(nowTitleID, 1);

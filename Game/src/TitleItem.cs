@@ -103,8 +103,8 @@ public class TitleItem : MonoBehaviour
         if (isUsed == 1)
         {
             InterMsg.InterGhost ig = Global.mInterClient.mMainCharacter;
-            short[] ss = ig.mUsedTitles;
-            bool canUse = titlePanel.titleDefLoader.CheckCanUse(titleDef.id, ss);
+            short[] usedTitles = ig.mUsedTitles;
+            bool canUse = titlePanel.titleDefLoader.CheckCanUse(titleDef.id, usedTitles);
             if (!canUse)
             {
                 int sameTypeLowLevelTitle = titlePanel.titleDefLoader.GetOneSameTypeLowLevelTitle(titleDef);

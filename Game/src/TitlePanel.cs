@@ -79,11 +79,11 @@ public class TitlePanel : MonoBehaviour
             item.mainTexture = null;
             item.gameObject.SetActive(false);
         }
-        short[] ss = Global.mInterClient.mMainCharacter.mUsedTitles;
-        ss = titleDefLoader.SortUsedTitle(ss);
-        for (int i = 0; i < ss.Length; i++)
+        short[] usedTitles = Global.mInterClient.mMainCharacter.mUsedTitles;
+        usedTitles = titleDefLoader.SortUsedTitle(usedTitles);
+        for (int i = 0; i < usedTitles.Length; i++)
         {
-            int iconID = ss[i];
+            int iconID = usedTitles[i];
             if(iconID == 0)
             {
                 continue;
