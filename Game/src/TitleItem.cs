@@ -99,8 +99,8 @@ public class TitleItem : MonoBehaviour
         }
         // Toggles the worn state: a visible check mark sends a remove request (0), otherwise a
         // wear request (1). The mark only changes when a refresh message arrives.
-        short isUsed = (short)(objGou.activeSelf ? 0 : 1);
-        if (isUsed == 1)
+        short op = (short)(objGou.activeSelf ? 0 : 1);
+        if (op == 1)
         {
             InterMsg.InterGhost ig = Global.mInterClient.mMainCharacter;
             short[] usedTitles = ig.mUsedTitles;
@@ -120,12 +120,12 @@ public class TitleItem : MonoBehaviour
             }
             else
             {
-                Global.mInterClient.ReqOperatorTitle(titleDef.id, isUsed);
+                Global.mInterClient.ReqOperatorTitle(titleDef.id, op);
             }
         }
         else
         {
-            Global.mInterClient.ReqOperatorTitle(titleDef.id, isUsed);
+            Global.mInterClient.ReqOperatorTitle(titleDef.id, op);
         }
     }
 

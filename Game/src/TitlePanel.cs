@@ -98,8 +98,8 @@ public class TitlePanel : MonoBehaviour
     {
         Dictionary<System.Object, System.Object> detail = (Dictionary<System.Object, System.Object>)param;
         // A value of 0 skips the rebuild.
-        int notshow = (int)detail["newtitle"];
-        if (notshow == 0)
+        int newTitle = (int)detail["newtitle"];
+        if (newTitle == 0)
         {
             return;
         }
@@ -148,7 +148,7 @@ public class TitlePanel : MonoBehaviour
 
     TitleItem MakeItem(TitleDef titleDef)
     {
-        TitleItem item = Instantiate(itemPrefab) as TitleItem;
+        TitleItem item = Instantiate(itemPrefab);
         itemGrid.AddChild(item.transform);
         item.transform.localScale = Vector3.one;
         item.Init(titleDef, this);
@@ -197,8 +197,8 @@ public class TitlePanel : MonoBehaviour
     {
         foreach (TitleItem item in itemList)
         {
-            bool isrealselect = item == selectItem;
-            item.SetSelectLightActive(isrealselect);
+            bool isSelected = item == selectItem;
+            item.SetSelectLightActive(isSelected);
         }
         TitleDef titleDef = selectItem.GetTitleDef();
         RefreshShow(titleDef);
