@@ -12,10 +12,10 @@ public class Ride : MonoBehaviour
     {
         // The per-character PlayerPrefs key defaults to 0 when absent, which means the first
         // button state.
-        int flag = PlayerPrefs.GetInt("LaunchedMountStatus_" + Global.mInterClient.mMainCharacter.mName);
+        int launchedStatus = PlayerPrefs.GetInt("LaunchedMountStatus_" + Global.mInterClient.mMainCharacter.mName);
         // On maps with mNotmount set, the first state is always shown regardless of the saved
         // flag.
-        if (flag == 0 || Global.mInterClient.mMap.mNotmount == 1)
+        if (launchedStatus == 0 || Global.mInterClient.mMap.mNotmount == 1)
         {
             mMountLaunchedButtonBG.alpha = 1f;
             mMountLaunchedButtonBG2.alpha = 0;
@@ -64,8 +64,8 @@ public class Ride : MonoBehaviour
 
         // The saved flag and mMountClose are flipped even when no fade started above; this
         // alternation is what keeps them in step.
-        int flag = PlayerPrefs.GetInt("LaunchedMountStatus_" + Global.mInterClient.mMainCharacter.mName);
-        if (flag == 0)
+        int launchedStatus = PlayerPrefs.GetInt("LaunchedMountStatus_" + Global.mInterClient.mMainCharacter.mName);
+        if (launchedStatus == 0)
         {
             DisplayMap.mTarget.mMountClose = false;
             PlayerPrefs.SetInt("LaunchedMountStatus_" + Global.mInterClient.mMainCharacter.mName, 1);
