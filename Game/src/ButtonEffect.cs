@@ -19,7 +19,7 @@ public class ButtonEffect : MonoBehaviour {
 	/// <summary>
 	/// Created on the first OnEnable with a target; later ones show it again.
 	/// </summary>
-	private GameObject obj;			//button但光效动画
+	private GameObject effectObj;			//button但光效动画
 	
 	private UIAtlas mAtlas = null;	//光效图集
 	
@@ -48,9 +48,9 @@ public class ButtonEffect : MonoBehaviour {
 	{
 		if(spriteTarget)
 		{
-			if(!obj)
-				obj = AddButtonEffect(spriteTarget);
-			obj.SetActive(selfActive);
+			if(!effectObj)
+				effectObj = AddButtonEffect(spriteTarget);
+			effectObj.SetActive(selfActive);
 		}
 	}
 	
@@ -63,21 +63,21 @@ public class ButtonEffect : MonoBehaviour {
 	public void SetActive(bool active)
 	{	
 		selfActive = active;
-		if(obj)
+		if(effectObj)
 		{
-			obj.SetActive(selfActive);
+			effectObj.SetActive(selfActive);
 		}
 	}
 
 	public void ChangeColor(ButtonColor buttonColor)
 	{
-		// obj is only set after OnEnable with a target, so calling this earlier has nothing to
+		// effectObj is only set after OnEnable with a target, so calling this earlier has nothing to
 		// animate.
-		if(!obj || !colorDic.ContainsKey(buttonColor))
+		if(!effectObj || !colorDic.ContainsKey(buttonColor))
 		{
 			return;
 		}
-		var afFrameAnimation = obj.GetComponent<AFFrameAnimation>();
+		var afFrameAnimation = effectObj.GetComponent<AFFrameAnimation>();
 		// Frames 0 to 7 at 0.125 s each give a one-second loop, matching the defaults set in
 		// NewAFFrameAnimation.
 		afFrameAnimation.ChangeAnimation(colorDic[buttonColor], 0, 7, 0.125f);
@@ -108,7 +108,7 @@ public class ButtonEffect : MonoBehaviour {
 	
 	void AddAFFrameAnimation(GameObject obj,UIWidget widget)
 	{
-		UISprite spr = NewSprite(obj,widget);;
+		UISprite spr = NewSprite(obj,widget);
 		NewAFFrameAnimation(obj,spr);
 	}
 	
