@@ -28,24 +28,20 @@ public class CommonTexture : MonoBehaviour
 
     private Texture LoadTex()
     {
-        Texture tex = Global.TextAssetToTexture(path + "/" + name);
-        return tex;
+        return Global.TextAssetToTexture(path + "/" + name);
     }
 
     private Texture LoadTexAlpha()
     {
-        Texture tex = Global.TextAssetToTexture(path + "/" + name + "_Alpha");
-        return tex;
+        return Global.TextAssetToTexture(path + "/" + name + "_Alpha");
     }
 
 
     private Material LoadMat()
     {
-        Shader s = null;
-        s = Resources.Load("Shader/Unlit - Transparent Masked", typeof(Shader)) as Shader;
+        Shader s = Resources.Load("Shader/Unlit - Transparent Masked", typeof(Shader)) as Shader;
         Material mat = new Material(s);
-        Texture tex = LoadTex();
-        mat.SetTexture("_MainTex", tex);
+        mat.SetTexture("_MainTex", LoadTex());
         mat.SetTexture("_Mask", LoadTexAlpha());
         return mat;
     }
