@@ -10,15 +10,13 @@ public class GameStateXML : MonoBehaviour
 	public static string UTF8ByteArrayToString(byte[] characters)
 	{
 		UTF8Encoding encoding = new UTF8Encoding();
-		string constructedString = encoding.GetString(characters,0,characters.Length);
-		return constructedString;
+		return encoding.GetString(characters,0,characters.Length);
 	}
 	
 	public static byte[] StringToUTF8ByteArray(string pXmlString)
 	{
 		UTF8Encoding encoding = new UTF8Encoding();
-		byte[] byteArray = encoding.GetBytes(pXmlString);
-		return byteArray;
+		return encoding.GetBytes(pXmlString);
 	}
 	
 	/// <summary>
@@ -65,18 +63,18 @@ public class GameStateXML : MonoBehaviour
 	
 	public static void CreateXML(string _FileName,string _data)
 	{		
-        string m_APP_Path = Global.APP_Path + "/";
+        string appPath = Global.APP_Path + "/";
 		StreamWriter sw ;
 		// An existing file is deleted and recreated, so the write fully replaces its content.
-		FileInfo t = new FileInfo(m_APP_Path + _FileName);
-        Debug.Log (m_APP_Path + _FileName);
-		if(!t.Exists)
+		FileInfo file = new FileInfo(appPath + _FileName);
+        Debug.Log (appPath + _FileName);
+		if(!file.Exists)
 		{
-			sw = t.CreateText();
+			sw = file.CreateText();
 		}else
 		{
-			t.Delete();
-			sw = t.CreateText();
+			file.Delete();
+			sw = file.CreateText();
 		}
 		sw.Write(_data);
 		sw.Close();
@@ -84,15 +82,15 @@ public class GameStateXML : MonoBehaviour
 
 	public static string LoadXML(string _FileName)
 	{
-        string m_APP_Path = Global.APP_Path + "/";
-		if(!File.Exists(m_APP_Path + _FileName))
+        string appPath = Global.APP_Path + "/";
+		if(!File.Exists(appPath + _FileName))
 		{
 			return string.Empty;
 		}
 		
-		StreamReader r = File.OpenText(m_APP_Path + _FileName);
-		string _info = r.ReadToEnd();
-		r.Close();		
+		StreamReader reader = File.OpenText(appPath + _FileName);
+		string _info = reader.ReadToEnd();
+		reader.Close();		
 		return _info;
 	}
 }
