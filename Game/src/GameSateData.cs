@@ -58,7 +58,7 @@ public class GameSateData : MonoBehaviour {
 		//when inside the Unity editor if nothing has been loaded or saved yet LoadGameData will throw an exception because its trying to
 		//load in an empty string, just check to make sure that we have loaded a string first
 		
-		if(_data.ToString() != String.Empty)
+		if(_data != String.Empty)
 		{
 			//deserialize data into our myData object  
 			myData = (ManagerData)GameStateXML.DeserializeObject(_data, "ManagerData");
