@@ -16,7 +16,7 @@ public class Initializer : MonoBehaviour {
 
     List<IpAddr> mIps = new List<IpAddr>();
 
-    IpAddr[] mArray = new IpAddr[1] { null };
+    IpAddr[] mDefaultIps = new IpAddr[1] { null };
 
     private static Initializer instance = null;
 
@@ -33,7 +33,7 @@ public class Initializer : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        mArray[0] = new IpAddr(config.PHPIP , 9001);
+        mDefaultIps[0] = new IpAddr(config.PHPIP , 9001);
 
         StartCoroutine(trySetupIp());
     }
@@ -42,7 +42,7 @@ public class Initializer : MonoBehaviour {
     {
         if (mIps.Count == 0)
         {
-            return mArray;
+            return mDefaultIps;
         }
         else
         {
@@ -53,15 +53,15 @@ public class Initializer : MonoBehaviour {
     IEnumerator trySetupIp()
     {
         // Network errors retry up to four more times with no delay between tries.
-        WWW getSDKData = new WWW(cdn_address_xml);
-        yield return getSDKData;
-        if (getSDKData.error == null)
+        WWW addressRequest = new WWW(cdn_address_xml);
+        yield return addressRequest;
+        if (addressRequest.error == null)
         {
             // A parse failure or missing port attribute is swallowed and ends the loop, keeping
             // any addresses already added and not retrying.
             try
             {
-                XDocument xmlFile = XDocument.Parse(getSDKData.text);
+                XDocument xmlFile = XDocument.Parse(addressRequest.text);
                 XElement info = xmlFile.Element("info");
                 foreach (XElement ip in info.Elements("ip"))
                 {
