@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Collections;
 
 /// <summary>
 /// Static tables are shared by every instance and survive scene loads; I_Color is filled on Start,
@@ -57,14 +56,14 @@ public class coordinate : MonoBehaviour {
 	{
 		// The server version file is fetched before the local copy is compared, and its bytes are
 		// written to the cache only after the data downloads successfully.
-		WWW GetNetVer = new WWW( InterSource.StaticData.MAINURL + "data/xml/EquipInside/EquipInsideVer.txt");
-		yield return GetNetVer;
+		WWW netVerRequest = new WWW( InterSource.StaticData.MAINURL + "data/xml/EquipInside/EquipInsideVer.txt");
+		yield return netVerRequest;
 		bool loadNetData = false;
 		if( File.Exists( Global.APP_Path + "/cache1/xml/EquipInside/EquipInsideVer.txt" ) )
 		{
-			WWW GetLocalVer = new WWW("file://" + Global.APP_Path + "/cache1/xml/EquipInside/EquipInsideVer.txt");
-			yield return GetLocalVer;
-			if ( GetLocalVer.error != null )
+			WWW localVerRequest = new WWW("file://" + Global.APP_Path + "/cache1/xml/EquipInside/EquipInsideVer.txt");
+			yield return localVerRequest;
+			if ( localVerRequest.error != null )
 			{
 				loadNetData = true;
 			}
@@ -75,10 +74,10 @@ public class coordinate : MonoBehaviour {
 				int localVer = 0;
 				// An empty or unparsable version reads as 0, so a blank server version never
 				// forces a reload over a cached one.
-				if( System.Text.Encoding.UTF8.GetString( GetNetVer.bytes, 0, GetNetVer.bytes.Length ) != string.Empty)
-				int.TryParse(System.Text.Encoding.UTF8.GetString( GetNetVer.bytes, 0, GetNetVer.bytes.Length ), out netVer);
-				if( System.Text.Encoding.UTF8.GetString( GetLocalVer.bytes, 0, GetLocalVer.bytes.Length ) != string.Empty)
-				int.TryParse(System.Text.Encoding.UTF8.GetString( GetLocalVer.bytes, 0, GetLocalVer.bytes.Length ), out localVer);
+				if( System.Text.Encoding.UTF8.GetString( netVerRequest.bytes, 0, netVerRequest.bytes.Length ) != string.Empty)
+				int.TryParse(System.Text.Encoding.UTF8.GetString( netVerRequest.bytes, 0, netVerRequest.bytes.Length ), out netVer);
+				if( System.Text.Encoding.UTF8.GetString( localVerRequest.bytes, 0, localVerRequest.bytes.Length ) != string.Empty)
+				int.TryParse(System.Text.Encoding.UTF8.GetString( localVerRequest.bytes, 0, localVerRequest.bytes.Length ), out localVer);
 				
 				// Only a strictly newer server version triggers a download; equal versions use the
 				// cache.
@@ -108,25 +107,25 @@ public class coordinate : MonoBehaviour {
 				string data = www.text;
 				// Format is "key#x#y" records separated by ';'; a later duplicate key is
 				// overwritten by an earlier one because the loop runs backwards.
-				string []_arr = data.Split( new char[]{';'},System.StringSplitOptions.RemoveEmptyEntries );
+				string []records = data.Split( new char[]{';'},System.StringSplitOptions.RemoveEmptyEntries );
 				int key = 0;
 				int _x = 0;
 				int _y = 0;
-				for( int i = _arr.Length - 1; i >= 0 ; --i )
+				for( int i = records.Length - 1; i >= 0 ; --i )
 				{
-					string []_str = _arr[i].Split( new char[]{'#'}, System.StringSplitOptions.RemoveEmptyEntries );
+					string []fields = records[i].Split( new char[]{'#'}, System.StringSplitOptions.RemoveEmptyEntries );
 					// A record with fewer than three fields (e.g. the line break after the last ';') is skipped.
-					if( _str.Length < 3 )continue;
-					int.TryParse( _str[0], out key );
-					int.TryParse( _str[1], out _x );
-					int.TryParse( _str[2], out _y );
+					if( fields.Length < 3 )continue;
+					int.TryParse( fields[0], out key );
+					int.TryParse( fields[1], out _x );
+					int.TryParse( fields[2], out _y );
 					CoordinateDate[key] = new Vector2( _x, _y );
 				}
 				
 				// The data is written before the version, so a cache whose data failed to write
 				// never claims the new version.
 				Global.WriteBytes( Global.APP_Path + "/cache1/xml/EquipInside/EquipInside.txt", www.bytes );
-				Global.WriteBytes( Global.APP_Path + "/cache1/xml/EquipInside/EquipInsideVer.txt", GetNetVer.bytes );
+				Global.WriteBytes( Global.APP_Path + "/cache1/xml/EquipInside/EquipInsideVer.txt", netVerRequest.bytes );
 			}
 		}
 		else
@@ -136,17 +135,17 @@ public class coordinate : MonoBehaviour {
 			if( www.error == null )
 			{
 				string data = www.text;
-				string []_arr = data.Split( new char[]{';'},System.StringSplitOptions.RemoveEmptyEntries );
+				string []records = data.Split( new char[]{';'},System.StringSplitOptions.RemoveEmptyEntries );
 				int key = 0;
 				int _x = 0;
 				int _y = 0;
-				for( int i = _arr.Length - 1; i >= 0 ; --i )
+				for( int i = records.Length - 1; i >= 0 ; --i )
 				{
-					string []_str = _arr[i].Split( new char[]{'#'}, System.StringSplitOptions.RemoveEmptyEntries );
-					if( _str.Length < 3 )continue;
-					int.TryParse( _str[0], out key );
-					int.TryParse( _str[1], out _x );
-					int.TryParse( _str[2], out _y );
+					string []fields = records[i].Split( new char[]{'#'}, System.StringSplitOptions.RemoveEmptyEntries );
+					if( fields.Length < 3 )continue;
+					int.TryParse( fields[0], out key );
+					int.TryParse( fields[1], out _x );
+					int.TryParse( fields[2], out _y );
 					CoordinateDate[key] = new Vector2( _x, _y );
 				}
 			}
