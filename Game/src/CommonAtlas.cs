@@ -111,11 +111,11 @@ public class CommonAtlas : MonoBehaviour {
     [ContextMenu("Replace")]
     void Replace()
     {
-        UISprite s1 = GetComponent<UISprite>();
+        UISprite ownSprite = GetComponent<UISprite>();
         List<UISprite> list = new List<UISprite>();
         GetComponentsInChildren(true, list);
-        if (s1 != null)
-            list.Add(s1);
+        if (ownSprite != null)
+            list.Add(ownSprite);
         // An empty atlasName matches no atlas, so that list gets no sprites.
         ReplaceAtlas(list.ToArray(), sprites, atlasName);
         ReplaceAtlas(list.ToArray(), sprites2, atlasName2);
