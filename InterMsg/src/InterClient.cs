@@ -1101,7 +1101,7 @@ namespace InterMsg
 			mSessionID = session_id;
 			ByteArray ba = new ByteArray();
 			ba.endian = Endian.LITTLE_ENDIAN;
-			ba.writeShort(12288);
+			ba.writeShort(InterMsgIds.AUTHENTICATE);
 			ba.writeInt(authType);
 			writeString(ba, mSessionID);
 			ba.writeInt(authseed);
@@ -1118,7 +1118,7 @@ namespace InterMsg
 			// The name is stored before sending, so it is available while the server's reply is
 			// being handled.
 			mMainCharacterName = character_name;
-			ByteArray ba = BuildBA(12352);
+			ByteArray ba = BuildBA(InterMsgIds.ENTER_GAME);
 			this.writeString(ba, mMainCharacterName);
 			SendMsg(ba);
 		}
@@ -1141,7 +1141,7 @@ namespace InterMsg
 
 		public void UpdateTicket()
 		{
-			ByteArray ba = BuildBA(15136);
+			ByteArray ba = BuildBA(InterMsgIds.UPDATE_TICKET);
 			SendMsg(ba);
 		}
 
