@@ -1141,8 +1141,7 @@ namespace InterMsg
 
 		public void UpdateTicket()
 		{
-			ByteArray ba = BuildBA(InterMsgIds.UPDATE_TICKET);
-			SendMsg(ba);
+			SendMsg(BuildBA(InterMsgIds.UPDATE_TICKET));
 		}
 
 		public InterClient()
@@ -1558,8 +1557,7 @@ namespace InterMsg
 		//关闭交易
 		public void CloseTrade()
 		{
-			ByteArray ba = BuildBA(InterMsgIds.CLOSE_TRADE);
-			SendMsg(ba);
+			SendMsg(BuildBA(InterMsgIds.CLOSE_TRADE));
 		}
 
 		//摧毁物品
@@ -1600,8 +1598,7 @@ namespace InterMsg
 		//刷新元宝
 		public void FreshVcoin()
 		{
-			ByteArray ba = BuildBA(InterMsgIds.FRESH_VCOIN);
-			SendMsg(ba);
+			SendMsg(BuildBA(InterMsgIds.FRESH_VCOIN));
 		}
 
 		//好友变更:名字,操作
@@ -1706,8 +1703,7 @@ namespace InterMsg
 		//打开邮件
 		public void OpenMail()
 		{
-			ByteArray ba = BuildBA(InterMsgIds.OPEN_MAIL);
-			SendMsg(ba);
+			SendMsg(BuildBA(InterMsgIds.OPEN_MAIL));
 		}
 
 		//拾取地上的物品
