@@ -1038,10 +1038,10 @@ namespace InterMsg
 		{
 			try
 			{
-				// This is the socket passed as state to BeginConnect, which shadows the field. The
-				// connect being completed is always the one that started it.
-				Socket mSock = (Socket)asyncConnect.AsyncState;
-				mSock.EndConnect(asyncConnect);
+				// This is the socket passed as state to BeginConnect. The connect being completed is
+				// always the one that started it.
+				Socket sock = (Socket)asyncConnect.AsyncState;
+				sock.EndConnect(asyncConnect);
 				// The tables are filled before the receive thread starts, since it decodes with mDict2.
 				// The two tables are built as a pair. mDict shifts each byte value up by 50,
 				// wrapping at 256, and mDict2 is its inverse. For example, mDict[210] = (210 + 50)
@@ -1049,7 +1049,7 @@ namespace InterMsg
 				// filled all 256 entries.
 				for (int i = 0; i < 256; i++)
 				{
-					mDict[i] = (int)((i + 50) % 256);
+					mDict[i] = (i + 50) % 256;
 				}
 				for (int i = 0; i < 256; i++)
 				{
