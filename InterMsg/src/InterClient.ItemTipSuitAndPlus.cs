@@ -933,48 +933,48 @@ namespace InterMsg
         /// durationMax, price, needType, needParam, needParam2 and string desp. It replaces any
         /// earlier definition of the type.
         /// </summary>
-        private void netResItemDesp(ByteArray mMsg)
+        private void netResItemDesp(ByteArray msg)
         {
             InterItemDef def = new InterItemDef();
-            def.mTypeID = mMsg.readInt();
-            def.SubType = mMsg.readInt();
-            def.mName = readString(mMsg);
-            def.mDesp2 = readString(mMsg);
-            def.mResourceID = mMsg.readInt();
-            def.mDC = mMsg.readInt();
-            def.mDCMax = mMsg.readInt();
-            def.mMC = mMsg.readInt();
-            def.mMCMax = mMsg.readInt();
-            def.mSC = mMsg.readInt();
-            def.mSCMax = mMsg.readInt();
-            def.mAC = mMsg.readInt();
-            def.mACMax = mMsg.readInt();
-            def.mMAC = mMsg.readInt();
-            def.mMACMax = mMsg.readInt();
-            def.mLuck = mMsg.readInt();
-            def.mCurse = mMsg.readInt();
-            def.mMaxHp = mMsg.readInt();
-            def.mMaxMp = mMsg.readInt();
-            def.mMaxHpPres = mMsg.readInt();
-            def.mMaxMpPres = mMsg.readInt();
-            def.mAccuracy = mMsg.readInt();
-            def.mDodge = mMsg.readInt();
-            def.mAntiMagic = mMsg.readInt();
-            def.mAntiPoison = mMsg.readInt();
-            def.mHpRecover = mMsg.readInt();
-            def.mMpRecover = mMsg.readInt();
-            def.mPoisonRecover = mMsg.readInt();
-            def.mIconID = mMsg.readInt();
-            def.mInnerID = mMsg.readInt();
-            def.mQuality = mMsg.readInt();
-            def.mColor = mMsg.readInt();
-            def.mDoAction = mMsg.readInt();
-            def.mDurationMax = mMsg.readInt();
-            def.mPrice = mMsg.readInt();
-            def.mNeedType = mMsg.readInt();
-            def.mNeedParam = mMsg.readInt();
-            def.mNeedParam2 = mMsg.readInt();
-            def.mDesp = readString(mMsg);
+            def.mTypeID = msg.readInt();
+            def.SubType = msg.readInt();
+            def.mName = readString(msg);
+            def.mDesp2 = readString(msg);
+            def.mResourceID = msg.readInt();
+            def.mDC = msg.readInt();
+            def.mDCMax = msg.readInt();
+            def.mMC = msg.readInt();
+            def.mMCMax = msg.readInt();
+            def.mSC = msg.readInt();
+            def.mSCMax = msg.readInt();
+            def.mAC = msg.readInt();
+            def.mACMax = msg.readInt();
+            def.mMAC = msg.readInt();
+            def.mMACMax = msg.readInt();
+            def.mLuck = msg.readInt();
+            def.mCurse = msg.readInt();
+            def.mMaxHp = msg.readInt();
+            def.mMaxMp = msg.readInt();
+            def.mMaxHpPres = msg.readInt();
+            def.mMaxMpPres = msg.readInt();
+            def.mAccuracy = msg.readInt();
+            def.mDodge = msg.readInt();
+            def.mAntiMagic = msg.readInt();
+            def.mAntiPoison = msg.readInt();
+            def.mHpRecover = msg.readInt();
+            def.mMpRecover = msg.readInt();
+            def.mPoisonRecover = msg.readInt();
+            def.mIconID = msg.readInt();
+            def.mInnerID = msg.readInt();
+            def.mQuality = msg.readInt();
+            def.mColor = msg.readInt();
+            def.mDoAction = msg.readInt();
+            def.mDurationMax = msg.readInt();
+            def.mPrice = msg.readInt();
+            def.mNeedType = msg.readInt();
+            def.mNeedParam = msg.readInt();
+            def.mNeedParam2 = msg.readInt();
+            def.mDesp = readString(msg);
             lock (mItemDesp2)
             {
                 mItemDesp2[def.mTypeID] = def;
@@ -986,34 +986,34 @@ namespace InterMsg
         /// int iSize, then iSize tiers of (int suitNum, int size, string strAttribs, size values).
         /// Stored in mSuitSetDesp under setId, in the shape tip_make_equip_suit reads.
         /// </summary>
-        private void netNotifySuitSetDesp(ByteArray mMsg)
+        private void netNotifySuitSetDesp(ByteArray msg)
         {
             Dictionary<string, object> suitSetInfo = new Dictionary<string, object>();
-            int setId = mMsg.readInt();
-            suitSetInfo["name"] = readString(mMsg);
-            suitSetInfo["iAllSetNum"] = mMsg.readInt();
-            int equipSize = mMsg.readInt();
+            int setId = msg.readInt();
+            suitSetInfo["name"] = readString(msg);
+            suitSetInfo["iAllSetNum"] = msg.readInt();
+            int equipSize = msg.readInt();
             suitSetInfo["equipSize"] = equipSize;
             List<int> equipIDList = new List<int>();
             for (int i = 0; i < equipSize; i++)
             {
-                equipIDList.Add(mMsg.readInt());
+                equipIDList.Add(msg.readInt());
             }
             suitSetInfo["equipIDList"] = equipIDList;
-            int iSize = mMsg.readInt();
+            int iSize = msg.readInt();
             suitSetInfo["iSize"] = iSize;
             List<Dictionary<string, object>> paramlist = new List<Dictionary<string, object>>();
             for (int i = 0; i < iSize; i++)
             {
                 Dictionary<string, object> suitParam = new Dictionary<string, object>();
-                suitParam["suitNum"] = mMsg.readInt();
-                int size = mMsg.readInt();
+                suitParam["suitNum"] = msg.readInt();
+                int size = msg.readInt();
                 suitParam["size"] = size;
-                suitParam["strAttribs"] = readString(mMsg);
+                suitParam["strAttribs"] = readString(msg);
                 List<int> iValue = new List<int>();
                 for (int j = 0; j < size; j++)
                 {
-                    iValue.Add(mMsg.readInt());
+                    iValue.Add(msg.readInt());
                 }
                 suitParam["iValue"] = iValue;
                 paramlist.Add(suitParam);
@@ -1026,21 +1026,21 @@ namespace InterMsg
         }
 
         //装备栏强化加成: 12个int
-        private InterEquipWindow readEquipWindow(ByteArray mMsg)
+        private InterEquipWindow readEquipWindow(ByteArray msg)
         {
             InterEquipWindow w = new InterEquipWindow();
-            w.mAddAC = mMsg.readInt();
-            w.mAddACMax = mMsg.readInt();
-            w.mAddMAC = mMsg.readInt();
-            w.mAddMACMax = mMsg.readInt();
-            w.mAddDC = mMsg.readInt();
-            w.mAddDCMax = mMsg.readInt();
-            w.mAddMC = mMsg.readInt();
-            w.mAddMCMax = mMsg.readInt();
-            w.mAddSC = mMsg.readInt();
-            w.mAddSCMax = mMsg.readInt();
-            w.mAddHp = mMsg.readInt();
-            w.mAddMp = mMsg.readInt();
+            w.mAddAC = msg.readInt();
+            w.mAddACMax = msg.readInt();
+            w.mAddMAC = msg.readInt();
+            w.mAddMACMax = msg.readInt();
+            w.mAddDC = msg.readInt();
+            w.mAddDCMax = msg.readInt();
+            w.mAddMC = msg.readInt();
+            w.mAddMCMax = msg.readInt();
+            w.mAddSC = msg.readInt();
+            w.mAddSCMax = msg.readInt();
+            w.mAddHp = msg.readInt();
+            w.mAddMp = msg.readInt();
             return w;
         }
 
@@ -1048,10 +1048,10 @@ namespace InterMsg
         /// The main character's strengthen gains of one slot: int index (job block plus slot
         /// offset), then the 12 ints of InterEquipWindow.
         /// </summary>
-        private void netNotifyEquipWindow(ByteArray mMsg)
+        private void netNotifyEquipWindow(ByteArray msg)
         {
-            int index = mMsg.readInt();
-            InterEquipWindow w = readEquipWindow(mMsg);
+            int index = msg.readInt();
+            InterEquipWindow w = readEquipWindow(msg);
             lock (mEquipWindow)
             {
                 mEquipWindow[index] = w;
@@ -1062,11 +1062,11 @@ namespace InterMsg
         /// Another player's strengthen gains of one slot: int job, int index, then the 12 ints of
         /// InterEquipWindow, kept under mTargetEquipWindow[job][index].
         /// </summary>
-        private void netNotifyTargetEquipWindow(ByteArray mMsg)
+        private void netNotifyTargetEquipWindow(ByteArray msg)
         {
-            int job = mMsg.readInt();
-            int index = mMsg.readInt();
-            InterEquipWindow w = readEquipWindow(mMsg);
+            int job = msg.readInt();
+            int index = msg.readInt();
+            InterEquipWindow w = readEquipWindow(msg);
             lock (mTargetEquipWindow)
             {
                 if (!mTargetEquipWindow.ContainsKey(job))
@@ -1081,15 +1081,15 @@ namespace InterMsg
         /// The strengthen bonuses of one slot: int index, int n, then n (int level, int bonus). The
         /// job block of index (100 warrior, 200 mage, 300 priest) picks the table.
         /// </summary>
-        private void netNotifyStrengthenDesp(ByteArray mMsg)
+        private void netNotifyStrengthenDesp(ByteArray msg)
         {
-            int index = mMsg.readInt();
-            int n = mMsg.readInt();
+            int index = msg.readInt();
+            int n = msg.readInt();
             Dictionary<int, int> levels = new Dictionary<int, int>();
             for (int i = 0; i < n; i++)
             {
-                int level = mMsg.readInt();
-                levels[level] = mMsg.readInt();
+                int level = msg.readInt();
+                levels[level] = msg.readInt();
             }
             Dictionary<int, Dictionary<int, int>> table;
             switch (index / 100)

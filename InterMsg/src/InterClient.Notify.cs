@@ -9,51 +9,51 @@ namespace InterMsg
         /// Reads 31 ints in fixed wire order; adding, removing or reordering a key shifts every
         /// later field.
         /// </summary>
-        private void netNotifyAchSysAttrib(ByteArray mMsg)
+        private void netNotifyAchSysAttrib(ByteArray msg)
         {
             Dictionary<object, object> ach_sys = new Dictionary<object, object>();
-            ach_sys.Add("maxhp", mMsg.readInt());
-            ach_sys.Add("maxmp", mMsg.readInt());
-            ach_sys.Add("ac", mMsg.readInt());
-            ach_sys.Add("maxac", mMsg.readInt());
-            ach_sys.Add("mac", mMsg.readInt());
-            ach_sys.Add("maxmac", mMsg.readInt());
-            ach_sys.Add("dc", mMsg.readInt());
-            ach_sys.Add("maxdc", mMsg.readInt());
-            ach_sys.Add("mc", mMsg.readInt());
-            ach_sys.Add("maxmc", mMsg.readInt());
-            ach_sys.Add("sc", mMsg.readInt());
-            ach_sys.Add("maxsc", mMsg.readInt());
-            ach_sys.Add("accuracy", mMsg.readInt());
-            ach_sys.Add("dodge", mMsg.readInt());
-            ach_sys.Add("crit", mMsg.readInt());
-            ach_sys.Add("luck", mMsg.readInt());
-            ach_sys.Add("antipalsy", mMsg.readInt());
-            ach_sys.Add("xixueprob", mMsg.readInt());
-            ach_sys.Add("xixuepres", mMsg.readInt());
-            ach_sys.Add("hp_pres", mMsg.readInt());
-            ach_sys.Add("mp_pres", mMsg.readInt());
-            ach_sys.Add("ac_pres", mMsg.readInt());
-            ach_sys.Add("acmax_pres", mMsg.readInt());
-            ach_sys.Add("mac_pres", mMsg.readInt());
-            ach_sys.Add("macmax_pres", mMsg.readInt());
-            ach_sys.Add("dc_pres", mMsg.readInt());
-            ach_sys.Add("dcmax_pres", mMsg.readInt());
-            ach_sys.Add("mc_pres", mMsg.readInt());
-            ach_sys.Add("mcmax_pres", mMsg.readInt());
-            ach_sys.Add("sc_pres", mMsg.readInt());
-            ach_sys.Add("scmax_pres", mMsg.readInt());
+            ach_sys.Add("maxhp", msg.readInt());
+            ach_sys.Add("maxmp", msg.readInt());
+            ach_sys.Add("ac", msg.readInt());
+            ach_sys.Add("maxac", msg.readInt());
+            ach_sys.Add("mac", msg.readInt());
+            ach_sys.Add("maxmac", msg.readInt());
+            ach_sys.Add("dc", msg.readInt());
+            ach_sys.Add("maxdc", msg.readInt());
+            ach_sys.Add("mc", msg.readInt());
+            ach_sys.Add("maxmc", msg.readInt());
+            ach_sys.Add("sc", msg.readInt());
+            ach_sys.Add("maxsc", msg.readInt());
+            ach_sys.Add("accuracy", msg.readInt());
+            ach_sys.Add("dodge", msg.readInt());
+            ach_sys.Add("crit", msg.readInt());
+            ach_sys.Add("luck", msg.readInt());
+            ach_sys.Add("antipalsy", msg.readInt());
+            ach_sys.Add("xixueprob", msg.readInt());
+            ach_sys.Add("xixuepres", msg.readInt());
+            ach_sys.Add("hp_pres", msg.readInt());
+            ach_sys.Add("mp_pres", msg.readInt());
+            ach_sys.Add("ac_pres", msg.readInt());
+            ach_sys.Add("acmax_pres", msg.readInt());
+            ach_sys.Add("mac_pres", msg.readInt());
+            ach_sys.Add("macmax_pres", msg.readInt());
+            ach_sys.Add("dc_pres", msg.readInt());
+            ach_sys.Add("dcmax_pres", msg.readInt());
+            ach_sys.Add("mc_pres", msg.readInt());
+            ach_sys.Add("mcmax_pres", msg.readInt());
+            ach_sys.Add("sc_pres", msg.readInt());
+            ach_sys.Add("scmax_pres", msg.readInt());
             // The new dictionary replaces the shared reference; the lock is taken on the old
             // instance, so a reader locking the new one is not excluded.
             lock (mMainCharacter.mAchAttrib) { mMainCharacter.mAchAttrib = ach_sys; }
         } //end netNotifyAchSysAttrib
 
-        private void netNotifyAchieveChange(ByteArray mMsg)
+        private void netNotifyAchieveChange(ByteArray msg)
         {
-            int id = mMsg.readInt();
-            int state = mMsg.readInt();
-            int exp = mMsg.readInt();
-            int flag = mMsg.readInt();
+            int id = msg.readInt();
+            int state = msg.readInt();
+            int exp = msg.readInt();
+            int flag = msg.readInt();
             lock (mMainCharacter.mAchList)
             {
                 // A negative state is a removal: the entry is dropped and no change event is
@@ -94,14 +94,14 @@ namespace InterMsg
             } //end lock
         } //end netNotifyAchieveChange
 
-        private void netNotifyTitleUsed(ByteArray mMsg)
+        private void netNotifyTitleUsed(ByteArray msg)
         {
-            uint _charID = mMsg.readUnsignedInt();
+            uint _charID = msg.readUnsignedInt();
             // Exactly three title slots are read per character.
             short[] usedtitles = new short[3];
-            usedtitles[0] = (short)mMsg.readShort();
-            usedtitles[1] = (short)mMsg.readShort();
-            usedtitles[2] = (short)mMsg.readShort();
+            usedtitles[0] = (short)msg.readShort();
+            usedtitles[1] = (short)msg.readShort();
+            usedtitles[2] = (short)msg.readShort();
             lock (mMap.mGhosts)
             {
                 // Ghost keys are the decimal string of the character id; updates for unknown ids
@@ -115,12 +115,12 @@ namespace InterMsg
             InterClientEvent.CALL_NOTIFY_TITLE_USED(_charID);
         } //end netNotifyTitleUsed
 
-        private void netNotifyTitleChange(ByteArray mMsg)
+        private void netNotifyTitleChange(ByteArray msg)
         {
-            int id = mMsg.readInt();
-            int state = mMsg.readInt();
-            int exptime = mMsg.readInt();
-            int flag = mMsg.readInt();
+            int id = msg.readInt();
+            int state = msg.readInt();
+            int exptime = msg.readInt();
+            int flag = msg.readInt();
             Dictionary<object, object> d_title = new Dictionary<object, object>();
             d_title.Add("id", id);
             d_title.Add("state", state);
@@ -164,51 +164,51 @@ namespace InterMsg
         /// Same 31-field layout as the achievement attributes; both must stay in step with the
         /// server.
         /// </summary>
-        private void netNotifyTitleSysAttributeChange(ByteArray mMsg)
+        private void netNotifyTitleSysAttributeChange(ByteArray msg)
         {
             Dictionary<object, object> tsa = new Dictionary<object, object>();
-            tsa.Add("maxhp", mMsg.readInt());
-            tsa.Add("maxmp", mMsg.readInt());
-            tsa.Add("ac", mMsg.readInt());
-            tsa.Add("maxac", mMsg.readInt());
-            tsa.Add("mac", mMsg.readInt());
-            tsa.Add("maxmac", mMsg.readInt());
-            tsa.Add("dc", mMsg.readInt());
-            tsa.Add("maxdc", mMsg.readInt());
-            tsa.Add("mc", mMsg.readInt());
-            tsa.Add("maxmc", mMsg.readInt());
-            tsa.Add("sc", mMsg.readInt());
-            tsa.Add("maxsc", mMsg.readInt());
-            tsa.Add("accuracy", mMsg.readInt());
-            tsa.Add("dodge", mMsg.readInt());
-            tsa.Add("crit", mMsg.readInt());
-            tsa.Add("luck", mMsg.readInt());
-            tsa.Add("antipalsy", mMsg.readInt());
-            tsa.Add("xixueprob", mMsg.readInt());
-            tsa.Add("xixuepres", mMsg.readInt());
-            tsa.Add("hp_pres", mMsg.readInt());
-            tsa.Add("mp_pres", mMsg.readInt());
-            tsa.Add("ac_pres", mMsg.readInt());
-            tsa.Add("acmax_pres", mMsg.readInt());
-            tsa.Add("mac_pres", mMsg.readInt());
-            tsa.Add("macmax_pres", mMsg.readInt());
-            tsa.Add("dc_pres", mMsg.readInt());
-            tsa.Add("dcmax_pres", mMsg.readInt());
-            tsa.Add("mc_pres", mMsg.readInt());
-            tsa.Add("mcmax_pres", mMsg.readInt());
-            tsa.Add("sc_pres", mMsg.readInt());
-            tsa.Add("scmax_pres", mMsg.readInt());
+            tsa.Add("maxhp", msg.readInt());
+            tsa.Add("maxmp", msg.readInt());
+            tsa.Add("ac", msg.readInt());
+            tsa.Add("maxac", msg.readInt());
+            tsa.Add("mac", msg.readInt());
+            tsa.Add("maxmac", msg.readInt());
+            tsa.Add("dc", msg.readInt());
+            tsa.Add("maxdc", msg.readInt());
+            tsa.Add("mc", msg.readInt());
+            tsa.Add("maxmc", msg.readInt());
+            tsa.Add("sc", msg.readInt());
+            tsa.Add("maxsc", msg.readInt());
+            tsa.Add("accuracy", msg.readInt());
+            tsa.Add("dodge", msg.readInt());
+            tsa.Add("crit", msg.readInt());
+            tsa.Add("luck", msg.readInt());
+            tsa.Add("antipalsy", msg.readInt());
+            tsa.Add("xixueprob", msg.readInt());
+            tsa.Add("xixuepres", msg.readInt());
+            tsa.Add("hp_pres", msg.readInt());
+            tsa.Add("mp_pres", msg.readInt());
+            tsa.Add("ac_pres", msg.readInt());
+            tsa.Add("acmax_pres", msg.readInt());
+            tsa.Add("mac_pres", msg.readInt());
+            tsa.Add("macmax_pres", msg.readInt());
+            tsa.Add("dc_pres", msg.readInt());
+            tsa.Add("dcmax_pres", msg.readInt());
+            tsa.Add("mc_pres", msg.readInt());
+            tsa.Add("mcmax_pres", msg.readInt());
+            tsa.Add("sc_pres", msg.readInt());
+            tsa.Add("scmax_pres", msg.readInt());
             mMainCharacter.mTitleAttributeDic = tsa;
         } //end netNotifyTitleSysAttributeChange
 
         /// <summary>
         /// Values below zero are clamped to 0 before storing and before the event.
         /// </summary>
-        private void netNotifyHPChange(ByteArray mMsg)
+        private void netNotifyHPChange(ByteArray msg)
         {
-            uint _charID = mMsg.readUnsignedInt();
-            int _hp = mMsg.readInt();
-            int _mp = mMsg.readInt();
+            uint _charID = msg.readUnsignedInt();
+            int _hp = msg.readInt();
+            int _mp = msg.readInt();
             if (_hp < 0) _hp = 0;
             if (_mp < 0) _mp = 0;
             if (_charID == mMainCharacter.mID)
@@ -241,9 +241,9 @@ namespace InterMsg
         /// All fields must be read in the same order in both branches because the reads consume the
         /// packet; the lock is held while reading.
         /// </summary>
-        private void netNotifyMapMeet(ByteArray mMsg)
+        private void netNotifyMapMeet(ByteArray msg)
         {
-            uint _charID = mMsg.readUnsignedInt();
+            uint _charID = msg.readUnsignedInt();
             InterGhost ig;
             lock (mMap.mGhosts)
             {
@@ -251,21 +251,21 @@ namespace InterMsg
                 {
                     ig = mMap.mGhosts[_charID.ToString()];
                     ig.mID = _charID;
-                    ig.mType = mMsg.readInt();
-                    ig.mName = readString(mMsg);
-                    ig.mCloth = mMsg.readInt();
-                    ig.mWeapon = mMsg.readInt();
-                    ig.mHair = mMsg.readInt();
-                    ig.mWing = mMsg.readInt();
-                    ig.mX = mMsg.readInt();
-                    ig.mY = mMsg.readInt();
-                    ig.mDir = mMsg.readInt();
-                    ig.mHp = mMsg.readInt();
-                    ig.mMaxHp = mMsg.readInt();
-                    ig.mShowFlags = mMsg.readInt();
-                    ig.mTeXiao = mMsg.readInt();
-                    ig.mEquipEffect = mMsg.readInt();
-                    ig.mNameHeight = mMsg.readInt();
+                    ig.mType = msg.readInt();
+                    ig.mName = readString(msg);
+                    ig.mCloth = msg.readInt();
+                    ig.mWeapon = msg.readInt();
+                    ig.mHair = msg.readInt();
+                    ig.mWing = msg.readInt();
+                    ig.mX = msg.readInt();
+                    ig.mY = msg.readInt();
+                    ig.mDir = msg.readInt();
+                    ig.mHp = msg.readInt();
+                    ig.mMaxHp = msg.readInt();
+                    ig.mShowFlags = msg.readInt();
+                    ig.mTeXiao = msg.readInt();
+                    ig.mEquipEffect = msg.readInt();
+                    ig.mNameHeight = msg.readInt();
                     // A cloth value above 100000000 marks a packed special appearance that is
                     // unpacked before storing.
                     if (ig.mCloth > 100000000)
@@ -280,21 +280,21 @@ namespace InterMsg
                 {
                     ig = new InterGhost();
                     ig.mID = _charID;
-                    ig.mType = mMsg.readInt();
-                    ig.mName = readString(mMsg);
-                    ig.mCloth = mMsg.readInt();
-                    ig.mWeapon = mMsg.readInt();
-                    ig.mHair = mMsg.readInt();
-                    ig.mWing = mMsg.readInt();
-                    ig.mX = mMsg.readInt();
-                    ig.mY = mMsg.readInt();
-                    ig.mDir = mMsg.readInt();
-                    ig.mHp = mMsg.readInt();
-                    ig.mMaxHp = mMsg.readInt();
-                    ig.mShowFlags = mMsg.readInt();
-                    ig.mTeXiao = mMsg.readInt();
-                    ig.mEquipEffect = mMsg.readInt();
-                    ig.mNameHeight = mMsg.readInt();
+                    ig.mType = msg.readInt();
+                    ig.mName = readString(msg);
+                    ig.mCloth = msg.readInt();
+                    ig.mWeapon = msg.readInt();
+                    ig.mHair = msg.readInt();
+                    ig.mWing = msg.readInt();
+                    ig.mX = msg.readInt();
+                    ig.mY = msg.readInt();
+                    ig.mDir = msg.readInt();
+                    ig.mHp = msg.readInt();
+                    ig.mMaxHp = msg.readInt();
+                    ig.mShowFlags = msg.readInt();
+                    ig.mTeXiao = msg.readInt();
+                    ig.mEquipEffect = msg.readInt();
+                    ig.mNameHeight = msg.readInt();
                     if (ig.mCloth > 100000000)
                     {
                         ig = MapMeetSpecialHander(ig);
