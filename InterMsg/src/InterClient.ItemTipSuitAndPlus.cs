@@ -440,7 +440,7 @@ namespace InterMsg
                 }
                 else
                 {
-                    context = makespan("i_domain_plus_fail", domain + ":") + makespan("i_value_plus_fail", _value + unit); ;
+                    context = makespan("i_domain_plus_fail", domain + ":") + makespan("i_value_plus_fail", _value + unit);
                 }
             }
 
@@ -566,7 +566,7 @@ namespace InterMsg
                 context = context + "<br>" + need_text + tip;
             // Shown as a percentage of mMaxMagicAnti and truncated, so 3 of 10 prints 30%. A zero
             // mMaxMagicAnti would give a non-finite double before the int cast.
-            tip = tip_make_equip_plus_attr(PromptString.cItemTipMDodge, ((int)((double)ipd.AntiMagic / (double)mMaxMagicAnti * 100)), need_ok, "%");
+            tip = tip_make_equip_plus_attr(PromptString.cItemTipMDodge, ((int)((double)ipd.AntiMagic / mMaxMagicAnti * 100)), need_ok, "%");
             if (tip.Length > 0)
                 context = context + "<br>" + need_text + tip;
             // Poison resistance is stored so that one unit prints as 10%.
@@ -719,7 +719,7 @@ namespace InterMsg
                     {
                         return "";
                     }
-                    mPlusEquipW[index] = (Object)mTargetEquipWindow[target][index];
+                    mPlusEquipW[index] = mTargetEquipWindow[target][index];
                 }
                 Dictionary<int, int> strengthen_level;
                 // The strengthen tables must contain index for the chosen job. No presence check

@@ -99,9 +99,9 @@ namespace InterMsg
             uint _charID = msg.readUnsignedInt();
             // Exactly three title slots are read per character.
             short[] usedtitles = new short[3];
-            usedtitles[0] = (short)msg.readShort();
-            usedtitles[1] = (short)msg.readShort();
-            usedtitles[2] = (short)msg.readShort();
+            usedtitles[0] = msg.readShort();
+            usedtitles[1] = msg.readShort();
+            usedtitles[2] = msg.readShort();
             lock (mMap.mGhosts)
             {
                 // Ghost keys are the decimal string of the character id; updates for unknown ids
@@ -703,7 +703,7 @@ namespace InterMsg
 
         public void netNotifyBlackBoard(ByteArray msg)
         {
-            int _flags = (int)msg.readInt();
+            int _flags = msg.readInt();
             string _title = readString(msg);
             string _txt = readString(msg);
             mBlackBoardFlags = _flags;
