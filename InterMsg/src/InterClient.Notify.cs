@@ -208,15 +208,15 @@ namespace InterMsg
         {
             uint _charID = msg.readUnsignedInt();
             int _hp = msg.readInt();
-            int _mp = msg.readInt();
+            int _maxHp = msg.readInt();
             if (_hp < 0) _hp = 0;
-            if (_mp < 0) _mp = 0;
+            if (_maxHp < 0) _maxHp = 0;
             if (_charID == mMainCharacter.mID)
             {
                 mMainCharacter.mHp = _hp;
                 // The second value is the max HP, for the main character as for ghosts; only hp
                 // is sent in the event.
-                mMainCharacter.mMaxHp = _mp;
+                mMainCharacter.mMaxHp = _maxHp;
             } //end if (_charID == mMainCharacter.mID)
             else
             {
@@ -226,7 +226,7 @@ namespace InterMsg
                     {
                         InterGhost ig = mMap.mGhosts[_charID.ToString()];
                         ig.mHp = _hp;
-                        ig.mMaxHp = _mp;
+                        ig.mMaxHp = _maxHp;
                     }
                 } //end lock (mMap.mGhosts)
             } //end else
