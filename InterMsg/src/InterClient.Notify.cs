@@ -805,8 +805,7 @@ namespace InterMsg
 
         public void netResUpgradeNoGold(ByteArray msg)
         {
-            int _v = msg.readInt();
-            InterClientEvent.Call_RES_UPGRADE_NOGOLD(_v);
+            InterClientEvent.Call_RES_UPGRADE_NOGOLD(msg.readInt());
         } //end netResUpgradeNoGold
 
         public void netResWorldChat(ByteArray msg)
