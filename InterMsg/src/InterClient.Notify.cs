@@ -309,15 +309,15 @@ namespace InterMsg
 
         private InterGhost MapMeetSpecialHander(InterGhost ig)
         {
-            int tmpJobVal = 0;
-            int tmpGender = 0;
-            int tmpResType = 0;
+            int jobOffset = 0;
+            int genderOffset = 0;
+            int resType = 0;
             ig.mSpecialMonster = true;
             // Only reached when mCloth exceeds 100000000, so the packed value has at least nine
             // decimal digits; digit 1 picks job and gender, digit 2 the frame layout, digits 3-5
             // the resource type, 6-7 the wing and 8-9 the mount.
-            string tResType = ig.mCloth.ToString().Substring(0, 1);
-            switch (tResType)
+            string jobGenderDigit = ig.mCloth.ToString().Substring(0, 1);
+            switch (jobGenderDigit)
             {
                 case "1":
                     ig.mGhostJob = 100;
@@ -326,73 +326,73 @@ namespace InterMsg
                 case "2":
                     ig.mGhostJob = 100;
                     ig.mGhostGender = 201;
-                    tmpGender = 5000;
+                    genderOffset = 5000;
                     break;
                 case "3":
                     ig.mGhostJob = 101;
                     ig.mGhostGender = 200;
-                    tmpJobVal = 1;
+                    jobOffset = 1;
                     break;
                 case "4":
                     ig.mGhostJob = 101;
                     ig.mGhostGender = 201;
-                    tmpJobVal = 1;
-                    tmpGender = 5000;
+                    jobOffset = 1;
+                    genderOffset = 5000;
                     break;
                 case "5":
                     ig.mGhostJob = 102;
                     ig.mGhostGender = 200;
-                    tmpJobVal = 2;
+                    jobOffset = 2;
                     break;
                 case "6":
                     ig.mGhostJob = 102;
                     ig.mGhostGender = 201;
-                    tmpJobVal = 2;
-                    tmpGender = 5000;
+                    jobOffset = 2;
+                    genderOffset = 5000;
                     break;
             }//end switch
             // Substring calls assume at least nine digits; the caller's guard ensures this, so the
             // method must not be called for smaller cloth values or Substring will throw.
-            string tmpDirFramesType = ig.mCloth.ToString().Substring(1, 1);
-            string tmpClothAndWeaponType = ig.mCloth.ToString().Substring(2, 3);
-            // TryParse leaves tmpResType at 0 when the three digits do not parse, so the lookup
+            string dirFramesType = ig.mCloth.ToString().Substring(1, 1);
+            string clothAndWeaponType = ig.mCloth.ToString().Substring(2, 3);
+            // TryParse leaves resType at 0 when the three digits do not parse, so the lookup
             // falls back to the base item id.
-            int.TryParse(tmpClothAndWeaponType, out tmpResType);
+            int.TryParse(clothAndWeaponType, out resType);
             // Wing and mount are overwritten from the packed cloth value, replacing whatever the
             // packet sent in the wing field.
             int.TryParse(ig.mCloth.ToString().Substring(5, 2), out ig.mWing);
             int.TryParse(ig.mCloth.ToString().Substring(7, 2), out ig.mMount);
-            // Example: cloth 312345678 gives job 101, gender 200, tmpJobVal 1, layout "1",
+            // Example: cloth 312345678 gives job 101, gender 200, jobOffset 1, layout "1",
             // resource type 234, wing 56, mount 78; cloth looks up item 30000+1+0+234 = 30235 and
             // weapon 20000+1+234 = 20235.
-            switch (tmpDirFramesType)
+            switch (dirFramesType)
             {
-                // Layout "0" omits tmpJobVal from the cloth id, so cloth depends only on gender
+                // Layout "0" omits jobOffset from the cloth id, so cloth depends only on gender
                 // and resource type while the weapon still varies by job.
                 case "0":
                     // The indexer throws KeyNotFoundException if the composed id is absent from
                     // mItemDesp2; an unmatched leading digit leaves the offsets at 0.
-                    ig.mCloth = mItemDesp2[30000 + tmpGender + tmpResType].mResourceID;
-                    ig.mWeapon = mItemDesp2[20000 + tmpJobVal + tmpResType].mResourceID;
+                    ig.mCloth = mItemDesp2[30000 + genderOffset + resType].mResourceID;
+                    ig.mWeapon = mItemDesp2[20000 + jobOffset + resType].mResourceID;
                     break;
                 case "1":
-                    ig.mCloth = mItemDesp2[30000 + tmpJobVal + tmpGender + tmpResType].mResourceID;
-                    ig.mWeapon = mItemDesp2[20000 + tmpJobVal + tmpResType].mResourceID;
+                    ig.mCloth = mItemDesp2[30000 + jobOffset + genderOffset + resType].mResourceID;
+                    ig.mWeapon = mItemDesp2[20000 + jobOffset + resType].mResourceID;
                     break;
                 case "2":
-                    ig.mCloth = mItemDesp2[30000 + tmpJobVal + tmpGender + tmpResType].mResourceID;
-                    ig.mWeapon = mItemDesp2[20000 + tmpJobVal + tmpResType].mResourceID;
+                    ig.mCloth = mItemDesp2[30000 + jobOffset + genderOffset + resType].mResourceID;
+                    ig.mWeapon = mItemDesp2[20000 + jobOffset + resType].mResourceID;
                     ig.mZhanShenSpecial = 1;
                     break;
                 // Layouts "3" and "4" use the 430000 and 420000 id ranges instead of 30000 and
                 // 20000.
                 case "3":
-                    ig.mCloth = mItemDesp2[430000 + tmpJobVal + tmpGender + tmpResType].mResourceID;
-                    ig.mWeapon = mItemDesp2[420000 + tmpJobVal + tmpResType].mResourceID;
+                    ig.mCloth = mItemDesp2[430000 + jobOffset + genderOffset + resType].mResourceID;
+                    ig.mWeapon = mItemDesp2[420000 + jobOffset + resType].mResourceID;
                     break;
                 case "4":
-                    ig.mCloth = mItemDesp2[430000 + tmpJobVal + tmpGender + tmpResType].mResourceID;
-                    ig.mWeapon = mItemDesp2[420000 + tmpJobVal + tmpResType].mResourceID;
+                    ig.mCloth = mItemDesp2[430000 + jobOffset + genderOffset + resType].mResourceID;
+                    ig.mWeapon = mItemDesp2[420000 + jobOffset + resType].mResourceID;
                     ig.mZhanShenSpecial = 1;
                     break;
             }//end switch
