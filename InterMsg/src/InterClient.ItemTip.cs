@@ -103,7 +103,7 @@ namespace InterMsg
         {
             string value = "";
 
-            string r = "";
+            string result = "";
 
             // The contrast branch is taken only when colour change is requested and both contrast
             // objects exist.
@@ -115,12 +115,12 @@ namespace InterMsg
 
                 if (value.Length > 0)
                 {
-                    if (r.Length > 0)
+                    if (result.Length > 0)
                     {
-                        r += "<br>";
+                        result += "<br>";
                     }
 
-                    r += value;
+                    result += value;
                 }
             }
             else
@@ -128,16 +128,16 @@ namespace InterMsg
                 value = tip_make_equip_base_Effectiveness(PromptString.cItemTipPower, 0, item.mComat_effectiveness, 0, 0, ChangeColor);
                 if (value.Length > 0)
                 {
-                    if (r.Length > 0)
+                    if (result.Length > 0)
                     {
-                        r += "<br>";
+                        result += "<br>";
                     }
 
-                    r += value;
+                    result += value;
                 }
             }
 
-            return r;
+            return result;
         }
 
         private string tip_make_equip_base(InterItem item, InterItemDef item_define, InterItem item_Icontrast, InterItemDef item_define_contrast, bool ChangeColor, int targetId)
