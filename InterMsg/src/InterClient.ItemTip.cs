@@ -1130,7 +1130,7 @@ namespace InterMsg
             // low three digits. For example, 2105 gives flag 105.
             int flag = it.rankAttrFlag % 1000;
 
-            int wxFlag = InterItemDef.GetEquipPosition(itemDef.mTypeID);
+            int equipPos = InterItemDef.GetEquipPosition(itemDef.mTypeID);
 
             // The first definition matching group, flag and equip position wins. Later duplicates
             // are ignored.
@@ -1138,9 +1138,9 @@ namespace InterMsg
             {
                 if (def.group == group
                     && def.flag == flag
-                    && def.valueDic.ContainsKey(wxFlag))
+                    && def.valueDic.ContainsKey(equipPos))
                 {
-                    return LingHunSuoLianBuildValueStr(it.rankAttrFlag, def.valueDic[wxFlag]);
+                    return LingHunSuoLianBuildValueStr(it.rankAttrFlag, def.valueDic[equipPos]);
                 }
             }
 
@@ -1152,13 +1152,13 @@ namespace InterMsg
 
             LingHunSuoLianDef def = null;
 
-            int wxFlag = InterItemDef.GetEquipPosition(it.mTypeID);
+            int equipPos = InterItemDef.GetEquipPosition(it.mTypeID);
 
             // Only the first definition whose selfPos equals this item's equip position is used.
             // With no match, the need line is omitted entirely.
             foreach (var d in lingHunSuoLianDefList)
             {
-                if (d.selfPos == wxFlag)
+                if (d.selfPos == equipPos)
                 {
                     def = d;
                     break;
