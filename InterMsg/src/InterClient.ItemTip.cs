@@ -1170,9 +1170,7 @@ namespace InterMsg
                 return string.Empty;
             }
 
-            string needStr = "[fcebc6]" + "激活需要:" + LingHunSuoLianGetPre(it.rankAttrFlag) + def.needName + "[-]";
-
-            return needStr;
+            return "[fcebc6]" + "激活需要:" + LingHunSuoLianGetPre(it.rankAttrFlag) + def.needName + "[-]";
         }
 
         private string LingHunSuoLianGetPre(int rankAttrFlag)
@@ -1290,8 +1288,7 @@ namespace InterMsg
                     // 150 gives "15%", while 155 gives "15.50%".
                     if (rankValue % 10 == 0)
                     {
-                        float v = rankValue / 10.0f;
-                        return v.ToString("#0") + "%";
+                        return (rankValue / 10.0f).ToString("#0") + "%";
                     }
 
                     return (rankValue / 10.0f).ToString("#0.00") + "%";
