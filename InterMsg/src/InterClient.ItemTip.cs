@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using InterMsg;
 
 namespace InterMsg
 {
