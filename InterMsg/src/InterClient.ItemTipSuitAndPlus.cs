@@ -24,17 +24,17 @@ namespace InterMsg
             // Equip slot keys counted for pieces worn. A piece counts when its definition's
             // SubType matches, so several worn pieces of the same set each add one.
             int[] suit_equip_pos_list = { -4, -6, -8, -10, -11, -12, -13, -14, -18, -20, -22, -24, -84, -86, -38, -39, -40, -41, -42, -44, -46, -48, -122, -124, -126, -128 };
-            string newContent = "";
-            String temp2 = "";
+            string lineStyle = "";
+            String attribLabel = "";
 
             // SubType carries the set key offset by 100000, so a SubType of 100123 looks up set
             // 123 in mSuitSetDesp.
-            int i_suit_sex = itemDef.SubType - 100000;
+            int i_suit_id = itemDef.SubType - 100000;
 
-            if (!mSuitSetDesp.ContainsKey(i_suit_sex))
+            if (!mSuitSetDesp.ContainsKey(i_suit_id))
                 return content;
 
-            suitSetInfo = (Dictionary<String, Object>)mSuitSetDesp[i_suit_sex];
+            suitSetInfo = (Dictionary<String, Object>)mSuitSetDesp[i_suit_id];
             int main_ghost_sex = -1;
             if (targetId == mMainCharacter.mID || targetId == -1)
             {
@@ -101,16 +101,16 @@ namespace InterMsg
                 // strAttribs and iValue are parallel lists indexed by j up to "size". Empty
                 // segments are dropped, so "dc::hp" gives two keys. Fewer keys than "size" throws
                 // an index error.
-                String[] TypeUDVal = ((string)suitParam["strAttribs"]).Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+                String[] attribKeys = ((string)suitParam["strAttribs"]).Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
                 if (InterItemDef.IsfashionCloth(itemDef.mTypeID) == true || InterItemDef.IsfashionWeapon(itemDef.mTypeID) == true)
                 {
                     // For fashion sets an unlocked tier uses the i_need_fail style and a locked
                     // one uses i_gray. Other sets use i_need_ok when unlocked.
-                    newContent = ((int)suitParam["suitNum"] <= iEquipCount) ? "i_need_fail" : "i_gray";
+                    lineStyle = ((int)suitParam["suitNum"] <= iEquipCount) ? "i_need_fail" : "i_gray";
                 }
                 else
                 {
-                    newContent = ((int)suitParam["suitNum"] <= iEquipCount) ? "i_need_ok" : "i_gray";
+                    lineStyle = ((int)suitParam["suitNum"] <= iEquipCount) ? "i_need_ok" : "i_gray";
 
                 }
                 for (int j = 0; j < (int)suitParam["size"]; j++)
@@ -118,75 +118,75 @@ namespace InterMsg
                     // Reset for each attribute so that only percentage keys set the flag. An
                     // unknown key keeps the label left over from the previous attribute.
                     bHavePresAttrib = false;
-                    switch (TypeUDVal[j])
+                    switch (attribKeys[j])
                     {
                         case "dc":
-                            temp2 = PromptString.cItemTipDC;
+                            attribLabel = PromptString.cItemTipDC;
                             break;
                         case "mdc":
-                            temp2 = PromptString.cItemTipMaxDC;
+                            attribLabel = PromptString.cItemTipMaxDC;
                             break;
                         case "mc":
-                            temp2 = PromptString.cItemTipMC;
+                            attribLabel = PromptString.cItemTipMC;
                             break;
                         case "mmc":
-                            temp2 = PromptString.cItemTipMaxMC;
+                            attribLabel = PromptString.cItemTipMaxMC;
                             break;
                         case "sc":
-                            temp2 = PromptString.cItemTipSC;
+                            attribLabel = PromptString.cItemTipSC;
                             break;
                         case "msc":
-                            temp2 = PromptString.cItemTipMaxSC;
+                            attribLabel = PromptString.cItemTipMaxSC;
                             break;
                         case "hp":
-                            temp2 = PromptString.cItemTipMaxHp;
+                            attribLabel = PromptString.cItemTipMaxHp;
                             break;
                         case "mp":
-                            temp2 = PromptString.cItemTipMaxMp;
+                            attribLabel = PromptString.cItemTipMaxMp;
                             break;
                         case "ac":
-                            temp2 = PromptString.cItemTipAC;
+                            attribLabel = PromptString.cItemTipAC;
                             break;
                         case "acm":
-                            temp2 = PromptString.cItemTipMaxAC;
+                            attribLabel = PromptString.cItemTipMaxAC;
                             break;
                         case "mac":
-                            temp2 = PromptString.cItemTipMAC;
+                            attribLabel = PromptString.cItemTipMAC;
                             break;
                         case "macm":
-                            temp2 = PromptString.cItemTipMaxMAC;
+                            attribLabel = PromptString.cItemTipMaxMAC;
                             break;
                         case "luck":
-                            temp2 = PromptString.cItemTipLuck;
+                            attribLabel = PromptString.cItemTipLuck;
                             break;
                         case "cr":
-                            temp2 = PromptString.cItemCriteRate;
+                            attribLabel = PromptString.cItemCriteRate;
                             bHavePresAttrib = true;
                             break;
                         case "acc":
-                            temp2 = PromptString.cItemTipAcc;
+                            attribLabel = PromptString.cItemTipAcc;
                             break;
                         case "dod":
-                            temp2 = PromptString.cItemTipDodge;
+                            attribLabel = PromptString.cItemTipDodge;
                             break;
                         case "xxb":
-                            temp2 = PromptString.cItemTipVampireTrigger;
+                            attribLabel = PromptString.cItemTipVampireTrigger;
                             bHavePresAttrib = true;
                             break;
                         case "xxs":
-                            temp2 = PromptString.cItemTipVampire;
+                            attribLabel = PromptString.cItemTipVampire;
                             bHavePresAttrib = true;
                             break;
                         case "MDC_pres":
-                            temp2 = "最大物攻";
+                            attribLabel = "最大物攻";
                             bHavePresAttrib = true;
                             break;
                         case "MMC_pres":
-                            temp2 = "最大魔攻";
+                            attribLabel = "最大魔攻";
                             bHavePresAttrib = true;
                             break;
                         case "MSC_pres":
-                            temp2 = "最大道攻";
+                            attribLabel = "最大道攻";
                             bHavePresAttrib = true;
                             break;
                     }
@@ -200,16 +200,16 @@ namespace InterMsg
                         // Percentage attributes are stored in tenths. A value of 55 prints as 5%,
                         // because integer division drops the remainder.
                         if (bHavePresAttrib)
-                            content = content + makespan(newContent, "(套装属性:" + temp2 + "+" + iValue[j] / 10 + "%" + post);
+                            content = content + makespan(lineStyle, "(套装属性:" + attribLabel + "+" + iValue[j] / 10 + "%" + post);
                         else
-                            content = content + makespan(newContent, "(套装属性:" + temp2 + "+" + iValue[j] + post);
+                            content = content + makespan(lineStyle, "(套装属性:" + attribLabel + "+" + iValue[j] + post);
                     }
                     else 
                     {
                         if (bHavePresAttrib)
-                            content = content + makespan(newContent, "(" + suitParam["suitNum"] + "件) " + temp2 + " +" + iValue[j] / 10 + "%");
+                            content = content + makespan(lineStyle, "(" + suitParam["suitNum"] + "件) " + attribLabel + " +" + iValue[j] / 10 + "%");
                         else
-                            content = content + makespan(newContent, "(" + suitParam["suitNum"] + "件) " + temp2 + " +" + iValue[j]);
+                            content = content + makespan(lineStyle, "(" + suitParam["suitNum"] + "件) " + attribLabel + " +" + iValue[j]);
 
                     }
                     content = content + "<br>";
@@ -232,7 +232,7 @@ namespace InterMsg
         /// </summary>
         private string build_suit_equip_item(int targetId, int equipTypeID, int sex)
         {
-            string temp = "";
+            string line = "";
 
             if (CheckNeedToBuildSuitEquip(equipTypeID, sex))
             {
@@ -241,10 +241,10 @@ namespace InterMsg
                 // no definition throws.
                 String rule = HasDressEquip(targetId, itemDef) ? "i_need_fail" : "i_gray";
 
-                temp = makespan(rule, itemDef.mName) + "<br>";
+                line = makespan(rule, itemDef.mName) + "<br>";
             }
 
-            return temp;
+            return line;
         }
 
         /// <summary>
