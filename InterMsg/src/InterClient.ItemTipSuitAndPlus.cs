@@ -698,7 +698,7 @@ namespace InterMsg
                 else if (item.mPosition == -8)
                     index = job_base + 12;
 
-                Dictionary<object, object> mPlusEquipW = new Dictionary<object, object>();
+                Dictionary<object, object> plusEquipWindow = new Dictionary<object, object>();
                 if (target == 0)
                 {
                     // The presence check runs before taking the lock, so an entry removed in
@@ -707,7 +707,7 @@ namespace InterMsg
                         return "";
                     lock (mEquipWindow)
                     {
-                        mPlusEquipW[index] = mEquipWindow[index];
+                        plusEquipWindow[index] = mEquipWindow[index];
                     }
                 }
                 else
@@ -718,7 +718,7 @@ namespace InterMsg
                     {
                         return "";
                     }
-                    mPlusEquipW[index] = mTargetEquipWindow[target][index];
+                    plusEquipWindow[index] = mTargetEquipWindow[target][index];
                 }
                 Dictionary<int, int> strengthen_level;
                 // The strengthen tables must contain index for the chosen job. No presence check
@@ -739,35 +739,35 @@ namespace InterMsg
                 }
                 string tip;
                 string content = "";
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipAC, ((InterEquipWindow)mPlusEquipW[index]).mAddAC, ((InterEquipWindow)mPlusEquipW[index]).mAddACMax, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipAC, ((InterEquipWindow)plusEquipWindow[index]).mAddAC, ((InterEquipWindow)plusEquipWindow[index]).mAddACMax, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
                         content += "<br>";
                     content += tip;
                 }
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMAC, ((InterEquipWindow)mPlusEquipW[index]).mAddMAC, ((InterEquipWindow)mPlusEquipW[index]).mAddMACMax, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMAC, ((InterEquipWindow)plusEquipWindow[index]).mAddMAC, ((InterEquipWindow)plusEquipWindow[index]).mAddMACMax, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
                         content += "<br>";
                     content += tip;
                 }
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipDC, ((InterEquipWindow)mPlusEquipW[index]).mAddDC, ((InterEquipWindow)mPlusEquipW[index]).mAddDCMax, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipDC, ((InterEquipWindow)plusEquipWindow[index]).mAddDC, ((InterEquipWindow)plusEquipWindow[index]).mAddDCMax, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
                         content += "<br>";
                     content += tip;
                 }
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMC, ((InterEquipWindow)mPlusEquipW[index]).mAddMC, ((InterEquipWindow)mPlusEquipW[index]).mAddMCMax, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMC, ((InterEquipWindow)plusEquipWindow[index]).mAddMC, ((InterEquipWindow)plusEquipWindow[index]).mAddMCMax, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
                         content += "<br>";
                     content += tip;
                 }
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipSC, ((InterEquipWindow)mPlusEquipW[index]).mAddSC, ((InterEquipWindow)mPlusEquipW[index]).mAddSCMax, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipSC, ((InterEquipWindow)plusEquipWindow[index]).mAddSC, ((InterEquipWindow)plusEquipWindow[index]).mAddSCMax, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
@@ -776,14 +776,14 @@ namespace InterMsg
                 }
                 // A max of -1 tells the level tip to print a single value rather than a min+max
                 // pair.
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMaxHp, ((InterEquipWindow)mPlusEquipW[index]).mAddHp, -1, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMaxHp, ((InterEquipWindow)plusEquipWindow[index]).mAddHp, -1, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
                         content += "<br>";
                     content += tip;
                 }
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMaxMp, ((InterEquipWindow)mPlusEquipW[index]).mAddMp, -1, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMaxMp, ((InterEquipWindow)plusEquipWindow[index]).mAddMp, -1, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
@@ -802,15 +802,15 @@ namespace InterMsg
         private string tip_make_equip_plus_LevelTip(string domain, int min, int max, int Strengthenlevel, Dictionary<int, int> param)
         {
             string need_text = "";
-            string content1 = "";
+            string rangeText = "";
             if (min > 0 || max > 0)
             {
-                content1 += makespan("i_value_base", min + "-");
-                content1 += makespan("i_value_base", max + "");
+                rangeText += makespan("i_value_base", min + "-");
+                rangeText += makespan("i_value_base", max + "");
             }
-            if (content1.Length == 0)
+            if (rangeText.Length == 0)
             {
-                return content1;
+                return rangeText;
             }
             // The HP and MP cap keys are single values and keep their own label. Otherwise min
             // == 0 selects the "max" wording.
