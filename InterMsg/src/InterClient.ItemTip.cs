@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using InterMsg;
 
 namespace InterMsg
 {
@@ -103,7 +102,7 @@ namespace InterMsg
         {
             string value = "";
 
-            string r = "";
+            string result = "";
 
             // The contrast branch is taken only when colour change is requested and both contrast
             // objects exist.
@@ -115,12 +114,12 @@ namespace InterMsg
 
                 if (value.Length > 0)
                 {
-                    if (r.Length > 0)
+                    if (result.Length > 0)
                     {
-                        r += "<br>";
+                        result += "<br>";
                     }
 
-                    r += value;
+                    result += value;
                 }
             }
             else
@@ -128,16 +127,16 @@ namespace InterMsg
                 value = tip_make_equip_base_Effectiveness(PromptString.cItemTipPower, 0, item.mComat_effectiveness, 0, 0, ChangeColor);
                 if (value.Length > 0)
                 {
-                    if (r.Length > 0)
+                    if (result.Length > 0)
                     {
-                        r += "<br>";
+                        result += "<br>";
                     }
 
-                    r += value;
+                    result += value;
                 }
             }
 
-            return r;
+            return result;
         }
 
         private string tip_make_equip_base(InterItem item, InterItemDef item_define, InterItem item_Icontrast, InterItemDef item_define_contrast, bool ChangeColor, int targetId)
@@ -1130,7 +1129,7 @@ namespace InterMsg
             // low three digits. For example, 2105 gives flag 105.
             int flag = it.rankAttrFlag % 1000;
 
-            int wxFlag = InterItemDef.GetEquipPosition(itemDef.mTypeID);
+            int equipPos = InterItemDef.GetEquipPosition(itemDef.mTypeID);
 
             // The first definition matching group, flag and equip position wins. Later duplicates
             // are ignored.
@@ -1138,9 +1137,9 @@ namespace InterMsg
             {
                 if (def.group == group
                     && def.flag == flag
-                    && def.valueDic.ContainsKey(wxFlag))
+                    && def.valueDic.ContainsKey(equipPos))
                 {
-                    return LingHunSuoLianBuildValueStr(it.rankAttrFlag, def.valueDic[wxFlag]);
+                    return LingHunSuoLianBuildValueStr(it.rankAttrFlag, def.valueDic[equipPos]);
                 }
             }
 
@@ -1152,13 +1151,13 @@ namespace InterMsg
 
             LingHunSuoLianDef def = null;
 
-            int wxFlag = InterItemDef.GetEquipPosition(it.mTypeID);
+            int equipPos = InterItemDef.GetEquipPosition(it.mTypeID);
 
             // Only the first definition whose selfPos equals this item's equip position is used.
             // With no match, the need line is omitted entirely.
             foreach (var d in lingHunSuoLianDefList)
             {
-                if (d.selfPos == wxFlag)
+                if (d.selfPos == equipPos)
                 {
                     def = d;
                     break;
@@ -1170,9 +1169,7 @@ namespace InterMsg
                 return string.Empty;
             }
 
-            string needStr = "[fcebc6]" + "激活需要:" + LingHunSuoLianGetPre(it.rankAttrFlag) + def.needName + "[-]";
-
-            return needStr;
+            return "[fcebc6]" + "激活需要:" + LingHunSuoLianGetPre(it.rankAttrFlag) + def.needName + "[-]";
         }
 
         private string LingHunSuoLianGetPre(int rankAttrFlag)
@@ -1290,8 +1287,7 @@ namespace InterMsg
                     // 150 gives "15%", while 155 gives "15.50%".
                     if (rankValue % 10 == 0)
                     {
-                        float v = rankValue / 10.0f;
-                        return v.ToString("#0") + "%";
+                        return (rankValue / 10.0f).ToString("#0") + "%";
                     }
 
                     return (rankValue / 10.0f).ToString("#0.00") + "%";

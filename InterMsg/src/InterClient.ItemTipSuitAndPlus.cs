@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Resources;
 
 namespace InterMsg
 {
@@ -25,17 +24,17 @@ namespace InterMsg
             // Equip slot keys counted for pieces worn. A piece counts when its definition's
             // SubType matches, so several worn pieces of the same set each add one.
             int[] suit_equip_pos_list = { -4, -6, -8, -10, -11, -12, -13, -14, -18, -20, -22, -24, -84, -86, -38, -39, -40, -41, -42, -44, -46, -48, -122, -124, -126, -128 };
-            string newContent = "";
-            String temp2 = "";
+            string lineStyle = "";
+            String attribLabel = "";
 
             // SubType carries the set key offset by 100000, so a SubType of 100123 looks up set
             // 123 in mSuitSetDesp.
-            int i_suit_sex = itemDef.SubType - 100000;
+            int i_suit_id = itemDef.SubType - 100000;
 
-            if (!mSuitSetDesp.ContainsKey(i_suit_sex))
+            if (!mSuitSetDesp.ContainsKey(i_suit_id))
                 return content;
 
-            suitSetInfo = (Dictionary<String, Object>)mSuitSetDesp[i_suit_sex];
+            suitSetInfo = (Dictionary<String, Object>)mSuitSetDesp[i_suit_id];
             int main_ghost_sex = -1;
             if (targetId == mMainCharacter.mID || targetId == -1)
             {
@@ -102,16 +101,16 @@ namespace InterMsg
                 // strAttribs and iValue are parallel lists indexed by j up to "size". Empty
                 // segments are dropped, so "dc::hp" gives two keys. Fewer keys than "size" throws
                 // an index error.
-                String[] TypeUDVal = ((string)suitParam["strAttribs"]).Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+                String[] attribKeys = ((string)suitParam["strAttribs"]).Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
                 if (InterItemDef.IsfashionCloth(itemDef.mTypeID) == true || InterItemDef.IsfashionWeapon(itemDef.mTypeID) == true)
                 {
                     // For fashion sets an unlocked tier uses the i_need_fail style and a locked
                     // one uses i_gray. Other sets use i_need_ok when unlocked.
-                    newContent = ((int)suitParam["suitNum"] <= iEquipCount) ? "i_need_fail" : "i_gray";
+                    lineStyle = ((int)suitParam["suitNum"] <= iEquipCount) ? "i_need_fail" : "i_gray";
                 }
                 else
                 {
-                    newContent = ((int)suitParam["suitNum"] <= iEquipCount) ? "i_need_ok" : "i_gray";
+                    lineStyle = ((int)suitParam["suitNum"] <= iEquipCount) ? "i_need_ok" : "i_gray";
 
                 }
                 for (int j = 0; j < (int)suitParam["size"]; j++)
@@ -119,75 +118,75 @@ namespace InterMsg
                     // Reset for each attribute so that only percentage keys set the flag. An
                     // unknown key keeps the label left over from the previous attribute.
                     bHavePresAttrib = false;
-                    switch (TypeUDVal[j])
+                    switch (attribKeys[j])
                     {
                         case "dc":
-                            temp2 = PromptString.cItemTipDC;
+                            attribLabel = PromptString.cItemTipDC;
                             break;
                         case "mdc":
-                            temp2 = PromptString.cItemTipMaxDC;
+                            attribLabel = PromptString.cItemTipMaxDC;
                             break;
                         case "mc":
-                            temp2 = PromptString.cItemTipMC;
+                            attribLabel = PromptString.cItemTipMC;
                             break;
                         case "mmc":
-                            temp2 = PromptString.cItemTipMaxMC;
+                            attribLabel = PromptString.cItemTipMaxMC;
                             break;
                         case "sc":
-                            temp2 = PromptString.cItemTipSC;
+                            attribLabel = PromptString.cItemTipSC;
                             break;
                         case "msc":
-                            temp2 = PromptString.cItemTipMaxSC;
+                            attribLabel = PromptString.cItemTipMaxSC;
                             break;
                         case "hp":
-                            temp2 = PromptString.cItemTipMaxHp;
+                            attribLabel = PromptString.cItemTipMaxHp;
                             break;
                         case "mp":
-                            temp2 = PromptString.cItemTipMaxMp;
+                            attribLabel = PromptString.cItemTipMaxMp;
                             break;
                         case "ac":
-                            temp2 = PromptString.cItemTipAC;
+                            attribLabel = PromptString.cItemTipAC;
                             break;
                         case "acm":
-                            temp2 = PromptString.cItemTipMaxAC;
+                            attribLabel = PromptString.cItemTipMaxAC;
                             break;
                         case "mac":
-                            temp2 = PromptString.cItemTipMAC;
+                            attribLabel = PromptString.cItemTipMAC;
                             break;
                         case "macm":
-                            temp2 = PromptString.cItemTipMaxMAC;
+                            attribLabel = PromptString.cItemTipMaxMAC;
                             break;
                         case "luck":
-                            temp2 = PromptString.cItemTipLuck;
+                            attribLabel = PromptString.cItemTipLuck;
                             break;
                         case "cr":
-                            temp2 = PromptString.cItemCriteRate;
+                            attribLabel = PromptString.cItemCriteRate;
                             bHavePresAttrib = true;
                             break;
                         case "acc":
-                            temp2 = PromptString.cItemTipAcc;
+                            attribLabel = PromptString.cItemTipAcc;
                             break;
                         case "dod":
-                            temp2 = PromptString.cItemTipDodge;
+                            attribLabel = PromptString.cItemTipDodge;
                             break;
                         case "xxb":
-                            temp2 = PromptString.cItemTipVampireTrigger;
+                            attribLabel = PromptString.cItemTipVampireTrigger;
                             bHavePresAttrib = true;
                             break;
                         case "xxs":
-                            temp2 = PromptString.cItemTipVampire;
+                            attribLabel = PromptString.cItemTipVampire;
                             bHavePresAttrib = true;
                             break;
                         case "MDC_pres":
-                            temp2 = "最大物攻";
+                            attribLabel = "最大物攻";
                             bHavePresAttrib = true;
                             break;
                         case "MMC_pres":
-                            temp2 = "最大魔攻";
+                            attribLabel = "最大魔攻";
                             bHavePresAttrib = true;
                             break;
                         case "MSC_pres":
-                            temp2 = "最大道攻";
+                            attribLabel = "最大道攻";
                             bHavePresAttrib = true;
                             break;
                     }
@@ -201,16 +200,16 @@ namespace InterMsg
                         // Percentage attributes are stored in tenths. A value of 55 prints as 5%,
                         // because integer division drops the remainder.
                         if (bHavePresAttrib)
-                            content = content + makespan(newContent, "(套装属性:" + temp2 + "+" + iValue[j] / 10 + "%" + post);
+                            content = content + makespan(lineStyle, "(套装属性:" + attribLabel + "+" + iValue[j] / 10 + "%" + post);
                         else
-                            content = content + makespan(newContent, "(套装属性:" + temp2 + "+" + iValue[j] + post);
+                            content = content + makespan(lineStyle, "(套装属性:" + attribLabel + "+" + iValue[j] + post);
                     }
                     else 
                     {
                         if (bHavePresAttrib)
-                            content = content + makespan(newContent, "(" + suitParam["suitNum"] + "件) " + temp2 + " +" + iValue[j] / 10 + "%");
+                            content = content + makespan(lineStyle, "(" + suitParam["suitNum"] + "件) " + attribLabel + " +" + iValue[j] / 10 + "%");
                         else
-                            content = content + makespan(newContent, "(" + suitParam["suitNum"] + "件) " + temp2 + " +" + iValue[j]);
+                            content = content + makespan(lineStyle, "(" + suitParam["suitNum"] + "件) " + attribLabel + " +" + iValue[j]);
 
                     }
                     content = content + "<br>";
@@ -233,7 +232,7 @@ namespace InterMsg
         /// </summary>
         private string build_suit_equip_item(int targetId, int equipTypeID, int sex)
         {
-            string temp = "";
+            string line = "";
 
             if (CheckNeedToBuildSuitEquip(equipTypeID, sex))
             {
@@ -242,10 +241,10 @@ namespace InterMsg
                 // no definition throws.
                 String rule = HasDressEquip(targetId, itemDef) ? "i_need_fail" : "i_gray";
 
-                temp = makespan(rule, itemDef.mName) + "<br>";
+                line = makespan(rule, itemDef.mName) + "<br>";
             }
 
-            return temp;
+            return line;
         }
 
         /// <summary>
@@ -440,7 +439,7 @@ namespace InterMsg
                 }
                 else
                 {
-                    context = makespan("i_domain_plus_fail", domain + ":") + makespan("i_value_plus_fail", _value + unit); ;
+                    context = makespan("i_domain_plus_fail", domain + ":") + makespan("i_value_plus_fail", _value + unit);
                 }
             }
 
@@ -566,7 +565,7 @@ namespace InterMsg
                 context = context + "<br>" + need_text + tip;
             // Shown as a percentage of mMaxMagicAnti and truncated, so 3 of 10 prints 30%. A zero
             // mMaxMagicAnti would give a non-finite double before the int cast.
-            tip = tip_make_equip_plus_attr(PromptString.cItemTipMDodge, ((int)((double)ipd.AntiMagic / (double)mMaxMagicAnti * 100)), need_ok, "%");
+            tip = tip_make_equip_plus_attr(PromptString.cItemTipMDodge, ((int)((double)ipd.AntiMagic / mMaxMagicAnti * 100)), need_ok, "%");
             if (tip.Length > 0)
                 context = context + "<br>" + need_text + tip;
             // Poison resistance is stored so that one unit prints as 10%.
@@ -699,7 +698,7 @@ namespace InterMsg
                 else if (item.mPosition == -8)
                     index = job_base + 12;
 
-                Dictionary<object, object> mPlusEquipW = new Dictionary<object, object>();
+                Dictionary<object, object> plusEquipWindow = new Dictionary<object, object>();
                 if (target == 0)
                 {
                     // The presence check runs before taking the lock, so an entry removed in
@@ -708,7 +707,7 @@ namespace InterMsg
                         return "";
                     lock (mEquipWindow)
                     {
-                        mPlusEquipW[index] = mEquipWindow[index];
+                        plusEquipWindow[index] = mEquipWindow[index];
                     }
                 }
                 else
@@ -719,7 +718,7 @@ namespace InterMsg
                     {
                         return "";
                     }
-                    mPlusEquipW[index] = (Object)mTargetEquipWindow[target][index];
+                    plusEquipWindow[index] = mTargetEquipWindow[target][index];
                 }
                 Dictionary<int, int> strengthen_level;
                 // The strengthen tables must contain index for the chosen job. No presence check
@@ -740,35 +739,35 @@ namespace InterMsg
                 }
                 string tip;
                 string content = "";
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipAC, ((InterEquipWindow)mPlusEquipW[index]).mAddAC, ((InterEquipWindow)mPlusEquipW[index]).mAddACMax, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipAC, ((InterEquipWindow)plusEquipWindow[index]).mAddAC, ((InterEquipWindow)plusEquipWindow[index]).mAddACMax, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
                         content += "<br>";
                     content += tip;
                 }
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMAC, ((InterEquipWindow)mPlusEquipW[index]).mAddMAC, ((InterEquipWindow)mPlusEquipW[index]).mAddMACMax, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMAC, ((InterEquipWindow)plusEquipWindow[index]).mAddMAC, ((InterEquipWindow)plusEquipWindow[index]).mAddMACMax, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
                         content += "<br>";
                     content += tip;
                 }
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipDC, ((InterEquipWindow)mPlusEquipW[index]).mAddDC, ((InterEquipWindow)mPlusEquipW[index]).mAddDCMax, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipDC, ((InterEquipWindow)plusEquipWindow[index]).mAddDC, ((InterEquipWindow)plusEquipWindow[index]).mAddDCMax, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
                         content += "<br>";
                     content += tip;
                 }
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMC, ((InterEquipWindow)mPlusEquipW[index]).mAddMC, ((InterEquipWindow)mPlusEquipW[index]).mAddMCMax, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMC, ((InterEquipWindow)plusEquipWindow[index]).mAddMC, ((InterEquipWindow)plusEquipWindow[index]).mAddMCMax, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
                         content += "<br>";
                     content += tip;
                 }
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipSC, ((InterEquipWindow)mPlusEquipW[index]).mAddSC, ((InterEquipWindow)mPlusEquipW[index]).mAddSCMax, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipSC, ((InterEquipWindow)plusEquipWindow[index]).mAddSC, ((InterEquipWindow)plusEquipWindow[index]).mAddSCMax, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
@@ -777,14 +776,14 @@ namespace InterMsg
                 }
                 // A max of -1 tells the level tip to print a single value rather than a min+max
                 // pair.
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMaxHp, ((InterEquipWindow)mPlusEquipW[index]).mAddHp, -1, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMaxHp, ((InterEquipWindow)plusEquipWindow[index]).mAddHp, -1, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
                         content += "<br>";
                     content += tip;
                 }
-                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMaxMp, ((InterEquipWindow)mPlusEquipW[index]).mAddMp, -1, Strengthenlevel, strengthen_level);
+                tip = tip_make_equip_plus_LevelTip(PromptString.cItemTipMaxMp, ((InterEquipWindow)plusEquipWindow[index]).mAddMp, -1, Strengthenlevel, strengthen_level);
                 if (tip.Length > 0)
                 {
                     if (content.Length > 0)
@@ -803,15 +802,15 @@ namespace InterMsg
         private string tip_make_equip_plus_LevelTip(string domain, int min, int max, int Strengthenlevel, Dictionary<int, int> param)
         {
             string need_text = "";
-            string content1 = "";
+            string rangeText = "";
             if (min > 0 || max > 0)
             {
-                content1 += makespan("i_value_base", min + "-");
-                content1 += makespan("i_value_base", max + "");
+                rangeText += makespan("i_value_base", min + "-");
+                rangeText += makespan("i_value_base", max + "");
             }
-            if (content1.Length == 0)
+            if (rangeText.Length == 0)
             {
-                return content1;
+                return rangeText;
             }
             // The HP and MP cap keys are single values and keep their own label. Otherwise min
             // == 0 selects the "max" wording.
@@ -933,48 +932,48 @@ namespace InterMsg
         /// durationMax, price, needType, needParam, needParam2 and string desp. It replaces any
         /// earlier definition of the type.
         /// </summary>
-        private void netResItemDesp(ByteArray mMsg)
+        private void netResItemDesp(ByteArray msg)
         {
             InterItemDef def = new InterItemDef();
-            def.mTypeID = mMsg.readInt();
-            def.SubType = mMsg.readInt();
-            def.mName = readString(mMsg);
-            def.mDesp2 = readString(mMsg);
-            def.mResourceID = mMsg.readInt();
-            def.mDC = mMsg.readInt();
-            def.mDCMax = mMsg.readInt();
-            def.mMC = mMsg.readInt();
-            def.mMCMax = mMsg.readInt();
-            def.mSC = mMsg.readInt();
-            def.mSCMax = mMsg.readInt();
-            def.mAC = mMsg.readInt();
-            def.mACMax = mMsg.readInt();
-            def.mMAC = mMsg.readInt();
-            def.mMACMax = mMsg.readInt();
-            def.mLuck = mMsg.readInt();
-            def.mCurse = mMsg.readInt();
-            def.mMaxHp = mMsg.readInt();
-            def.mMaxMp = mMsg.readInt();
-            def.mMaxHpPres = mMsg.readInt();
-            def.mMaxMpPres = mMsg.readInt();
-            def.mAccuracy = mMsg.readInt();
-            def.mDodge = mMsg.readInt();
-            def.mAntiMagic = mMsg.readInt();
-            def.mAntiPoison = mMsg.readInt();
-            def.mHpRecover = mMsg.readInt();
-            def.mMpRecover = mMsg.readInt();
-            def.mPoisonRecover = mMsg.readInt();
-            def.mIconID = mMsg.readInt();
-            def.mInnerID = mMsg.readInt();
-            def.mQuality = mMsg.readInt();
-            def.mColor = mMsg.readInt();
-            def.mDoAction = mMsg.readInt();
-            def.mDurationMax = mMsg.readInt();
-            def.mPrice = mMsg.readInt();
-            def.mNeedType = mMsg.readInt();
-            def.mNeedParam = mMsg.readInt();
-            def.mNeedParam2 = mMsg.readInt();
-            def.mDesp = readString(mMsg);
+            def.mTypeID = msg.readInt();
+            def.SubType = msg.readInt();
+            def.mName = readString(msg);
+            def.mDesp2 = readString(msg);
+            def.mResourceID = msg.readInt();
+            def.mDC = msg.readInt();
+            def.mDCMax = msg.readInt();
+            def.mMC = msg.readInt();
+            def.mMCMax = msg.readInt();
+            def.mSC = msg.readInt();
+            def.mSCMax = msg.readInt();
+            def.mAC = msg.readInt();
+            def.mACMax = msg.readInt();
+            def.mMAC = msg.readInt();
+            def.mMACMax = msg.readInt();
+            def.mLuck = msg.readInt();
+            def.mCurse = msg.readInt();
+            def.mMaxHp = msg.readInt();
+            def.mMaxMp = msg.readInt();
+            def.mMaxHpPres = msg.readInt();
+            def.mMaxMpPres = msg.readInt();
+            def.mAccuracy = msg.readInt();
+            def.mDodge = msg.readInt();
+            def.mAntiMagic = msg.readInt();
+            def.mAntiPoison = msg.readInt();
+            def.mHpRecover = msg.readInt();
+            def.mMpRecover = msg.readInt();
+            def.mPoisonRecover = msg.readInt();
+            def.mIconID = msg.readInt();
+            def.mInnerID = msg.readInt();
+            def.mQuality = msg.readInt();
+            def.mColor = msg.readInt();
+            def.mDoAction = msg.readInt();
+            def.mDurationMax = msg.readInt();
+            def.mPrice = msg.readInt();
+            def.mNeedType = msg.readInt();
+            def.mNeedParam = msg.readInt();
+            def.mNeedParam2 = msg.readInt();
+            def.mDesp = readString(msg);
             lock (mItemDesp2)
             {
                 mItemDesp2[def.mTypeID] = def;
@@ -986,34 +985,34 @@ namespace InterMsg
         /// int iSize, then iSize tiers of (int suitNum, int size, string strAttribs, size values).
         /// Stored in mSuitSetDesp under setId, in the shape tip_make_equip_suit reads.
         /// </summary>
-        private void netNotifySuitSetDesp(ByteArray mMsg)
+        private void netNotifySuitSetDesp(ByteArray msg)
         {
             Dictionary<string, object> suitSetInfo = new Dictionary<string, object>();
-            int setId = mMsg.readInt();
-            suitSetInfo["name"] = readString(mMsg);
-            suitSetInfo["iAllSetNum"] = mMsg.readInt();
-            int equipSize = mMsg.readInt();
+            int setId = msg.readInt();
+            suitSetInfo["name"] = readString(msg);
+            suitSetInfo["iAllSetNum"] = msg.readInt();
+            int equipSize = msg.readInt();
             suitSetInfo["equipSize"] = equipSize;
             List<int> equipIDList = new List<int>();
             for (int i = 0; i < equipSize; i++)
             {
-                equipIDList.Add(mMsg.readInt());
+                equipIDList.Add(msg.readInt());
             }
             suitSetInfo["equipIDList"] = equipIDList;
-            int iSize = mMsg.readInt();
+            int iSize = msg.readInt();
             suitSetInfo["iSize"] = iSize;
             List<Dictionary<string, object>> paramlist = new List<Dictionary<string, object>>();
             for (int i = 0; i < iSize; i++)
             {
                 Dictionary<string, object> suitParam = new Dictionary<string, object>();
-                suitParam["suitNum"] = mMsg.readInt();
-                int size = mMsg.readInt();
+                suitParam["suitNum"] = msg.readInt();
+                int size = msg.readInt();
                 suitParam["size"] = size;
-                suitParam["strAttribs"] = readString(mMsg);
+                suitParam["strAttribs"] = readString(msg);
                 List<int> iValue = new List<int>();
                 for (int j = 0; j < size; j++)
                 {
-                    iValue.Add(mMsg.readInt());
+                    iValue.Add(msg.readInt());
                 }
                 suitParam["iValue"] = iValue;
                 paramlist.Add(suitParam);
@@ -1026,21 +1025,21 @@ namespace InterMsg
         }
 
         //装备栏强化加成: 12个int
-        private InterEquipWindow readEquipWindow(ByteArray mMsg)
+        private InterEquipWindow readEquipWindow(ByteArray msg)
         {
             InterEquipWindow w = new InterEquipWindow();
-            w.mAddAC = mMsg.readInt();
-            w.mAddACMax = mMsg.readInt();
-            w.mAddMAC = mMsg.readInt();
-            w.mAddMACMax = mMsg.readInt();
-            w.mAddDC = mMsg.readInt();
-            w.mAddDCMax = mMsg.readInt();
-            w.mAddMC = mMsg.readInt();
-            w.mAddMCMax = mMsg.readInt();
-            w.mAddSC = mMsg.readInt();
-            w.mAddSCMax = mMsg.readInt();
-            w.mAddHp = mMsg.readInt();
-            w.mAddMp = mMsg.readInt();
+            w.mAddAC = msg.readInt();
+            w.mAddACMax = msg.readInt();
+            w.mAddMAC = msg.readInt();
+            w.mAddMACMax = msg.readInt();
+            w.mAddDC = msg.readInt();
+            w.mAddDCMax = msg.readInt();
+            w.mAddMC = msg.readInt();
+            w.mAddMCMax = msg.readInt();
+            w.mAddSC = msg.readInt();
+            w.mAddSCMax = msg.readInt();
+            w.mAddHp = msg.readInt();
+            w.mAddMp = msg.readInt();
             return w;
         }
 
@@ -1048,10 +1047,10 @@ namespace InterMsg
         /// The main character's strengthen gains of one slot: int index (job block plus slot
         /// offset), then the 12 ints of InterEquipWindow.
         /// </summary>
-        private void netNotifyEquipWindow(ByteArray mMsg)
+        private void netNotifyEquipWindow(ByteArray msg)
         {
-            int index = mMsg.readInt();
-            InterEquipWindow w = readEquipWindow(mMsg);
+            int index = msg.readInt();
+            InterEquipWindow w = readEquipWindow(msg);
             lock (mEquipWindow)
             {
                 mEquipWindow[index] = w;
@@ -1062,11 +1061,11 @@ namespace InterMsg
         /// Another player's strengthen gains of one slot: int job, int index, then the 12 ints of
         /// InterEquipWindow, kept under mTargetEquipWindow[job][index].
         /// </summary>
-        private void netNotifyTargetEquipWindow(ByteArray mMsg)
+        private void netNotifyTargetEquipWindow(ByteArray msg)
         {
-            int job = mMsg.readInt();
-            int index = mMsg.readInt();
-            InterEquipWindow w = readEquipWindow(mMsg);
+            int job = msg.readInt();
+            int index = msg.readInt();
+            InterEquipWindow w = readEquipWindow(msg);
             lock (mTargetEquipWindow)
             {
                 if (!mTargetEquipWindow.ContainsKey(job))
@@ -1081,15 +1080,15 @@ namespace InterMsg
         /// The strengthen bonuses of one slot: int index, int n, then n (int level, int bonus). The
         /// job block of index (100 warrior, 200 mage, 300 priest) picks the table.
         /// </summary>
-        private void netNotifyStrengthenDesp(ByteArray mMsg)
+        private void netNotifyStrengthenDesp(ByteArray msg)
         {
-            int index = mMsg.readInt();
-            int n = mMsg.readInt();
+            int index = msg.readInt();
+            int n = msg.readInt();
             Dictionary<int, int> levels = new Dictionary<int, int>();
             for (int i = 0; i < n; i++)
             {
-                int level = mMsg.readInt();
-                levels[level] = mMsg.readInt();
+                int level = msg.readInt();
+                levels[level] = msg.readInt();
             }
             Dictionary<int, Dictionary<int, int>> table;
             switch (index / 100)

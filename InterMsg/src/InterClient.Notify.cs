@@ -9,51 +9,51 @@ namespace InterMsg
         /// Reads 31 ints in fixed wire order; adding, removing or reordering a key shifts every
         /// later field.
         /// </summary>
-        private void netNotifyAchSysAttrib(ByteArray mMsg)
+        private void netNotifyAchSysAttrib(ByteArray msg)
         {
             Dictionary<object, object> ach_sys = new Dictionary<object, object>();
-            ach_sys.Add("maxhp", mMsg.readInt());
-            ach_sys.Add("maxmp", mMsg.readInt());
-            ach_sys.Add("ac", mMsg.readInt());
-            ach_sys.Add("maxac", mMsg.readInt());
-            ach_sys.Add("mac", mMsg.readInt());
-            ach_sys.Add("maxmac", mMsg.readInt());
-            ach_sys.Add("dc", mMsg.readInt());
-            ach_sys.Add("maxdc", mMsg.readInt());
-            ach_sys.Add("mc", mMsg.readInt());
-            ach_sys.Add("maxmc", mMsg.readInt());
-            ach_sys.Add("sc", mMsg.readInt());
-            ach_sys.Add("maxsc", mMsg.readInt());
-            ach_sys.Add("accuracy", mMsg.readInt());
-            ach_sys.Add("dodge", mMsg.readInt());
-            ach_sys.Add("crit", mMsg.readInt());
-            ach_sys.Add("luck", mMsg.readInt());
-            ach_sys.Add("antipalsy", mMsg.readInt());
-            ach_sys.Add("xixueprob", mMsg.readInt());
-            ach_sys.Add("xixuepres", mMsg.readInt());
-            ach_sys.Add("hp_pres", mMsg.readInt());
-            ach_sys.Add("mp_pres", mMsg.readInt());
-            ach_sys.Add("ac_pres", mMsg.readInt());
-            ach_sys.Add("acmax_pres", mMsg.readInt());
-            ach_sys.Add("mac_pres", mMsg.readInt());
-            ach_sys.Add("macmax_pres", mMsg.readInt());
-            ach_sys.Add("dc_pres", mMsg.readInt());
-            ach_sys.Add("dcmax_pres", mMsg.readInt());
-            ach_sys.Add("mc_pres", mMsg.readInt());
-            ach_sys.Add("mcmax_pres", mMsg.readInt());
-            ach_sys.Add("sc_pres", mMsg.readInt());
-            ach_sys.Add("scmax_pres", mMsg.readInt());
+            ach_sys.Add("maxhp", msg.readInt());
+            ach_sys.Add("maxmp", msg.readInt());
+            ach_sys.Add("ac", msg.readInt());
+            ach_sys.Add("maxac", msg.readInt());
+            ach_sys.Add("mac", msg.readInt());
+            ach_sys.Add("maxmac", msg.readInt());
+            ach_sys.Add("dc", msg.readInt());
+            ach_sys.Add("maxdc", msg.readInt());
+            ach_sys.Add("mc", msg.readInt());
+            ach_sys.Add("maxmc", msg.readInt());
+            ach_sys.Add("sc", msg.readInt());
+            ach_sys.Add("maxsc", msg.readInt());
+            ach_sys.Add("accuracy", msg.readInt());
+            ach_sys.Add("dodge", msg.readInt());
+            ach_sys.Add("crit", msg.readInt());
+            ach_sys.Add("luck", msg.readInt());
+            ach_sys.Add("antipalsy", msg.readInt());
+            ach_sys.Add("xixueprob", msg.readInt());
+            ach_sys.Add("xixuepres", msg.readInt());
+            ach_sys.Add("hp_pres", msg.readInt());
+            ach_sys.Add("mp_pres", msg.readInt());
+            ach_sys.Add("ac_pres", msg.readInt());
+            ach_sys.Add("acmax_pres", msg.readInt());
+            ach_sys.Add("mac_pres", msg.readInt());
+            ach_sys.Add("macmax_pres", msg.readInt());
+            ach_sys.Add("dc_pres", msg.readInt());
+            ach_sys.Add("dcmax_pres", msg.readInt());
+            ach_sys.Add("mc_pres", msg.readInt());
+            ach_sys.Add("mcmax_pres", msg.readInt());
+            ach_sys.Add("sc_pres", msg.readInt());
+            ach_sys.Add("scmax_pres", msg.readInt());
             // The new dictionary replaces the shared reference; the lock is taken on the old
             // instance, so a reader locking the new one is not excluded.
             lock (mMainCharacter.mAchAttrib) { mMainCharacter.mAchAttrib = ach_sys; }
         } //end netNotifyAchSysAttrib
 
-        private void netNotifyAchieveChange(ByteArray mMsg)
+        private void netNotifyAchieveChange(ByteArray msg)
         {
-            int id = mMsg.readInt();
-            int state = mMsg.readInt();
-            int exp = mMsg.readInt();
-            int flag = mMsg.readInt();
+            int id = msg.readInt();
+            int state = msg.readInt();
+            int exp = msg.readInt();
+            int flag = msg.readInt();
             lock (mMainCharacter.mAchList)
             {
                 // A negative state is a removal: the entry is dropped and no change event is
@@ -94,14 +94,14 @@ namespace InterMsg
             } //end lock
         } //end netNotifyAchieveChange
 
-        private void netNotifyTitleUsed(ByteArray mMsg)
+        private void netNotifyTitleUsed(ByteArray msg)
         {
-            uint _charID = mMsg.readUnsignedInt();
+            uint _charID = msg.readUnsignedInt();
             // Exactly three title slots are read per character.
             short[] usedtitles = new short[3];
-            usedtitles[0] = (short)mMsg.readShort();
-            usedtitles[1] = (short)mMsg.readShort();
-            usedtitles[2] = (short)mMsg.readShort();
+            usedtitles[0] = msg.readShort();
+            usedtitles[1] = msg.readShort();
+            usedtitles[2] = msg.readShort();
             lock (mMap.mGhosts)
             {
                 // Ghost keys are the decimal string of the character id; updates for unknown ids
@@ -115,12 +115,12 @@ namespace InterMsg
             InterClientEvent.CALL_NOTIFY_TITLE_USED(_charID);
         } //end netNotifyTitleUsed
 
-        private void netNotifyTitleChange(ByteArray mMsg)
+        private void netNotifyTitleChange(ByteArray msg)
         {
-            int id = mMsg.readInt();
-            int state = mMsg.readInt();
-            int exptime = mMsg.readInt();
-            int flag = mMsg.readInt();
+            int id = msg.readInt();
+            int state = msg.readInt();
+            int exptime = msg.readInt();
+            int flag = msg.readInt();
             Dictionary<object, object> d_title = new Dictionary<object, object>();
             d_title.Add("id", id);
             d_title.Add("state", state);
@@ -164,59 +164,59 @@ namespace InterMsg
         /// Same 31-field layout as the achievement attributes; both must stay in step with the
         /// server.
         /// </summary>
-        private void netNotifyTitleSysAttributeChange(ByteArray mMsg)
+        private void netNotifyTitleSysAttributeChange(ByteArray msg)
         {
             Dictionary<object, object> tsa = new Dictionary<object, object>();
-            tsa.Add("maxhp", mMsg.readInt());
-            tsa.Add("maxmp", mMsg.readInt());
-            tsa.Add("ac", mMsg.readInt());
-            tsa.Add("maxac", mMsg.readInt());
-            tsa.Add("mac", mMsg.readInt());
-            tsa.Add("maxmac", mMsg.readInt());
-            tsa.Add("dc", mMsg.readInt());
-            tsa.Add("maxdc", mMsg.readInt());
-            tsa.Add("mc", mMsg.readInt());
-            tsa.Add("maxmc", mMsg.readInt());
-            tsa.Add("sc", mMsg.readInt());
-            tsa.Add("maxsc", mMsg.readInt());
-            tsa.Add("accuracy", mMsg.readInt());
-            tsa.Add("dodge", mMsg.readInt());
-            tsa.Add("crit", mMsg.readInt());
-            tsa.Add("luck", mMsg.readInt());
-            tsa.Add("antipalsy", mMsg.readInt());
-            tsa.Add("xixueprob", mMsg.readInt());
-            tsa.Add("xixuepres", mMsg.readInt());
-            tsa.Add("hp_pres", mMsg.readInt());
-            tsa.Add("mp_pres", mMsg.readInt());
-            tsa.Add("ac_pres", mMsg.readInt());
-            tsa.Add("acmax_pres", mMsg.readInt());
-            tsa.Add("mac_pres", mMsg.readInt());
-            tsa.Add("macmax_pres", mMsg.readInt());
-            tsa.Add("dc_pres", mMsg.readInt());
-            tsa.Add("dcmax_pres", mMsg.readInt());
-            tsa.Add("mc_pres", mMsg.readInt());
-            tsa.Add("mcmax_pres", mMsg.readInt());
-            tsa.Add("sc_pres", mMsg.readInt());
-            tsa.Add("scmax_pres", mMsg.readInt());
+            tsa.Add("maxhp", msg.readInt());
+            tsa.Add("maxmp", msg.readInt());
+            tsa.Add("ac", msg.readInt());
+            tsa.Add("maxac", msg.readInt());
+            tsa.Add("mac", msg.readInt());
+            tsa.Add("maxmac", msg.readInt());
+            tsa.Add("dc", msg.readInt());
+            tsa.Add("maxdc", msg.readInt());
+            tsa.Add("mc", msg.readInt());
+            tsa.Add("maxmc", msg.readInt());
+            tsa.Add("sc", msg.readInt());
+            tsa.Add("maxsc", msg.readInt());
+            tsa.Add("accuracy", msg.readInt());
+            tsa.Add("dodge", msg.readInt());
+            tsa.Add("crit", msg.readInt());
+            tsa.Add("luck", msg.readInt());
+            tsa.Add("antipalsy", msg.readInt());
+            tsa.Add("xixueprob", msg.readInt());
+            tsa.Add("xixuepres", msg.readInt());
+            tsa.Add("hp_pres", msg.readInt());
+            tsa.Add("mp_pres", msg.readInt());
+            tsa.Add("ac_pres", msg.readInt());
+            tsa.Add("acmax_pres", msg.readInt());
+            tsa.Add("mac_pres", msg.readInt());
+            tsa.Add("macmax_pres", msg.readInt());
+            tsa.Add("dc_pres", msg.readInt());
+            tsa.Add("dcmax_pres", msg.readInt());
+            tsa.Add("mc_pres", msg.readInt());
+            tsa.Add("mcmax_pres", msg.readInt());
+            tsa.Add("sc_pres", msg.readInt());
+            tsa.Add("scmax_pres", msg.readInt());
             mMainCharacter.mTitleAttributeDic = tsa;
         } //end netNotifyTitleSysAttributeChange
 
         /// <summary>
         /// Values below zero are clamped to 0 before storing and before the event.
         /// </summary>
-        private void netNotifyHPChange(ByteArray mMsg)
+        private void netNotifyHPChange(ByteArray msg)
         {
-            uint _charID = mMsg.readUnsignedInt();
-            int _hp = mMsg.readInt();
-            int _mp = mMsg.readInt();
+            uint _charID = msg.readUnsignedInt();
+            int _hp = msg.readInt();
+            int _maxHp = msg.readInt();
             if (_hp < 0) _hp = 0;
-            if (_mp < 0) _mp = 0;
+            if (_maxHp < 0) _maxHp = 0;
             if (_charID == mMainCharacter.mID)
             {
                 mMainCharacter.mHp = _hp;
                 // The second value is the max HP, for the main character as for ghosts; only hp
                 // is sent in the event.
-                mMainCharacter.mMaxHp = _mp;
+                mMainCharacter.mMaxHp = _maxHp;
             } //end if (_charID == mMainCharacter.mID)
             else
             {
@@ -226,7 +226,7 @@ namespace InterMsg
                     {
                         InterGhost ig = mMap.mGhosts[_charID.ToString()];
                         ig.mHp = _hp;
-                        ig.mMaxHp = _mp;
+                        ig.mMaxHp = _maxHp;
                     }
                 } //end lock (mMap.mGhosts)
             } //end else
@@ -241,9 +241,9 @@ namespace InterMsg
         /// All fields must be read in the same order in both branches because the reads consume the
         /// packet; the lock is held while reading.
         /// </summary>
-        private void netNotifyMapMeet(ByteArray mMsg)
+        private void netNotifyMapMeet(ByteArray msg)
         {
-            uint _charID = mMsg.readUnsignedInt();
+            uint _charID = msg.readUnsignedInt();
             InterGhost ig;
             lock (mMap.mGhosts)
             {
@@ -251,21 +251,21 @@ namespace InterMsg
                 {
                     ig = mMap.mGhosts[_charID.ToString()];
                     ig.mID = _charID;
-                    ig.mType = mMsg.readInt();
-                    ig.mName = readString(mMsg);
-                    ig.mCloth = mMsg.readInt();
-                    ig.mWeapon = mMsg.readInt();
-                    ig.mHair = mMsg.readInt();
-                    ig.mWing = mMsg.readInt();
-                    ig.mX = mMsg.readInt();
-                    ig.mY = mMsg.readInt();
-                    ig.mDir = mMsg.readInt();
-                    ig.mHp = mMsg.readInt();
-                    ig.mMaxHp = mMsg.readInt();
-                    ig.mShowFlags = mMsg.readInt();
-                    ig.mTeXiao = mMsg.readInt();
-                    ig.mEquipEffect = mMsg.readInt();
-                    ig.mNameHeight = mMsg.readInt();
+                    ig.mType = msg.readInt();
+                    ig.mName = readString(msg);
+                    ig.mCloth = msg.readInt();
+                    ig.mWeapon = msg.readInt();
+                    ig.mHair = msg.readInt();
+                    ig.mWing = msg.readInt();
+                    ig.mX = msg.readInt();
+                    ig.mY = msg.readInt();
+                    ig.mDir = msg.readInt();
+                    ig.mHp = msg.readInt();
+                    ig.mMaxHp = msg.readInt();
+                    ig.mShowFlags = msg.readInt();
+                    ig.mTeXiao = msg.readInt();
+                    ig.mEquipEffect = msg.readInt();
+                    ig.mNameHeight = msg.readInt();
                     // A cloth value above 100000000 marks a packed special appearance that is
                     // unpacked before storing.
                     if (ig.mCloth > 100000000)
@@ -280,21 +280,21 @@ namespace InterMsg
                 {
                     ig = new InterGhost();
                     ig.mID = _charID;
-                    ig.mType = mMsg.readInt();
-                    ig.mName = readString(mMsg);
-                    ig.mCloth = mMsg.readInt();
-                    ig.mWeapon = mMsg.readInt();
-                    ig.mHair = mMsg.readInt();
-                    ig.mWing = mMsg.readInt();
-                    ig.mX = mMsg.readInt();
-                    ig.mY = mMsg.readInt();
-                    ig.mDir = mMsg.readInt();
-                    ig.mHp = mMsg.readInt();
-                    ig.mMaxHp = mMsg.readInt();
-                    ig.mShowFlags = mMsg.readInt();
-                    ig.mTeXiao = mMsg.readInt();
-                    ig.mEquipEffect = mMsg.readInt();
-                    ig.mNameHeight = mMsg.readInt();
+                    ig.mType = msg.readInt();
+                    ig.mName = readString(msg);
+                    ig.mCloth = msg.readInt();
+                    ig.mWeapon = msg.readInt();
+                    ig.mHair = msg.readInt();
+                    ig.mWing = msg.readInt();
+                    ig.mX = msg.readInt();
+                    ig.mY = msg.readInt();
+                    ig.mDir = msg.readInt();
+                    ig.mHp = msg.readInt();
+                    ig.mMaxHp = msg.readInt();
+                    ig.mShowFlags = msg.readInt();
+                    ig.mTeXiao = msg.readInt();
+                    ig.mEquipEffect = msg.readInt();
+                    ig.mNameHeight = msg.readInt();
                     if (ig.mCloth > 100000000)
                     {
                         ig = MapMeetSpecialHander(ig);
@@ -309,15 +309,15 @@ namespace InterMsg
 
         private InterGhost MapMeetSpecialHander(InterGhost ig)
         {
-            int tmpJobVal = 0;
-            int tmpGender = 0;
-            int tmpResType = 0;
+            int jobOffset = 0;
+            int genderOffset = 0;
+            int resType = 0;
             ig.mSpecialMonster = true;
             // Only reached when mCloth exceeds 100000000, so the packed value has at least nine
             // decimal digits; digit 1 picks job and gender, digit 2 the frame layout, digits 3-5
             // the resource type, 6-7 the wing and 8-9 the mount.
-            string tResType = ig.mCloth.ToString().Substring(0, 1);
-            switch (tResType)
+            string jobGenderDigit = ig.mCloth.ToString().Substring(0, 1);
+            switch (jobGenderDigit)
             {
                 case "1":
                     ig.mGhostJob = 100;
@@ -326,73 +326,73 @@ namespace InterMsg
                 case "2":
                     ig.mGhostJob = 100;
                     ig.mGhostGender = 201;
-                    tmpGender = 5000;
+                    genderOffset = 5000;
                     break;
                 case "3":
                     ig.mGhostJob = 101;
                     ig.mGhostGender = 200;
-                    tmpJobVal = 1;
+                    jobOffset = 1;
                     break;
                 case "4":
                     ig.mGhostJob = 101;
                     ig.mGhostGender = 201;
-                    tmpJobVal = 1;
-                    tmpGender = 5000;
+                    jobOffset = 1;
+                    genderOffset = 5000;
                     break;
                 case "5":
                     ig.mGhostJob = 102;
                     ig.mGhostGender = 200;
-                    tmpJobVal = 2;
+                    jobOffset = 2;
                     break;
                 case "6":
                     ig.mGhostJob = 102;
                     ig.mGhostGender = 201;
-                    tmpJobVal = 2;
-                    tmpGender = 5000;
+                    jobOffset = 2;
+                    genderOffset = 5000;
                     break;
             }//end switch
             // Substring calls assume at least nine digits; the caller's guard ensures this, so the
             // method must not be called for smaller cloth values or Substring will throw.
-            string tmpDirFramesType = ig.mCloth.ToString().Substring(1, 1);
-            string tmpClothAndWeaponType = ig.mCloth.ToString().Substring(2, 3);
-            // TryParse leaves tmpResType at 0 when the three digits do not parse, so the lookup
+            string dirFramesType = ig.mCloth.ToString().Substring(1, 1);
+            string clothAndWeaponType = ig.mCloth.ToString().Substring(2, 3);
+            // TryParse leaves resType at 0 when the three digits do not parse, so the lookup
             // falls back to the base item id.
-            int.TryParse(tmpClothAndWeaponType, out tmpResType);
+            int.TryParse(clothAndWeaponType, out resType);
             // Wing and mount are overwritten from the packed cloth value, replacing whatever the
             // packet sent in the wing field.
             int.TryParse(ig.mCloth.ToString().Substring(5, 2), out ig.mWing);
             int.TryParse(ig.mCloth.ToString().Substring(7, 2), out ig.mMount);
-            // Example: cloth 312345678 gives job 101, gender 200, tmpJobVal 1, layout "1",
+            // Example: cloth 312345678 gives job 101, gender 200, jobOffset 1, layout "1",
             // resource type 234, wing 56, mount 78; cloth looks up item 30000+1+0+234 = 30235 and
             // weapon 20000+1+234 = 20235.
-            switch (tmpDirFramesType)
+            switch (dirFramesType)
             {
-                // Layout "0" omits tmpJobVal from the cloth id, so cloth depends only on gender
+                // Layout "0" omits jobOffset from the cloth id, so cloth depends only on gender
                 // and resource type while the weapon still varies by job.
                 case "0":
                     // The indexer throws KeyNotFoundException if the composed id is absent from
                     // mItemDesp2; an unmatched leading digit leaves the offsets at 0.
-                    ig.mCloth = mItemDesp2[30000 + tmpGender + tmpResType].mResourceID;
-                    ig.mWeapon = mItemDesp2[20000 + tmpJobVal + tmpResType].mResourceID;
+                    ig.mCloth = mItemDesp2[30000 + genderOffset + resType].mResourceID;
+                    ig.mWeapon = mItemDesp2[20000 + jobOffset + resType].mResourceID;
                     break;
                 case "1":
-                    ig.mCloth = mItemDesp2[30000 + tmpJobVal + tmpGender + tmpResType].mResourceID;
-                    ig.mWeapon = mItemDesp2[20000 + tmpJobVal + tmpResType].mResourceID;
+                    ig.mCloth = mItemDesp2[30000 + jobOffset + genderOffset + resType].mResourceID;
+                    ig.mWeapon = mItemDesp2[20000 + jobOffset + resType].mResourceID;
                     break;
                 case "2":
-                    ig.mCloth = mItemDesp2[30000 + tmpJobVal + tmpGender + tmpResType].mResourceID;
-                    ig.mWeapon = mItemDesp2[20000 + tmpJobVal + tmpResType].mResourceID;
+                    ig.mCloth = mItemDesp2[30000 + jobOffset + genderOffset + resType].mResourceID;
+                    ig.mWeapon = mItemDesp2[20000 + jobOffset + resType].mResourceID;
                     ig.mZhanShenSpecial = 1;
                     break;
                 // Layouts "3" and "4" use the 430000 and 420000 id ranges instead of 30000 and
                 // 20000.
                 case "3":
-                    ig.mCloth = mItemDesp2[430000 + tmpJobVal + tmpGender + tmpResType].mResourceID;
-                    ig.mWeapon = mItemDesp2[420000 + tmpJobVal + tmpResType].mResourceID;
+                    ig.mCloth = mItemDesp2[430000 + jobOffset + genderOffset + resType].mResourceID;
+                    ig.mWeapon = mItemDesp2[420000 + jobOffset + resType].mResourceID;
                     break;
                 case "4":
-                    ig.mCloth = mItemDesp2[430000 + tmpJobVal + tmpGender + tmpResType].mResourceID;
-                    ig.mWeapon = mItemDesp2[420000 + tmpJobVal + tmpResType].mResourceID;
+                    ig.mCloth = mItemDesp2[430000 + jobOffset + genderOffset + resType].mResourceID;
+                    ig.mWeapon = mItemDesp2[420000 + jobOffset + resType].mResourceID;
                     ig.mZhanShenSpecial = 1;
                     break;
             }//end switch
@@ -703,7 +703,7 @@ namespace InterMsg
 
         public void netNotifyBlackBoard(ByteArray msg)
         {
-            int _flags = (int)msg.readInt();
+            int _flags = msg.readInt();
             string _title = readString(msg);
             string _txt = readString(msg);
             mBlackBoardFlags = _flags;
@@ -805,8 +805,7 @@ namespace InterMsg
 
         public void netResUpgradeNoGold(ByteArray msg)
         {
-            int _v = msg.readInt();
-            InterClientEvent.Call_RES_UPGRADE_NOGOLD(_v);
+            InterClientEvent.Call_RES_UPGRADE_NOGOLD(msg.readInt());
         } //end netResUpgradeNoGold
 
         public void netResWorldChat(ByteArray msg)

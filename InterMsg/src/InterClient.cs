@@ -1038,10 +1038,10 @@ namespace InterMsg
 		{
 			try
 			{
-				// This is the socket passed as state to BeginConnect, which shadows the field. The
-				// connect being completed is always the one that started it.
-				Socket mSock = (Socket)asyncConnect.AsyncState;
-				mSock.EndConnect(asyncConnect);
+				// This is the socket passed as state to BeginConnect. The connect being completed is
+				// always the one that started it.
+				Socket sock = (Socket)asyncConnect.AsyncState;
+				sock.EndConnect(asyncConnect);
 				// The tables are filled before the receive thread starts, since it decodes with mDict2.
 				// The two tables are built as a pair. mDict shifts each byte value up by 50,
 				// wrapping at 256, and mDict2 is its inverse. For example, mDict[210] = (210 + 50)
@@ -1049,7 +1049,7 @@ namespace InterMsg
 				// filled all 256 entries.
 				for (int i = 0; i < 256; i++)
 				{
-					mDict[i] = (int)((i + 50) % 256);
+					mDict[i] = (i + 50) % 256;
 				}
 				for (int i = 0; i < 256; i++)
 				{
@@ -1101,7 +1101,7 @@ namespace InterMsg
 			mSessionID = session_id;
 			ByteArray ba = new ByteArray();
 			ba.endian = Endian.LITTLE_ENDIAN;
-			ba.writeShort(12288);
+			ba.writeShort(InterMsgIds.AUTHENTICATE);
 			ba.writeInt(authType);
 			writeString(ba, mSessionID);
 			ba.writeInt(authseed);
@@ -1118,7 +1118,7 @@ namespace InterMsg
 			// The name is stored before sending, so it is available while the server's reply is
 			// being handled.
 			mMainCharacterName = character_name;
-			ByteArray ba = BuildBA(12352);
+			ByteArray ba = BuildBA(InterMsgIds.ENTER_GAME);
 			this.writeString(ba, mMainCharacterName);
 			SendMsg(ba);
 		}
@@ -1141,8 +1141,7 @@ namespace InterMsg
 
 		public void UpdateTicket()
 		{
-			ByteArray ba = BuildBA(15136);
-			SendMsg(ba);
+			SendMsg(BuildBA(InterMsgIds.UPDATE_TICKET));
 		}
 
 		public InterClient()
@@ -1558,8 +1557,7 @@ namespace InterMsg
 		//关闭交易
 		public void CloseTrade()
 		{
-			ByteArray ba = BuildBA(InterMsgIds.CLOSE_TRADE);
-			SendMsg(ba);
+			SendMsg(BuildBA(InterMsgIds.CLOSE_TRADE));
 		}
 
 		//摧毁物品
@@ -1600,8 +1598,7 @@ namespace InterMsg
 		//刷新元宝
 		public void FreshVcoin()
 		{
-			ByteArray ba = BuildBA(InterMsgIds.FRESH_VCOIN);
-			SendMsg(ba);
+			SendMsg(BuildBA(InterMsgIds.FRESH_VCOIN));
 		}
 
 		//好友变更:名字,操作
@@ -1706,8 +1703,7 @@ namespace InterMsg
 		//打开邮件
 		public void OpenMail()
 		{
-			ByteArray ba = BuildBA(InterMsgIds.OPEN_MAIL);
-			SendMsg(ba);
+			SendMsg(BuildBA(InterMsgIds.OPEN_MAIL));
 		}
 
 		//拾取地上的物品
