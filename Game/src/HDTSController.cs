@@ -65,7 +65,7 @@ public class HDTSController : MonoBehaviour {
 				if(!string.IsNullOrEmpty(HDTS_MSG)){
 					
 					InterSource.Msgparam mp = new InterSource.Msgparam();
-					mp.msgType = 4883;
+					mp.msgType = UIMsgEumn.Open_Tips_HdTsMsg;
 					// The seed is reset before the message goes to the receiver.
 					_UIMsgReceive.HDTSSeed = -1;
 					mp.param = HDTS_MSG;

@@ -247,11 +247,11 @@ public class Mall : CustomBehavior
     {
         // The listener is added and removed with new delegate instances built from the same
         // method, which compare equal, so removal matches.
-        MsgDispatch.AddListener("ui" + 18432, new Action<object>(OnMouseEvent));
+        MsgDispatch.AddListener("ui" + UIMsgType.Mouse_Click, new Action<object>(OnMouseEvent));
     }
     private void OnDisable()
     {
-        MsgDispatch.RemoveListener("ui" + 18432, new Action<object>(OnMouseEvent));
+        MsgDispatch.RemoveListener("ui" + UIMsgType.Mouse_Click, new Action<object>(OnMouseEvent));
         if (hasGuide && Global.uiMsgReceive.GuidePanel != null)
         {
             Global.uiMsgReceive.GuidePanel.CloseGuide();
@@ -1045,7 +1045,7 @@ public class Mall : CustomBehavior
     void RechargevCoin()
     {
         InterSource.Msgparam ms = new InterSource.Msgparam();
-        ms.msgType = 5890;
+        ms.msgType = UIMsgEumn.Open_ChargePanel;
         Global.mUIReceive.SendMessage("uiToui", ms);
     }
     void BuyButton_Click()

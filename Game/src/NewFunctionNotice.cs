@@ -46,13 +46,13 @@ public class NewFunctionNotice : MonoBehaviour
 
     void OnEnable()
     {
-        // Listens only while enabled; message 6405 carries the achievement id and its show flag.
-        MsgDispatch.AddListener(6405, OnAchieveChange);
+        // Listens only while enabled; the achievement change carries the achievement id and its show flag.
+        MsgDispatch.AddListener(InterMsg.InterMsgIds.NOTIFY_ACHIEVE_CHANGE, OnAchieveChange);
     }
 
     void OnDisable()
     {
-        MsgDispatch.RemoveListener(6405, OnAchieveChange);
+        MsgDispatch.RemoveListener(InterMsg.InterMsgIds.NOTIFY_ACHIEVE_CHANGE, OnAchieveChange);
     }
 
     /// <summary>

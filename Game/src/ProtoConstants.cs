@@ -98,7 +98,7 @@ public class ProtoConstants
 	// login). It must differ from InterClient.SUCCESS.
 	public const int ENTER_GAME_ERROR = 1;
 
-	// The chat reminder is the same message as HDTSController's literal 4883: open the activity
-	// reminder tip (UIMsgEumn.Open_Tips_HdTsMsg). It goes through uiToui, not the network queue.
+	// The chat reminder is the same message HDTSController sends: open the activity reminder tip
+	// (UIMsgEumn.Open_Tips_HdTsMsg). It goes through uiToui, not the network queue.
 	public const int HuoDongTiShi = UIMsgType.ADDHDTSTIPS;
 }
