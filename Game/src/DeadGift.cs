@@ -22,9 +22,9 @@ public class DeadGift : MonoBehaviour {
 
     public UIGrid mGrid;
 
-    private int SelectedState = 1;
+    private int selectedFrame = 1;
 
-    private string hasGuide = string.Empty;
+    private string guideText = string.Empty;
 
     private void Start()
     {
@@ -38,9 +38,9 @@ public class DeadGift : MonoBehaviour {
     {
         if (SelectedEffect.atlas != null)
         {
-            SelectedEffect.spriteName = "000" + SelectedState.ToString();
-            SelectedState++;
-            if (SelectedState > 4) SelectedState = 1;
+            SelectedEffect.spriteName = "000" + selectedFrame.ToString();
+            selectedFrame++;
+            if (selectedFrame > 4) selectedFrame = 1;
         }
     }
 
@@ -57,7 +57,7 @@ public class DeadGift : MonoBehaviour {
 		Content.text = msg.Split(':')[0];
 		string msgItems = msg.Split(':')[1];
 		
-		Dictionary<int, int> dic = new Dictionary<int, int>();
+		Dictionary<int, int> itemCounts = new Dictionary<int, int>();
 		// Duplicate type ids are summed; unparsable ids or counts fall back to 0 through TryParse.
 		if (msgItems.Contains(","))
 		{
@@ -70,13 +70,13 @@ public class DeadGift : MonoBehaviour {
 					int number = 0;
 					int.TryParse(items[i].Split('x')[0], out tid);
 					int.TryParse(items[i].Split('x')[1], out number);
-					if (!dic.ContainsKey(tid))
+					if (!itemCounts.ContainsKey(tid))
 					{
-						dic.Add(tid, number);
+						itemCounts.Add(tid, number);
 					}
 					else
 					{
-                        dic[tid] += number;
+                        itemCounts[tid] += number;
 					}
 				}
 			}
@@ -88,11 +88,11 @@ public class DeadGift : MonoBehaviour {
 			int number = 0;
 			int.TryParse(msgItems.Split('x')[0], out tid);
 			int.TryParse(msgItems.Split('x')[1], out number);
-			dic.Add(tid, number);
+			itemCounts.Add(tid, number);
 		}
-		if (dic != null && dic.Count > 0 && ItemPrefab != null)
+		if (itemCounts != null && itemCounts.Count > 0 && ItemPrefab != null)
 		{
-			foreach (int typeID in dic.Keys)
+			foreach (int typeID in itemCounts.Keys)
 			{
 				GameObject obj = (GameObject)GameObject.Instantiate(ItemPrefab);
                 obj.transform.parent = ItemTran;
@@ -103,12 +103,12 @@ public class DeadGift : MonoBehaviour {
 				item.init(this.gameObject, int.MaxValue);
 				obj.name = typeID.ToString();
 				item.TypeID = typeID;
-				item.Num.text = dic[typeID].ToString();
+				item.Num.text = itemCounts[typeID].ToString();
 
                 StartCoroutine(SetTexture(item));
 			}
             // Fewer than four cells get wider spacing so a short row still fills the panel.
-            if (dic.Count < 4)
+            if (itemCounts.Count < 4)
             {
                 mGrid.cellWidth = 180;
             }
@@ -122,11 +122,11 @@ public class DeadGift : MonoBehaviour {
 		}
         if (msg.Split(':').Length > 2)
         {
-            // A third field containing local_guide_buycom keeps it in hasGuide so ButtonClick can
+            // A third field containing local_guide_buycom keeps it in guideText so ButtonClick can
             // chain the next guide step to the mall button.
             if (msg.Split(':')[2].Contains("local_guide_buycom"))
             {
-                hasGuide = msg.Split(':')[2];
+                guideText = msg.Split(':')[2];
                 if (Global.uiMsgReceive.GuidePanel == null)
                 {
                     // The guide panel is created once and cached on uiMsgReceive, scaled by the UI
@@ -188,17 +188,17 @@ public class DeadGift : MonoBehaviour {
     {
         if (retValue != null)
         {
-            byte[] back = (byte[])retValue;
-            if (back != null)
+            byte[] bytes = (byte[])retValue;
+            if (bytes != null)
             {
-                Texture2D mTexture = Global.byte2texture(back);
+                Texture2D mTexture = Global.byte2texture(bytes);
                 if (mTexture != null)
                 {
                     SevenDayItem mItem = (SevenDayItem)param;
                     mItem.ItemTex.mainTexture = mTexture;
                     mTexture = null;
                 }
-                back = null;
+                bytes = null;
             }
         }
     }
@@ -220,10 +220,10 @@ public class DeadGift : MonoBehaviour {
     public void ButtonClick()
     {        
         // The guide step must be shown before the panel is destroyed, because it still reads
-        // hasGuide.
-        if (!string.IsNullOrEmpty(hasGuide))
+        // guideText.
+        if (!string.IsNullOrEmpty(guideText))
         {
-            Global.uiMsgReceive.GuidePanel.ShowGuide(Global.uiMsgReceive.littleMap.MallButton, "kuang", 80, 80, 1, Global.uiMsgReceive.littleMap.MallButton.gameObject, "GuideMall", hasGuide, "打开商城", 102, 3);
+            Global.uiMsgReceive.GuidePanel.ShowGuide(Global.uiMsgReceive.littleMap.MallButton, "kuang", 80, 80, 1, Global.uiMsgReceive.littleMap.MallButton.gameObject, "GuideMall", guideText, "打开商城", 102, 3);
         }
 		Global.mInterClient.ServerScript("compensation");
 		On_Destroy();
@@ -235,8 +235,8 @@ public class DeadGift : MonoBehaviour {
 	/// </summary>
 	void Selected_Click(GameObject obj)
 	{
-		SevenDayItem gitem = obj.GetComponent<SevenDayItem>();
-		Global.uiMsgReceive.itemTipPanel.Init(null,(int)gitem.TypeID, string.Empty,true,true,-1);
+		SevenDayItem item = obj.GetComponent<SevenDayItem>();
+		Global.uiMsgReceive.itemTipPanel.Init(null,item.TypeID, string.Empty,true,true,-1);
         Global.uiMsgReceive.itemTipPanel.mTargetTip = SelectedEffect.gameObject;
 		SelectedEffect.gameObject.transform.parent = obj.transform.parent;
 		SelectedEffect.gameObject.transform.localScale = new Vector3(obj.transform.localScale.x,obj.transform.localScale.y,obj.transform.localScale.z);
