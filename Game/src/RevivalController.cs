@@ -65,8 +65,7 @@ public class RevivalController : MonoBehaviour {
 
         if (!canInPositionRelive)
         {
-            string str = "Lv." + level +  " 以上方可使用";
-            inPositionReliveTips.text = str;
+            inPositionReliveTips.text = "Lv." + level +  " 以上方可使用";
             inPositionReliveTips.gameObject.SetActive(true);
         }
         else
@@ -79,8 +78,7 @@ public class RevivalController : MonoBehaviour {
 	{
         if (!canInPositionRelive)
         {            
-            string str = "人物等级不足" + Global.mInterClient.mInpositionReliveLevel + "级，无法使用";
-            Global.Alert(str);
+            Global.Alert("人物等级不足" + Global.mInterClient.mInpositionReliveLevel + "级，无法使用");
             return;
         }
 		Global.mInterClient.Relive((int)ReliveType.in_position_normal,(int)ReliveItemType.none);
@@ -158,7 +156,7 @@ public class RevivalController : MonoBehaviour {
         string name = string.Empty;
         string gId = string.Empty;
         string time = DateTime.Now.ToString("HH : mm : ss");
-        string aImg = string.Empty;
+        string drops = string.Empty;
 
         if (msg.Split('?').Length > 1)
         {
@@ -167,11 +165,11 @@ public class RevivalController : MonoBehaviour {
             {
                 name = "未知目标";
             }
-            string a = msg.Split('?')[1];
-            if (a.Contains("_") && a.Split('_').Length > 1)
+            string dropsAndId = msg.Split('?')[1];
+            if (dropsAndId.Contains("_") && dropsAndId.Split('_').Length > 1)
             {
-                aImg = a.Split('_')[0];
-                gId = a.Split('_')[1];
+                drops = dropsAndId.Split('_')[0];
+                gId = dropsAndId.Split('_')[1];
                 if (gId == "-1")
                 {
                     name = _UIMsgReceive.RemoveNumber(name) +" (怪物)";
@@ -183,19 +181,19 @@ public class RevivalController : MonoBehaviour {
         Name.text = name;
 		Times.text = "战败时间 : " + time;
 
-        if (!string.IsNullOrEmpty(aImg))
+        if (!string.IsNullOrEmpty(drops))
         {
             string items = string.Empty;            
             int index = 0;
-            if (aImg.Contains(","))
+            if (drops.Contains(","))
             {
-                string[] strs = aImg.Split(',');
-                for (int i = 0; i < strs.Length; i++)
+                string[] dropEntries = drops.Split(',');
+                for (int i = 0; i < dropEntries.Length; i++)
                 {
-                    if (!string.IsNullOrEmpty(strs[i]) && strs[i].Contains("x") && strs[i].Split('x').Length > 1)
+                    if (!string.IsNullOrEmpty(dropEntries[i]) && dropEntries[i].Contains("x") && dropEntries[i].Split('x').Length > 1)
                     {
-                        string tName = strs[i].Split('x')[0];
-                        string tNumber = strs[i].Split('x')[1];                        
+                        string tName = dropEntries[i].Split('x')[0];
+                        string tNumber = dropEntries[i].Split('x')[1];                        
                         string tempStr = GetItemColor(tName) + tName + "[-] [ebb703]x" + tNumber + "[-]  ";
                         // Two drops per line; after the fifth line, at most ten items, an ellipsis
                         // is added and the rest are dropped.
@@ -217,10 +215,10 @@ public class RevivalController : MonoBehaviour {
                     }
                 }
             }
-            else if (aImg.Contains("x") && aImg.Split('x').Length > 1)
+            else if (drops.Contains("x") && drops.Split('x').Length > 1)
             {
-                string tName = aImg.Split('x')[0];
-                string tNumber = aImg.Split('x')[1];
+                string tName = drops.Split('x')[0];
+                string tNumber = drops.Split('x')[1];
                 items = GetItemColor(tName) + tName + "[-] [ebb703]x" + tNumber + "[-]";
             }
 
