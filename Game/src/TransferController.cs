@@ -31,17 +31,17 @@ public class TransferController : CustomBehavior
 			
 			// Destination is the text after the first underscore in the button name, e.g. "btn_tc"
 			// gives "tc".
-			string []_strarr = sender.name.Split(new char[]{'_'});
-			if( _strarr.Length>1 )
+			string []nameParts = sender.name.Split(new char[]{'_'});
+			if( nameParts.Length>1 )
 			{
-				string str = "event:";
+				string link = "event:";
 				switch(mState)
 				{
 					case 0:
-					str += "talk_";
+					link += "talk_";
 					break;
 					case 1:
-					str += "itemtalk_";
+					link += "itemtalk_";
 					break;
 					default:
 					Debug.Log("mTransferStateError!!!");
@@ -49,66 +49,66 @@ public class TransferController : CustomBehavior
 				}
 				// Only some destinations play the fly effect, and three of them map to event names
 				// ending in "1".
-				switch(_strarr[1])
+				switch(nameParts[1])
 				{
 					case "xhc":
 					_xmlDataParse.PlayFlyEffect();
-					str += "xhc";
+					link += "xhc";
 					break;
 					case "tc":
 					_xmlDataParse.PlayFlyEffect();
-					str += "tc";
+					link += "tc";
 					break;
 					case "hc":
-					str += "hc";
+					link += "hc";
 					break;
 					case "ysgm":
 					_xmlDataParse.PlayFlyEffect();
-					str += "ysgm1";
+					link += "ysgm1";
 					break;
 					case "mwzz":
 					_xmlDataParse.PlayFlyEffect();
-					str += "mwzz";
+					link += "mwzz";
 					break;
 					case "xlsd":
 					_xmlDataParse.PlayFlyEffect();
-					str += "xlsd1";
+					link += "xlsd1";
 					break;
 					case "ygzc":
 					_xmlDataParse.PlayFlyEffect();
-					str += "ygzc1";
+					link += "ygzc1";
 					break;
 					case "tyhj":
-					str += "tyhj";
+					link += "tyhj";
 					break;
 					case "bhxj":
-					str += "bhxj";
+					link += "bhxj";
 					break;
 					case "jylh":
-					str += "jylh";
+					link += "jylh";
 					break;
 					case "gxtz":
-					str += "gxtz";
+					link += "gxtz";
 					break;
 					case "jysl":
-					str += "jysl";
+					link += "jysl";
 					break;
 					case "zqsj":
-					str += "zqsj";
+					link += "zqsj";
 					break;
 					case "zzgj":
-					str += "zzgj";
+					link += "zzgj";
 					break;
 					case "ysdt":
-					str += "ysdt";
+					link += "ysdt";
 					break;
 					default:
-					Debug.Log("MapNameError!!!" + _strarr[1]);
+					Debug.Log("MapNameError!!!" + nameParts[1]);
 					break;
 				}
 				// An unknown state or map still sends the partial event string and closes the
 				// panel.
-				_xmlDataParse.ParseLinkText(str, string.Empty, false, 0);
+				_xmlDataParse.ParseLinkText(link, string.Empty, false, 0);
 				Close();
 			}
 		}
@@ -116,7 +116,6 @@ public class TransferController : CustomBehavior
 	
 	private void Close()
 	{
-		InterSource.Msgparam _Send = new InterSource.Msgparam(1, 1, null);
-		Global.mUIReceive.SendMessage("uiToui", _Send);
+		Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 1, null));
 	}
 }
