@@ -123,17 +123,17 @@ public class HuangchengJiangli : CustomBehavior {
 		}
 		
 		// Expects "event_state#id_num#...:event_state#id_num#..."; a missing ':' or '_' throws.
-		string []splitaStr = msg.Split(new char[]{':'});
-		string left = splitaStr[0];
-		string right = splitaStr[1];
+		string []parts = msg.Split(new char[]{':'});
+		string left = parts[0];
+		string right = parts[1];
 		
 		// 处理上栏按钮，按钮对应按钮状态
-		splitaStr = left.Split(new char[]{'#'});
-		buttonEvent1Id = splitaStr[0].Split(new char[]{'_'})[0];
-		state1 = splitaStr[0].Split(new char[]{'_'})[1];
-		if(splitaStr.Length > 1)
+		parts = left.Split(new char[]{'#'});
+		buttonEvent1Id = parts[0].Split(new char[]{'_'})[0];
+		state1 = parts[0].Split(new char[]{'_'})[1];
+		if(parts.Length > 1)
 		{
-			for(int i = 1; i < splitaStr.Length; i++)
+			for(int i = 1; i < parts.Length; i++)
 			{
 				// At most four items per row; extras are ignored, and lists must hold four
 				// entries.
@@ -141,8 +141,8 @@ public class HuangchengJiangli : CustomBehavior {
 				{
 					try
 					{
-						id = System.Convert.ToInt32(splitaStr[i].Split(new char[]{'_'})[0]);
-						num = System.Convert.ToInt32(splitaStr[i].Split(new char[]{'_'})[1]);
+						id = System.Convert.ToInt32(parts[i].Split(new char[]{'_'})[0]);
+						num = System.Convert.ToInt32(parts[i].Split(new char[]{'_'})[1]);
 					}
 					catch(System.Exception e)
 					{
@@ -156,19 +156,19 @@ public class HuangchengJiangli : CustomBehavior {
 		}
 		
 		// 处理下栏按钮，按钮对应按钮状态
-		splitaStr = right.Split(new char[]{'#'});
-		buttonEvent2Id = splitaStr[0].Split(new char[]{'_'})[0];
-		state2 = splitaStr[0].Split(new char[]{'_'})[1];
-		if(splitaStr.Length > 1)
+		parts = right.Split(new char[]{'#'});
+		buttonEvent2Id = parts[0].Split(new char[]{'_'})[0];
+		state2 = parts[0].Split(new char[]{'_'})[1];
+		if(parts.Length > 1)
 		{
-			for(int i = 1; i < splitaStr.Length; i++)
+			for(int i = 1; i < parts.Length; i++)
 			{
 				if(i <= 4)//最多下栏就<=4个
 				{
 					try
 					{
-						id = System.Convert.ToInt32(splitaStr[i].Split(new char[]{'_'})[0]);
-						num = System.Convert.ToInt32(splitaStr[i].Split(new char[]{'_'})[1]);
+						id = System.Convert.ToInt32(parts[i].Split(new char[]{'_'})[0]);
+						num = System.Convert.ToInt32(parts[i].Split(new char[]{'_'})[1]);
 					}
 					catch(System.Exception e)
 					{

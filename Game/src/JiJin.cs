@@ -23,9 +23,9 @@ public class JiJin : MonoBehaviour {
 		string[] AllMsg = newMsg.Split(new char[]{'#'});
 		
 		if(AllMsg.Length > 2){
-			string[] Date = AllMsg[0].Split (new char[]{'_'});
-			if (Date.Length > 3) {
-				switch (Date [0]) {
+			string[] offer = AllMsg[0].Split (new char[]{'_'});
+			if (offer.Length > 3) {
+				switch (offer [0]) {
 				case ("E"):
 					E [0].SetActive (true);
 					D [0].SetActive (false);
@@ -35,24 +35,24 @@ public class JiJin : MonoBehaviour {
 					D [0].SetActive (true);
 					break;
 				}
-				mLab [0].text = Date [1];
-				mLab [1].text = Date [2];
+				mLab [0].text = offer [1];
+				mLab [1].text = offer [2];
 				int JiJin;
-				int.TryParse(Date [1],out JiJin);
+				int.TryParse(offer [1],out JiJin);
 				int Yu;
-				int.TryParse(Date [2],out Yu);
+				int.TryParse(offer [2],out Yu);
 				// Integer ratio, so 500 and 1200 show "2倍". A price that fails to parse gives 0
 				// and throws DivideByZeroException.
 				mLab [2].text = (Yu/JiJin).ToString ()+"倍";
 				
 				// BTMsg must already hold three entries, because this assigns by index rather than
 				// adding.
-				BTMsg[0] = Date [3];
+				BTMsg[0] = offer [3];
 			}
 			
-			string[] Date1 = AllMsg[1].Split (new char[]{'_'});
-			if (Date1.Length > 3) {
-				switch (Date1 [0]) {
+			string[] offer1 = AllMsg[1].Split (new char[]{'_'});
+			if (offer1.Length > 3) {
+				switch (offer1 [0]) {
 				case ("E"):
 					E [1].SetActive (true);
 					D [1].SetActive (false);
@@ -62,20 +62,20 @@ public class JiJin : MonoBehaviour {
 					D [1].SetActive (true);
 					break;
 				}
-				mLab [3].text = Date1 [1];
-				mLab [4].text = Date1 [2];
+				mLab [3].text = offer1 [1];
+				mLab [4].text = offer1 [2];
 				int JiJin1;
-				int.TryParse(Date1 [1],out JiJin1);
+				int.TryParse(offer1 [1],out JiJin1);
 				int Yu1;
-				int.TryParse(Date1 [2],out Yu1);
+				int.TryParse(offer1 [2],out Yu1);
 				mLab [5].text = (Yu1/JiJin1).ToString ()+"倍";
 				
-				BTMsg[1] = Date1 [3];
+				BTMsg[1] = offer1 [3];
 			}
 			
-			string[] Date2 = AllMsg[2].Split (new char[]{'_'});
-			if (Date2.Length > 3) {
-				switch (Date2 [0]) {
+			string[] offer2 = AllMsg[2].Split (new char[]{'_'});
+			if (offer2.Length > 3) {
+				switch (offer2 [0]) {
 				case ("E"):
 					E [2].SetActive (true);
 					D [2].SetActive (false);
@@ -85,15 +85,15 @@ public class JiJin : MonoBehaviour {
 					D [2].SetActive (true);
 					break;
 				}
-				mLab [6].text = Date2 [1];
-				mLab [7].text = Date2 [2];
+				mLab [6].text = offer2 [1];
+				mLab [7].text = offer2 [2];
 				int JiJin2;
-				int.TryParse(Date2 [1],out JiJin2);
+				int.TryParse(offer2 [1],out JiJin2);
 				int Yu2;
-				int.TryParse(Date2 [2],out Yu2);
+				int.TryParse(offer2 [2],out Yu2);
 				mLab [8].text = (Yu2/JiJin2).ToString ()+"倍";
 				
-				BTMsg[2] = Date2 [3];
+				BTMsg[2] = offer2 [3];
 			}
 		}
 	}
