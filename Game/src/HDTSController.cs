@@ -91,11 +91,11 @@ public class HDTSController : MonoBehaviour {
 		CountMin = 0;
 		HDTS_MSG = string.Empty;
 		
-		long nowInMillSec = System.DateTime.Now.ToUniversalTime().Ticks;
+		long nowTicks = System.DateTime.Now.ToUniversalTime().Ticks;
         // Seconds since login, derived from UTC ticks (10,000,000 ticks per second), added to the
         // character's mLoadtime to give the current time as a seconds stamp.
-        long seed = (nowInMillSec-UIMsgReceive.LoginTime)/10000000L+Global.mInterClient.mMainCharacter.mLoadtime;
-		SystemNow = StampToDateTime(seed.ToString());
+        long nowSeconds = (nowTicks-UIMsgReceive.LoginTime)/10000000L+Global.mInterClient.mMainCharacter.mLoadtime;
+		SystemNow = StampToDateTime(nowSeconds.ToString());
 		
 		NeededLevel = 0;
 		
