@@ -56,8 +56,8 @@ public class NewFunctionNotice : MonoBehaviour
     }
 
     /// <summary>
-    /// Never called in the shown code, so _IconTextParam stays empty unless this is called, and
-    /// SetIconText then does nothing. Calling it twice would throw on the duplicate keys.
+    /// Never called, so _IconTextParam stays empty unless this is called, and SetIconText then does
+    /// nothing. Calling it twice would throw on the duplicate keys.
     /// </summary>
     void InitIconText()
     {
@@ -184,9 +184,9 @@ public class NewFunctionNotice : MonoBehaviour
                         InitObject(data);
                     }
                 }
-                catch (Exception e2)
+                catch (Exception e)
                 {
-                    Debug.Log(e2.Message + "\n" + xml);
+                    Debug.Log(e.Message + "\n" + xml);
                 }
             }
             else if (param.GetType() == typeof(AchieveParam))
@@ -204,13 +204,13 @@ public class NewFunctionNotice : MonoBehaviour
                     int typeId = 0;
                     int num = 0;
                     // Reward text is "typeIdxcount"; parts that fail to parse stay 0.
-                    string[] tmp = data.mItem[0].Split('x');
-                    if (tmp.Length > 0)
+                    string[] parts = data.mItem[0].Split('x');
+                    if (parts.Length > 0)
                     {
-                        int.TryParse(tmp[0], out typeId);
-                        if (tmp.Length > 1)
+                        int.TryParse(parts[0], out typeId);
+                        if (parts.Length > 1)
                         {
-                            int.TryParse(tmp[1], out num);
+                            int.TryParse(parts[1], out num);
                         }
                     }
 

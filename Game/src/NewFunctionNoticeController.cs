@@ -33,7 +33,7 @@ public class NewFunctionNoticeController : MonoBehaviour
 
     private NewFunctionNotice _notice;
 
-    private GameObject destroy;
+    private GameObject closedNotice;
 
     private static NewFunctionNoticeController _newFuncControl;
 
@@ -111,11 +111,11 @@ public class NewFunctionNoticeController : MonoBehaviour
                         go.name = "AchieveTip_" + key;
                         // The tip gets its own panel one depth above the controller's so it draws
                         // on top.
-                        UIPanel p1 = GetComponent<UIPanel>();
-                        UIPanel p2 = go.AddComponent<UIPanel>();
-                        if (p1 != null && p2 != null)
+                        UIPanel ownPanel = GetComponent<UIPanel>();
+                        UIPanel tipPanel = go.AddComponent<UIPanel>();
+                        if (ownPanel != null && tipPanel != null)
                         {
-                            p2.depth = p1.depth + 1;
+                            tipPanel.depth = ownPanel.depth + 1;
                         }
                         _waitAchTips.Enqueue(go);
                         if (_showAchTips.Count < MAX_ACHNOTICE_COUNT)
@@ -155,8 +155,7 @@ public class NewFunctionNoticeController : MonoBehaviour
             {
                 // An auto-hiding tip closes after 5.4 s; a tip closed earlier is null here and is
                 // skipped.
-                float wait = 5.4f;
-                StartCoroutine(AutoClose(go, wait));
+                StartCoroutine(AutoClose(go, 5.4f));
             }
         }
     }
@@ -185,9 +184,9 @@ public class NewFunctionNoticeController : MonoBehaviour
         // to (count-1)*96 above it. For three items, the top is at 522.
         float newY = STARTY + INCREASE * (list.Count - 1);
         // After a close, restacking starts from the removed item's slot instead.
-        if (destroy != null)
+        if (closedNotice != null)
         {
-            newY = destroy.transform.localPosition.y;
+            newY = closedNotice.transform.localPosition.y;
         }
         for (int i = 0; i < list.Count - 1; i++)
         {
@@ -211,8 +210,8 @@ public class NewFunctionNoticeController : MonoBehaviour
 
     public static void StopLastItween(GameObject go)
     {
-        iTween t1 = go.GetComponent<iTween>();
-        if (t1 != null)
+        iTween tween = go.GetComponent<iTween>();
+        if (tween != null)
         {
             iTween.Stop(go);
         }
@@ -220,13 +219,13 @@ public class NewFunctionNoticeController : MonoBehaviour
 
     public void CloseTween(GameObject go, bool ach = false)
     {
-        // destroy is left pointing at this object after Destroy; later restacks use its position
-        // until it is replaced.
-        destroy = go;
+        // closedNotice is left pointing at this object after Destroy; later restacks use its
+        // position until it is replaced.
+        closedNotice = go;
         CloseTween(ach);
         // The key is freed so the same feature or achievement can be announced again.
         _keys.Remove(go.GetComponent<NewFunctionNotice>().Key);
-        Destroy(destroy);
+        Destroy(closedNotice);
         if (_showNotices.Count == 0 && _showAchTips.Count == 0)
         {
             gameObject.SetActive(false);
@@ -239,11 +238,11 @@ public class NewFunctionNoticeController : MonoBehaviour
         {
             // Objects not in the shown list (already closed) are ignored here, but they are still
             // destroyed by the caller.
-            if (!_showAchTips.Contains(destroy))
+            if (!_showAchTips.Contains(closedNotice))
             {
                 return;
             }
-            _showAchTips.Remove(destroy);
+            _showAchTips.Remove(closedNotice);
 
             // A waiting item takes the freed place; otherwise the items above drop down one slot.
             if (_waitAchTips.Count > 0)
@@ -259,11 +258,11 @@ public class NewFunctionNoticeController : MonoBehaviour
             }
         } else
         {
-            if (!_showNotices.Contains(destroy))
+            if (!_showNotices.Contains(closedNotice))
             {
                 return;
             }
-            _showNotices.Remove(destroy);
+            _showNotices.Remove(closedNotice);
 
             if (_waitNotices.Count > 0)
             {
@@ -290,7 +289,7 @@ public class NewFunctionNoticeController : MonoBehaviour
                     continue;
                 }
                 float y = go.transform.localPosition.y;
-                if (y > destroy.transform.localPosition.y)
+                if (y > closedNotice.transform.localPosition.y)
                 {
                     StopLastItween(go);
                     float newY = go.transform.localPosition.y - INCREASE;
@@ -308,7 +307,7 @@ public class NewFunctionNoticeController : MonoBehaviour
                 }
                 float y = go.transform.localPosition.y;
 
-                if (y > destroy.transform.localPosition.y)
+                if (y > closedNotice.transform.localPosition.y)
                 {
                     StopLastItween(go);
                     float newY = go.transform.localPosition.y - INCREASE;
