@@ -121,9 +121,7 @@ public class AfMenuController : MonoBehaviour
         // The path is relative to a Resources folder, for example "AfMenu/" + "shop" loads
         // Resources/AfMenu/shop.
         string content = GetJsonString("AfMenu/" + fileName);
-        Menu menu = CreateMenu(content);
-
-        return menu;
+        return CreateMenu(content);
     }
 
     //布局
@@ -203,11 +201,11 @@ public class AfMenuController : MonoBehaviour
             UIScrollBar bar = scroll.verticalScrollBar as UIScrollBar;
             if (bar == null)
             {
-                GameObject obj2 = UnityEngine.Object.Instantiate(ScrollPref) as GameObject;
-                obj2.transform.parent = items.transform.parent;
-                obj2.transform.localScale = Vector3.one;
-                obj2.transform.localPosition = new Vector3(-438f, 255.5f, 0f);
-                bar = obj2.GetComponent<UIScrollBar>();
+                GameObject barObj = UnityEngine.Object.Instantiate(ScrollPref) as GameObject;
+                barObj.transform.parent = items.transform.parent;
+                barObj.transform.localScale = Vector3.one;
+                barObj.transform.localPosition = new Vector3(-438f, 255.5f, 0f);
+                bar = barObj.GetComponent<UIScrollBar>();
             }
             scroll.verticalScrollBar = bar;
             bar.value = 0f;

@@ -146,7 +146,7 @@ public class AfSubMenu : MonoBehaviour
             GameObject go = Instantiate(itemPref) as GameObject;
             // Every label on the button, including any level label added below, is registered with
             // FontTest.
-            FontTest test = go.AddComponent<FontTest>();
+            FontTest fontTest = go.AddComponent<FontTest>();
 
             go.transform.parent = itemsParent.transform;
             go.transform.localScale = Vector3.one;
@@ -157,7 +157,7 @@ public class AfSubMenu : MonoBehaviour
             UIEventListener.Get(go).onClick = SubBtnClick;
 
             UILabel lbl = go.GetComponentInChildren<UILabel>();
-            test.mLabelList.Add(lbl);
+            fontTest.mLabelList.Add(lbl);
             if (lbl != null)
             {
                 lbl.text = names[i];
@@ -187,13 +187,13 @@ public class AfSubMenu : MonoBehaviour
                     break;
                 }
 
-                int key = Global.uiMsgReceive.FunctionLevel[names[i]];
+                int nameLv = Global.uiMsgReceive.FunctionLevel[names[i]];
                 // Characters with any reborn level skip the level lock completely.
                 if (Global.mInterClient.mMainCharacter.mRebornLevel > 0)
                 {
                     break;
                 }
-                if (Global.mInterClient.mMainCharacter.mLevel < key)
+                if (Global.mInterClient.mMainCharacter.mLevel < nameLv)
                 {
                     if (lbl != null)
                     {
@@ -202,14 +202,14 @@ public class AfSubMenu : MonoBehaviour
 
                     //按钮上添加等级显示
                     UILabel lblLv = Instantiate(lbl) as UILabel;
-                    test.mLabelList.Add(lblLv);
+                    fontTest.mLabelList.Add(lblLv);
                     lblLv.transform.parent = lbl.transform.parent;
                     lblLv.pivot = UIWidget.Pivot.TopRight;
                     lblLv.transform.localPosition = new Vector3(lbl.transform.localPosition.x + 44, lbl.transform.localPosition.y - lbl.printedSize.y / 2 + 5, lbl.transform.localPosition.z);
                     lblLv.transform.localScale = Vector3.one;
                     lblLv.fontSize = 14;
                     lblLv.color = Color.red;
-                    lblLv.text = "Lv." + key.ToString();
+                    lblLv.text = "Lv." + nameLv.ToString();
 
                     // A locked button is always drawn unselected, even when it is the highlighted
                     // one.
