@@ -127,7 +127,7 @@ public class Mall : CustomBehavior
     private string ADTexEvent = string.Empty;
 
     private bool hasGuide = false;
-    private int countt = 0;
+    private int outsideClickCount = 0;
     private string recieveText;
     int GuideItemPos = -1;
     int GuidePage = -1;
@@ -154,10 +154,10 @@ public class Mall : CustomBehavior
             NpcTalkSound NTS = _xmlDataParse.mNpcTalkSound.GetComponent<NpcTalkSound>();
             if (NTS != null)
             {
-                AudioSource sour = NTS.GetComponent<AudioSource>();
-                if (sour != null)
+                AudioSource audioSource = NTS.GetComponent<AudioSource>();
+                if (audioSource != null)
                 {
-                    sour.volume = 1f;
+                    audioSource.volume = 1f;
                     if (NTS.openmall == null)
                     {
                         NTS.openmall = Resources.Load("Audio/tulongaudio/openmall", typeof(AudioClip)) as AudioClip;
@@ -261,21 +261,21 @@ public class Mall : CustomBehavior
     #region OnMouseEvent
     void OnMouseEvent(object param)
     {
-        int i = (int)param;
+        int mouseEvent = (int)param;
         if (isShowIntro && !isShowBuying && sp != null)
         {
 
             // A left click outside the panel closes the intro only on the second such click. The
             // first click only counts. A click inside the panel resets its flag instead.
-            if (i == 11 && !sp.isClickPanel) // 鼠标左键
+            if (mouseEvent == 11 && !sp.isClickPanel) // 鼠标左键
             {
-                countt++;
-                if (countt > 1)
+                outsideClickCount++;
+                if (outsideClickCount > 1)
                 {
                     showPanel[0].SetActive(false);
                     isShowIntro = false;
                     currentMat = null;
-                    countt = 0;
+                    outsideClickCount = 0;
                     if (ShowItemPanel != null)
                     {
                         Destroy(ShowItemPanel);
@@ -292,7 +292,7 @@ public class Mall : CustomBehavior
                     showPanel[0].SetActive(false);
                     isShowIntro = false;
                     currentMat = null;
-                    countt = 0;
+                    outsideClickCount = 0;
                     Destroy(ShowItemPanel);
                     ShowItemPanel = null;
                     sp = null;
@@ -478,10 +478,10 @@ public class Mall : CustomBehavior
             // clip region does not animate the panel back. Restriction is switched on again
             // afterwards.
             CommDragg.restrictWithinPanel = false;
-            SpringPanel SP = CommDragg.GetComponent<SpringPanel>();
-            if (SP != null)
+            SpringPanel spring = CommDragg.GetComponent<SpringPanel>();
+            if (spring != null)
             {
-                Destroy(SP);
+                Destroy(spring);
             }
             CommDragg.movement = UIScrollView.Movement.Vertical;
             UIPanel commodityUIPanel = CommodityTran.GetComponent<UIPanel>();
@@ -493,10 +493,10 @@ public class Mall : CustomBehavior
             // In guild mode the message is a dictionary of goods. Anything else arrives as a
             // generic dictionary holding data, srcid and page, or holding LocalPage for a guided
             // opening.
-            Dictionary<object, InterGoods> dic_V = msg as Dictionary<object, InterGoods>;
-            if (dic_V != null)
+            Dictionary<object, InterGoods> guildGoods = msg as Dictionary<object, InterGoods>;
+            if (guildGoods != null)
             {
-                foreach (InterGoods ig in dic_V.Values)
+                foreach (InterGoods ig in guildGoods.Values)
                 {
                     GoodArr.Add(ig);
                 }
@@ -524,12 +524,12 @@ public class Mall : CustomBehavior
                 #region Guide
                 if (Global.uiMsgReceive.GuidePanel == null)
                 {
-                    GameObject go1 = Resources.Load("GuideTips/GuideTips", typeof(GameObject)) as GameObject;
-                    GameObject go2 = (GameObject)Instantiate(go1);
-                    go2.transform.parent = Global.uiMsgReceive.fullShiledMgr.transform;
-                    go2.transform.localScale = new Vector3(UICamera.mainCamera.orthographicSize, UICamera.mainCamera.orthographicSize, 1f);
-                    go2.transform.localPosition = Vector3.zero;
-                    Global.uiMsgReceive.GuidePanel = go2.GetComponent<GuideTip>();
+                    GameObject guideRes = Resources.Load("GuideTips/GuideTips", typeof(GameObject)) as GameObject;
+                    GameObject guideObj = (GameObject)Instantiate(guideRes);
+                    guideObj.transform.parent = Global.uiMsgReceive.fullShiledMgr.transform;
+                    guideObj.transform.localScale = new Vector3(UICamera.mainCamera.orthographicSize, UICamera.mainCamera.orthographicSize, 1f);
+                    guideObj.transform.localPosition = Vector3.zero;
+                    Global.uiMsgReceive.GuidePanel = guideObj.GetComponent<GuideTip>();
                     Global.uiMsgReceive.GuidePanel._XmlDataParse = Global.uiMsgReceive._xmlDataParse;
                 }
                 #endregion
@@ -707,8 +707,8 @@ public class Mall : CustomBehavior
     }
     public static void TransformLocalAdd(Transform transform, Vector3 v3)
     {
-        Vector3 tempV3 = transform.localPosition;
-        transform.localPosition = new Vector3(tempV3.x + v3.x, tempV3.y + v3.y, tempV3.z + v3.z);
+        Vector3 position = transform.localPosition;
+        transform.localPosition = new Vector3(position.x + v3.x, position.y + v3.y, position.z + v3.z);
     }
     void ScaleNPC()
     {
@@ -791,7 +791,7 @@ public class Mall : CustomBehavior
                 }
                 else if (DisplayMap.mMallState == 2)
                 {
-                    _mallItem.Init(name, iG.price, iG.price_type, url, false, true, iG.limit_param, iG); ;
+                    _mallItem.Init(name, iG.price, iG.price_type, url, false, true, iG.limit_param, iG);
                 }
 				
                 ItemID.Add(iG.type_id);
@@ -1003,11 +1003,11 @@ public class Mall : CustomBehavior
 					ShowItemPanel.transform.localScale = Vector3.one;
 						
 					
-					UILabel l = ShowItemPanel.GetComponentInChildren<UILabel>();
-					l.text = mItemTips;
+					UILabel tipLabel = ShowItemPanel.GetComponentInChildren<UILabel>();
+					tipLabel.text = mItemTips;
 
-                    UITexture t = ShowItemPanel.GetComponentInChildren<UITexture>();
-                    t.material = currentMat;
+                    UITexture tipTexture = ShowItemPanel.GetComponentInChildren<UITexture>();
+                    tipTexture.material = currentMat;
 				}
 			}
         }
@@ -1056,7 +1056,7 @@ public class Mall : CustomBehavior
         SetBuyPanelMess(Name, Price);
         isShowIntro = false;
         isShowBuying = true;
-        countt = 0;
+        outsideClickCount = 0;
     }
 	public void BuyButtonClick(GameObject go)
 	{
@@ -1300,10 +1300,10 @@ public class Mall : CustomBehavior
             NpcTalkSound NTS = _xmlDataParse.mNpcTalkSound.GetComponent<NpcTalkSound>();
             if (NTS != null)
             {
-                AudioSource sour = NTS.GetComponent<AudioSource>();
-                if (sour != null)
+                AudioSource audioSource = NTS.GetComponent<AudioSource>();
+                if (audioSource != null)
                 {
-                    sour.volume = 1f;
+                    audioSource.volume = 1f;
                     if (NTS.closemall == null)
                     {
                         NTS.closemall = Resources.Load("Audio/tulongaudio/closemall", typeof(AudioClip)) as AudioClip;
