@@ -314,9 +314,9 @@ public class Mall : CustomBehavior
     {
         mKaohuoYbLab.text = coinLabel[0].text = Global.mInterClient.mMainCharacter.mVCoin.ToString();
         mKaohuoBdYbLab.text = coinLabel[1].text = Global.mInterClient.mMainCharacter.mVCoinBind.ToString();
-        coinLabel[2].text = ((InterGhost)Global.mInterClient.mMainCharacter).mGameMoney.ToString();
+        coinLabel[2].text = Global.mInterClient.mMainCharacter.mGameMoney.ToString();
         coinLabel[3].text = Global.mInterClient.mMainCharacter.mGameMoneyBind.ToString();
-        mGongxianzhiLab.text = ((InterGhost)Global.mInterClient.mMainCharacter).MemberDonation.ToString();
+        mGongxianzhiLab.text = Global.mInterClient.mMainCharacter.MemberDonation.ToString();
 
 
         if (CommDragg.enabled)
