@@ -65,7 +65,7 @@ public class HDTSController : MonoBehaviour {
 				if(!string.IsNullOrEmpty(HDTS_MSG)){
 					
 					InterSource.Msgparam mp = new InterSource.Msgparam();
-					mp.msgType = 4883;
+					mp.msgType = UIMsgEumn.Open_Tips_HdTsMsg;
 					// The seed is reset before the message goes to the receiver.
 					_UIMsgReceive.HDTSSeed = -1;
 					mp.param = HDTS_MSG;
@@ -91,11 +91,11 @@ public class HDTSController : MonoBehaviour {
 		CountMin = 0;
 		HDTS_MSG = string.Empty;
 		
-		long nowInMillSec = System.DateTime.Now.ToUniversalTime().Ticks;
+		long nowTicks = System.DateTime.Now.ToUniversalTime().Ticks;
         // Seconds since login, derived from UTC ticks (10,000,000 ticks per second), added to the
         // character's mLoadtime to give the current time as a seconds stamp.
-        long seed = (nowInMillSec-UIMsgReceive.LoginTime)/10000000L+Global.mInterClient.mMainCharacter.mLoadtime;
-		SystemNow = StampToDateTime(seed.ToString());
+        long nowSeconds = (nowTicks-UIMsgReceive.LoginTime)/10000000L+Global.mInterClient.mMainCharacter.mLoadtime;
+		SystemNow = StampToDateTime(nowSeconds.ToString());
 		
 		NeededLevel = 0;
 		
