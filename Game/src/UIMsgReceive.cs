@@ -133,11 +133,9 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.Open_TeamPanel:
 		{
-			FullShieldWindowMsg msgModel = new FullShieldWindowMsg("组队", null, null);
 			// Unity's SendMessage calls uiToui synchronously on Global.mUIReceive, so this window
 			// message is dispatched before this case returns.
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("组队", null, null)));
 			break;
 		}
 		case UIMsgEumn.Fast_Team:
@@ -169,16 +167,12 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.Open_VipInfoPanel:
 		{
-			FullShieldWindowMsg msgModel2 = new FullShieldWindowMsg("VIP福利", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel2);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("VIP福利", null, null)));
 			break;
 		}
 		case UIMsgEumn.Open_ChargePanel:
 		{
-			FullShieldWindowMsg msgModel3 = new FullShieldWindowMsg("充值", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel3);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("充值", null, null)));
 			break;
 		}
 		case UIMsgEumn.SetExpName_Or_SetChangName:
@@ -189,9 +183,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.Open_OpgradePanel:
 		{
-			FullShieldWindowMsg msgModel4 = new FullShieldWindowMsg("至尊会员", null, null, "menu_others");
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel4);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("至尊会员", null, null, "menu_others")));
 			break;
 		}
 		case UIMsgEumn.Open_Tips_Activity:
@@ -306,29 +298,23 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Fun_ActivityList:
 			// msgDirection selects the window: 0 and 1 each open one, and it is also passed on as
 			// the window's param. Other values do nothing.
-			switch ((int)msgparam.msgDirection)
+			switch (msgparam.msgDirection)
 			{
 			case 0:
 			{
-				FullShieldWindowMsg msgModel5 = new FullShieldWindowMsg("每日活动", null, msgparam.msgDirection, "menu_others");
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel5);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("每日活动", null, msgparam.msgDirection, "menu_others")));
 				break;
 			}
 			case 1:
 			{
-				FullShieldWindowMsg msgModel6 = new FullShieldWindowMsg("日常任务", null, msgparam.msgDirection, "menu_others");
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel6);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("日常任务", null, msgparam.msgDirection, "menu_others")));
 				break;
 			}
 			}
 			break;
 		case UIMsgEumn.Fun_SevenDayGiveGift:
 		{
-			FullShieldWindowMsg msgModel7 = new FullShieldWindowMsg("七日豪礼", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel7);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("七日豪礼", null, null)));
 			break;
 		}
 		case UIMsgEumn.Fun_SevenDayRecharge:
@@ -338,25 +324,19 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 			case 0:
 			{
-				FullShieldWindowMsg msgModel8 = new FullShieldWindowMsg("七日充值", null, null, "menu_others");
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel8);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("七日充值", null, null, "menu_others")));
 				break;
 			}
 			case 1:
 			{
-				FullShieldWindowMsg msgModel9 = new FullShieldWindowMsg("累充豪礼", null, null, "menu_others");
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel9);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("累充豪礼", null, null, "menu_others")));
 				break;
 			}
 			}
 			break;
 		case UIMsgEumn.Fun_Signin:
 		{
-			FullShieldWindowMsg msgModel10 = new FullShieldWindowMsg("每日签到", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel10);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("每日签到", null, null)));
 			break;
 		}
 		case UIMsgEumn.Fun_ProcessGife:
@@ -365,32 +345,24 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 			case 0:
 			{
-				FullShieldWindowMsg msgModel11 = new FullShieldWindowMsg("等级礼包", null, null);
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel11);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("等级礼包", null, null)));
 				break;
 			}
 			case 2:
 			{
-				FullShieldWindowMsg msgModel12 = new FullShieldWindowMsg("在线奖励", null, null);
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel12);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("在线奖励", null, null)));
 				break;
 			}
 			}
 			break;
 		case UIMsgEumn.Fun_GrowFund:
 		{
-			FullShieldWindowMsg msgModel13 = new FullShieldWindowMsg("成长基金", null, null, "menu_others");
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel13);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("成长基金", null, null, "menu_others")));
 			break;
 		}
 		case UIMsgEumn.Fun_FirstChangeGift:
 		{
-			FullShieldWindowMsg msgModel14 = new FullShieldWindowMsg("首充礼包", null, null, "menu_others");
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel14);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("首充礼包", null, null, "menu_others")));
 			break;
 		}
 		case UIMsgEumn.Close_Panel:
@@ -398,11 +370,9 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.Open_Panel_Option:
 		{
-			FullShieldWindowMsg msgModel15 = new FullShieldWindowMsg("设置", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel15);
 			// Calls this instance directly instead of going through Global.mUIReceive.SendMessage
 			// like the sibling cases.
-			this.uiToui(msgparam2);
+			this.uiToui(new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("设置", null, null)));
 			break;
 		}
 		case UIMsgEumn.Open_Joystic:
@@ -421,9 +391,7 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Open_MallPanel:
 		{
 			DisplayMap.mMallState = 0;
-			FullShieldWindowMsg msgModel16 = new FullShieldWindowMsg("商城", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel16);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("商城", null, null)));
 			break;
 		}
 		case UIMsgEumn.Open_Ivc_List:
@@ -441,9 +409,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.Open_HallOfFame:
 		{
-			FullShieldWindowMsg msgModel17 = new FullShieldWindowMsg("元神殿堂", null, msgparam.param);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel17);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("元神殿堂", null, msgparam.param)));
 			break;
 		}
 		case UIMsgEumn.Open_TaskPanel:
@@ -455,15 +421,12 @@ public partial class UIMsgReceive : MonoBehaviour
 			if (this.taskPanel == null)
 			{
 				this.PanelOut(true, false);
-				FullShieldWindowMsg msgModel18 = new FullShieldWindowMsg("close", null, null);
-				InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 1, null);
-				this.uiToui(msgparam3);
+				this.uiToui(new InterSource.Msgparam(1, 1, null));
 				// Resources.Load and Instantiate are synchronous, so JiaZai is switched back off
 				// before this case returns.
 				this.JiaZai.SetActive(true);
 				this.SecPanel = true;
-				string str = "GameController/Prefab/Task/TaskPanel";
-				this.taskPanel = (UnityEngine.Object.Instantiate(Resources.Load(str, typeof(GameObject)) as GameObject) as GameObject);
+				this.taskPanel = (UnityEngine.Object.Instantiate(Resources.Load("GameController/Prefab/Task/TaskPanel", typeof(GameObject)) as GameObject) as GameObject);
 				this.taskPanel.transform.parent = this.Windows.transform;
 				this.taskPanel.transform.localScale = Vector3.one;
 				Global.UIOpenSound();
@@ -499,9 +462,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			if (this._dialogController != null && str2.IndexOf("<taskroot>") >= 0)
 			{
 				this.PanelOut(false, false);
-				FullShieldWindowMsg msgModel19 = new FullShieldWindowMsg("close", null, null);
-				InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 1, null);
-				this.uiToui(msgparam3);
+				this.uiToui(new InterSource.Msgparam(1, 1, null));
 				this.UIPanelState = DIALOGPANEL;
 				this._dialogController.gameObject.SetActive(true);
 				// The data fed in is _xmlDataParse.mDialogHtml, not msgparam.param.
@@ -516,9 +477,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					return;
 				}
 				this.PanelOut(false, false);
-				FullShieldWindowMsg msgModel20 = new FullShieldWindowMsg("close", null, null);
-				InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 1, null);
-				this.uiToui(msgparam3);
+				this.uiToui(new InterSource.Msgparam(1, 1, null));
 				this.UIPanelState = DIALOGPANEL;
 				this._dialogControllerSpecial.gameObject.transform.localPosition = new Vector3(0f, 0f, -55f);
 				this._dialogControllerSpecial.gameObject.SetActive(true);
@@ -535,9 +494,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					{
 					case "传送员":
 					{
-						FullShieldWindowMsg msgModel21 = new FullShieldWindowMsg("传送", null, 0);
-						InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 0, msgModel21);
-						this.uiToui(msgparam3);
+						this.uiToui(new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("传送", null, 0)));
 						return;
 					}
 					case "转生使者":
@@ -546,22 +503,18 @@ public partial class UIMsgReceive : MonoBehaviour
 						// instead of a second copy.
 						if (Global.uiMsgReceive.fullShiledMgr.isOpen("转生使者"))
 						{
-							FullShieldUpdateMsg param = new FullShieldUpdateMsg("转生使者", null, "UpdateShow", this._xmlDataParse);
-							msgparam = new InterSource.Msgparam(7, param);
+							msgparam = new InterSource.Msgparam((int)InterSource.MSG_Types.MSG_UPDATE_WINDOW, new FullShieldUpdateMsg("转生使者", null, "UpdateShow", this._xmlDataParse));
 						}
 						else
 						{
-							FullShieldWindowMsg msgModel22 = new FullShieldWindowMsg("转生使者", null, this._xmlDataParse);
-							msgparam = new InterSource.Msgparam(1, 0, msgModel22);
+							msgparam = new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("转生使者", null, this._xmlDataParse));
 						}
 						this.uiToui(msgparam);
 						return;
 					}
 				}
 				this.PanelOut(true, false);
-				FullShieldWindowMsg msgModel23 = new FullShieldWindowMsg("close", null, null);
-				InterSource.Msgparam msgparam4 = new InterSource.Msgparam(1, 1, null);
-				this.uiToui(msgparam4);
+				this.uiToui(new InterSource.Msgparam(1, 1, null));
 				this.UIPanelState = DIALOGPANEL;
 				this._dialogController.gameObject.SetActive(true);
 				this._dialogController.StartInsertData(this._xmlDataParse.mDialogHtml);
@@ -776,9 +729,7 @@ public partial class UIMsgReceive : MonoBehaviour
 		}
 		case UIMsgEumn.Open_SceneToChangePanel:
 		{
-			FullShieldWindowMsg msgModel24 = new FullShieldWindowMsg("传送", null, msgparam.param);
-			InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 0, msgModel24);
-			this.uiToui(msgparam3);
+			this.uiToui(new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("传送", null, msgparam.param)));
 			break;
 		}
 		case UIMsgEumn.SDKLogin:
@@ -1030,9 +981,7 @@ public partial class UIMsgReceive : MonoBehaviour
 						ChatMessage.isChangItem = false;
 					}
 					this.PanelOut(true, false);
-					FullShieldWindowMsg msgModel25 = new FullShieldWindowMsg("close", null, null);
-					InterSource.Msgparam msgparam6 = new InterSource.Msgparam(1, 1, null);
-					this.uiToui(msgparam6);
+					this.uiToui(new InterSource.Msgparam(1, 1, null));
 					GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("NewFunction/NewFunctionTipsSpecial")) as GameObject;
 					this.mNewFunctionTipsSpecial = gameObject2.GetComponent<NewFunctionTipsSpecial>();
 					this.mNewFunctionTipsSpecial.transform.parent = this.Windows.transform;
