@@ -18,7 +18,7 @@ public partial class UIMsgReceive : MonoBehaviour
 		// This is the default "close" argument for the tips and loading closes. It is reassigned
 		// only where a case reads a bool param, so Close_Tips_Activate, Close_Tips_Equip and the
 		// other cases that don't read one always pass true.
-		bool flag = true;
+		bool boolParam = true;
 		InterSource.Msgparam msgparam = (InterSource.Msgparam)obj;
 		if (this.uiMsgFunMap.ContainsKey(msgparam.msgType))
 		{
@@ -114,11 +114,11 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				if (this.mDeadGift == null)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("HelpTip/DeadGiftPanel", typeof(GameObject)) as GameObject) as GameObject;
-					gameObject.transform.parent = this.Windows.transform;
-					gameObject.transform.localPosition = Vector3.zero;
-					gameObject.transform.localScale = Vector3.one;
-					this.mDeadGift = gameObject.GetComponent<DeadGift>();
+					GameObject deadGiftPanel = UnityEngine.Object.Instantiate(Resources.Load("HelpTip/DeadGiftPanel", typeof(GameObject)) as GameObject) as GameObject;
+					deadGiftPanel.transform.parent = this.Windows.transform;
+					deadGiftPanel.transform.localPosition = Vector3.zero;
+					deadGiftPanel.transform.localScale = Vector3.one;
+					this.mDeadGift = deadGiftPanel.GetComponent<DeadGift>();
 				}
 				this.mDeadGift.SetData(this.DeadGiveEquip);
 				// Cleared so the same gift is not shown again on the next revival.
@@ -199,9 +199,9 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				// param is an optional bool. Null keeps the default true, and any other type
 				// throws on the cast.
-				flag = (bool)msgparam.param;
+				boolParam = (bool)msgparam.param;
 			}
-			this.ClosePanel(ACTIPS, flag);
+			this.ClosePanel(ACTIPS, boolParam);
 			this._ChatMessage.isShowingActTip = false;
 			break;
 		case UIMsgEumn.Open_Tips_Activate:
@@ -213,7 +213,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case UIMsgEumn.Close_Tips_Activate:
-			this.ClosePanel(AVATIPS, flag);
+			this.ClosePanel(AVATIPS, boolParam);
 			break;
 		case UIMsgEumn.Open_Tips_Equip:
 			if (this.equipTipsPanel == null)
@@ -226,13 +226,13 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				// If the equip tips already exist, the new data goes to the existing component
 				// instead of creating a second panel.
-				EquipTips component = this.equipTipsPanel.GetComponent<EquipTips>();
-				component.ShowEquipTips(msgparam.param);
+				EquipTips equipTips = this.equipTipsPanel.GetComponent<EquipTips>();
+				equipTips.ShowEquipTips(msgparam.param);
 				this.ClosePanel(EQTIPS, true);
 			}
 			break;
 		case UIMsgEumn.Close_Tips_Equip:
-			this.ClosePanel(EQTIPS, flag);
+			this.ClosePanel(EQTIPS, boolParam);
 			break;
 		// Unlike the other tips there is no existence check, so each message calls SetTipsPanel
 		// again and adds another TSTIPS entry to TipsNum.
@@ -242,7 +242,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			this.SetTipsPanel(msgparam.param);
 			break;
 		case UIMsgEumn.Close_Tips_Tips:
-			this.ClosePanel(TSTIPS, flag);
+			this.ClosePanel(TSTIPS, boolParam);
 			break;
 		case UIMsgEumn.Open_Tips_ChangItem:
 			// Change-item tips are suppressed while a special new-function tip is up, or while one
@@ -261,7 +261,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			this.SetTipsPanel(msgparam);
 			break;
 		case UIMsgEumn.Close_Tips_ChangItem:
-			this.ClosePanel(CITIPS, flag);
+			this.ClosePanel(CITIPS, boolParam);
 			break;
 		case UIMsgEumn.Open_Tips_VipAlert:
 			if (this.vipalertPanel == null)
@@ -272,7 +272,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case UIMsgEumn.Close_Tips_VipAlert:
-			this.ClosePanel(VIPALERT, flag);
+			this.ClosePanel(VIPALERT, boolParam);
 			break;
 		case UIMsgEumn.Open_Tips_HdTsMsg:
 			// Needs no guide panel and a current target. Any existing tip of this kind is closed
@@ -283,14 +283,14 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			if (this.hdtsPanel != null)
 			{
-				this.ClosePanel(HDTSMSG, flag);
+				this.ClosePanel(HDTSMSG, boolParam);
 			}
 			this.TipsPanelState = HDTSMSG;
 			this.TipsNum.Add(HDTSMSG);
 			this.SetTipsPanel(msgparam.param);
 			break;
 		case UIMsgEumn.Close_Tips_HdTsMsg:
-			this.ClosePanel(HDTSMSG, flag);
+			this.ClosePanel(HDTSMSG, boolParam);
 			break;
 		case UIMsgEumn.Close_Tips_ZhuangShengSucess:
 			this.ClosePanel(ZHUANSHENSUCESS, true);
@@ -456,10 +456,10 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			// param must be a string here. Otherwise the as-cast gives null and the IndexOf below
 			// throws.
-			string str2 = msgparam.param as string;
+			string dialogText = msgparam.param as string;
 			// A "<taskroot>" dialog only goes to _dialogController when that controller exists.
 			// Otherwise it falls through to the "<window>" test and then to the NPC-name routing.
-			if (this._dialogController != null && str2.IndexOf("<taskroot>") >= 0)
+			if (this._dialogController != null && dialogText.IndexOf("<taskroot>") >= 0)
 			{
 				this.PanelOut(false, false);
 				this.uiToui(new InterSource.Msgparam(1, 1, null));
@@ -468,7 +468,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				// The data fed in is _xmlDataParse.mDialogHtml, not msgparam.param.
 				this._dialogController.StartInsertData(this._xmlDataParse.mDialogHtml);
 			}
-			else if (str2.IndexOf("<window>") >= 0)
+			else if (dialogText.IndexOf("<window>") >= 0)
 			{
 				// Window dialogs need a current target. Without one the message is dropped before
 				// any panel is touched.
@@ -558,8 +558,8 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.UpdateTask:
 			if (this.taskPanel != null)
 			{
-				TaskController component2 = this.taskPanel.GetComponent<TaskController>();
-				component2.UpdateTaskUI();
+				TaskController taskController = this.taskPanel.GetComponent<TaskController>();
+				taskController.UpdateTaskUI();
 			}
 			break;
 		case UIMsgEumn.UpdateDialog:
@@ -579,12 +579,12 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Close_ChangingRoomBg:
 			if (this.bgPanel != null)
 			{
-				flag = true;
+				boolParam = true;
 				if (msgparam.param != null)
 				{
-					flag = (bool)msgparam.param;
+					boolParam = (bool)msgparam.param;
 				}
-				this.ClosePanel(BGPANEL, flag);
+				this.ClosePanel(BGPANEL, boolParam);
 			}
 			break;
 		case UIMsgEumn.Open_ServerList:
@@ -600,15 +600,14 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				// A second request while the login panel exists re-inits it instead of reopening.
 				// A param that is not ServerData becomes null through the as-cast.
-				NewLogin component3 = this.loginPanel.GetComponent<NewLogin>();
+				NewLogin newLogin = this.loginPanel.GetComponent<NewLogin>();
 				if (msgparam.param != null)
 				{
-					ServerData mData = msgparam.param as ServerData;
-					component3.Init(mData);
+					newLogin.Init(msgparam.param as ServerData);
 				}
 				else
 				{
-					component3.Init(null);
+					newLogin.Init(null);
 				}
 			}
 			break;
@@ -693,12 +692,12 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Close_LoadingBG:
 			if (this.loadingPanel != null)
 			{
-				flag = true;
+				boolParam = true;
 				if (msgparam.param != null)
 				{
-					flag = (bool)msgparam.param;
+					boolParam = (bool)msgparam.param;
 				}
-				this.ClosePanel(LOADING, flag);
+				this.ClosePanel(LOADING, boolParam);
 			}
 			// The loading background is released independently of loadingPanel, even when that
 			// panel was already gone.
@@ -721,10 +720,10 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.SendCreateTeam:
 		{
-			InterSource.Msgparam msgparam5 = new InterSource.Msgparam();
-			msgparam5.msgType = UIMsgEumn.Open_Tips_Tips;
-			msgparam5.param = msgparam.param;
-			Global.mUIReceive.SendMessage("uiToui", msgparam5);
+			InterSource.Msgparam tipsMsg = new InterSource.Msgparam();
+			tipsMsg.msgType = UIMsgEumn.Open_Tips_Tips;
+			tipsMsg.param = msgparam.param;
+			Global.mUIReceive.SendMessage("uiToui", tipsMsg);
 			break;
 		}
 		case UIMsgEumn.Open_SceneToChangePanel:
@@ -736,8 +735,8 @@ public partial class UIMsgReceive : MonoBehaviour
 		{
 			// param must be a Dictionary<string, string> holding "uid", "sessionId" and "pid". A
 			// missing key throws KeyNotFoundException.
-			Dictionary<string, string> dictionary = (Dictionary<string, string>)msgparam.param;
-			this._LoginController.SetSDKData(string.Empty, dictionary["uid"], dictionary["sessionId"], dictionary["pid"]);
+			Dictionary<string, string> sdkData = (Dictionary<string, string>)msgparam.param;
+			this._LoginController.SetSDKData(string.Empty, sdkData["uid"], sdkData["sessionId"], sdkData["pid"]);
 			// mBgState is set before the background bundle is requested. The bundle is requested
 			// only when no bgPanel exists yet.
 			this.mBgState = 1;
@@ -757,10 +756,10 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Close_FBCOUNTTIME:
 			if (this.fbcounttimePanel != null)
 			{
-				FBCOUNTTIME component4 = this.fbcounttimePanel.GetComponent<FBCOUNTTIME>();
-				if (component4.TimeAnchor != null)
+				FBCOUNTTIME fbCountTime = this.fbcounttimePanel.GetComponent<FBCOUNTTIME>();
+				if (fbCountTime.TimeAnchor != null)
 				{
-					UnityEngine.Object.Destroy(component4.TimeAnchor);
+					UnityEngine.Object.Destroy(fbCountTime.TimeAnchor);
 				}
 				UnityEngine.Object.Destroy(this.fbcounttimePanel);
 				this.fbcounttimePanel = null;
@@ -773,18 +772,18 @@ public partial class UIMsgReceive : MonoBehaviour
 		{
 			// This teardown matches Back_To_SelectChar, except that activity and activate tips are
 			// not closed here.
-			flag = true;
+			boolParam = true;
 			if (msgparam.param != null)
 			{
-				flag = (bool)msgparam.param;
+				boolParam = (bool)msgparam.param;
 			}
-			this.BackToLogin(flag);
+			this.BackToLogin(boolParam);
 			this._ChatMessage.Clear();
 			if (this.changItemTipsPanel != null)
 			{
 				this._ChatMessage.ClearItemPoition();
-				ChangItemTips component5 = this.changItemTipsPanel.GetComponent<ChangItemTips>();
-				component5.CloseChange(false);
+				ChangItemTips changItemTips = this.changItemTipsPanel.GetComponent<ChangItemTips>();
+				changItemTips.CloseChange(false);
 			}
 			if (this.mTSTIPSList.Count > 0)
 			{
@@ -798,8 +797,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			if (this.equipTipsPanel != null)
 			{
-				EquipTips component6 = this.equipTipsPanel.GetComponent<EquipTips>();
-				component6.CloseShowEquipTips(true);
+				EquipTips equipTips = this.equipTipsPanel.GetComponent<EquipTips>();
+				equipTips.CloseShowEquipTips(true);
 			}
 			if (this.PowerAnimationObj != null)
 			{
@@ -814,19 +813,19 @@ public partial class UIMsgReceive : MonoBehaviour
 			this._ChatMessage.Clear();
 			if (this.activityTipsPanel != null)
 			{
-				ActivityTips component7 = this.activityTipsPanel.GetComponent<ActivityTips>();
-				component7.CloseActivity(true);
+				ActivityTips activityTips = this.activityTipsPanel.GetComponent<ActivityTips>();
+				activityTips.CloseActivity(true);
 			}
 			if (this.activateTipsPanel != null)
 			{
-				ActivateTips component8 = this.activateTipsPanel.GetComponent<ActivateTips>();
-				component8.CloseActivate(true);
+				ActivateTips activateTips = this.activateTipsPanel.GetComponent<ActivateTips>();
+				activateTips.CloseActivate(true);
 			}
 			if (this.changItemTipsPanel != null)
 			{
 				this._ChatMessage.ClearItemPoition();
-				ChangItemTips component9 = this.changItemTipsPanel.GetComponent<ChangItemTips>();
-				component9.CloseChange(false);
+				ChangItemTips changItemTips = this.changItemTipsPanel.GetComponent<ChangItemTips>();
+				changItemTips.CloseChange(false);
 			}
 			if (this.mTSTIPSList.Count > 0)
 			{
@@ -838,8 +837,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			if (this.equipTipsPanel != null)
 			{
-				EquipTips component10 = this.equipTipsPanel.GetComponent<EquipTips>();
-				component10.CloseShowEquipTips(true);
+				EquipTips equipTips = this.equipTipsPanel.GetComponent<EquipTips>();
+				equipTips.CloseShowEquipTips(true);
 			}
 			if (this.PowerAnimationObj != null)
 			{
@@ -851,28 +850,28 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Close_AllTipsPanel:
 			if (this.activityTipsPanel != null)
 			{
-				ActivityTips component11 = this.activityTipsPanel.GetComponent<ActivityTips>();
+				ActivityTips activityTips = this.activityTipsPanel.GetComponent<ActivityTips>();
 				if (msgparam.param != null)
 				{
-					flag = (bool)msgparam.param;
+					boolParam = (bool)msgparam.param;
 				}
-				component11.CloseActivity(flag);
+				activityTips.CloseActivity(boolParam);
 			}
 			if (this.activateTipsPanel != null)
 			{
-				ActivateTips component12 = this.activateTipsPanel.GetComponent<ActivateTips>();
+				ActivateTips activateTips = this.activateTipsPanel.GetComponent<ActivateTips>();
 				if (msgparam.param != null)
 				{
-					flag = (bool)msgparam.param;
+					boolParam = (bool)msgparam.param;
 				}
-				component12.CloseActivate(flag);
+				activateTips.CloseActivate(boolParam);
 			}
 			// Change-item tips are confirmed through ChangeItem_Click rather than closed, and only
 			// while the static isChangItem flag is set. The flag is then reset.
 			if (ChatMessage.isChangItem && this.changItemTipsPanel != null)
 			{
-				ChangItemTips component13 = this.changItemTipsPanel.GetComponent<ChangItemTips>();
-				component13.ChangeItem_Click();
+				ChangItemTips changItemTips = this.changItemTipsPanel.GetComponent<ChangItemTips>();
+				changItemTips.ChangeItem_Click();
 				ChatMessage.isChangItem = false;
 			}
 			if (this.mTSTIPSList.Count > 0)
@@ -885,12 +884,12 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			if (this.equipTipsPanel != null)
 			{
-				EquipTips component14 = this.equipTipsPanel.GetComponent<EquipTips>();
+				EquipTips equipTips = this.equipTipsPanel.GetComponent<EquipTips>();
 				if (msgparam.param != null)
 				{
-					flag = (bool)msgparam.param;
+					boolParam = (bool)msgparam.param;
 				}
-				component14.CloseShowEquipTips(flag);
+				equipTips.CloseShowEquipTips(boolParam);
 			}
 			FunPreNotice.Refresh();
 			break;
@@ -976,14 +975,14 @@ public partial class UIMsgReceive : MonoBehaviour
 				{
 					if (ChatMessage.isChangItem && this.changItemTipsPanel != null)
 					{
-						ChangItemTips component15 = this.changItemTipsPanel.GetComponent<ChangItemTips>();
-						component15.ChangeItem_Click();
+						ChangItemTips changItemTips = this.changItemTipsPanel.GetComponent<ChangItemTips>();
+						changItemTips.ChangeItem_Click();
 						ChatMessage.isChangItem = false;
 					}
 					this.PanelOut(true, false);
 					this.uiToui(new InterSource.Msgparam(1, 1, null));
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("NewFunction/NewFunctionTipsSpecial")) as GameObject;
-					this.mNewFunctionTipsSpecial = gameObject2.GetComponent<NewFunctionTipsSpecial>();
+					GameObject specialTips = UnityEngine.Object.Instantiate(Resources.Load("NewFunction/NewFunctionTipsSpecial")) as GameObject;
+					this.mNewFunctionTipsSpecial = specialTips.GetComponent<NewFunctionTipsSpecial>();
 					this.mNewFunctionTipsSpecial.transform.parent = this.Windows.transform;
 					this.mNewFunctionTipsSpecial.transform.localScale = Vector3.one;
 					// Vector2.zero converts implicitly to a Vector3 with z = 0.
@@ -1017,8 +1016,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			// still run in both cases.
 			if (this.dungeonsPanel != null)
 			{
-				DungeonsPanel component16 = this.dungeonsPanel.GetComponent<DungeonsPanel>();
-				component16.Init(msgparam.param);
+				DungeonsPanel dungeons = this.dungeonsPanel.GetComponent<DungeonsPanel>();
+				dungeons.Init(msgparam.param);
 			}
 			this.PanelOut(true, false);
 			this.uiToui(new InterSource.Msgparam(1, 1, null));
