@@ -63,7 +63,7 @@ public partial class UIMsgReceive : MonoBehaviour {
         UpdateVIPTime();        
         // 从界面线程变量队列中获取消息,逐一处理
         int MessageLength = 0;
-        bool canPop = false;
+        bool handled = false;
         lock(queue)
         {
             MessageLength = queue.Count;
@@ -86,9 +86,9 @@ public partial class UIMsgReceive : MonoBehaviour {
 
             // Registered handlers take precedence. A message they accept skips the switch below
             // completely.
-            canPop = RegisterDeal(Msg);
+            handled = RegisterDeal(Msg);
 
-            if (canPop)
+            if (handled)
             {
                 lock (queue)
                 {
@@ -188,8 +188,8 @@ public partial class UIMsgReceive : MonoBehaviour {
                     StartCoroutine(SessionClosed(Msg.param));
                     break;
                 case ProtoConstants.ENTER_GAME_REPLY:
-                    int result2 = (int)Msg.param;
-                    switch (result2) {
+                    int enterResult = (int)Msg.param;
+                    switch (enterResult) {
                         // Every pre-game panel that is still open is closed before entering the
                         // game. Each one is checked for null first, so a panel that is already
                         // gone is skipped.
@@ -450,11 +450,11 @@ public partial class UIMsgReceive : MonoBehaviour {
                     _ChatMessage.FreshRecieveMessage(5, Msg.param);
                     break;
                 case ProtoConstants.MESSAGE_SYSTEM_MAIN:
-                    Dictionary<object, object> dateStr = (Dictionary<object, object>)Msg.param;
-                    string text = (string)dateStr["msg"];
+                    Dictionary<object, object> systemMsg = (Dictionary<object, object>)Msg.param;
+                    string text = (string)systemMsg["msg"];
                     // Only players above level 1 get the <HDTS> path. Everyone else gets the plain
                     // system message.
-                    if (((InterGhost)Global.mInterClient.mMainCharacter).mLevel > 1 && text.Contains("<HDTS>"))
+                    if (Global.mInterClient.mMainCharacter.mLevel > 1 && text.Contains("<HDTS>"))
                     {
                         text = text.Replace("<HDTS>", string.Empty);
                         // The picture id is the text before the first '?' and then before the
@@ -597,20 +597,20 @@ public partial class UIMsgReceive : MonoBehaviour {
                 case InterRecEvent.GET_NPCCOLLECT:
                     break;
                 case InterRecEvent.CHANGEPLAYER:
-                    Dictionary<string, int> dict1 = Msg.param as Dictionary<string, int>;
-                    if (dict1 != null)
+                    Dictionary<string, int> changeInfo = Msg.param as Dictionary<string, int>;
+                    if (changeInfo != null)
                     {
                         if (SellPanel != null && mSellPanel != null)
                         {
-                            LoadSell(dict1["position"]);
+                            LoadSell(changeInfo["position"]);
                         }
                         // Upper bounds are exclusive, so the covered positions are 2000–2048 and
                         // 3000–3048.
-                        if ((dict1["position"] >= 2000 && dict1["position"] < 2049) || (dict1["position"] >= 3000 && dict1["position"] < 3049)) {
-                            fullShiledMgr.UpdateUI(new FullShieldUpdateMsg("宝藏", string.Empty, "PickOutItem", dict1["position"]));
+                        if ((changeInfo["position"] >= 2000 && changeInfo["position"] < 2049) || (changeInfo["position"] >= 3000 && changeInfo["position"] < 3049)) {
+                            fullShiledMgr.UpdateUI(new FullShieldUpdateMsg("宝藏", string.Empty, "PickOutItem", changeInfo["position"]));
                         }
                         if (mMedal != null) {
-                            mMedal.ItemChange(dict1["position"]);
+                            mMedal.ItemChange(changeInfo["position"]);
                         }
                         if (toastPanel != null) {
                             toastPanel.SendMessage("RefreshWineNums");
@@ -618,8 +618,8 @@ public partial class UIMsgReceive : MonoBehaviour {
                         // mItems is read under its own lock. The forging panels are refreshed only
                         // when the changed slot holds BuyItemID.
                         lock (Global.mInterClient.mMainCharacter.mItems) {//合成
-                            if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(dict1["position"])) {
-                                InterMsg.InterItem item = (InterMsg.InterItem)Global.mInterClient.mMainCharacter.mItems[dict1["position"]];
+                            if (Global.mInterClient.mMainCharacter.mItems.ContainsKey(changeInfo["position"])) {
+                                InterMsg.InterItem item = (InterMsg.InterItem)Global.mInterClient.mMainCharacter.mItems[changeInfo["position"]];
                                 if (item.mTypeID == BuyItemID) {
                                     fullShiledMgr.UpdateUI(new FullShieldUpdateMsg("锻造", "宝石合成", "UpdateLuckNum", BuyItemID));
                                     fullShiledMgr.UpdateUI(new FullShieldUpdateMsg("锻造", "装备强化", "UpdateLuckNum", BuyItemID));
@@ -643,8 +643,7 @@ public partial class UIMsgReceive : MonoBehaviour {
                     OtherPlayerTradeInfo();
                     break;
                 case ProtoConstants.CASH_MALL:
-                    string commerceCaption = "商城";
-                    OpenNpcShop(Msg.param, commerceCaption, true);
+                    OpenNpcShop(Msg.param, "商城", true);
                     break;
                 case ProtoConstants.CS_NPCSHOP:
                 case ProtoConstants.CS_OTHER_MALL:
@@ -723,8 +722,8 @@ public partial class UIMsgReceive : MonoBehaviour {
                     }
                     else
                     {
-                        ZYZ _SIG = zyzPanel.GetComponent<ZYZ>();
-                        _SIG.setData(Global.mInterClient.mBlackBoardMsg);
+                        ZYZ zyz = zyzPanel.GetComponent<ZYZ>();
+                        zyz.setData(Global.mInterClient.mBlackBoardMsg);
                     }
                     break;
                 case ProtoConstants.ShowSevenDayActivityCashComsumed:
