@@ -86,7 +86,7 @@ public partial class UIMsgReceive : MonoBehaviour {
             if (valueStr.Contains("far_npc"))
             {
                 int index = valueStr.IndexOf("<window>");
-                string str = valueStr.Substring(index);
+                string windowText = valueStr.Substring(index);
                 string talkData = valueStr.Substring(0, index);
                 talkData = talkData.Substring(1, talkData.Length - 2);
                 string[] talk = talkData.Split(':');
@@ -95,7 +95,7 @@ public partial class UIMsgReceive : MonoBehaviour {
                 // A non-numeric id leaves srcid at 0, so dialogue id 0 is passed on.
                 int.TryParse(talk[1], out srcid);
                 uint dialogid = (uint)srcid;
-                _xmlDataParse.GetTalkData(talk[0], str, dialogid);
+                _xmlDataParse.GetTalkData(talk[0], windowText, dialogid);
             }
         }
 
@@ -112,24 +112,22 @@ public partial class UIMsgReceive : MonoBehaviour {
                     PKSeed = (int)mContent["seed"];
 
                     // The payload is '#'-separated, with empty fields dropped. The first five
-                    // fields are, in order: button text, left text, right text, left-button event
-                    // and result event. For example "a##b#c#d#e" still yields five fields because
-                    // the empty one is removed.
-                    string[] buff = mData.Split(new char[] { '#' }, System.StringSplitOptions.RemoveEmptyEntries);
-                    string _buff = buff[0];
-                    string LeftContent = buff[1];
-                    string RightContent = buff[2];
+                    // fields are, in order: title, info, enter-button text, left-button event
+                    // and cancel-button text. For example "a##b#c#d#e" still yields five fields
+                    // because the empty one is removed.
+                    string[] fields = mData.Split(new char[] { '#' }, System.StringSplitOptions.RemoveEmptyEntries);
+                    string title = fields[0];
+                    string info = fields[1];
+                    string enterText = fields[2];
                     // Kept in fields, together with PKSeed, because the confirm callback runs
                     // later and reads them from there.
-                    PkLeftEvent = buff[3];
-                    string ResultEvent = buff[4];
+                    PkLeftEvent = fields[3];
+                    string cancelText = fields[4];
                     // Any open sub-panel is closed first, without a garbage-collection pass, so
                     // the confirm window is not stacked on it.
                     PanelOut(true, false);
-                    FullShieldWindowMsg val2 = new FullShieldWindowMsg("close", null, null);
-                    InterSource.Msgparam par2 = new InterSource.Msgparam(1, 1, null);
-                    this.uiToui(par2);
-                    confirmWindow.Init(LeftContent, OnPKConfirmResult,null, _buff, RightContent, ResultEvent,"","");
+                    this.uiToui(new InterSource.Msgparam(1, 1, null));
+                    confirmWindow.Init(info, OnPKConfirmResult,null, title, enterText, cancelText,"","");
                 }
                 else if (mData.Contains("<confirm_game>"))
                 {
@@ -227,8 +225,7 @@ public partial class UIMsgReceive : MonoBehaviour {
         // The guide runs only while the leave button exists and is active.
         if (null != littleMap.mLeaveButton && littleMap.mLeaveButton.activeSelf)
         {
-            InterSource.Msgparam mOutParam1 = new InterSource.Msgparam(1, 1);
-            uiToui(mOutParam1);
+            uiToui(new InterSource.Msgparam(1, 1));
 			PanelOut();
 			littleMap.LeaveGuide = true;
             XmlDataParse.BeginPickUp = true;
@@ -237,13 +234,13 @@ public partial class UIMsgReceive : MonoBehaviour {
 			if(Global.uiMsgReceive.GuidePanel == null)
 			{
 				GameObject Prefab = Resources.Load ("GuideTips/GuideTips", typeof(GameObject)) as GameObject;
-				GameObject tmp = (GameObject)GameObject.Instantiate (Prefab);
-                tmp.transform.parent = Global.uiMsgReceive.fullShiledMgr.transform;
+				GameObject guide = (GameObject)GameObject.Instantiate (Prefab);
+                guide.transform.parent = Global.uiMsgReceive.fullShiledMgr.transform;
                 // Scaled by the UI camera's orthographic size so the guide keeps a fixed on-screen
                 // size.
-                tmp.transform.localScale = new Vector3(UICamera.mainCamera.orthographicSize, UICamera.mainCamera.orthographicSize, 1f);
-				tmp.transform.localPosition = Vector3.zero;
-				Global.uiMsgReceive.GuidePanel = tmp.GetComponent<GuideTip>();
+                guide.transform.localScale = new Vector3(UICamera.mainCamera.orthographicSize, UICamera.mainCamera.orthographicSize, 1f);
+				guide.transform.localPosition = Vector3.zero;
+				Global.uiMsgReceive.GuidePanel = guide.GetComponent<GuideTip>();
 				Global.uiMsgReceive.GuidePanel._XmlDataParse = Global.uiMsgReceive._xmlDataParse;
 			}
 			Global.uiMsgReceive.GuidePanel.ShowGuide(littleMap.mLeaveButton.transform,"yuan",UIMsgReceive.ITEMRECOMMENDPANEL,UIMsgReceive.ITEMRECOMMENDPANEL,2,littleMap.gameObject,"ClickLeaveButton",null,"点击离开副本",10);
@@ -286,7 +283,7 @@ public partial class UIMsgReceive : MonoBehaviour {
                     case "勋章系统":
                         // The "系统" suffix is stripped before sending; for example "坐骑系统" is sent
                         // as "坐骑".
-                        MsgUIToUI(17152, content.Replace("系统", ""));
+                        MsgUIToUI(UIMsgEumn.NewFunctionTipsComponent, content.Replace("系统", ""));
                         break;
                     case "小飞鞋":
                         // The fly-shoe unlock only sets a map flag; it opens no panel.
@@ -360,8 +357,7 @@ public partial class UIMsgReceive : MonoBehaviour {
             {
                 Dictionary<string, string> mode = new Dictionary<string, string>();
                 mode["mode"] = "仓库";
-                InterSource.Msgparam par = new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("角色", "背包", mode));
-                this.SendMessage("uiToui", par);
+                this.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("角色", "背包", mode)));
             }
             break;
         default:
@@ -392,28 +388,28 @@ public partial class UIMsgReceive : MonoBehaviour {
 		{
             // "player_id" must be a boxed uint. A null lookup is allowed here, so the buffs and
             // the name refresh are skipped, but the window update below still runs.
-            DisplayObjectPlayer pa = (DisplayObjectPlayer)DisplayMap.mLayerMid.find_object((uint)mContent["player_id"]);
+            DisplayObjectPlayer player = (DisplayObjectPlayer)DisplayMap.mLayerMid.find_object((uint)mContent["player_id"]);
             //调整程序会送来这个PARAM，但PA为空，故加限制
-            if (pa != null && pa.mObjectType == 501)
+            if (player != null && player.mObjectType == 501)
             {		
-                _gameMsgReceive.CheckParalysis(pa);
+                _gameMsgReceive.CheckParalysis(player);
                 _gameMsgReceive.CheckRingBuff();
 
                 // Ghost keys are the player's mParam as a string; the lock matches other readers
                 // of the ghost table.
                 lock (Global.mInterClient.mMap.mGhosts)
                 {
-                    if (Global.mInterClient.mMap.mGhosts.ContainsKey(pa.mParam.ToString()))
+                    if (Global.mInterClient.mMap.mGhosts.ContainsKey(player.mParam.ToString()))
                     {
-                        InterGhost _InterGhost = Global.mInterClient.mMap.mGhosts[pa.mParam.ToString()];
-                        DisplayMap.SetGhostName(_InterGhost, pa);
+                        InterGhost ghost = Global.mInterClient.mMap.mGhosts[player.mParam.ToString()];
+                        DisplayMap.SetGhostName(ghost, player);
                     }
                 }
             }
-			PlayerUpdateMsg val = new PlayerUpdateMsg();
-			val.targetName =(string)mContent["name"];
-			val.targetId = (uint)mContent["player_id"];
-			UpdateAfWindow("皇城争霸", null, "UpdatePlayerShow2", val);
+			PlayerUpdateMsg playerUpdate = new PlayerUpdateMsg();
+			playerUpdate.targetName =(string)mContent["name"];
+			playerUpdate.targetId = (uint)mContent["player_id"];
+			UpdateAfWindow("皇城争霸", null, "UpdatePlayerShow2", playerUpdate);
 		}
     }
 
@@ -434,9 +430,7 @@ public partial class UIMsgReceive : MonoBehaviour {
         // object exists it is only reopened. With neither, nothing happens.
         if (TransactionObj == null && Global.mInterClient.mMainCharacter.mTradeTarget != string.Empty)
         {
-            FullShieldWindowMsg val = new FullShieldWindowMsg("交易", null, null);
-            InterSource.Msgparam par = new InterSource.Msgparam((int)UIFullShieldWindow.UIFullShieldWindowMSG_Types.LOAD, 0, val);
-            uiToui(par);
+            uiToui(new InterSource.Msgparam((int)UIFullShieldWindow.UIFullShieldWindowMSG_Types.LOAD, 0, new FullShieldWindowMsg("交易", null, null)));
         }
         else if (TransactionObj != null)
         {
@@ -458,14 +452,14 @@ public partial class UIMsgReceive : MonoBehaviour {
         {
             return;
         }
-        Dictionary<object, object> _DictionaryInfo = param as Dictionary<object, object>;
-        if (null != _DictionaryInfo)
+        Dictionary<object, object> shopDic = param as Dictionary<object, object>;
+        if (null != shopDic)
         {
             // Pages 20 and 21 belong to the buy-plugin panel. The method returns here even when
             // that panel is not loaded, so the shop window never opens for them.
-            if (_DictionaryInfo.ContainsKey("page"))
+            if (shopDic.ContainsKey("page"))
             {
-                var page = (int)_DictionaryInfo["page"];
+                var page = (int)shopDic["page"];
                 if (page == 20 || page == 21)
                 {
                     if (mBuyPlugs != null)
@@ -476,29 +470,26 @@ public partial class UIMsgReceive : MonoBehaviour {
         }
         // Mall state is updated before the sell and portable checks, so it changes even when one
         // of them takes over.
-        Mall.MallState(_DictionaryInfo);
+        Mall.MallState(shopDic);
         // isSell is tested first; with || short-circuiting, isPortable is not evaluated while a
         // sell is pending.
-        if (isSell(_DictionaryInfo) || isPortable(_DictionaryInfo))
+        if (isSell(shopDic) || isPortable(shopDic))
         {
             return;
         }
         
-        name = ChangeByStateAndNpcID(name, _DictionaryInfo);
+        name = ChangeByStateAndNpcID(name, shopDic);
 
         // An open mall receives the data as an update to the existing menu; otherwise a fresh shop
         // window is loaded.
         if (Mall.isShow())
         {
-            FullShieldUpdateMsg val = ConstructFullSieldUpdateMsg("RecieveCommmessage", name, string.Empty, param);
-            this.SendMessageToMenu(val);
+            this.SendMessageToMenu(ConstructFullSieldUpdateMsg("RecieveCommmessage", name, string.Empty, param));
         }
         else
         {
            
-            FullShieldWindowMsg val2 = new FullShieldWindowMsg(name, null, param);
-            InterSource.Msgparam par = new InterSource.Msgparam((int)UIFullShieldWindow.UIFullShieldWindowMSG_Types.LOAD, 0, val2);
-            Global.mUIReceive.SendMessage("uiToui", par);
+            Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam((int)UIFullShieldWindow.UIFullShieldWindowMSG_Types.LOAD, 0, new FullShieldWindowMsg(name, null, param)));
         }
     }
     public string ChangeByStateAndNpcID(string name, Dictionary<object, object> shopDic)
@@ -529,9 +520,7 @@ public partial class UIMsgReceive : MonoBehaviour {
         // "msg" must be present; a missing key throws rather than returning false.
         if ((string)shopDic["msg"] == "bagshop")
         {
-            FullShieldUpdateMsg val = new FullShieldUpdateMsg("随身商店", null, "InitBuy", null);
-            InterSource.Msgparam par = new InterSource.Msgparam((int)InterSource.MSG_Types.MSG_UPDATE_WINDOW, (object)val);
-            Global.mUIReceive.SendMessage("uiToui", par);
+            Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam((int)InterSource.MSG_Types.MSG_UPDATE_WINDOW, new FullShieldUpdateMsg("随身商店", null, "InitBuy", null)));
             return true;
         }
         return false;
@@ -614,8 +603,7 @@ public partial class UIMsgReceive : MonoBehaviour {
     {
         // The close message is sent before the early return, so it goes out even when the login
         // panel blocks loading.
-        InterSource.Msgparam mOutParam = new InterSource.Msgparam(1, 1);
-        uiToui(mOutParam);
+        uiToui(new InterSource.Msgparam(1, 1));
         // While this login panel exists, no other login-flow panel is loaded.
         if (aifengloginPanel != null)
         {
