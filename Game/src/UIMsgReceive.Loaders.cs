@@ -382,13 +382,13 @@ public partial class UIMsgReceive : MonoBehaviour
 		// The cast throws unless param is a LoadUniversalFBTipParam. There is no existence check
 		// or flag here, so each call adds another tip under cParam.tran.
 		LoadUniversalFBTipParam cParam = (LoadUniversalFBTipParam)param;
-		GameObject tempObj;
-		tempObj = (Instantiate(retVal as Object)) as GameObject;
+		GameObject tipObj;
+		tipObj = (Instantiate(retVal as Object)) as GameObject;
 		Global.UIOpenSound();
-		tempObj.transform.parent = cParam.tran;
-		tempObj.transform.localScale = Vector3.one;
-		tempObj.transform.localPosition = new Vector3(0f, 0f, 0f);
-		UniversalFBTip cUniversalFBTipComponent = tempObj.GetComponent<UniversalFBTip>();
+		tipObj.transform.parent = cParam.tran;
+		tipObj.transform.localScale = Vector3.one;
+		tipObj.transform.localPosition = new Vector3(0f, 0f, 0f);
+		UniversalFBTip cUniversalFBTipComponent = tipObj.GetComponent<UniversalFBTip>();
 		cUniversalFBTipComponent.Init (cParam.param);
 	}
 
@@ -434,8 +434,8 @@ public partial class UIMsgReceive : MonoBehaviour
             SetDepth(toastPanel, 11, 0);
             // param must be a Dictionary<object, object>, or this cast throws.
             Dictionary<object, object> data = (Dictionary<object, object>)param;
-            NewToast toastPanel_TratsCS = toastPanel.GetComponent<NewToast>();
-            toastPanel_TratsCS.SetData(data);
+            NewToast toast = toastPanel.GetComponent<NewToast>();
+            toast.SetData(data);
         }
     }
 
@@ -550,10 +550,10 @@ public partial class UIMsgReceive : MonoBehaviour
             ZhuanshengSuccessTip = (Instantiate(retVal as Object)) as GameObject;
             // The prefab's own local position is saved before reparenting and written back
             // afterwards, so the tip keeps the offset authored in the prefab.
-            Vector3 temp = ZhuanshengSuccessTip.transform.localPosition;
+            Vector3 prefabPosition = ZhuanshengSuccessTip.transform.localPosition;
             ZhuanshengSuccessTip.transform.parent = Windows.transform;
             ZhuanshengSuccessTip.transform.localScale = Vector3.one;
-            ZhuanshengSuccessTip.transform.localPosition = temp;
+            ZhuanshengSuccessTip.transform.localPosition = prefabPosition;
         }
     }
 
@@ -582,21 +582,21 @@ public partial class UIMsgReceive : MonoBehaviour
                                                                                             , "islocal", true));
             }
 
-            GameObject obj = (Instantiate(retVal as Object)) as GameObject;
+            GameObject taskTip = (Instantiate(retVal as Object)) as GameObject;
             if (IsDie)//死亡不销毁
             {
                 // Layer 12 is set while IsDie is true; per the inline comment, tips on this layer
                 // are not destroyed at death.
-                obj.layer = 12;
+                taskTip.layer = 12;
             }
-            obj.transform.parent = mPopupParent.transform;
-            obj.transform.localPosition = originPos;
-            obj.transform.localScale = Vector3.one;
-            TaskTips m_uiTaskTips = obj.GetComponent<TaskTips>();
+            taskTip.transform.parent = mPopupParent.transform;
+            taskTip.transform.localPosition = originPos;
+            taskTip.transform.localScale = Vector3.one;
+            TaskTips m_uiTaskTips = taskTip.GetComponent<TaskTips>();
             m_uiTaskTips.AddTaskTips(param);
 
-            mTSTIPSPositionList.Add(obj.transform.localPosition);
-            mTSTIPSList.Add(obj);
+            mTSTIPSPositionList.Add(taskTip.transform.localPosition);
+            mTSTIPSList.Add(taskTip);
         }
     }
 
@@ -611,11 +611,11 @@ public partial class UIMsgReceive : MonoBehaviour
         {
             _DengLuSound._10300 = Resources.Load("Audio/10300", typeof(AudioClip)) as AudioClip;
         }
-        AudioSource tempAudio = _DengLuSound.GetComponent<AudioSource>();
-        if (tempAudio != null)
+        AudioSource audioSource = _DengLuSound.GetComponent<AudioSource>();
+        if (audioSource != null)
         {
-            tempAudio.volume = 1f;
-            if (!tempAudio.isPlaying)
+            audioSource.volume = 1f;
+            if (!audioSource.isPlaying)
             {
                 _DengLuSound.PlaySound(10300);
             }
