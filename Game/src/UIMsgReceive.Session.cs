@@ -53,9 +53,9 @@ public partial class UIMsgReceive : MonoBehaviour
             // BackToSelectChar sets 2.
             mBgState = 3;
 
-            InterSource.Msgparam param1 = new InterSource.Msgparam();
-            param1.msgType = 5142;
-            uiToui(param1);
+            InterSource.Msgparam bgMsg = new InterSource.Msgparam();
+            bgMsg.msgType = UIMsgEumn.Broad_EnterGame;
+            uiToui(bgMsg);
         }
     }
 
@@ -158,7 +158,7 @@ public partial class UIMsgReceive : MonoBehaviour
         {
             // Limits UI input and camera rendering to layer 12, the layer the revival panel is
             // moved to. Everything else stops rendering and receiving input while it is open.
-            _UICamera.eventReceiverMask = ( LayerMask )( 1 << 12 );
+            _UICamera.eventReceiverMask = 1 << 12;
             _Camera.cullingMask = 1 << 12;
             RevivalPanel.layer = 12;
             RevivalController con = RevivalPanel.GetComponent<RevivalController>();
@@ -180,7 +180,7 @@ public partial class UIMsgReceive : MonoBehaviour
         if ((oneKeyAddPanel != null) || (param == null))
             return;
 
-        OneKeyAddFriends con = loadOneKeyAddPanel(retVal as UnityEngine.Object, param);
+        OneKeyAddFriends con = loadOneKeyAddPanel(retVal, param);
         con.ShowRequest();
     }
 
@@ -189,7 +189,7 @@ public partial class UIMsgReceive : MonoBehaviour
         if ((oneKeyAddPanel != null) || (param == null))
             return;
 
-        OneKeyAddFriends con = loadOneKeyAddPanel(retVal as UnityEngine.Object, param);
+        OneKeyAddFriends con = loadOneKeyAddPanel(retVal, param);
         con.ShowAddFriends();
     }
 
@@ -210,8 +210,8 @@ public partial class UIMsgReceive : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the feature notices, the task labels and the state behind message 5632. Every path
-    /// that leaves the game calls this.
+    /// Clears the feature notices, the task labels and the state behind message Back_To_Login.
+    /// Every path that leaves the game calls this.
     /// </summary>
     void ClearEventTrigger()
     {
@@ -221,7 +221,7 @@ public partial class UIMsgReceive : MonoBehaviour
         XmlDataParse.mInstance.taskLabelData.ClearLabels();
 
         // Sent directly through MsgDispatch rather than uiToui.
-        MsgDispatch.SendMsg("ui" + 5632, null, false);
+        MsgDispatch.SendMsg("ui" + UIMsgEumn.Back_To_Login, null, false);
     }
 
     /// <summary>
@@ -230,8 +230,7 @@ public partial class UIMsgReceive : MonoBehaviour
     /// </summary>
     void BackToLogin(bool shouldCallLogin = true)
     {
-        InterSource.Msgparam param = new InterSource.Msgparam(1, 1, null);
-        uiToui(param);
+        uiToui(new InterSource.Msgparam(1, 1, null));
         _DisplayGround.CancelInvoke("CloseLoading");
         if (DisplayMap.ChangeCameraSize)
         {
@@ -255,9 +254,9 @@ public partial class UIMsgReceive : MonoBehaviour
         // Back state 1 means login; BackToSelectChar uses 2 and GoConnectAgain uses 3.
         mBackState = 1;
         mBgState = 1;
-        InterSource.Msgparam param2 = new InterSource.Msgparam();
-        param2.msgType = 6657;
-        uiToui(param2);
+        InterSource.Msgparam rebornMsg = new InterSource.Msgparam();
+        rebornMsg.msgType = UIMsgEumn.Player_Reborn;
+        uiToui(rebornMsg);
         // The flag collection is dropped entirely, not only emptied.
         if (mDisposeFlag != null)
         {
@@ -281,7 +280,7 @@ public partial class UIMsgReceive : MonoBehaviour
 
     /// <summary>
     /// Tears down all in-game session state when returning to login. The same param object is
-    /// reused for message 12545 and then message 1.
+    /// reused for message CloseNewPlayerTips_And_OpenUI and then message 1.
     /// </summary>
     void CleanLoginData()
     {
@@ -335,7 +334,7 @@ public partial class UIMsgReceive : MonoBehaviour
         //关闭新手操作提示面板
         if (newPlayerTipsPanel != null)
         {
-            param.msgType = 12545;
+            param.msgType = UIMsgEumn.CloseNewPlayerTips_And_OpenUI;
             uiToui(param);
         }
 
@@ -492,8 +491,7 @@ public partial class UIMsgReceive : MonoBehaviour
     /// </summary>
     void BackToSelectChar()
     {
-        InterSource.Msgparam param = new InterSource.Msgparam(1, 1, null);//先退至场景1
-        uiToui(param);
+        uiToui(new InterSource.Msgparam(1, 1, null));//先退至场景1
         if (DisplayMap.ChangeCameraSize)
         {
             LoginController.startChange = false;
@@ -517,13 +515,14 @@ public partial class UIMsgReceive : MonoBehaviour
 
         mBgState = 2;
 
-        InterSource.Msgparam param2 = new InterSource.Msgparam();
-        // The same param object is sent twice, first as message 5138 and then as message 6657.
-        param2.msgType = 5138;
-        uiToui(param2);
+        InterSource.Msgparam param = new InterSource.Msgparam();
+        // The same param object is sent twice, first as message Show_LoadingBG and then as
+        // message Player_Reborn.
+        param.msgType = UIMsgEumn.Show_LoadingBG;
+        uiToui(param);
 
-        param2.msgType = 6657;
-        uiToui(param2);
+        param.msgType = UIMsgEumn.Player_Reborn;
+        uiToui(param);
 
         if (mDisposeFlag != null)
         {
@@ -546,7 +545,7 @@ public partial class UIMsgReceive : MonoBehaviour
         // down.
         GameCameraEffect.InMap();
         InterSource.Msgparam param = new InterSource.Msgparam();
-        param.msgType = 5142;
+        param.msgType = UIMsgEumn.Broad_EnterGame;
         uiToui(param);
 
         GameMsgReceive.ClearAttackEffectList();
@@ -583,7 +582,7 @@ public partial class UIMsgReceive : MonoBehaviour
         //关闭新手操作提示面板
         if (newPlayerTipsPanel != null)
         {
-            param.msgType = 12545;
+            param.msgType = UIMsgEumn.CloseNewPlayerTips_And_OpenUI;
             uiToui(param);
         }
         Global.mInterClient.DestroyTheEnd();
@@ -751,7 +750,7 @@ public partial class UIMsgReceive : MonoBehaviour
         }
         if (this.noNetworkTipsPanel == null)
         {
-            param.msgType = 8192;
+            param.msgType = UIMsgEumn.Open_NoNetworkTips;
             uiToui(param);
         }
         if (itemTipPanel.gameObject.activeSelf)
@@ -796,19 +795,18 @@ public partial class UIMsgReceive : MonoBehaviour
         if (connectAgainTipsPanel != null)
             return;
 
-        InterSource.Msgparam param = new InterSource.Msgparam(1, 1, null);
-        uiToui(param);
+        uiToui(new InterSource.Msgparam(1, 1, null));
         _LoginController.mCheckNet = false;
         GameCameraEffect.DestroyMapLoading();
         mDelayDialog = false;
         // The auto-login flag is set to true here; CleanLoginData sets it back to false.
         DisplayMap.mIsAutoLogin = true;
         mBackState = 3; //断线自动重连状态3
-        InterSource.Msgparam param2 = new InterSource.Msgparam();
-        param2.msgType = 6657;
-        uiToui(param2);
+        InterSource.Msgparam rebornMsg = new InterSource.Msgparam();
+        rebornMsg.msgType = UIMsgEumn.Player_Reborn;
+        uiToui(rebornMsg);
 
-        // Session cleanup runs after back state 3 and message 6657 have been set.
+        // Session cleanup runs after back state 3 and message Player_Reborn have been set.
         CleanConnectAgainData();
 
         _tenLoopSound.GetComponent<AudioSource>().Stop();
