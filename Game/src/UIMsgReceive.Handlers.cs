@@ -234,7 +234,7 @@ public partial class UIMsgReceive : MonoBehaviour {
 			if(Global.uiMsgReceive.GuidePanel == null)
 			{
 				GameObject Prefab = Resources.Load ("GuideTips/GuideTips", typeof(GameObject)) as GameObject;
-				GameObject guide = (GameObject)GameObject.Instantiate (Prefab);
+				GameObject guide = GameObject.Instantiate (Prefab);
                 guide.transform.parent = Global.uiMsgReceive.fullShiledMgr.transform;
                 // Scaled by the UI camera's orthographic size so the guide keeps a fixed on-screen
                 // size.

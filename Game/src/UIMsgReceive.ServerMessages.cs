@@ -232,9 +232,9 @@ public partial class UIMsgReceive : MonoBehaviour {
                             break;
                         case ProtoConstants.ENTER_GAME_ERROR:
                             Debug.Log("ENTER_GAME_ERROR : " + (int)Msg.param);
-                            // ENTER_GAME_ERROR sets connect state 5 and offers a reconnect. Any
-                            // other non-success result goes back to login instead.
-                            DisplayMap.mConnectState = 5;
+                            // ENTER_GAME_ERROR sets connect state ENTER_ERROR and offers a reconnect.
+                            // Any other non-success result goes back to login instead.
+                            DisplayMap.mConnectState = (int)DisplayMap.ConnectState.ENTER_ERROR;
                             ShowConnectAgainTips();
                             break;
 

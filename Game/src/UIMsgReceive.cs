@@ -114,7 +114,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				if (this.mDeadGift == null)
 				{
-					GameObject deadGiftPanel = UnityEngine.Object.Instantiate(Resources.Load("HelpTip/DeadGiftPanel", typeof(GameObject)) as GameObject) as GameObject;
+					GameObject deadGiftPanel = UnityEngine.Object.Instantiate(Resources.Load("HelpTip/DeadGiftPanel", typeof(GameObject)) as GameObject);
 					deadGiftPanel.transform.parent = this.Windows.transform;
 					deadGiftPanel.transform.localPosition = Vector3.zero;
 					deadGiftPanel.transform.localScale = Vector3.one;
@@ -426,7 +426,7 @@ public partial class UIMsgReceive : MonoBehaviour
 				// before this case returns.
 				this.JiaZai.SetActive(true);
 				this.SecPanel = true;
-				this.taskPanel = (UnityEngine.Object.Instantiate(Resources.Load("GameController/Prefab/Task/TaskPanel", typeof(GameObject)) as GameObject) as GameObject);
+				this.taskPanel = UnityEngine.Object.Instantiate(Resources.Load("GameController/Prefab/Task/TaskPanel", typeof(GameObject)) as GameObject);
 				this.taskPanel.transform.parent = this.Windows.transform;
 				this.taskPanel.transform.localScale = Vector3.one;
 				Global.UIOpenSound();
