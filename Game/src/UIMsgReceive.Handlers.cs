@@ -243,7 +243,7 @@ public partial class UIMsgReceive : MonoBehaviour {
 				Global.uiMsgReceive.GuidePanel = guide.GetComponent<GuideTip>();
 				Global.uiMsgReceive.GuidePanel._XmlDataParse = Global.uiMsgReceive._xmlDataParse;
 			}
-			Global.uiMsgReceive.GuidePanel.ShowGuide(littleMap.mLeaveButton.transform,"yuan",UIMsgReceive.ITEMRECOMMENDPANEL,UIMsgReceive.ITEMRECOMMENDPANEL,2,littleMap.gameObject,"ClickLeaveButton",null,"点击离开副本",10);
+			Global.uiMsgReceive.GuidePanel.ShowGuide(littleMap.mLeaveButton.transform,"yuan",90,90,2,littleMap.gameObject,"ClickLeaveButton",null,"点击离开副本",10);
         }
     }
 
@@ -539,7 +539,7 @@ public partial class UIMsgReceive : MonoBehaviour {
                 _BGController.center_y = -7;
                 _BGController.width = 1113;
                 _BGController.height = 680;
-                _BGController.innerToTop = UIMsgReceive.TRANSACTION;
+                _BGController.innerToTop = 10;
                 // Integer division truncates toward zero: -1063 / 2 is -531, half of the inner
                 // width of 1063.
                 _BGController.innerBGLeftX = -1063 / 2;

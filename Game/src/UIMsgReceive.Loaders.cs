@@ -796,8 +796,8 @@ public partial class UIMsgReceive : MonoBehaviour
             loadingPanel.transform.parent = Login.transform;
             loadingPanel.transform.localScale = Vector3.one;
             loadingPanel.transform.localPosition = Vector3.zero;
-            // The tips state constant is also used as the loading panel's depth.
-            SetDepth(loadingPanel, TSTIPS, 1);
+            // Depth 50 is above the login and character panels (40) and below the reconnect tip (55).
+            SetDepth(loadingPanel, 50, 1);
         }
         // Runs even when the panel already existed, so each loading request stops the loop sound
         // and repeats the mBackState cleanup.

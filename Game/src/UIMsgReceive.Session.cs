@@ -123,7 +123,7 @@ public partial class UIMsgReceive : MonoBehaviour
                 this.newPlayerTipsPanel.transform.localScale = Vector3.one;
                 this.newPlayerTipsPanel.transform.localPosition = Vector3.zero;
 
-                SetDepth(newPlayerTipsPanel, NEWPLAYERTIPS, 0);
+                SetDepth(newPlayerTipsPanel, 300, 0);
                 JiaZai.SetActive(false);
             }
         }

@@ -42,7 +42,7 @@ public partial class UIMsgReceive : MonoBehaviour
 	public const int NEWUNLOCKPANEL = (int)UIPanelManager.PanelName.NewUnLock;
 	public const int ITEMRECOMMENDPANEL = (int)UIPanelManager.PanelName.ItemRecommendPanel;
 	public const int NEWPLAYERTIPS = (int)UIPanelManager.PanelName.NEWPLAYPANEL;
-	// The trade window has no PanelName; its value is also the inner frame's offset from the top.
+	// The trade window has no PanelName.
 	public const int TRANSACTION = 10;
 
 	// tips (TipsPanelState and TipsNum), equal to the PanelName values SetTipsPanel switches on

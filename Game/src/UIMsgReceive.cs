@@ -129,7 +129,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case UIMsgEumn.Add_FriendReq:
-			Global.mInterClient.FriendChange((string)msgparam.param, ITEMRECOMMENDPANEL);
+			Global.mInterClient.FriendChange((string)msgparam.param, 90);
 			break;
 		case UIMsgEumn.Open_TeamPanel:
 		{
@@ -928,8 +928,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.ShowChinaLimitTips:
 			this.mChinaLimitTipsLab.text = (string)msgparam.param;
-			// Depth is set before activation, relative to NEWPLAYERTIPS.
-			this.SetDepth(this.FCM, NEWPLAYERTIPS, 0);
+			// Depth is set before activation, at the new-player tips' depth.
+			this.SetDepth(this.FCM, 300, 0);
 			this.FCM.SetActive(true);
 			break;
 		case UIMsgEumn.HideChinaLimitTips:

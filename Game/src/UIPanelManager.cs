@@ -19,10 +19,7 @@ public static class UIPanelManager
 		EquipPushPanel = 9,
 		UtimateSkillTipsPanel = 11,
 		NewUnLock = 12,
-		// Also the size of the round guide over the little map's leave button, as for the other
-		// round guides (90 x 90).
 		ItemRecommendPanel = 90,
-		// Also the depth of the new-player tips and of the anti-addiction box, above the in-game tips.
 		NEWPLAYPANEL = 300,
 
 		// tips (TipsPanelState)
@@ -33,8 +30,6 @@ public static class UIPanelManager
 		VipAlertPanel = 25,
 		HDTSPanel = 26,
 		ZhuanShengSuccessTip = 27,
-		// Also the depth of the loading panel: above the login and character panels (40), below
-		// the reconnect tip (55).
 		TaskTipsPanel = 50,
 	}
 }
