@@ -217,10 +217,10 @@ public partial class UIMsgReceive : MonoBehaviour {
                                 Global.mInterClient.UpdateChinaLimit(String.Empty, String.Empty, Global.isChild);
                                 DisplayMap.mConnectState = 0;
                                 mConnectAgainTime = 0f;
-                                InterSource.Msgparam Msg2 = new InterSource.Msgparam();
-                                Msg2.msgType = InterRecEvent.LOGIN_UNLOCK;
+                                InterSource.Msgparam unlockMsg = new InterSource.Msgparam();
+                                unlockMsg.msgType = InterRecEvent.LOGIN_UNLOCK;
                                 
-                                uiToui(Msg2);
+                                uiToui(unlockMsg);
                                 Global.mInterClient.IconTalk("FunctionLevel", string.Empty, "100");
 								//清空广播消息队列,准备接收新一轮消息
 								_LoginController.mBullentinDataList.Clear();
@@ -355,8 +355,8 @@ public partial class UIMsgReceive : MonoBehaviour {
                     // request panel, and any other value declines with an alert.
                     if (PlayerPrefs.HasKey("group"))
                     {
-                        int index = PlayerPrefs.GetInt("group");
-                        if (index == 1)
+                        int groupSetting = PlayerPrefs.GetInt("group");
+                        if (groupSetting == 1)
                         {
                             // No second panel opens while one is already shown or while the guide
                             // panel is up.
@@ -375,8 +375,8 @@ public partial class UIMsgReceive : MonoBehaviour {
                 case ProtoConstants.S2C_TEAM_INVITE: //收到邀请入队申请
                     if (PlayerPrefs.HasKey("group"))
                     {
-                        int inviteIndex = PlayerPrefs.GetInt("group");
-                        if (inviteIndex == 1)
+                        int inviteGroupSetting = PlayerPrefs.GetInt("group");
+                        if (inviteGroupSetting == 1)
                         {
                             if (teaminvitePanel == null && GuidePanel == null)
                             {
