@@ -499,7 +499,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					}
 					case "转生使者":
 						this.PanelOut(true, false);
-						// If the window is already open it gets an "UpdateShow" update (type 7)
+						// If the window is already open it gets an "UpdateShow" update (MSG_UPDATE_WINDOW)
 						// instead of a second copy.
 						if (Global.uiMsgReceive.fullShiledMgr.isOpen("转生使者"))
 						{
