@@ -18,7 +18,7 @@ public partial class UIMsgReceive : MonoBehaviour
 		// This is the default "close" argument for the tips and loading closes. It is reassigned
 		// only where a case reads a bool param, so Close_Tips_Activate, Close_Tips_Equip and the
 		// other cases that don't read one always pass true.
-		bool flag = true;
+		bool boolParam = true;
 		InterSource.Msgparam msgparam = (InterSource.Msgparam)obj;
 		if (this.uiMsgFunMap.ContainsKey(msgparam.msgType))
 		{
@@ -114,11 +114,11 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				if (this.mDeadGift == null)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("HelpTip/DeadGiftPanel", typeof(GameObject)) as GameObject) as GameObject;
-					gameObject.transform.parent = this.Windows.transform;
-					gameObject.transform.localPosition = Vector3.zero;
-					gameObject.transform.localScale = Vector3.one;
-					this.mDeadGift = gameObject.GetComponent<DeadGift>();
+					GameObject deadGiftPanel = UnityEngine.Object.Instantiate(Resources.Load("HelpTip/DeadGiftPanel", typeof(GameObject)) as GameObject);
+					deadGiftPanel.transform.parent = this.Windows.transform;
+					deadGiftPanel.transform.localPosition = Vector3.zero;
+					deadGiftPanel.transform.localScale = Vector3.one;
+					this.mDeadGift = deadGiftPanel.GetComponent<DeadGift>();
 				}
 				this.mDeadGift.SetData(this.DeadGiveEquip);
 				// Cleared so the same gift is not shown again on the next revival.
@@ -129,15 +129,13 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case UIMsgEumn.Add_FriendReq:
-			Global.mInterClient.FriendChange((string)msgparam.param, ITEMRECOMMENDPANEL);
+			Global.mInterClient.FriendChange((string)msgparam.param, 90);
 			break;
 		case UIMsgEumn.Open_TeamPanel:
 		{
-			FullShieldWindowMsg msgModel = new FullShieldWindowMsg("组队", null, null);
 			// Unity's SendMessage calls uiToui synchronously on Global.mUIReceive, so this window
 			// message is dispatched before this case returns.
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("组队", null, null)));
 			break;
 		}
 		case UIMsgEumn.Fast_Team:
@@ -169,16 +167,12 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.Open_VipInfoPanel:
 		{
-			FullShieldWindowMsg msgModel2 = new FullShieldWindowMsg("VIP福利", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel2);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("VIP福利", null, null)));
 			break;
 		}
 		case UIMsgEumn.Open_ChargePanel:
 		{
-			FullShieldWindowMsg msgModel3 = new FullShieldWindowMsg("充值", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel3);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("充值", null, null)));
 			break;
 		}
 		case UIMsgEumn.SetExpName_Or_SetChangName:
@@ -189,9 +183,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.Open_OpgradePanel:
 		{
-			FullShieldWindowMsg msgModel4 = new FullShieldWindowMsg("至尊会员", null, null, "menu_others");
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel4);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("至尊会员", null, null, "menu_others")));
 			break;
 		}
 		case UIMsgEumn.Open_Tips_Activity:
@@ -207,9 +199,9 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				// param is an optional bool. Null keeps the default true, and any other type
 				// throws on the cast.
-				flag = (bool)msgparam.param;
+				boolParam = (bool)msgparam.param;
 			}
-			this.ClosePanel(ACTIPS, flag);
+			this.ClosePanel(ACTIPS, boolParam);
 			this._ChatMessage.isShowingActTip = false;
 			break;
 		case UIMsgEumn.Open_Tips_Activate:
@@ -221,7 +213,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case UIMsgEumn.Close_Tips_Activate:
-			this.ClosePanel(AVATIPS, flag);
+			this.ClosePanel(AVATIPS, boolParam);
 			break;
 		case UIMsgEumn.Open_Tips_Equip:
 			if (this.equipTipsPanel == null)
@@ -234,13 +226,13 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				// If the equip tips already exist, the new data goes to the existing component
 				// instead of creating a second panel.
-				EquipTips component = this.equipTipsPanel.GetComponent<EquipTips>();
-				component.ShowEquipTips(msgparam.param);
+				EquipTips equipTips = this.equipTipsPanel.GetComponent<EquipTips>();
+				equipTips.ShowEquipTips(msgparam.param);
 				this.ClosePanel(EQTIPS, true);
 			}
 			break;
 		case UIMsgEumn.Close_Tips_Equip:
-			this.ClosePanel(EQTIPS, flag);
+			this.ClosePanel(EQTIPS, boolParam);
 			break;
 		// Unlike the other tips there is no existence check, so each message calls SetTipsPanel
 		// again and adds another TSTIPS entry to TipsNum.
@@ -250,7 +242,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			this.SetTipsPanel(msgparam.param);
 			break;
 		case UIMsgEumn.Close_Tips_Tips:
-			this.ClosePanel(TSTIPS, flag);
+			this.ClosePanel(TSTIPS, boolParam);
 			break;
 		case UIMsgEumn.Open_Tips_ChangItem:
 			// Change-item tips are suppressed while a special new-function tip is up, or while one
@@ -269,7 +261,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			this.SetTipsPanel(msgparam);
 			break;
 		case UIMsgEumn.Close_Tips_ChangItem:
-			this.ClosePanel(CITIPS, flag);
+			this.ClosePanel(CITIPS, boolParam);
 			break;
 		case UIMsgEumn.Open_Tips_VipAlert:
 			if (this.vipalertPanel == null)
@@ -280,7 +272,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			break;
 		case UIMsgEumn.Close_Tips_VipAlert:
-			this.ClosePanel(VIPALERT, flag);
+			this.ClosePanel(VIPALERT, boolParam);
 			break;
 		case UIMsgEumn.Open_Tips_HdTsMsg:
 			// Needs no guide panel and a current target. Any existing tip of this kind is closed
@@ -291,14 +283,14 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			if (this.hdtsPanel != null)
 			{
-				this.ClosePanel(HDTSMSG, flag);
+				this.ClosePanel(HDTSMSG, boolParam);
 			}
 			this.TipsPanelState = HDTSMSG;
 			this.TipsNum.Add(HDTSMSG);
 			this.SetTipsPanel(msgparam.param);
 			break;
 		case UIMsgEumn.Close_Tips_HdTsMsg:
-			this.ClosePanel(HDTSMSG, flag);
+			this.ClosePanel(HDTSMSG, boolParam);
 			break;
 		case UIMsgEumn.Close_Tips_ZhuangShengSucess:
 			this.ClosePanel(ZHUANSHENSUCESS, true);
@@ -306,29 +298,23 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Fun_ActivityList:
 			// msgDirection selects the window: 0 and 1 each open one, and it is also passed on as
 			// the window's param. Other values do nothing.
-			switch ((int)msgparam.msgDirection)
+			switch (msgparam.msgDirection)
 			{
 			case 0:
 			{
-				FullShieldWindowMsg msgModel5 = new FullShieldWindowMsg("每日活动", null, msgparam.msgDirection, "menu_others");
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel5);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("每日活动", null, msgparam.msgDirection, "menu_others")));
 				break;
 			}
 			case 1:
 			{
-				FullShieldWindowMsg msgModel6 = new FullShieldWindowMsg("日常任务", null, msgparam.msgDirection, "menu_others");
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel6);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("日常任务", null, msgparam.msgDirection, "menu_others")));
 				break;
 			}
 			}
 			break;
 		case UIMsgEumn.Fun_SevenDayGiveGift:
 		{
-			FullShieldWindowMsg msgModel7 = new FullShieldWindowMsg("七日豪礼", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel7);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("七日豪礼", null, null)));
 			break;
 		}
 		case UIMsgEumn.Fun_SevenDayRecharge:
@@ -338,25 +324,19 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 			case 0:
 			{
-				FullShieldWindowMsg msgModel8 = new FullShieldWindowMsg("七日充值", null, null, "menu_others");
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel8);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("七日充值", null, null, "menu_others")));
 				break;
 			}
 			case 1:
 			{
-				FullShieldWindowMsg msgModel9 = new FullShieldWindowMsg("累充豪礼", null, null, "menu_others");
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel9);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("累充豪礼", null, null, "menu_others")));
 				break;
 			}
 			}
 			break;
 		case UIMsgEumn.Fun_Signin:
 		{
-			FullShieldWindowMsg msgModel10 = new FullShieldWindowMsg("每日签到", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel10);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("每日签到", null, null)));
 			break;
 		}
 		case UIMsgEumn.Fun_ProcessGife:
@@ -365,32 +345,24 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 			case 0:
 			{
-				FullShieldWindowMsg msgModel11 = new FullShieldWindowMsg("等级礼包", null, null);
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel11);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("等级礼包", null, null)));
 				break;
 			}
 			case 2:
 			{
-				FullShieldWindowMsg msgModel12 = new FullShieldWindowMsg("在线奖励", null, null);
-				InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel12);
-				Global.mUIReceive.SendMessage("uiToui", msgparam2);
+				Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("在线奖励", null, null)));
 				break;
 			}
 			}
 			break;
 		case UIMsgEumn.Fun_GrowFund:
 		{
-			FullShieldWindowMsg msgModel13 = new FullShieldWindowMsg("成长基金", null, null, "menu_others");
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel13);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("成长基金", null, null, "menu_others")));
 			break;
 		}
 		case UIMsgEumn.Fun_FirstChangeGift:
 		{
-			FullShieldWindowMsg msgModel14 = new FullShieldWindowMsg("首充礼包", null, null, "menu_others");
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel14);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("首充礼包", null, null, "menu_others")));
 			break;
 		}
 		case UIMsgEumn.Close_Panel:
@@ -398,11 +370,9 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.Open_Panel_Option:
 		{
-			FullShieldWindowMsg msgModel15 = new FullShieldWindowMsg("设置", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel15);
 			// Calls this instance directly instead of going through Global.mUIReceive.SendMessage
 			// like the sibling cases.
-			this.uiToui(msgparam2);
+			this.uiToui(new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("设置", null, null)));
 			break;
 		}
 		case UIMsgEumn.Open_Joystic:
@@ -421,9 +391,7 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Open_MallPanel:
 		{
 			DisplayMap.mMallState = 0;
-			FullShieldWindowMsg msgModel16 = new FullShieldWindowMsg("商城", null, null);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel16);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("商城", null, null)));
 			break;
 		}
 		case UIMsgEumn.Open_Ivc_List:
@@ -441,9 +409,7 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.Open_HallOfFame:
 		{
-			FullShieldWindowMsg msgModel17 = new FullShieldWindowMsg("元神殿堂", null, msgparam.param);
-			InterSource.Msgparam msgparam2 = new InterSource.Msgparam(1, 0, msgModel17);
-			Global.mUIReceive.SendMessage("uiToui", msgparam2);
+			Global.mUIReceive.SendMessage("uiToui", new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("元神殿堂", null, msgparam.param)));
 			break;
 		}
 		case UIMsgEumn.Open_TaskPanel:
@@ -455,15 +421,12 @@ public partial class UIMsgReceive : MonoBehaviour
 			if (this.taskPanel == null)
 			{
 				this.PanelOut(true, false);
-				FullShieldWindowMsg msgModel18 = new FullShieldWindowMsg("close", null, null);
-				InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 1, null);
-				this.uiToui(msgparam3);
+				this.uiToui(new InterSource.Msgparam(1, 1, null));
 				// Resources.Load and Instantiate are synchronous, so JiaZai is switched back off
 				// before this case returns.
 				this.JiaZai.SetActive(true);
 				this.SecPanel = true;
-				string str = "GameController/Prefab/Task/TaskPanel";
-				this.taskPanel = (UnityEngine.Object.Instantiate(Resources.Load(str, typeof(GameObject)) as GameObject) as GameObject);
+				this.taskPanel = UnityEngine.Object.Instantiate(Resources.Load("GameController/Prefab/Task/TaskPanel", typeof(GameObject)) as GameObject);
 				this.taskPanel.transform.parent = this.Windows.transform;
 				this.taskPanel.transform.localScale = Vector3.one;
 				Global.UIOpenSound();
@@ -493,21 +456,19 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			// param must be a string here. Otherwise the as-cast gives null and the IndexOf below
 			// throws.
-			string str2 = msgparam.param as string;
+			string dialogText = msgparam.param as string;
 			// A "<taskroot>" dialog only goes to _dialogController when that controller exists.
 			// Otherwise it falls through to the "<window>" test and then to the NPC-name routing.
-			if (this._dialogController != null && str2.IndexOf("<taskroot>") >= 0)
+			if (this._dialogController != null && dialogText.IndexOf("<taskroot>") >= 0)
 			{
 				this.PanelOut(false, false);
-				FullShieldWindowMsg msgModel19 = new FullShieldWindowMsg("close", null, null);
-				InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 1, null);
-				this.uiToui(msgparam3);
+				this.uiToui(new InterSource.Msgparam(1, 1, null));
 				this.UIPanelState = DIALOGPANEL;
 				this._dialogController.gameObject.SetActive(true);
 				// The data fed in is _xmlDataParse.mDialogHtml, not msgparam.param.
 				this._dialogController.StartInsertData(this._xmlDataParse.mDialogHtml);
 			}
-			else if (str2.IndexOf("<window>") >= 0)
+			else if (dialogText.IndexOf("<window>") >= 0)
 			{
 				// Window dialogs need a current target. Without one the message is dropped before
 				// any panel is touched.
@@ -516,9 +477,7 @@ public partial class UIMsgReceive : MonoBehaviour
 					return;
 				}
 				this.PanelOut(false, false);
-				FullShieldWindowMsg msgModel20 = new FullShieldWindowMsg("close", null, null);
-				InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 1, null);
-				this.uiToui(msgparam3);
+				this.uiToui(new InterSource.Msgparam(1, 1, null));
 				this.UIPanelState = DIALOGPANEL;
 				this._dialogControllerSpecial.gameObject.transform.localPosition = new Vector3(0f, 0f, -55f);
 				this._dialogControllerSpecial.gameObject.SetActive(true);
@@ -535,33 +494,27 @@ public partial class UIMsgReceive : MonoBehaviour
 					{
 					case "传送员":
 					{
-						FullShieldWindowMsg msgModel21 = new FullShieldWindowMsg("传送", null, 0);
-						InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 0, msgModel21);
-						this.uiToui(msgparam3);
+						this.uiToui(new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("传送", null, 0)));
 						return;
 					}
 					case "转生使者":
 						this.PanelOut(true, false);
-						// If the window is already open it gets an "UpdateShow" update (type 7)
+						// If the window is already open it gets an "UpdateShow" update (MSG_UPDATE_WINDOW)
 						// instead of a second copy.
 						if (Global.uiMsgReceive.fullShiledMgr.isOpen("转生使者"))
 						{
-							FullShieldUpdateMsg param = new FullShieldUpdateMsg("转生使者", null, "UpdateShow", this._xmlDataParse);
-							msgparam = new InterSource.Msgparam(7, param);
+							msgparam = new InterSource.Msgparam((int)InterSource.MSG_Types.MSG_UPDATE_WINDOW, new FullShieldUpdateMsg("转生使者", null, "UpdateShow", this._xmlDataParse));
 						}
 						else
 						{
-							FullShieldWindowMsg msgModel22 = new FullShieldWindowMsg("转生使者", null, this._xmlDataParse);
-							msgparam = new InterSource.Msgparam(1, 0, msgModel22);
+							msgparam = new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("转生使者", null, this._xmlDataParse));
 						}
 						this.uiToui(msgparam);
 						return;
 					}
 				}
 				this.PanelOut(true, false);
-				FullShieldWindowMsg msgModel23 = new FullShieldWindowMsg("close", null, null);
-				InterSource.Msgparam msgparam4 = new InterSource.Msgparam(1, 1, null);
-				this.uiToui(msgparam4);
+				this.uiToui(new InterSource.Msgparam(1, 1, null));
 				this.UIPanelState = DIALOGPANEL;
 				this._dialogController.gameObject.SetActive(true);
 				this._dialogController.StartInsertData(this._xmlDataParse.mDialogHtml);
@@ -605,8 +558,8 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.UpdateTask:
 			if (this.taskPanel != null)
 			{
-				TaskController component2 = this.taskPanel.GetComponent<TaskController>();
-				component2.UpdateTaskUI();
+				TaskController taskController = this.taskPanel.GetComponent<TaskController>();
+				taskController.UpdateTaskUI();
 			}
 			break;
 		case UIMsgEumn.UpdateDialog:
@@ -626,12 +579,12 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Close_ChangingRoomBg:
 			if (this.bgPanel != null)
 			{
-				flag = true;
+				boolParam = true;
 				if (msgparam.param != null)
 				{
-					flag = (bool)msgparam.param;
+					boolParam = (bool)msgparam.param;
 				}
-				this.ClosePanel(BGPANEL, flag);
+				this.ClosePanel(BGPANEL, boolParam);
 			}
 			break;
 		case UIMsgEumn.Open_ServerList:
@@ -647,15 +600,14 @@ public partial class UIMsgReceive : MonoBehaviour
 			{
 				// A second request while the login panel exists re-inits it instead of reopening.
 				// A param that is not ServerData becomes null through the as-cast.
-				NewLogin component3 = this.loginPanel.GetComponent<NewLogin>();
+				NewLogin newLogin = this.loginPanel.GetComponent<NewLogin>();
 				if (msgparam.param != null)
 				{
-					ServerData mData = msgparam.param as ServerData;
-					component3.Init(mData);
+					newLogin.Init(msgparam.param as ServerData);
 				}
 				else
 				{
-					component3.Init(null);
+					newLogin.Init(null);
 				}
 			}
 			break;
@@ -740,12 +692,12 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Close_LoadingBG:
 			if (this.loadingPanel != null)
 			{
-				flag = true;
+				boolParam = true;
 				if (msgparam.param != null)
 				{
-					flag = (bool)msgparam.param;
+					boolParam = (bool)msgparam.param;
 				}
-				this.ClosePanel(LOADING, flag);
+				this.ClosePanel(LOADING, boolParam);
 			}
 			// The loading background is released independently of loadingPanel, even when that
 			// panel was already gone.
@@ -768,25 +720,23 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.SendCreateTeam:
 		{
-			InterSource.Msgparam msgparam5 = new InterSource.Msgparam();
-			msgparam5.msgType = UIMsgEumn.Open_Tips_Tips;
-			msgparam5.param = msgparam.param;
-			Global.mUIReceive.SendMessage("uiToui", msgparam5);
+			InterSource.Msgparam tipsMsg = new InterSource.Msgparam();
+			tipsMsg.msgType = UIMsgEumn.Open_Tips_Tips;
+			tipsMsg.param = msgparam.param;
+			Global.mUIReceive.SendMessage("uiToui", tipsMsg);
 			break;
 		}
 		case UIMsgEumn.Open_SceneToChangePanel:
 		{
-			FullShieldWindowMsg msgModel24 = new FullShieldWindowMsg("传送", null, msgparam.param);
-			InterSource.Msgparam msgparam3 = new InterSource.Msgparam(1, 0, msgModel24);
-			this.uiToui(msgparam3);
+			this.uiToui(new InterSource.Msgparam(1, 0, new FullShieldWindowMsg("传送", null, msgparam.param)));
 			break;
 		}
 		case UIMsgEumn.SDKLogin:
 		{
 			// param must be a Dictionary<string, string> holding "uid", "sessionId" and "pid". A
 			// missing key throws KeyNotFoundException.
-			Dictionary<string, string> dictionary = (Dictionary<string, string>)msgparam.param;
-			this._LoginController.SetSDKData(string.Empty, dictionary["uid"], dictionary["sessionId"], dictionary["pid"]);
+			Dictionary<string, string> sdkData = (Dictionary<string, string>)msgparam.param;
+			this._LoginController.SetSDKData(string.Empty, sdkData["uid"], sdkData["sessionId"], sdkData["pid"]);
 			// mBgState is set before the background bundle is requested. The bundle is requested
 			// only when no bgPanel exists yet.
 			this.mBgState = 1;
@@ -806,10 +756,10 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Close_FBCOUNTTIME:
 			if (this.fbcounttimePanel != null)
 			{
-				FBCOUNTTIME component4 = this.fbcounttimePanel.GetComponent<FBCOUNTTIME>();
-				if (component4.TimeAnchor != null)
+				FBCOUNTTIME fbCountTime = this.fbcounttimePanel.GetComponent<FBCOUNTTIME>();
+				if (fbCountTime.TimeAnchor != null)
 				{
-					UnityEngine.Object.Destroy(component4.TimeAnchor);
+					UnityEngine.Object.Destroy(fbCountTime.TimeAnchor);
 				}
 				UnityEngine.Object.Destroy(this.fbcounttimePanel);
 				this.fbcounttimePanel = null;
@@ -822,18 +772,18 @@ public partial class UIMsgReceive : MonoBehaviour
 		{
 			// This teardown matches Back_To_SelectChar, except that activity and activate tips are
 			// not closed here.
-			flag = true;
+			boolParam = true;
 			if (msgparam.param != null)
 			{
-				flag = (bool)msgparam.param;
+				boolParam = (bool)msgparam.param;
 			}
-			this.BackToLogin(flag);
+			this.BackToLogin(boolParam);
 			this._ChatMessage.Clear();
 			if (this.changItemTipsPanel != null)
 			{
 				this._ChatMessage.ClearItemPoition();
-				ChangItemTips component5 = this.changItemTipsPanel.GetComponent<ChangItemTips>();
-				component5.CloseChange(false);
+				ChangItemTips changItemTips = this.changItemTipsPanel.GetComponent<ChangItemTips>();
+				changItemTips.CloseChange(false);
 			}
 			if (this.mTSTIPSList.Count > 0)
 			{
@@ -847,8 +797,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			if (this.equipTipsPanel != null)
 			{
-				EquipTips component6 = this.equipTipsPanel.GetComponent<EquipTips>();
-				component6.CloseShowEquipTips(true);
+				EquipTips equipTips = this.equipTipsPanel.GetComponent<EquipTips>();
+				equipTips.CloseShowEquipTips(true);
 			}
 			if (this.PowerAnimationObj != null)
 			{
@@ -863,19 +813,19 @@ public partial class UIMsgReceive : MonoBehaviour
 			this._ChatMessage.Clear();
 			if (this.activityTipsPanel != null)
 			{
-				ActivityTips component7 = this.activityTipsPanel.GetComponent<ActivityTips>();
-				component7.CloseActivity(true);
+				ActivityTips activityTips = this.activityTipsPanel.GetComponent<ActivityTips>();
+				activityTips.CloseActivity(true);
 			}
 			if (this.activateTipsPanel != null)
 			{
-				ActivateTips component8 = this.activateTipsPanel.GetComponent<ActivateTips>();
-				component8.CloseActivate(true);
+				ActivateTips activateTips = this.activateTipsPanel.GetComponent<ActivateTips>();
+				activateTips.CloseActivate(true);
 			}
 			if (this.changItemTipsPanel != null)
 			{
 				this._ChatMessage.ClearItemPoition();
-				ChangItemTips component9 = this.changItemTipsPanel.GetComponent<ChangItemTips>();
-				component9.CloseChange(false);
+				ChangItemTips changItemTips = this.changItemTipsPanel.GetComponent<ChangItemTips>();
+				changItemTips.CloseChange(false);
 			}
 			if (this.mTSTIPSList.Count > 0)
 			{
@@ -887,8 +837,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			if (this.equipTipsPanel != null)
 			{
-				EquipTips component10 = this.equipTipsPanel.GetComponent<EquipTips>();
-				component10.CloseShowEquipTips(true);
+				EquipTips equipTips = this.equipTipsPanel.GetComponent<EquipTips>();
+				equipTips.CloseShowEquipTips(true);
 			}
 			if (this.PowerAnimationObj != null)
 			{
@@ -900,28 +850,28 @@ public partial class UIMsgReceive : MonoBehaviour
 		case UIMsgEumn.Close_AllTipsPanel:
 			if (this.activityTipsPanel != null)
 			{
-				ActivityTips component11 = this.activityTipsPanel.GetComponent<ActivityTips>();
+				ActivityTips activityTips = this.activityTipsPanel.GetComponent<ActivityTips>();
 				if (msgparam.param != null)
 				{
-					flag = (bool)msgparam.param;
+					boolParam = (bool)msgparam.param;
 				}
-				component11.CloseActivity(flag);
+				activityTips.CloseActivity(boolParam);
 			}
 			if (this.activateTipsPanel != null)
 			{
-				ActivateTips component12 = this.activateTipsPanel.GetComponent<ActivateTips>();
+				ActivateTips activateTips = this.activateTipsPanel.GetComponent<ActivateTips>();
 				if (msgparam.param != null)
 				{
-					flag = (bool)msgparam.param;
+					boolParam = (bool)msgparam.param;
 				}
-				component12.CloseActivate(flag);
+				activateTips.CloseActivate(boolParam);
 			}
 			// Change-item tips are confirmed through ChangeItem_Click rather than closed, and only
 			// while the static isChangItem flag is set. The flag is then reset.
 			if (ChatMessage.isChangItem && this.changItemTipsPanel != null)
 			{
-				ChangItemTips component13 = this.changItemTipsPanel.GetComponent<ChangItemTips>();
-				component13.ChangeItem_Click();
+				ChangItemTips changItemTips = this.changItemTipsPanel.GetComponent<ChangItemTips>();
+				changItemTips.ChangeItem_Click();
 				ChatMessage.isChangItem = false;
 			}
 			if (this.mTSTIPSList.Count > 0)
@@ -934,12 +884,12 @@ public partial class UIMsgReceive : MonoBehaviour
 			}
 			if (this.equipTipsPanel != null)
 			{
-				EquipTips component14 = this.equipTipsPanel.GetComponent<EquipTips>();
+				EquipTips equipTips = this.equipTipsPanel.GetComponent<EquipTips>();
 				if (msgparam.param != null)
 				{
-					flag = (bool)msgparam.param;
+					boolParam = (bool)msgparam.param;
 				}
-				component14.CloseShowEquipTips(flag);
+				equipTips.CloseShowEquipTips(boolParam);
 			}
 			FunPreNotice.Refresh();
 			break;
@@ -978,8 +928,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			break;
 		case UIMsgEumn.ShowChinaLimitTips:
 			this.mChinaLimitTipsLab.text = (string)msgparam.param;
-			// Depth is set before activation, relative to NEWPLAYERTIPS.
-			this.SetDepth(this.FCM, NEWPLAYERTIPS, 0);
+			// Depth is set before activation, at the new-player tips' depth.
+			this.SetDepth(this.FCM, 300, 0);
 			this.FCM.SetActive(true);
 			break;
 		case UIMsgEumn.HideChinaLimitTips:
@@ -1025,16 +975,14 @@ public partial class UIMsgReceive : MonoBehaviour
 				{
 					if (ChatMessage.isChangItem && this.changItemTipsPanel != null)
 					{
-						ChangItemTips component15 = this.changItemTipsPanel.GetComponent<ChangItemTips>();
-						component15.ChangeItem_Click();
+						ChangItemTips changItemTips = this.changItemTipsPanel.GetComponent<ChangItemTips>();
+						changItemTips.ChangeItem_Click();
 						ChatMessage.isChangItem = false;
 					}
 					this.PanelOut(true, false);
-					FullShieldWindowMsg msgModel25 = new FullShieldWindowMsg("close", null, null);
-					InterSource.Msgparam msgparam6 = new InterSource.Msgparam(1, 1, null);
-					this.uiToui(msgparam6);
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("NewFunction/NewFunctionTipsSpecial")) as GameObject;
-					this.mNewFunctionTipsSpecial = gameObject2.GetComponent<NewFunctionTipsSpecial>();
+					this.uiToui(new InterSource.Msgparam(1, 1, null));
+					GameObject specialTips = UnityEngine.Object.Instantiate(Resources.Load("NewFunction/NewFunctionTipsSpecial")) as GameObject;
+					this.mNewFunctionTipsSpecial = specialTips.GetComponent<NewFunctionTipsSpecial>();
 					this.mNewFunctionTipsSpecial.transform.parent = this.Windows.transform;
 					this.mNewFunctionTipsSpecial.transform.localScale = Vector3.one;
 					// Vector2.zero converts implicitly to a Vector3 with z = 0.
@@ -1068,8 +1016,8 @@ public partial class UIMsgReceive : MonoBehaviour
 			// still run in both cases.
 			if (this.dungeonsPanel != null)
 			{
-				DungeonsPanel component16 = this.dungeonsPanel.GetComponent<DungeonsPanel>();
-				component16.Init(msgparam.param);
+				DungeonsPanel dungeons = this.dungeonsPanel.GetComponent<DungeonsPanel>();
+				dungeons.Init(msgparam.param);
 			}
 			this.PanelOut(true, false);
 			this.uiToui(new InterSource.Msgparam(1, 1, null));
