@@ -165,7 +165,7 @@ public class AfMenuController : MonoBehaviour
 
         foreach (AfMenuItem item in menu.menus)
         {
-            GameObject go = UnityEngine.Object.Instantiate(itemPref) as GameObject;
+            GameObject go = UnityEngine.Object.Instantiate(itemPref);
             // Added before positioning, because ChangeItemTransform uses the list count to pick
             // this item's row.
             _itemList.Add(go);
@@ -201,7 +201,7 @@ public class AfMenuController : MonoBehaviour
             UIScrollBar bar = scroll.verticalScrollBar as UIScrollBar;
             if (bar == null)
             {
-                GameObject barObj = UnityEngine.Object.Instantiate(ScrollPref) as GameObject;
+                GameObject barObj = UnityEngine.Object.Instantiate(ScrollPref);
                 barObj.transform.parent = items.transform.parent;
                 barObj.transform.localScale = Vector3.one;
                 barObj.transform.localPosition = new Vector3(-438f, 255.5f, 0f);

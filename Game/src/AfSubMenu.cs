@@ -73,7 +73,7 @@ public class AfSubMenu : MonoBehaviour
 
         for (int i = 0; i < names.Length; i++)
         {
-            GameObject go = Instantiate(itemPref) as GameObject;
+            GameObject go = Instantiate(itemPref);
             go.transform.parent = itemsParent.transform;
             go.transform.localScale = Vector3.one;
             // Buttons are laid out left to right, for example the third one at x = 2 * 120 + 84 =
@@ -143,7 +143,7 @@ public class AfSubMenu : MonoBehaviour
 
         for (int i = 0; i < names.Length; i++)
         {
-            GameObject go = Instantiate(itemPref) as GameObject;
+            GameObject go = Instantiate(itemPref);
             // Every label on the button, including any level label added below, is registered with
             // FontTest.
             FontTest fontTest = go.AddComponent<FontTest>();

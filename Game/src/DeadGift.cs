@@ -94,7 +94,7 @@ public class DeadGift : MonoBehaviour {
 		{
 			foreach (int typeID in itemCounts.Keys)
 			{
-				GameObject obj = (GameObject)GameObject.Instantiate(ItemPrefab);
+				GameObject obj = GameObject.Instantiate(ItemPrefab);
                 obj.transform.parent = ItemTran;
 				obj.transform.localScale = Vector3.one;
 				obj.transform.localPosition = Vector3.zero;

@@ -135,7 +135,7 @@ public class GameMsgReceive : MonoBehaviour
 		if (obj != null)
 			return;
 
-		obj = GameObject.Instantiate(source) as GameObject;
+		obj = GameObject.Instantiate(source);
 		obj.transform.parent = PoorTransform;
 		obj.SetActive(false);
 	}
@@ -162,7 +162,7 @@ public class GameMsgReceive : MonoBehaviour
 	/// </summary>
 	public static GameObject CloneAttackEffect(bool needAutoDestroy = true)
 	{ 
-		GameObject go = GameObject.Instantiate(Res_AttackEffect)as GameObject;
+		GameObject go = GameObject.Instantiate(Res_AttackEffect);
 		effectMapFlyList.Add(go);
 		go.SetActive(true);
 		if (needAutoDestroy)
@@ -456,7 +456,7 @@ public class GameMsgReceive : MonoBehaviour
 
 		if (ghost.mType != 503 && ghost.mType != 999)
 		{
-			GameObject go = GameObject.Instantiate(otherPlayerPrefab) as GameObject;
+			GameObject go = GameObject.Instantiate(otherPlayerPrefab);
 			DisplayObjectPlayer player = go.GetComponent<DisplayObjectPlayer>();
 			go.transform.parent = otherPlayerParent.transform;
 			go.transform.localScale = Vector3.one;
@@ -741,7 +741,7 @@ public class GameMsgReceive : MonoBehaviour
 					}
 				}
 			}
-			GameObject itemObj = GameObject.Instantiate(MapItemTK2D) as GameObject;
+			GameObject itemObj = GameObject.Instantiate(MapItemTK2D);
 			itemObj.transform.parent = otherPlayerParent.transform;
 			itemObj.transform.localScale = Vector3.one;
 			itemObj.SetActive(true);
@@ -1600,7 +1600,7 @@ public class GameMsgReceive : MonoBehaviour
 		string s = System.Convert.ToString(obj.mTeXiao, 2);
 		if ((s[s.Length - 1] == '1') && (obj.ParalysisStat == null))
 		{
-			GameObject go = (GameObject)GameObject.Instantiate(Res_Paralysis);
+			GameObject go = GameObject.Instantiate(Res_Paralysis);
 			go.transform.parent = obj.transform;
 			go.transform.localPosition = new Vector3(-76.0f, 40.0f, 0.04f);
 			go.transform.localScale = new Vector3(120.0f, 120.0f, 120.0f);

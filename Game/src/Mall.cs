@@ -525,7 +525,7 @@ public class Mall : CustomBehavior
                 if (Global.uiMsgReceive.GuidePanel == null)
                 {
                     GameObject guideRes = Resources.Load("GuideTips/GuideTips", typeof(GameObject)) as GameObject;
-                    GameObject guideObj = (GameObject)Instantiate(guideRes);
+                    GameObject guideObj = Instantiate(guideRes);
                     guideObj.transform.parent = Global.uiMsgReceive.fullShiledMgr.transform;
                     guideObj.transform.localScale = new Vector3(UICamera.mainCamera.orthographicSize, UICamera.mainCamera.orthographicSize, 1f);
                     guideObj.transform.localPosition = Vector3.zero;
@@ -744,7 +744,7 @@ public class Mall : CustomBehavior
                 if (!Global.mInterClient.mItemDesp2.ContainsKey(iG.type_id))
                     continue;
                 ExpText.Add(Global.mInterClient.mItemDesp2[iG.type_id].mDesp);
-                GameObject go = Instantiate(MallItem) as GameObject;
+                GameObject go = Instantiate(MallItem);
                 go.transform.parent = CommodityTran;
                 go.transform.localScale = Vector3.one;
                 go.name = "Item" + iG.pos;
@@ -995,7 +995,7 @@ public class Mall : CustomBehavior
 						ShowItemPanel = null;
 					}
 					
-					ShowItemPanel = (GameObject)Instantiate(ShowItemPref);
+					ShowItemPanel = Instantiate(ShowItemPref);
 					sp = ShowItemPanel.GetComponent<ShowPanel>();
 					ShowItemPanel.transform.parent = showPanel[0].transform;
 					ShowItemPanel.transform.localPosition = 

@@ -214,7 +214,7 @@ public class NewFunctionNotice : MonoBehaviour
                         }
                     }
 
-                    GameObject item = Instantiate(ItemObj) as GameObject;
+                    GameObject item = Instantiate(ItemObj);
                     item.transform.parent = ItemTran;
                     item.transform.localScale = Vector3.one;
                     item.transform.localPosition = Vector3.zero;
