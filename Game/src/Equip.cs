@@ -1439,11 +1439,14 @@ public class Equip : CustomBehavior
         }
 
         //根据移动距离获取对应行列值
-        int cx = (int)((AbsX - (gridBGWidth + 8) / 2) / (gridBGWidth + 8) + 1);
-        cx = AbsX < (gridBGWidth + 8) / 2 ? 0 : cx;
+        // The cells' spacing, as InitArr lays them out.
+        float cellWidth = gridBGWidth + 8;
+        float cellHeight = gridBGHeight + 6;
+        int cx = (int)((AbsX - cellWidth / 2) / cellWidth + 1);
+        cx = AbsX < cellWidth / 2 ? 0 : cx;
         cx = _arr[1] < 0 ? -cx : cx;
-        int dy = (int)((AbsY - (gridBGHeight + 6) / 2) / (gridBGHeight + 6) + 1);
-        dy = AbsY < (gridBGHeight + 6) / 2 ? 0 : dy;
+        int dy = (int)((AbsY - cellHeight / 2) / cellHeight + 1);
+        dy = AbsY < cellHeight / 2 ? 0 : dy;
         // Grid rows increase downward, so a positive y drag means fewer rows.
         dy = _arr[2] < 0 ? dy : -dy;
         for (int i = 0; i < MaxEquipNum; i++)
