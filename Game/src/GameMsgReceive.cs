@@ -2916,7 +2916,8 @@ public class GameMsgReceive : MonoBehaviour
 		lock (Global.mInterClient.mMap.mGhosts)
 		{
 			DisplayPixesObject diso = DisplayMap.mLayerMid.find_object(id);
-			InterGhost ghost = Global.mInterClient.mMap.mGhosts.ContainsKey(id.ToString()) ? Global.mInterClient.mMap.mGhosts[id.ToString()] : null;
+			InterGhost ghost;
+			Global.mInterClient.mMap.mGhosts.TryGetValue(id.ToString(), out ghost);
 			if (diso != null && ghost != null && DisplayMap.mShowPlayerName)
 			{
 				int sepIndex = (ghost.mName).IndexOf("||");
